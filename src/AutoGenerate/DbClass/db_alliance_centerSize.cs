@@ -1,0 +1,83 @@
+namespace AutoGenerate.DbClass
+{
+	/// <summary>
+	/// Mesh and shadow scale and offset for one level, keyed by Level even though its field note
+	/// reads ID. Scale values multiply and Pos values offset the model.
+	/// </summary>
+	public class db_alliance_centerSize:db_base
+	{
+
+		
+		/// <summary>
+		/// ID
+		/// </summary>
+
+		public int Level;
+		
+		/// <summary>
+		/// mesh和风格化总图的比例
+		/// </summary>
+
+		public float ScaleX;
+		
+		/// <summary>
+		/// mesh和风格化总图的比率
+		/// </summary>
+
+		public float ScaleY;
+		
+		/// <summary>
+		/// 影子mesh和风格化影子总图的比率
+		/// </summary>
+
+		public float ShadowScaleX;
+		
+		/// <summary>
+		/// 影子mesh和风格化影子总图的比率
+		/// </summary>
+
+		public float ShadowScaleY;
+		
+		/// <summary>
+		/// 影子位移x
+		/// </summary>
+
+		public float ShadowPosX;
+		
+		/// <summary>
+		/// 影子位移y
+		/// </summary>
+
+		public float ShadowPosY;
+		
+		/// <summary>
+		/// 影子位移z
+		/// </summary>
+
+		public float ShadowPosZ;
+		
+		/// <summary>
+		/// 模型位移 x
+		/// </summary>
+
+		public float PosX;
+		
+		/// <summary>
+		/// 模型位移 y
+		/// </summary>
+
+		public float PosY;
+		
+		/// <summary>
+		/// 模型位移 z
+		/// </summary>
+
+		public float PosZ;
+		/// <summary>
+		/// Fields are filled after construction.
+		/// </summary>
+		public db_alliance_centerSize()
+		{
+		}
+		}
+}

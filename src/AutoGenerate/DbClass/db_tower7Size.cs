@@ -1,0 +1,20 @@
+namespace AutoGenerate.DbClass
+{
+    /// <summary>
+    /// One tower7 size row per level, holding scale, shadow and position floats. Level is the key.
+    /// </summary>
+    public class db_tower7Size : db_base
+    {
+        public int Level;
+        public float ScaleX;
+        public float ScaleY;
+        public float ShadowScaleX;
+        public float ShadowScaleY;
+        public float ShadowPosX;
+        public float ShadowPosY;
+        public float ShadowPosZ;
+        public float PosX;
+        public float PosY;
+        public float PosZ;
+    }
+}

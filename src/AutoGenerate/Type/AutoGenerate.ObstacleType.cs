@@ -1,0 +1,14 @@
+namespace AutoGenerate.Type
+{
+	/// <summary>
+	/// The values run from 1 to 5. 0 matches no obstacle.
+	/// </summary>
+	public enum ObstacleType
+	{
+		Bush = 1,
+		Tree = 2,
+		Pine = 3,
+		Rock = 4,
+		Stone = 5,
+	}
+}

@@ -1,0 +1,37 @@
+/// <summary>
+/// A row in the alliance ranking list.
+/// </summary>
+[UnityEngine.AddComponentMenu("UI/Items/ItemClanTopInfo")]
+class ItemClanTopInfo : ItemBase
+{
+    public UILabel clanRank;
+    public UILabel clanRankTendency;
+    public UISprite clanIcon;
+    public UILabel clanName;
+    public UILabel clanMemberNum;
+    public UILabel clanType;
+    public UILabel clanTotalFame;
+
+    public ItemButton btnEye;
+    long _clanId;
+
+    public void FillData(ItemClanTopInfoData data)
+    {
+        clanRank.text = data.rank + "";
+        // This overwrites the rank text set on the line above, so only the tendency string stays
+        // on the label.
+        clanRank.text = "tendencyIcon_" + data.rankTendency;
+        clanIcon.spriteName = ClanManager.GetClanIconNameByType(data.info.ClanIconType);
+        clanName.text = data.info.ClanName;
+        // Member count is always shown against 50.
+        clanMemberNum.text = data.info.PlayerCount + " / 50";
+        clanType.text = "Anyone can join";
+        clanTotalFame.text = 10000 + "";
+
+        btnEye.SetBtnCallback(0, OnEye);
+    }
+
+    private void OnEye(int idx)
+    {
+    }
+}

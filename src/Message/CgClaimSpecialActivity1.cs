@@ -1,0 +1,83 @@
+using System;
+using System.Text;
+
+
+namespace Message
+{
+    /// <summary>
+    /// 玩家领取特殊活动1奖励请求
+    /// </summary>
+	public class CgClaimSpecialActivity1 : AbstractNetMessage
+	{	
+		public CgClaimSpecialActivity1()
+		{
+		}
+		
+		public CgClaimSpecialActivity1(long PlayerId)
+		{
+			this.PlayerId = PlayerId;
+		}
+		
+		public long PlayerId {get;set;}
+		
+		/// <summary>
+		/// Code 861 identifies this message on the wire and must match what the peer expects for
+		/// this layout.
+		/// </summary>
+		public override short Type {
+			get { return 861; }
+		}
+
+		public override string TypeName { 
+			get { return "CG_CLAIM_SPECIAL_ACTIVITY1"; }
+		}
+		
+		/// <summary>
+		/// No nested local types exist for this message, so every request throws an
+		/// ArgumentException naming the type.
+		/// </summary>
+		protected override AbstractMacro NewLocal(short type)
+		{
+			throw new System.ArgumentException("local " + type + "'s class does not exist");
+		}
+		
+		/// <summary>
+		/// The body is only the 8-byte player id; which activity is meant comes from the type code
+		/// alone.
+		/// </summary>
+		public override void WriteImpl(Rudp.RudpBuffer buffer)
+		{
+			MessageUtil.WriteInt64(buffer, PlayerId);
+		}
+		
+		public override void ReadImpl(Rudp.RudpBuffer buffer)
+		{
+			PlayerId = MessageUtil.ReadInt64(buffer);
+		}
+		
+		public override bool Equals(object obj)
+		{
+			CgClaimSpecialActivity1 temp = obj as CgClaimSpecialActivity1;
+			if (temp == null) return false;
+			
+			bool isEqual = new EqualsBuilder().IsEquals;
+			
+			return isEqual;
+		}
+		
+		public override int GetHashCode()
+		{
+			return new HashCodeBuilder().HashCode;
+		}
+		
+		public override string ToString()
+		{
+			var sb = new StringBuilder();
+			sb.Append("CgClaimSpecialActivity1 [");
+			sb.Append("PlayerId = ");
+			sb.Append(PlayerId);
+			sb.Append("]");
+			return sb.ToString();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using LeLocalization;
+using Message;
+
+[AddComponentMenu("UI/Panels/PanelPlayerInformationBar")]
+class PanelPlayerInformationBar : PanelBase 
+{
+    public ItemImage itemImage;
+    public ItemProgressBar expBar;
+    public ItemProgressBar fameBar;
+}
