@@ -82,6 +82,13 @@ namespace UnityEngine
 				if (ok && (!rootOnly || t == null))
 					return go;
 			}
+			// under an active placeholder, the rest of the path is made on demand
+			for (int k = parts.Length - 1; k >= 1; k--)
+			{
+				GameObject head = FindByPath((rootOnly ? "/" : "") + string.Join("/", parts, 0, k));
+				if (head != null)
+					return head.m_IsPlaceholder ? head.m_Transform.Find(string.Join("/", parts, k, parts.Length - k)).m_GameObject : null;
+			}
 			return null;
 		}
 
@@ -401,17 +408,21 @@ namespace UnityEngine
 			if (s_Methods.TryGetValue((type, name), out MethodInfo[] found))
 				return found;
 			List<MethodInfo> list = new List<MethodInfo>();
+			// most derived first; a base method hidden or overridden by one of the same parameters is left out
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-			{
 				foreach (MethodInfo m in t.GetMethods(InstanceAll))
-					if (m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters)
+					if (m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters
+						&& !list.Exists(o => SameParameters(o, m)))
 						list.Add(m);
-				if (list.Count > 0)
-					break;
-			}
 			found = list.ToArray();
 			s_Methods[(type, name)] = found;
 			return found;
+		}
+
+		static bool SameParameters(MethodInfo a, MethodInfo b)
+		{
+			ParameterInfo[] pa = a.GetParameters(), pb = b.GetParameters();
+			return pa.Length == pb.Length && (pa.Length == 0 || pa[0].ParameterType == pb[0].ParameterType);
 		}
 
 		static Action ResolveLoop(MonoBehaviour mb, string name)
@@ -464,7 +475,7 @@ namespace UnityEngine
 
 		internal static bool SendMessage(GameObject go, string name, object value)
 		{
-			if (go.m_Destroyed)
+			if (go.m_Destroyed || !go.m_IsAsset && !go.activeInHierarchy)
 				return false;
 			bool any = false;
 			foreach (Component c in go.m_Components.ToArray())
