@@ -308,22 +308,21 @@ namespace UnityEngine
 				foreach (FieldInfo f in SerializedFields(c.GetType()))
 				{
 					Type ft = f.FieldType;
-					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+					if (ft.IsArray && ft.GetArrayRank() == 1 && IsPlaceholderFieldType(ft.GetElementType()))
+					{
+						// an empty array of objects gets a few placeholder elements: name0, name1, ...
+						Array a = f.GetValue(c) as Array;
+						if (a != null && a.Length > 0)
+							continue;
+						a = Array.CreateInstance(ft.GetElementType(), PlaceholderArrayLength);
+						for (int i = 0; i < a.Length; i++)
+							a.SetValue(PlaceholderFieldValue(go, f.Name + i, ft.GetElementType()), i);
+						f.SetValue(c, a);
 						continue;
-					if (!Object.IsNull(f.GetValue(c) as Object))
+					}
+					if (!IsPlaceholderFieldType(ft) || !Object.IsNull(f.GetValue(c) as Object))
 						continue;
-					if (ft != typeof(GameObject) && ft != typeof(Transform) && !CanCreate(ft))
-						continue;
-					GameObject child = null;
-					foreach (Transform t in go.m_Transform.m_Children)
-						if (t.m_GameObject.name == f.Name)
-						{
-							child = t.m_GameObject;
-							break;
-						}
-					if (child == null)
-						child = CreatePlaceholderChild(go, f.Name);
-					object v = ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.m_Transform : (object)child.GetComponent(ft);
+					object v = PlaceholderFieldValue(go, f.Name, ft);
 					if (v != null)
 						f.SetValue(c, v);
 				}
@@ -332,6 +331,27 @@ namespace UnityEngine
 			{
 				s_FillDepth--;
 			}
+		}
+
+		const int PlaceholderArrayLength = 4;
+
+		static bool IsPlaceholderFieldType(Type ft)
+		{
+			return ft == typeof(GameObject) || ft == typeof(Transform) || CanCreate(ft);
+		}
+
+		static object PlaceholderFieldValue(GameObject go, string name, Type ft)
+		{
+			GameObject child = null;
+			foreach (Transform t in go.m_Transform.m_Children)
+				if (t.m_GameObject.name == name)
+				{
+					child = t.m_GameObject;
+					break;
+				}
+			if (child == null)
+				child = CreatePlaceholderChild(go, name);
+			return ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.m_Transform : (object)child.GetComponent(ft);
 		}
 
 		// ---------- activation ----------
