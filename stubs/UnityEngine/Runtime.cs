@@ -144,12 +144,14 @@ namespace UnityEngine
 			return Scene.pendingLevelOp;
 		}
 
+		/// <summary>OnApplicationQuit goes to every active object at the end of the frame; the host then stops.</summary>
 		public static void Quit()
 		{
 			if (s_QuitRequested)
 				return;
 			s_QuitRequested = true;
-			Scene.Broadcast("OnApplicationQuit", null);
+			if (!Scene.inFrame)
+				Scene.Broadcast("OnApplicationQuit", null);
 		}
 
 		/// <summary>Opens nothing: the URL is only logged.</summary>

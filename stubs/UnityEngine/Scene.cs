@@ -928,7 +928,25 @@ namespace UnityEngine
 			}
 		}
 
+		internal static bool inFrame;
+
 		internal static void Step(float dt)
+		{
+			bool quitting = Application.s_QuitRequested;
+			inFrame = true;
+			try
+			{
+				Frame(dt);
+			}
+			finally
+			{
+				inFrame = false;
+			}
+			if (!quitting && Application.s_QuitRequested)
+				Broadcast("OnApplicationQuit", null);
+		}
+
+		static void Frame(float dt)
 		{
 			Time.Advance(dt);
 			RunStarts();
@@ -957,7 +975,14 @@ namespace UnityEngine
 			Compact();
 			Application.s_LoadedLevelName = name;
 			Time.LevelLoaded();
-			Engine.SceneBuilder?.Invoke(name);
+			try
+			{
+				Engine.SceneBuilder?.Invoke(name);
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+			}
 			if (op != null)
 			{
 				op.isDone = true;
