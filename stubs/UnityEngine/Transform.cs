@@ -173,6 +173,7 @@ namespace UnityEngine
 		}
 
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
+		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
 
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
