@@ -119,8 +119,10 @@ namespace UnityEngine
 		{
 			if (s_TypeCache.TryGetValue(name, out Type found))
 				return found;
-			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly asm in AllAssemblies())
 			{
+				if (asm != typeof(Object).Assembly && !Array.Exists(asm.GetReferencedAssemblies(), r => r.Name == "UnityEngine"))
+					continue;
 				Type[] types;
 				try { types = asm.GetTypes(); }
 				catch (ReflectionTypeLoadException e) { types = e.Types; }
@@ -131,7 +133,32 @@ namespace UnityEngine
 						return t;
 					}
 			}
+			s_TypeCache[name] = null;
 			return null;
+		}
+
+		static bool s_ReferencesLoaded;
+
+		/// <summary>The loaded assemblies, after loading every assembly they reference (a script class may not be touched yet).</summary>
+		static Assembly[] AllAssemblies()
+		{
+			if (!s_ReferencesLoaded)
+			{
+				s_ReferencesLoaded = true;
+				HashSet<string> seen = new HashSet<string>();
+				Queue<Assembly> queue = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+				while (queue.Count > 0)
+				{
+					Assembly a = queue.Dequeue();
+					if (!seen.Add(a.FullName))
+						continue;
+					foreach (AssemblyName r in a.GetReferencedAssemblies())
+						if (!seen.Contains(r.FullName))
+							try { queue.Enqueue(Assembly.Load(r)); }
+							catch (Exception) { }
+				}
+			}
+			return AppDomain.CurrentDomain.GetAssemblies();
 		}
 
 		internal static bool CanCreate(Type type)
