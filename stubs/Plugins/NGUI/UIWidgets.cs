@@ -64,6 +64,12 @@ public class UISlider : MonoBehaviour
 
 	float mValue = 1f;
 
+	void Awake()
+	{
+		// A slider standing for missing art finds (makes) its bar by name.
+		if (foreground == null) foreground = transform.Find("Foreground");
+	}
+
 	/// <summary>0 to 1, snapped to numberOfSteps when that is above 1.</summary>
 	public float sliderValue
 	{
