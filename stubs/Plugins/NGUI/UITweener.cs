@@ -230,19 +230,13 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	UIWidget mWidget;
+	Color mColor = Color.white;
 
+	/// <summary>The colour of the widget on this object (kept here when it has none).</summary>
 	public Color color
 	{
-		get { return Widget().color; }
-		set { Widget().color = value; }
-	}
-
-	UIWidget Widget()
-	{
-		if (mWidget == null) mWidget = GetComponent<UIWidget>();
-		if (mWidget == null) mWidget = gameObject.AddComponent<UIWidget>();
-		return mWidget;
+		get { UIWidget w = GetComponent<UIWidget>(); return w != null ? w.color : mColor; }
+		set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.color = value; mColor = value; }
 	}
 
 	protected override void OnUpdate(float factor, bool isFinished)
