@@ -1,9 +1,13 @@
 // MiniJSON stand-in: Json.Deserialize/Serialize, handing on to System.Text.Json.
 using System.Collections.Generic;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 public static class Json
 {
+	// Written as MiniJSON writes it: non-ASCII text stays as it is.
+	static readonly JsonSerializerOptions sWriteOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
 	/// <summary>Objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, whole numbers long, other numbers double; null when the text is not JSON.</summary>
 	public static object Deserialize(string json)
 	{
@@ -44,6 +48,6 @@ public static class Json
 	/// <summary>Dictionaries, lists, strings, numbers and bools as JSON text.</summary>
 	public static string Serialize(object obj)
 	{
-		return obj == null ? "null" : JsonSerializer.Serialize(obj, obj.GetType());
+		return obj == null ? "null" : JsonSerializer.Serialize(obj, obj.GetType(), sWriteOptions);
 	}
 }
