@@ -4,7 +4,6 @@ using UnityEngine;
 using Message;
 using Record;
 using GameCore;
-using ProtobufMsg;
 
 public class MapDataCollection 
 {

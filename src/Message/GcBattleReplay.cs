@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Rudp;
-using Rudp.Core;
 
 namespace Message
 {

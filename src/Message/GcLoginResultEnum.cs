@@ -1,6 +1,5 @@
 using UnityEngine;
 using Rudp;
-using Record;
 using Message;
 
 namespace Message

@@ -18,6 +18,8 @@ namespace Message {
 
     public int CurrentTitle { get; set; }
 
+    public const short MsgType = 179;
+
     public override short Type {
         get { return 179; }
     }

@@ -17,6 +17,8 @@ public class GcTitleInfo : AbstractNetMessage {
 	public int CurrentTitle { get; set; }
 	public int[] TitleList { get; set; }
 
+	public const short MsgType = 177;
+
 	public override short Type { get { return 177; } }
 
 	public override string TypeName { get { return "GC_TITLE_INFO"; } }

@@ -1,6 +1,5 @@
 using System;
 using Rudp;
-using Renderer;
 using UnityEngine;
 
 namespace Message

@@ -270,6 +270,12 @@ public sealed class MessageType
 		//BUFF
 		public const short GC_ALL_BUFF_LIST                         = 1001;     
         public const short GC_BUFF_UPDATED_LIST                     = 1002;
+
+        // Other names the callers use for codes above.
+        public const short CG_ATTACK_TARGET_BY_ID = CG_MARCH_ATTACK_TARGET_BY_ID;
+        public const short GC_ATTACK_TARGET = GC_ATTACK_TARGET_INFO;
+        public const short GC_REFRESH_BATTLE_REPORT_LOGS = GC_REFRESH_BATTLE_REPORT_LOG;
+        public const short CG_RECORD_HEROINFO = CG_RECORD_HERO_INFO;
         
 };
 }

@@ -9,6 +9,11 @@ namespace Message
     /// </summary>
     internal sealed class MessageUtil
     {
+        /// <summary>
+        /// The count written for a null array.
+        /// </summary>
+        internal const int NEG_INT_ONE = -1;
+
         #region write
 
         internal static void WriteBool (RudpBuffer buffer, bool value)

@@ -1,6 +1,5 @@
 using Message;
 using System.IO;
-using ShareData;
 using UnityEngine;
 
 namespace Record

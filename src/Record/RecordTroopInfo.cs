@@ -1,5 +1,4 @@
 using Message;
-using ShareData;
 using UnityEngine;
 
 namespace Record

@@ -1,6 +1,5 @@
 using Message;
 using System.Collections.Generic;
-using ShareData;
 using UnityEngine;
 
 namespace Record

@@ -1,8 +1,5 @@
-using ZLib;
 using Message;
-using Renderer;
 using UnityEngine;
-using MelnoRel.Exceptions;
 
 namespace Record
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Sockets;
 using System.Text;
-using ICSharpCode.SharpZipLib.Zip.Compression;
 
 
 namespace Rudp
