@@ -1,6 +1,6 @@
 using System.IO;
 using Message;
-using MsgCenter;
+using static MsgCenter;
 using Record;
 
 /// <summary>

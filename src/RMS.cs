@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using PrefabFile = WelmeRa.PlayerPrefabEx.PrefabFile;
+using static WelmeRa.PlayerPrefabEx;
 using UnityEngine;
 
 /// <summary>

@@ -91,11 +91,11 @@ public class RecordIntValue  : RecordBase
 		RecordHelper.WriteInt(stream, GetLocalRmsDatLen());
 
 
-		RecordHelper.WriteByte(stream, (sbyte)FieldId.version);
+		RecordHelper.WriteByte(stream, (byte)FieldId.version);
 		RecordHelper.WriteInt(stream, 2);
 		RecordHelper.WriteShort(stream, version);
 
-		RecordHelper.WriteByte(stream, (sbyte)FieldId.value);
+		RecordHelper.WriteByte(stream, (byte)FieldId.value);
 		RecordHelper.WriteInt(stream, 4);
 		RecordHelper.WriteInt32(stream, value);
 		
@@ -107,7 +107,7 @@ public class RecordIntValue  : RecordBase
 		int readLen = 0;
  		while (readLen < dataLen)
 		{
-			sbyte fieldId = RecordHelper.ReadByte(stream);
+			sbyte fieldId = (sbyte)RecordHelper.ReadByte(stream);
 			readLen += 1;
 			
 			int datalen = RecordHelper.ReadInt(stream);
