@@ -11,7 +11,7 @@ public class BlackShadowConfig : MonoBehaviour {
         if (shadowObj == null)
             return;
 
-        if (ConfigManager.Instance.QualitySetting == ConfigManager.Quality.HIGH)
+        if (ConfigManager.Instance.QualitySetting == ConfigManager.QualityLevel.High)
             shadowObj.SetActive(true);
         else
         {

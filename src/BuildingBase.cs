@@ -605,7 +605,7 @@ internal abstract class BuildingBase : ActorBase, IActorMove
         //build light
 
 
-        if (ConfigManager.Instance.NowScene != ConfigManager.DisplayScene.Day)
+        if (ConfigManager.Instance.NowScene != ConfigManager.TimeScene.Day)
         {
             if (_buildingType == 8 || _buildingType == 6 || _buildingType == 7
                 || _buildingType == 10 || _buildingType == 1)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CommonUtils;
 using WelmeRa;
 using UnityEngine;
 
@@ -342,7 +341,8 @@ public class ConfigManager : MonoBehaviour
         Official,
         Luffy,
         DevTest,
-        Test
+        Test,
+        CAOBAO
     }
 
     static ConfigManager instance = null;

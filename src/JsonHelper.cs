@@ -300,6 +300,7 @@ internal class ServerUrlHelp
     public enum EnumResultError
     {
         NOERROR = 0,
+        OK = NOERROR,
         NETWORK_FAILED = 1,
         NOTFIND_404 = 2,
         UNKNOW_ERROR,

@@ -100,6 +100,39 @@ namespace Message
 			return cg_record;
 		}
 
+		/// <summary>
+		/// Int and string values travel inside other records and troop info inside the troop
+		/// records, so none of them sends a message of its own.
+		/// </summary>
+		public AbstractNetMessage OnSendChangedMessage_RecordIntValue(RecordBase record)
+		{
+			return null;
+		}
+
+		public AbstractNetMessage OnSendChangedMessage_RecordStringValue(RecordBase record)
+		{
+			return null;
+		}
+
+		public AbstractNetMessage OnSendChangedMessage_RecordTroopInfo(RecordBase record)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// Troops in production and trained troops go to the server as one snapshot of all
+		/// barracks and camps (CreateAndFillFinishTrainMessage), not record by record.
+		/// </summary>
+		public AbstractNetMessage OnSendChangedMessage_RecordTroopProducing(RecordBase record)
+		{
+			return null;
+		}
+
+		public AbstractNetMessage OnSendChangedMessage_RecordTroopProduced(RecordBase record)
+		{
+			return null;
+		}
+
 		public AbstractNetMessage OnSendChangedMessage_RecordTroopTechnology(RecordBase record)
 		{
 			Debug.LogError("should never goes here");
