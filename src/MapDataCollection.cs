@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Message;
 using Record;
-using GameCore;
 
 public class MapDataCollection 
 {
