@@ -82,7 +82,7 @@ public class LePlatform
         protected override void ReadReply(IDictionary reply)
         {
             HasUnBindAccount = ReadBool(reply, "hasUnbindAccount");
-            UnbindPGID = ReadLong(reply, "unbindPgid");
+            UnbindPGID = ReadLong(reply, "pgid");
             HasBindedAccountToRestore = ReadBool(reply, "hasBindedAccountToRestore");
         }
     }
