@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using AutoGenerate.DbClass;
-using JetBrains.Annotations;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using ICSharpCode.SharpZipLib.GZip;

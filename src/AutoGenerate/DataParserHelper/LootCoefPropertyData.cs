@@ -1,6 +1,5 @@
 using AutoGenerate.DbClass;
 using AutoGenerate.Data;
-using DataCommon;
 using System.Collections.Generic;
 using System.IO;
 
