@@ -123,19 +123,19 @@ class HeroInfo
         {
             return false;
         }
-        if (info.EquipType == (int)AutoGenerate.Type.EquipType.shield_swordman)
+        if (info.EquipType == (int)AutoGenerate.Type.EquipType.SwordmanOnlyType)
         {
             return HeroName == (int)AutoGenerate.Type.HeroName.Swordman;
         }
-        if (info.EquipType == (int)AutoGenerate.Type.EquipType.shield_ninja)
+        if (info.EquipType == (int)AutoGenerate.Type.EquipType.NinjaOnlyType)
         {
             return HeroName == (int)AutoGenerate.Type.HeroName.Ninja;
         }
-        if (info.EquipType == (int)AutoGenerate.Type.EquipType.shield_mage)
+        if (info.EquipType == (int)AutoGenerate.Type.EquipType.MageOnlyType)
         {
             return HeroName == (int)AutoGenerate.Type.HeroName.Mage;
         }
-        if (info.EquipType == (int)AutoGenerate.Type.EquipType.shield_priest)
+        if (info.EquipType == (int)AutoGenerate.Type.EquipType.PriestOnlyType)
         {
             return HeroName == (int)AutoGenerate.Type.HeroName.Priest;
         }

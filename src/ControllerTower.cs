@@ -1,4 +1,4 @@
-using AutoGenerate;
+using Type = AutoGenerate.Type;
 using UnityEngine;
 /// <summary>
 /// 建筑物控制器：防御塔

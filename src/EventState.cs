@@ -428,7 +428,7 @@ public class EventState {
 	
 	public AutoGenerate.Type.ArrowType TipArrowType = AutoGenerate.Type.ArrowType.none;
 	
-	public AutoGenerate.Type.AnchorPoint ArrowPostion = AutoGenerate.Type.AnchorPoint.TopLeft;
+	public AutoGenerate.Type.AnchorPoint ArrowPostion = AutoGenerate.Type.AnchorPoint.LeftTop;
 	
 	//新手引導，是否顯示目標物
 	bool IsShowTargetAim = true;

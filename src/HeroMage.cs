@@ -1,5 +1,6 @@
 using UnityEngine;
-using AutoGenerate;
+using Type = AutoGenerate.Type;
+using Data = AutoGenerate.Data;
 
 /// <summary>
 /// Mage hero. Its stats come from the level-keyed mage table, and its two skills are frost (index

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Message;
 using UnityEngine;
-using AutoGenerate;
+using Type = AutoGenerate.Type;
 using AutoGenerate.Data;
 /// <summary>
 /// Confirm/cancel menu that follows the selected building and also shows tutorial arrows.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AutoGenerate;
+using Type = AutoGenerate.Type;
 
 public class OperationAction : ActionBase
 {

@@ -307,7 +307,7 @@ class ViewInterface : ViewBase
         if (viewStore != null)
         {
             // Opens the building store at the resource worker entry.
-            viewStore.SetBuildSort(AutoGenerate.Type.BuildingSort.Resource, (int)AutoGenerate.Type.ResourceBuildingSubEntry.ResourceBuildingSubEntry_Worker);
+            viewStore.SetBuildSort(AutoGenerate.Type.BuildingSort.Resource, (int)AutoGenerate.Type.BuildingType.WorkerShack);
         }
 	}
 

@@ -1,10 +1,11 @@
 namespace AutoGenerate.Type
 {
 	/// <summary>
-	/// Neither member is 0, so an unset field holds no listed arrow.
+	/// An unset field holds none (0).
 	/// </summary>
 	public enum ArrowType
 	{
+		none = 0,
 		Arrow1 = 1,
 		ScreenArrow1 = 2,
 	}

@@ -28,5 +28,8 @@ namespace AutoGenerate.Type
 		HeavyTrap = 20,
 		WorkerShack = 21,
 		LuckyHouse = 22,
+		Fence = 23,
+		Gold = 24,
+		BessingWall = 25,
 	}
 }

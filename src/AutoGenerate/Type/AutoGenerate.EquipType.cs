@@ -18,5 +18,6 @@ namespace AutoGenerate.Type
 		MageOnlyType = 10,
 		NinjaOnlyType = 11,
 		AddLifeDpsBuffBoth = 12,
+		basic = 13,
 	}
 }

@@ -1,7 +1,7 @@
 namespace AutoGenerate.Type
 {
 	/// <summary>
-	/// The values run from 1 to 5. 0 matches no obstacle.
+	/// The values run from 1 to 8. 0 matches no obstacle.
 	/// </summary>
 	public enum ObstacleType
 	{
@@ -10,5 +10,8 @@ namespace AutoGenerate.Type
 		Pine = 3,
 		Rock = 4,
 		Stone = 5,
+		Wall = 6,
+		LargeStone = 7,
+		BigStone = 8,
 	}
 }
