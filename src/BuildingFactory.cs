@@ -253,6 +253,11 @@ class BuildingFactory
                 // The table value is overwritten here, so the limit for this type is always 0.
                 result = 0;
                 break;    
+            case BuildingType.Fence:
+            case BuildingType.Gold:
+            case BuildingType.BessingWall:
+                // No main-building level allows these types.
+                break;
             default:
                 throw new System.ArgumentOutOfRangeException(type.ToString());
         }
