@@ -4,7 +4,6 @@ using System;
 using UnityEngine;
 using CodeStage.AntiCheat.Storage;
 using AutoGenerate.Type;
-using AutoGenerate.Template;
 
 //========================================
 // 系统信息管理,战报日志等
