@@ -462,3 +462,30 @@ class ItemHeroEquipSlotData : ItemDataBase
     public string icon;
     public ItemButton.OnButtonIdxPressedDelegate delSel;
 }
+
+/// <summary>
+/// A title the player may wear; Id 0 is "no title". OnClickFunc gets the Id.
+/// </summary>
+class ItemPlayerTitleData : ItemDataBase
+{
+    public int Id;
+    public string Title;
+    public bool Selected;
+    public ItemButton.OnButtonIdxPressedDelegate OnClickFunc;
+}
+
+/// <summary>
+/// One reward of a quest or notice: the amount (or a name) beside its icon. A red count marks a
+/// reward that cannot be taken, e.g. because the storage is full.
+/// </summary>
+class ItemQuestRewardData : ItemDataBase
+{
+    public string Count;
+    public string Icon;
+    public bool IsCountRed;
+
+    public void MakeCountRed()
+    {
+        IsCountRed = true;
+    }
+}
