@@ -369,7 +369,7 @@ internal class MessageBoxManager
     /// Bypasses the queue and replaces _curRunMsgBox without closing the previous box. Queued
     /// requests wait until this box goes inactive.
     /// </summary>
-    public void OpenMessageBoxCost(string tile, string msg, string subMsg, string subIcon, ItemButton.OnButtonIdxPressedDelegate del, int delParam, MessageBoxCost.OnRefreshMsgContentDelegate refreshDel)
+    public void OpenMessageBoxCost(string tile, string msg, string subMsg, string subIcon, ItemButton.OnButtonIdxPressedDelegate del, int delParam, MessageBoxCost.OnRefreshMsgContentDelegate refreshDel = null)
     {
         MessageBoxCost messageBoxCost = Instance.GetMessageBox(MessageBoxType.Cost) as MessageBoxCost;
         messageBoxCost.Open(tile, msg, subMsg, subIcon, del, delParam, refreshDel);
