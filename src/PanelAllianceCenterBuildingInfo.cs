@@ -1,0 +1,29 @@
+using UnityEngine;
+
+/// <summary>
+/// Information panel of the clan castle: the player's clan, how many donated troops it holds out
+/// of its capacity, and those troops.
+/// </summary>
+[AddComponentMenu("UI/Panels/PanelAllianceCenterBuildingInfo")]
+class PanelAllianceCenterBuildingInfo : PanelBuildingInfoBase
+{
+    public UILabel clanName;
+
+    public UILabel donateCount;
+
+    public PanelTroopDonatedSlotList troopList;
+
+    public override void RefreshData(BuildingBase building)
+    {
+        base.RefreshData(building);
+        var center = building as BuildingAllianceCenter;
+        if (center == null)
+        {
+            return;
+        }
+        ClanManager clan = Level.Instance.PlayerRole.ClanManager;
+        clanName.text = clan.HasClan() ? clan.ClanName : Localization.instance.Get("ALLIANCE_NONE");
+        donateCount.text = center.CurrentDonateCount + "/" + center.GetMaxDonateCount();
+        troopList.RefreshItemsByData();
+    }
+}
