@@ -1,7 +1,6 @@
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using Message;
-using NsAstrology;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using AutoGenerate.Type;
 using Message;
-using NsAstrology;
 using UnityEngine;
 
 [AddComponentMenu("UI/Items/ItemClanDonateTroopBtn")]

@@ -1,5 +1,4 @@
 using Message;
-using NsAstrology;
 using UnityEngine;
 
 [AddComponentMenu("UI/Items/ItemClanInfo")]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Message = ClientServiceAmazon.Message;
 
 /// <summary>
 /// Row of the clan ranking list; shows rank, fame, member count and the change since the previous

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using AutoGenerate.Type;
-using Config;
 using Message;
 using UnityEngine;
 

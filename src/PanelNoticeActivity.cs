@@ -1,8 +1,5 @@
 using System;
 using System.Collections;
-using DataTable;
-using DragonBones;
-using GameResource;
 using Message;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Collections;
-using GameResource;
 using UnityEngine;
 
 /// <summary>

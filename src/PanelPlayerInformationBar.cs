@@ -1,5 +1,4 @@
 using UnityEngine;
-using LeLocalization;
 using Message;
 
 [AddComponentMenu("UI/Panels/PanelPlayerInformationBar")]

@@ -1,4 +1,4 @@
-using LeLocalization;
+using static LeLocalization;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Message = ClientServiceAmazon.Message;
 
 /// <summary>
 /// Activity ranking tab; lists event rankings and owns the player popup menu while shown.

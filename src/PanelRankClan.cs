@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ClientServiceAmazon;
-using Message = ClientServiceAmazon.Message;
 
 /// <summary>
 /// Clan ranking tab; shows a "no clan" label when the ranking list is empty.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Message = ClientServiceAmazon.Message;
 
 /// <summary>
 /// Player ranking tab; lists top players and opens the shared popup menu for a tapped row.

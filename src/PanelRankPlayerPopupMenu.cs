@@ -3,8 +3,7 @@ using System;
 
 using UnityEngine;
 
-using ClientServiceAmazon;
-using ClientServiceAmazon.Message;
+using Message;
 
 /// <summary>
 /// Shared popup menu for ranking and clan lists; one instance serves all tabs and tracks which

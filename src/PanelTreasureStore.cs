@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using AutoGenerate.Data;
-using Engine.Utility;
 using UnityEngine;
 
 [AddComponentMenu("UI/Panels/PanelTreasureStore")]

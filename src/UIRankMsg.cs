@@ -2,7 +2,7 @@
 /// A message routed on the UIRank internal channel of the GUI center. msgBody is a rankings macro
 /// (player, clan or activity) or a PopupMenu describing the row that was tapped.
 /// </summary>
-public class UIRankMsg : MsgInternal
+class UIRankMsg : MsgInternal
 {
     /// <summary>
     /// The row a popup menu belongs to: PlayerData is that row's rankings macro and PositionY its

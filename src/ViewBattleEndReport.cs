@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using AutoGenerate.Type;
-using Attack;
-using MilitaryAttribute;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using AutoGenerate.Type;
 using UnityEngine;
-using Localization = DataTable.Localization;
 
 /// <summary>
 /// building information of interface-level management of

@@ -1,6 +1,4 @@
 using AutoGenerate;
-using LuaInterface;
-using MilitaryAttribute;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using MilitaryAttribute;
 using UnityEngine;
 
 [AddComponentMenu("UI/Views/ViewClanEditor")]

@@ -1,4 +1,3 @@
-using Attack;
 
 
 internal class ViewClanRebuild : ViewBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using cn.sharesdk.unity3d;
 using System.Globalization;
 using System.Linq;
 

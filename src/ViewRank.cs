@@ -1,5 +1,4 @@
 using System;
-using DataTable;
 using UnityEngine;
 
 /// <summary>

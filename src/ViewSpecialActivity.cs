@@ -1,5 +1,5 @@
 using UnityEngine;
-using LeLocalization;
+using static LeLocalization;
 using AutoGenerate.Type;
 
 /// <summary>

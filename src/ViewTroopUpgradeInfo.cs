@@ -1,5 +1,4 @@
 using UnityEngine;
-using NLevelViews;
 using NDataType = AutoGenerate.Type;
 using Message;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NLevelViews;
 using NGuiExternal;
 
 [AddComponentMenu("UI/Views/ViewVipDetail")]
