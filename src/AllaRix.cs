@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Localization table whose array holds one component per LocalizationType value below Count.
 /// </summary>
-public class AllaRix : MonoBehaviour
+public class LeLocalization : MonoBehaviour
 {
     public enum LocalizationType
     {
@@ -18,24 +18,24 @@ public class AllaRix : MonoBehaviour
 
     public LocalizationType LocalType;
     private static GameObject _object;
-    private static AllaRix _mInstance;
+    private static LeLocalization _mInstance;
 
     private string _mLanguage;
     private Dictionary<string, string> _mDictionary = new Dictionary<string, string>();
 
-    private static AllaRix[] _instance = null;
-    public static AllaRix Dynamic
+    private static LeLocalization[] _instance = null;
+    public static LeLocalization Dynamic
     {
         get
         {
             // Each access pushes the configured language, which reloads only when the value
             // changes.
-            AllaRix.Instance[0].CurrentLanguage = ConfigManager.Instance.languages;
-            return AllaRix.Instance[0];
+            LeLocalization.Instance[0].CurrentLanguage = ConfigManager.Instance.languages;
+            return LeLocalization.Instance[0];
         }
     }
 
-    public static AllaRix[] Instance
+    public static LeLocalization[] Instance
     {
         get
         {
@@ -43,10 +43,10 @@ public class AllaRix : MonoBehaviour
             {
                 GameObject go = new GameObject("__AllaRix");
                 // Size 1 matches Count, so index i also serves as the LocalizationType.
-                _instance = new AllaRix[1];
+                _instance = new LeLocalization[1];
                 for (int i = 0; i < _instance.Length; i++)
                 {
-                    _instance[i] = go.AddComponent<AllaRix>();
+                    _instance[i] = go.AddComponent<LeLocalization>();
                     _instance[i].LocalType = (LocalizationType)i;
                 }
             }

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using Message;
 using System;
 using UnityEngine;
-using CodeStage.AntiCheat.Storage;
 using AutoGenerate.Type;
-using AutoGenerate.Template;
 
 //========================================
 // 系统信息管理,战报日志等

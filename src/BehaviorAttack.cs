@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AutoGenerate.Type;
 using SolroVel;
 using MelnoRel.Replays;
-using MsgCenter;
 using UnityEngine;
 
 internal class BehaviorAttack : BehaviorBase

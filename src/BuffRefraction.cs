@@ -1,6 +1,5 @@
 using AutoGenerate;
 using AutoGenerate.Data;
-using AutoGenerate.Manager.Type;
 using AutoGenerate.Type;
 using SolroVel;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Message.Response;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using AutoGenerate.Type;
 using SolroVel;
 using MelnoRel;
 using MelnoRel.Replays;
-using MsgPattern;
 
 using UnityEngine;
 

@@ -158,7 +158,7 @@ internal class BuildingGoldStorage : BuildingBase
 
     public override void SetAnimationState(BuidingAnimationState state)
     {
-        if (state == BuidingAnimationState.Initial)
+        if (state == BuidingAnimationState.Idle)
         {
             // Fill ratio picks the sprite state: under 0.2 idle, 0.2-0.45 quarter, up to 0.7 half,
             // 0.7-0.9 three quarter, above full; zero capacity shows idle.

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using AutoGenerate.Data;
-using AutoGenerate.LogicData;
 using Record;
 using AutoGenerate.Type;
 

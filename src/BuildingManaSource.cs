@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using AutoGenerate.Data;
-using AutoGenerate.LogicData;
 using Record;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using AutoGenerate.Data;
-using AutoGenerate.LogicData;
 using Record;
 
 /// <summary>

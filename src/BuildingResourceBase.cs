@@ -2,7 +2,6 @@ using UnityEngine;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
 using Message;
-using MsgCenter;
 
 /// <summary>
 /// Base for resource buildings. Subclasses decide when the collect button shows, whether everything

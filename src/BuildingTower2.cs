@@ -1,5 +1,4 @@
 using UnityEngine;
-using AutoGenerate.Config;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Client.Data;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using SolroVel;

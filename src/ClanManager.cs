@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Message;
-using Achievement;
-using LostGoods;
 
 public class ClanManager
 {

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using AutoGenerate;
 using AutoGenerate.Data;
-using AutoGenerate.Manager.Type;
 using Object = UnityEngine.Object;
 using AutoGenerate.Type;
 

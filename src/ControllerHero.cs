@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SolroVel;
-using Unit;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Message;
-using NLevelViews;
 
 public class DebugCheatUi : MonoBehaviour
 {

@@ -1,15 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-public enum DebugFilter
-{
-    none = 0,
-    /// <summary>
-    /// Bitwise complement of none, so every bit is set.
-    /// </summary>
-    all = ~none,
-}
-
 public class DebugLog
 {
     private static readonly HashSet<DebugFilter> _logFilter = new HashSet<DebugFilter>(); 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Message;
-using Event;
 using System;
 using AutoGenerate.Type;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoBuf;
-using ProtoBuf.Meta;
 using AutoGenerate.Type;
 
 class HeroNinjia : HeroBase

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Message;
-using MsgCenter;
 using UnityEngine;
-using Util;
 
 /// <summary>
 /// Holds the character's bag (items kept) and pending loot grouped by where it came from; pending

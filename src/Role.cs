@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using GameUtility;
 using SolroVel.Agent;
 using Message;
-using Msg;
 using Record;
 using Action = System.Action;
 

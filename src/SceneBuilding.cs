@@ -3,9 +3,6 @@ using Record;
 using SolroVel;
 using UnityEngine;
 using Message;
-using Message.ClientMessage;
-using MessageBoxDefine;
-using UIDEFINE;
 
 class SceneBuilding : SceneBase
 {

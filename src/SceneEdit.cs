@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using EControllerType = LeGameLogic.ControllerSetup.EControllerType;
-using LeLocalization;
 using AutoGenerate.Type;
 using SolroVel;
 

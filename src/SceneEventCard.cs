@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LeGameLogic.Code;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
 using SolroVel;
 using MelnoRel;
-using MelnoRel.Logger;
 
 /// <summary>
 /// 协议卡片玩法场景

@@ -1,16 +1,11 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LeGameLogic.Code;
-using DebugLog = MelnoRel.Logger.DebugLog;
-using LeShowDamage;
 using AutoGenerate.Data;
 using SolroVel;
 using MelnoRel;
 using MelnoRel.Replays;
 using Record;
-using Record.Cmd;
-using Msg;
 using Message;
 
 

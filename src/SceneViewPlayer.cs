@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Record;
 using MelnoRel;
-using LeGameLogic.Code;
 using SolroVel;
 using AutoGenerate.Type;
 

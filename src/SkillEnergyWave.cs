@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using SolroVel;
 using UnityEngine;
 using AutoGenerate;
-using LoomUtil;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 

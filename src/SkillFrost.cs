@@ -1,5 +1,4 @@
 using SolroVel;
-using LoomUtil;
 using UnityEngine;
 using AutoGenerate;
 using AutoGenerate.Type;

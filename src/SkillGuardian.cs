@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using SolroVel;
-using LoomUtil;
 using UnityEngine;
 using AutoGenerate;
 using AutoGenerate.Data;

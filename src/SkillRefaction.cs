@@ -1,7 +1,6 @@
 using AutoGenerate;
 using SolroVel;
 using UnityEngine;
-using LoomUtil;
 
 /// <summary>
 /// Shield skill entry: it removes itself on its first update, so its level values are only read

@@ -2,10 +2,7 @@ using System;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using System.Collections.Generic;
-using Utils;
-using Thread;
 using AutoGenerate.Data;
-using Intelligence;
 using AutoGenerate.Type;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections;
-using Common;
 
 /// <summary>
 /// Changes are queued and applied after the update pass, so skills can register or remove

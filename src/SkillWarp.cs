@@ -1,5 +1,4 @@
 using UnityEngine;
-using Effect;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 

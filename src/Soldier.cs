@@ -2,7 +2,6 @@ using System;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using UnityEngine;
-using Utils;
 
 /// <summary>
 /// Base troop: reads stats from the per-type settings table and the per-level tables, and keeps

@@ -1,6 +1,4 @@
 using Message;
-using TimerManager = CommonUtils.Timer.TimerManager;
-using GameTimer = CommonUtils.Timer.GameTimer;
 
 /// <summary>
 /// State of one time-limited claimable event pushed by the server.

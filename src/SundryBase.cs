@@ -5,7 +5,6 @@ using UnityEngine;
 using Message;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using Client.Data;
 
 /// <summary>
 /// A clearable obstacle. Removing it costs resources and takes a timed countdown, and it is

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using MelnoRel.PerformanceAnalyze;
 using MelnoRel;
-using MelnoRel.Logger;
 using Message;
 using UnityEngine;
 

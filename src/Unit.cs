@@ -5,8 +5,6 @@ using SolroVel.Agent;
 using AutoGenerate.Type;
 using MelnoRel.Replays;
 using SolroVel;
-using SolroVel.Env;
-using SolroVel.Math;
 
 class Unit : AnimationInterface
 {

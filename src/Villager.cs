@@ -1,9 +1,6 @@
 using UnityEngine;
-using Thread;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using Common;
-using Utils;
 
 /// <summary>
 /// An idle, patrolling unit; the patrol starts as soon as the controller is created.

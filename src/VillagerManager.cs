@@ -4,13 +4,9 @@ using System.Linq;
 using System.Threading;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using Common;
-using Intelligence;
 using SolroVel;
 using UnityEngine;
-using Profiling;
 using Random = UnityEngine.Random;
-using Utils;
 
 /// <summary>
 /// Hands villager targets out without repeats. Indices below _freeTargetCount are free; the ones

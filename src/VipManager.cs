@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using AutoGenerate.Data;
 using Message;
-using TimerManager = CommonUtils.Timer.TimerManager;
-using GameTimer = CommonUtils.Timer.GameTimer;
 
 /// <summary>
 /// Process-wide VIP state filled from the server's item info message.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using TalraLio;
+using static SolroVel.TalraLio;
 
 namespace SolroVel.Constructor
 {

@@ -3,15 +3,6 @@ using UnityEngine;
 namespace SolroVel.Detour
 {
     /// <summary>
-    /// Bit flags; a node is open, closed or neither.
-    /// </summary>
-    enum DtNodeFlags
-    {
-        DT_NODE_OPEN = 0x01,
-        DT_NODE_CLOSED = 0x02
-    }
-
-    /// <summary>
     /// Per-poly search state. pos is the edge-crossing point reached, cost is the path cost so far,
     /// and total is cost plus heuristic.
     /// </summary>

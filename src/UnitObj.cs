@@ -1,0 +1,54 @@
+using UnityEngine;
+
+/// <summary>
+/// Component on the plain parent object of a unit. Its transform is the unit's logic position;
+/// the sprite is a child of it. UnitManager steps every unit through UpdateObj and LateUpdateObj,
+/// and the controller (the AI) runs only while the component is enabled.
+/// </summary>
+class UnitObj : MonoBehaviour
+{
+    public Unit unit;
+    public ControllerBase controller;
+
+    public Vector3 Position
+    {
+        get { return transform.position; }
+        set { transform.position = value; }
+    }
+
+    public void EnableAI(bool enable)
+    {
+        enabled = enable;
+    }
+
+    public void EndBattle()
+    {
+        if (controller != null)
+        {
+            controller.EndBattle();
+        }
+    }
+
+    public void UpdateObj(float dt)
+    {
+        if (unit == null)
+            return;
+        if (enabled && controller != null)
+        {
+            controller.Update(dt);
+        }
+        unit.Update(dt);
+        if (enabled && unit.isVisiable)
+        {
+            unit.UpdateTopHintPosition();
+        }
+    }
+
+    public void LateUpdateObj(float dt)
+    {
+        if (unit != null)
+        {
+            unit.LateUpdate(dt);
+        }
+    }
+}
