@@ -429,6 +429,7 @@ class BuildingTowerUnit : Soldier
         set { _level = value; }
     }
 
+    protected override float AttackPerSecond { get { return _attackPerSecond; } }
     protected override int DamagePerAttack
     {
         // The damage per attack is truncated to an int, so 100 DPS at 3 attacks per second gives

@@ -101,6 +101,7 @@ internal class BuildingTrapUnit : Soldier
 		}
 	}
 
+	protected override float AttackPerSecond { get { return _attackPerSecond; } }
 	protected override int DamagePerAttack
 	{
 		get

@@ -399,15 +399,15 @@ class SceneAttack : SceneBase
                 type = Level.Instance.unitManager.selSubType;
                 bool _bRunBySelectTool = false;
                 if (skillInfo.skillAvailableCount <= 0 || skillInfo.sellectionType ==
-                    SkillInfo.SkillSellectionType.consumable)
+                    SkillInfo.GetHeroSellectionType.YesAfterSkill)
                 {
 
                     AttackView.StartRefreshSkillTimer(Level.Instance.unitManager.selSubType,
                                                       Level.Instance.PlayerRole.Troops.dropedHero);
 
                     bool notBlade = false;
-                    if (skillInfo.sellectionType == SkillInfo.SkillSellectionType.consumable &&
-                        skillInfo.heroSkillType == (int)MagicSkillDataManager.HeroSkillType.Ultimate)
+                    if (skillInfo.sellectionType == SkillInfo.GetHeroSellectionType.YesAfterSkill &&
+                        skillInfo.heroSkillType == (int)AutoGenerate.Type.HeroSkill.Refraction)
                     {
                         // Unpacks the selection recorded before this call: the high 16 bits give
                         // the previous SelType and the low 16 bits (mask 0xffff) give its subtype.
@@ -723,7 +723,7 @@ class SceneAttack : SceneBase
                         // refreshes the counts.
                         if (bDrop
                             && skillInfo.inputType != SkillInfo.WantedInputType.none
-                            && skillInfo.sellectionType == SkillInfo.SkillSellectionType.consumable)
+                            && skillInfo.sellectionType == SkillInfo.GetHeroSellectionType.YesAfterSkill)
                         {
                             SetSelType(UnitManager.SelType.Hero,
                                        (int)Level.Instance.PlayerRole.Troops.dropedHero.HeroName, false);
@@ -1002,12 +1002,12 @@ class SceneAttack : SceneBase
                 BattleReport br = CaculateGameReport();
 
                 Record.LocalData.LocalDataMap pvpRecData =
-                    (RMS.Instance.GetRecord(Data.RecordDataType.MapLocalData) as
+                    (RMS.Instance.GetRecord(RecordDataType.MapLocalData) as
                      Record.LocalData.LocalDataMap);
 
                 pvpRecData.FillRecordBattleLogData(BattleLogManager.Instance.BattleId, br,
                     BattleLogManager.Instance.DefenderUid);
-                RMS.Instance.SaveRecord(Data.RecordDataType.MapLocalData);
+                RMS.Instance.SaveRecord(RecordDataType.MapLocalData);
             }
         }
 
@@ -1187,7 +1187,7 @@ class SceneAttack : SceneBase
 
 
             AchievementManager.Instance.TriggerAchievement(TriggerType.BattleWinStar, starSum, "Singleplayer"); 
-            RMS.Instance.SaveRecord(Data.RecordDataType.MapLocalData);
+            RMS.Instance.SaveRecord(RecordDataType.MapLocalData);
 
             // Stage data is sent here only for fewer than 3 stars.
             if (startnum < 3)

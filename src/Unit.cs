@@ -65,6 +65,8 @@ class Unit : AnimationInterface
 		Trap = 4,
         Villager = 5,
         Worker = 6,
+        Building = 7,
+        Common = Soldier,
 	}
 
 	public int id;
