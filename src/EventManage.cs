@@ -274,7 +274,7 @@ internal class EventManage
                                 LoginManager.Instance.ShowBindText();
                             }
                             EventRingArray[i].SetIsEventFinish = true;
-                            NativeBridges.LogEvent(Event.UserLogEventDefine.TUTORIAL_FINISH);
+                            NativeBridges.LogEvent(UserLogEventDefine.TUTORIAL_FINISH);
                             EventFinishAttackEnd();
 
                             //重置事件矩阵为空，循环结束
@@ -501,7 +501,7 @@ internal class EventManage
 			
 			if (FristPlayGame && eventdata == 0 && actiondata == 0)
 			{
-                NativeBridges.LogEvent(Event.UserLogEventDefine.ACTIVITON);
+                NativeBridges.LogEvent(UserLogEventDefine.ACTIVITON);
 			}
 
             // Tutorial troops are set up for a first play, or when an unfinished tutorial is still
@@ -856,7 +856,7 @@ internal class EventManage
                     SetEventIndex(EventList[i].EventID, EventList[i]);
                     _FristPlayGame = false;
                     _isRun = true;
-                    NativeBridges.LogEvent(Event.UserLogEventDefine.TUTORIAL_START);
+                    NativeBridges.LogEvent(UserLogEventDefine.TUTORIAL_START);
 					EventState.Instance.SetIsShowAttackHelp = false;
                     return;
                 }
