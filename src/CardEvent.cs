@@ -5,7 +5,7 @@ using UnityEngine;
 /// tap shows the next one, and after the last the cards close and EventManage goes on with the
 /// camera's entry into the scene.
 /// </summary>
-class CardEvent : MonoBehaviour
+public class CardEvent : MonoBehaviour
 {
     private bool _cardEventStart;
     private int _cardIndex;
