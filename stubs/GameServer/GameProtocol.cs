@@ -1,0 +1,673 @@
+// Stand-in for the game's server (not the real server): the body of POST /rttds_gameserver/process.
+// The request is XXTEA under the code's placeholder key: a 12-byte header (Int16 type, Int16 count, Int64
+// client time) and count x (Int16 type, Int32 session, body), little-endian, read with the game's own
+// MessageFactory and Message classes. The reply is 2 bytes, a Byte count and count x (Int16 type, Int32
+// session, body), encrypted the same way. The client is the authority over its own base: its reports are
+// stored as they come; the server answers from what it holds.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Message;
+using Rudp;
+
+public sealed class GameProtocol
+{
+    const byte MaxReplies = 255;
+    const int LogCount = 20;
+
+    readonly PlayerStore store;
+    readonly GameTables tables;
+    readonly Random random = new Random();
+
+    public GameProtocol(PlayerStore store, GameTables tables)
+    {
+        this.store = store;
+        this.tables = tables;
+    }
+
+    static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
+    public byte[] Process(byte[] body)
+    {
+        byte[] plain = BufferBite.DebiteBuffer(body, NetMessageCenter.NetBytes);
+        var replies = new List<AbstractNetMessage>();
+        PlayerData player = null;
+        if (plain.Length >= NetMessageCenter.MESSAGE_HEAD_LENGTH)
+        {
+            RudpBuffer request = new ByteRudpBuffer(RhttpConfig.LITTLE_ENDIAN, plain);
+            request.ReadInt16();
+            short count = request.ReadInt16();
+            request.ReadInt64();
+            for (int i = 0; i < count; i++)
+            {
+                short type = request.ReadInt16();
+                int session = request.ReadInt32();
+                AbstractNetMessage message;
+                try
+                {
+                    message = MessageFactory.NewMessage(type);
+                    message.Read(request);
+                }
+                catch (Exception)
+                {
+                    // Bodies carry no length, so nothing after an unreadable message can be read.
+                    replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, type));
+                    break;
+                }
+                // Messages batched behind a login still carry the old session id.
+                player = store.FindBySession(session) ?? player;
+                if (message is CgLoginByToken login)
+                    player = Login(login, replies);
+                else if (player == null)
+                    replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, type));
+                else
+                    Handle(player, message, replies);
+            }
+            store.Save();
+        }
+        return Encode(replies, player == null ? 0 : player.SessionId);
+    }
+
+    static byte[] Encode(List<AbstractNetMessage> replies, int session)
+    {
+        RudpBuffer buffer = RudpBuffers.DynamicBuffer(RhttpConfig.LITTLE_ENDIAN, RhttpConfig.NET_MESSAGE_BUFF_INIT_LENGTH);
+        buffer.WriteInt16(0);
+        int count = Math.Min(replies.Count, MaxReplies);
+        buffer.WriteByte((byte)count);
+        for (int i = 0; i < count; i++)
+        {
+            buffer.WriteInt16(replies[i].Type);
+            buffer.WriteInt32(session);
+            replies[i].Write(buffer);
+        }
+        return BufferBite.BiteBuffer(buffer.getDataBytes(), NetMessageCenter.NetBytes);
+    }
+
+    static GcSimpleMessage Error(GcSimpleMessageErrorCode code, short cgMessageId)
+    {
+        return new GcSimpleMessage((short)code, cgMessageId);
+    }
+
+    #region login
+
+    PlayerData Login(CgLoginByToken login, List<AbstractNetMessage> replies)
+    {
+        PlayerData player = store.FindByPgid(login.PgId);
+        bool newPlayer = player == null;
+        if (newPlayer)
+        {
+            player = store.AddPlayer(login.PgId, login.Token);
+            StarterBase(player, login.Name);
+        }
+        int session;
+        do
+            session = random.Next(1, int.MaxValue);
+        while (store.FindBySession(session) != null);
+        player.SessionId = session;
+        player.Token = login.Token;
+        long lastOpTime = player.LastOpTime;
+        player.LastOpTime = Now;
+
+        replies.Add(new GcLoginResult(true, (byte)(newPlayer ? GcLoginResultEnum.newPlayer : GcLoginResultEnum.ok),
+            player.Id, session, false, lastOpTime, Now));
+        replies.Add(AllInfo(player));
+        replies.Add(new GcAllQuestList { QuestList = player.Quests });
+        replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
+        replies.Add(new GcTitleInfo(player.Title, player.Titles));
+        replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
+        return player;
+    }
+
+    /// <summary>
+    /// A new player's base as SceneBuilding.CreateDefaultBuilding lays it out: main building, worker
+    /// shack, gold mine, mana storage and alliance centre at level 1, the main building's storage full.
+    /// </summary>
+    void StarterBase(PlayerData player, string name)
+    {
+        var buildings = new List<RecordBuildingInfoMacro>();
+        foreach (var (type, x, z) in new (byte, float, float)[] { (1, 2, 2), (21, -4, -12), (4, 18, -2), (7, 18, 10), (3, -46, 46) })
+            buildings.Add(new RecordBuildingInfoMacro(buildings.Count + 1, type, 1, x, z, tables.HitPoints(type), 0, 0));
+        tables.StartingResources(out int gold, out int mana);
+        player.Info = new GcAllInfo
+        {
+            NickName = name,
+            RoleRecord = new RoleRecordMacro
+            {
+                Uid = (int)player.Id,
+                PlayerLevel = 1,
+                MaxEquipmentCount = 2,
+                HeroInfoList = new RecordHeroInfoMacro[0],
+                EquipmentInfoList = new RecordEquipmentInfoMacro[0],
+                StageLevelInfoList = new RecordStageLevelInfoMacro[0],
+            },
+            BuildingRecords = buildings.ToArray(),
+            BuildingMaxUid = buildings.Count,
+            ResourceProducingRecords = new[] { new RecordResourceProducingMacro(1, Now, gold, mana) },
+            TroopProducingRecords = new RecordTroopProducingMacro[0],
+            TroopProducedRecords = new RecordTroopProducedMacro[0],
+            TroopTechnologyRecord = new RecordTroopTechnologyMacro { UpgradingTroopType = -1, TroopInfoList = new RecordTroopInfoMacro[0] },
+            SundryRecord = new RecordSundryMacro[0],
+            AllianceTroop = new AllianceTroopMacro[0],
+            CurrentEvent = new EventMacro(),
+            AchievementRecords = new AchievementMacro[0],
+            AchievementData = new AchievementDataMacro(),
+        };
+        player.Quests = tables.StartingQuests();
+    }
+
+    GcAllInfo AllInfo(PlayerData player)
+    {
+        GcAllInfo info = player.Info;
+        info.ShieldLeftTime = SecondsLeft(player.ShieldEndTime);
+        info.ShieldBuyCdLeftTime = SecondsLeft(player.ShieldCdEndTime);
+        info.BuildingMaxUid = Math.Max(info.BuildingMaxUid, info.BuildingRecords.Select(b => b.Uid).DefaultIfEmpty(0).Max());
+        info.SundryMaxUid = Math.Max(info.SundryMaxUid, info.SundryRecord.Select(s => s.Uid).DefaultIfEmpty(0).Max());
+        return info;
+    }
+
+    static int SecondsLeft(long endTime)
+    {
+        return (int)Math.Max(0, (endTime - Now) / 1000);
+    }
+
+    #endregion
+
+    void Handle(PlayerData player, AbstractNetMessage message, List<AbstractNetMessage> replies)
+    {
+        GcAllInfo info = player.Info;
+        RoleRecordMacro role = info.RoleRecord;
+        player.LastOpTime = Now;
+        switch (message)
+        {
+            case CgRequestAllInfo _:
+                replies.Add(AllInfo(player));
+                break;
+            case CgAllInfo m:
+                role = m.RoleRecord ?? role;
+                info.RoleRecord = role;
+                info.BuildingRecords = m.BuildingRecords ?? info.BuildingRecords;
+                info.ResourceProducingRecords = m.ResourceProducingRecords ?? info.ResourceProducingRecords;
+                info.TroopProducingRecords = m.TroopProducingRecords ?? info.TroopProducingRecords;
+                info.TroopProducedRecords = m.TroopProducedRecords ?? info.TroopProducedRecords;
+                info.SundryRecord = m.SundryRecord ?? info.SundryRecord;
+                break;
+            case CgRecordSundryInfo m:
+                info.SundryRecord = m.SundryRecord ?? new RecordSundryMacro[0];
+                break;
+            case CgRecordSundry m:
+                info.SundryRecord = Change(info.SundryRecord, m.ChangeType, m.RecordSundry, s => s.Uid);
+                break;
+            case CgRecordHeroInfo m:
+                role.HeroInfoList = Change(role.HeroInfoList, m.ChangeType, m.RecordHeroInfo, h => h.Uid);
+                break;
+            case CgRecordEquipmentInfo m:
+                role.EquipmentInfoList = Change(role.EquipmentInfoList, m.ChangeType, m.RecordEquipmentInfo, e => e.EquipId);
+                break;
+            case CgRoleRecordEquipmentList m:
+                role.EquipmentInfoList = m.EquipmentInfoList ?? new RecordEquipmentInfoMacro[0];
+                break;
+            case CgRecordStageLevelInfo m:
+                role.StageLevelInfoList = Change(role.StageLevelInfoList, m.ChangeType, m.RecordStageLevelInfo, s => s.Uid);
+                break;
+            case CgRecordResourceProducing m:
+                info.ResourceProducingRecords = Change(info.ResourceProducingRecords, m.ChangeType, m.RecordResourceProducing, r => r.Uid);
+                break;
+            case CgChangeActiveHero m:
+                role.CurrentActiveHeroName = m.CurrentActiveHeroName;
+                break;
+            case CgMoveBuilding m:
+                foreach (MoveBuildingMacro move in m.MoveBuilding ?? new MoveBuildingMacro[0])
+                {
+                    RecordBuildingInfoMacro building = info.BuildingRecords.FirstOrDefault(b => b.Uid == move.Uid);
+                    if (building != null)
+                    {
+                        building.Position_x = move.Position_x;
+                        building.Position_z = move.Position_z;
+                    }
+                }
+                break;
+            case CgCreateBuilding m:
+                info.BuildingRecords = Change(info.BuildingRecords, (byte)MsgDataChangedType.add, m.BuildingRecord, b => b.Uid);
+                break;
+            case CgRemoveBuilding m:
+                info.BuildingRecords = info.BuildingRecords.Where(b => b.Uid != m.Uid).ToArray();
+                info.ResourceProducingRecords = info.ResourceProducingRecords.Where(r => r.Uid != m.Uid).ToArray();
+                break;
+            case CgStartUpgradeBuilding m:
+                Building(info, m.Uid, b => { b.UpgradeStartTime = m.UpgradeStartTime; b.UpgradeEndTime = m.UpgradeEndTime; });
+                break;
+            case CgCancelUpgradeBuilding m:
+                // A construction (level 0) that is cancelled leaves no building.
+                info.BuildingRecords = info.BuildingRecords.Where(b => b.Uid != m.Uid || b.Level > 0).ToArray();
+                Building(info, m.Uid, b => { b.UpgradeStartTime = 0; b.UpgradeEndTime = 0; });
+                break;
+            case CgBuildOrUpgradeFinish m:
+                Building(info, m.Uid, b => { b.Level++; b.UpgradeStartTime = 0; b.UpgradeEndTime = 0; });
+                SpendCrystals(role, m.CrystalCosted);
+                break;
+            case CgCrystalCost m:
+                SpendCrystals(role, m.CostCount);
+                break;
+            case CgModifyTrain m:
+                info.TroopProducingRecords = m.TroopProducingRecords ?? info.TroopProducingRecords;
+                break;
+            case CgFinishTrain m:
+                info.TroopProducingRecords = m.TroopProducingRecords ?? info.TroopProducingRecords;
+                info.TroopProducedRecords = m.TroopProducedRecords ?? info.TroopProducedRecords;
+                SpendCrystals(role, m.CrystalCosted);
+                break;
+            case CgStartReseach m:
+                info.TroopTechnologyRecord.UpgradingTroopType = m.UpgradingTroopType;
+                info.TroopTechnologyRecord.LeftTime = m.LeftTime;
+                info.TroopTechnologyRecord.LastCheckedTime = m.LastCheckedTime;
+                break;
+            case CgCancelReseach _:
+                info.TroopTechnologyRecord.UpgradingTroopType = -1;
+                info.TroopTechnologyRecord.LeftTime = 0;
+                break;
+            case CgFinishReseach m:
+                FinishResearch(info.TroopTechnologyRecord, m.UpgradingTroopType);
+                SpendCrystals(role, m.CrystalCosted);
+                break;
+            case CgPlayerEventRecord m:
+                info.CurrentEvent = m.CurrentEvent ?? info.CurrentEvent;
+                break;
+            case CgSkipTutorial _:
+                // -1 is the "all events finished" mark EventManage.LoadEventData reads.
+                info.CurrentEvent.FinishEvent = -1;
+                break;
+            case CgChangeNickName m:
+                info.NickName = m.NickName;
+                info.CurrentEvent.RenameCount++;
+                break;
+            case CgAchievementData m:
+                info.AchievementData = m.AchievementData ?? info.AchievementData;
+                break;
+            case CgAchievementChange m:
+                Achievement(info, m.Uid, m.ChangeType);
+                break;
+            case CgRolemaxEquipmentCount _:
+                role.MaxEquipmentCount++;
+                break;
+            case CgUntreatedEquipment m:
+                role.UntreatedEquipment = m.RecordEquipmentInfo;
+                break;
+            case CgDeleteUntreatedEquipment _:
+                role.UntreatedEquipment = null;
+                break;
+            case CgClearClanTroop _:
+                info.AllianceTroop = new AllianceTroopMacro[0];
+                break;
+            case CgRemoveRecordData _:
+                StarterBase(player, info.NickName);
+                break;
+            case CgBuyShield m:
+                BuyShield(player, m.ShieldId, replies);
+                break;
+            case CgCancelShield _:
+                player.ShieldEndTime = 0;
+                replies.Add(new GcShiledUpdate { ShieldLeftTime = 0, ShieldBuyCdLeftTime = SecondsLeft(player.ShieldCdEndTime) });
+                break;
+            case CgSetCurrentTitle m:
+                bool owned = m.TitleId == 0 || player.Titles.Contains(m.TitleId);
+                if (owned)
+                    player.Title = m.TitleId;
+                replies.Add(new GcSetCurrentTitleResult { Result = owned, CurrentTitle = player.Title });
+                break;
+            case CgUpdateQuest m:
+                foreach (QuestMacro quest in m.QuestList ?? new QuestMacro[0])
+                    player.Quests = Change(player.Quests, (byte)MsgDataChangedType.modify, quest, q => q.QuestId);
+                break;
+            case CgClaimQuest m:
+                ClaimQuest(player, m.QuestId, replies);
+                break;
+            case CgUpdateActivityQuest m:
+                player.ActivityQuests = Change(player.ActivityQuests, (byte)MsgDataChangedType.modify, m.Quest, q => q.InstId);
+                break;
+            case CgClaimActivityQuest m:
+                ActivityQuestMacro activity = player.ActivityQuests.FirstOrDefault(q => q.InstId == m.InstId);
+                bool claimable = activity != null && activity.CanClaim;
+                if (claimable)
+                    player.ActivityQuests = player.ActivityQuests.Where(q => q.InstId != m.InstId).ToArray();
+                replies.Add(new GcClaimActivityQuestResult { InstId = m.InstId, Succ = claimable, ErrorCode = claimable ? 0 : 1 });
+                break;
+            case CgClaimContinuousLogin _:
+                replies.Add(new GcClaimContinuousLoginResult { Succ = false });
+                break;
+            case CgClaimActivityBonus m:
+                replies.Add(new GcClaimActivityBonusResult { Id = m.Id, Succ = false, ErrorCode = 1 });
+                break;
+            case CgClaimSpecialActivity1 _:
+                replies.Add(new GcClaimSpecialActivity1Result { Succ = false });
+                break;
+            case CgGetPlayerRankings _:
+                replies.Add(PlayerRankings(player));
+                break;
+            case CgGetAllianceRankings _:
+                replies.Add(new GcAllianceRankings { Rankings = new AllianceRankingsMacro[0] });
+                break;
+            case CgGetActivityPlayerRankings _:
+                replies.Add(new GcActivityPlayerRankings { Rankings = new ActivityPlayerRankingsMacro[0] });
+                break;
+            case CgMarchAttackTargetById m:
+                replies.Add(AttackTarget(player, Opponent(player)));
+                break;
+            case CgMarchAttackTargetByName m:
+                replies.Add(AttackTarget(player, store.Players.FirstOrDefault(p => p != player && p.Info.NickName == m.PlayerName)));
+                break;
+            case CgAttackAppointTarget m:
+                replies.Add(AttackTarget(player, m.DefenceId == player.Id ? null : store.Find(m.DefenceId)));
+                break;
+            case CgRevenge m:
+                Revenge(player, m, replies);
+                break;
+            case CgReportBattle m:
+                ReportBattle(player, m);
+                replies.Add(new GcReportBattleSuc());
+                break;
+            case CgBattleOpInfo m:
+                BattleData played = store.FindBattle(m.BattleId);
+                if (played != null && played.AttackerId == player.Id)
+                    played.OpData = m.OpData;
+                replies.Add(new GcReportBattleSuc());
+                break;
+            case CgRequestBattleLogs _:
+                replies.Add(BattleLogs(player));
+                break;
+            case CgBattleLogReadStatus m:
+                foreach (short id in m.ReadedBattleLogList ?? new short[0])
+                {
+                    BattleData read = store.FindBattle(id);
+                    if (read != null && read.DefenderId == player.Id)
+                        read.IsRead = true;
+                }
+                break;
+            case CgGetBattleReplay m:
+                BattleData replay = store.FindBattle((short)m.Uid);
+                if (replay == null || replay.OpData == null)
+                    replies.Add(Error(GcSimpleMessageErrorCode.NotFindBattle, message.Type));
+                else
+                    replies.Add(new GcBattleReplay(m.Uid, replay.OpData));
+                break;
+            case CgGetPlayerDetails m:
+                PlayerData other = store.Find(m.PlayerId);
+                if (other == null)
+                    replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, message.Type));
+                else
+                    replies.Add(PlayerDetails(other));
+                break;
+            case CgCheckIap m:
+                replies.Add(new GcCheckIapResult { Result = false, StoreType = m.StoreType, ErrorCode = 1, Timestamp = m.Timestamp });
+                break;
+            case CgFakeCheckIap _:
+                replies.Add(new GcCheckIapResult { Result = false, ErrorCode = 1 });
+                break;
+            case CgPPCheckIap _:
+                replies.Add(new GcPPCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgUcAndroidCheckIap _:
+                replies.Add(new GcUcAndroidCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgNineOneCheckIap _:
+                replies.Add(new GcNineOneCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgTbtCheckIap _:
+                replies.Add(new GcTbtCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgLaohuCheckIap _:
+                replies.Add(new GcLaohuCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgQihooCheckIap _:
+                replies.Add(new GcQihooCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgXiaomiCheckIap _:
+                replies.Add(new GcXiaomiCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgNearMeCheckIap _:
+                replies.Add(new GcNearMeCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgMmCheckIap _:
+                replies.Add(new GcMmCheckIapResult { ErrorCode = 1 });
+                break;
+            case CgHeartbeat _:
+            case CgPlayerQuit _:
+            case CgCancelBattle _:
+            case CgConsoleGameBattle _:
+            case CgHeroAddExpCost _:
+            case CgMarkNoticeRead _:
+            case CgMarkActivityNoticeRead _:
+            case CgCommonFiledChangedInt _:
+            case CgCommonFiledChangedShort _:
+            case CgCommonFiledChangedByte _:
+            case CgCommonFiledChangedIntArray _:
+            case CgNineOneCancelIap _:
+            case CgLaohuCancelIap _:
+            case CgQihooCancelIap _:
+            case CgXiaomiCancelIap _:
+            case CgNearMeCancelIap _:
+            case CgMmCancelIap _:
+                // Reports with nothing kept beyond the records above (a cancelled battle is never
+                // reported, so it stays out of the logs), and cancelled store orders.
+                break;
+            default:
+                replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, message.Type));
+                break;
+        }
+    }
+
+    #region records
+
+    /// <summary>
+    /// Applies one record change (MsgDataChangedType add, modify or remove) to a record array by key.
+    /// </summary>
+    static T[] Change<T>(T[] records, byte changeType, T record, Func<T, int> key) where T : class
+    {
+        return Change(records, changeType, record, r => (long)key(r));
+    }
+
+    static T[] Change<T>(T[] records, byte changeType, T record, Func<T, long> key) where T : class
+    {
+        List<T> list = records == null ? new List<T>() : records.ToList();
+        if (record == null)
+            return list.ToArray();
+        int index = list.FindIndex(r => key(r) == key(record));
+        if (changeType == (byte)MsgDataChangedType.remove)
+        {
+            if (index >= 0)
+                list.RemoveAt(index);
+        }
+        else if (index >= 0)
+        {
+            list[index] = record;
+        }
+        else
+        {
+            list.Add(record);
+        }
+        return list.ToArray();
+    }
+
+    static void Building(GcAllInfo info, int uid, Action<RecordBuildingInfoMacro> change)
+    {
+        RecordBuildingInfoMacro building = info.BuildingRecords.FirstOrDefault(b => b.Uid == uid);
+        if (building != null)
+            change(building);
+    }
+
+    static void SpendCrystals(RoleRecordMacro role, int count)
+    {
+        role.Crystal = Math.Max(0, role.Crystal - Math.Max(0, count));
+    }
+
+    static void FinishResearch(RecordTroopTechnologyMacro technology, int troopType)
+    {
+        List<RecordTroopInfoMacro> troops = (technology.TroopInfoList ?? new RecordTroopInfoMacro[0]).ToList();
+        RecordTroopInfoMacro troop = troops.FirstOrDefault(t => t.TroopType == troopType);
+        if (troop == null)
+            troops.Add(new RecordTroopInfoMacro { Uid = troopType, TroopType = (byte)troopType, TroopLevel = 2 });
+        else
+            troop.TroopLevel++;
+        technology.TroopInfoList = troops.ToArray();
+        technology.UpgradingTroopType = -1;
+        technology.LeftTime = 0;
+    }
+
+    static void Achievement(GcAllInfo info, int uid, byte changeType)
+    {
+        AchievementMacro achievement = info.AchievementRecords.FirstOrDefault(a => a.Uid == uid);
+        if (achievement == null)
+        {
+            achievement = new AchievementMacro { Uid = uid };
+            info.AchievementRecords = info.AchievementRecords.Concat(new[] { achievement }).ToArray();
+        }
+        // CgAchievementChange.ChangeType: 1 unlocked, 2 claimed.
+        if (changeType == 1)
+            achievement.Unlocked = true;
+        else if (changeType == 2)
+            achievement.Claimed = true;
+    }
+
+    void BuyShield(PlayerData player, int shieldId, List<AbstractNetMessage> replies)
+    {
+        RoleRecordMacro role = player.Info.RoleRecord;
+        bool bought = tables.Shield(shieldId, out int cost, out float hours, out float coolDownHours)
+            && player.ShieldCdEndTime <= Now && role.Crystal >= cost;
+        if (bought)
+        {
+            SpendCrystals(role, cost);
+            player.ShieldEndTime = Math.Max(player.ShieldEndTime, Now) + (long)(hours * 3600000);
+            player.ShieldCdEndTime = Now + (long)(coolDownHours * 3600000);
+        }
+        replies.Add(new GcBuyShieldResult(bought, SecondsLeft(player.ShieldEndTime), SecondsLeft(player.ShieldCdEndTime)));
+    }
+
+    void ClaimQuest(PlayerData player, int questId, List<AbstractNetMessage> replies)
+    {
+        QuestMacro quest = player.Quests.FirstOrDefault(q => q.QuestId == questId);
+        bool claimable = quest != null && quest.CanClaim;
+        replies.Add(new GcClaimQuestResult { QuestId = questId, Succ = claimable, ErrorCode = claimable ? 0 : 1 });
+        if (!claimable)
+            return;
+        QuestMacro[] next = tables.NextQuests(questId).Where(n => player.Quests.All(q => q.QuestId != n.QuestId)).ToArray();
+        player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
+        replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
+    }
+
+    #endregion
+
+    #region battles
+
+    /// <summary>
+    /// A random other player with a base and no running shield, or null when there is none.
+    /// </summary>
+    PlayerData Opponent(PlayerData attacker)
+    {
+        PlayerData[] candidates = store.Players
+            .Where(p => p != attacker && p.Info.BuildingRecords.Length > 1 && p.ShieldEndTime <= Now)
+            .ToArray();
+        return candidates.Length == 0 ? null : candidates[random.Next(candidates.Length)];
+    }
+
+    /// <summary>
+    /// Gc204 for the chosen defender; without one, DefenderUid -1 and no buildings, which the client shows
+    /// as "no match found". Fame at stake: 20 each way, shifted by a tenth of the fame difference.
+    /// </summary>
+    GcAttackTargetInfo AttackTarget(PlayerData attacker, PlayerData defender)
+    {
+        if (defender == null)
+            return new GcAttackTargetInfo { BattleId = -1, DefenderUid = -1 };
+        BattleData battle = store.AddBattle(attacker.Id, defender.Id, Now);
+        int shift = (defender.Fame - attacker.Fame) / 10;
+        short win = (short)Math.Clamp(20 + shift, 1, 40);
+        short lose = (short)Math.Clamp(20 - shift, 1, 40);
+        GcAllInfo info = defender.Info;
+        return new GcAttackTargetInfo(battle.BattleId, defender.Id, info.NickName, defender.Level, defender.Title,
+            win, lose, lose, win, info.BuildingRecords, info.ResourceProducingRecords, info.SundryRecord);
+    }
+
+    void Revenge(PlayerData player, CgRevenge revenge, List<AbstractNetMessage> replies)
+    {
+        BattleData earlier = store.FindBattle(revenge.BattleId);
+        PlayerData target = store.Find(revenge.DefenceId);
+        // GcRevengeResult.Result as BattleLogManager shows it: 3 shield, 4 already revenged.
+        if (target == null || earlier == null || earlier.DefenderId != player.Id)
+            replies.Add(AttackTarget(player, null));
+        else if (earlier.Report != null && earlier.Report.IsRevenge)
+            replies.Add(new GcRevengeResult { Result = 4 });
+        else if (target.ShieldEndTime > Now)
+            replies.Add(new GcRevengeResult { Result = 3 });
+        else
+            replies.Add(AttackTarget(player, target));
+    }
+
+    /// <summary>
+    /// Keeps the report for the defender's log and applies its outcome: fame to both sides and the loot
+    /// taken from the defender's stored resources.
+    /// </summary>
+    void ReportBattle(PlayerData attacker, CgReportBattle report)
+    {
+        BattleData battle = store.FindBattle(report.BattleId);
+        PlayerData defender = store.Find(report.DefenderUid);
+        if (battle == null || battle.Reported || battle.AttackerId != attacker.Id || defender == null || report.Report == null)
+            return;
+        battle.Reported = true;
+        battle.Report = report.Report;
+        if (report.RevengeBattleId > 0 && store.FindBattle(report.RevengeBattleId) is BattleData revenged && revenged.Report != null)
+            revenged.Report.IsRevenge = true;
+        BattleReportMacro result = report.Report;
+        if (result.BVictory)
+        {
+            attacker.Info.RoleRecord.PlayerFame += BattleLogManager.AdjustBattleFame(result.Fame_atk_win, result.Star);
+            defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - result.Fame_def_lost);
+        }
+        else
+        {
+            attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame - result.Fame_atk_lose);
+            defender.Info.RoleRecord.PlayerFame += result.Fame_def_win;
+        }
+        float gold = result.LootGold, mana = result.LootEnergy;
+        foreach (RecordResourceProducingMacro stored in defender.Info.ResourceProducingRecords)
+        {
+            float takenGold = Math.Min(gold, stored.Gold), takenMana = Math.Min(mana, stored.Energy);
+            stored.Gold -= takenGold;
+            stored.Energy -= takenMana;
+            gold -= takenGold;
+            mana -= takenMana;
+        }
+    }
+
+    GcRefreshBattleReportLog BattleLogs(PlayerData player)
+    {
+        BattleReportLogMacro[] logs = store.Battles
+            .Where(b => b.DefenderId == player.Id && b.Reported)
+            .OrderByDescending(b => b.Time)
+            .Take(LogCount)
+            .Select(b =>
+            {
+                PlayerData attacker = store.Find(b.AttackerId);
+                return new BattleReportLogMacro(b.BattleId, b.AttackerId, attacker == null ? string.Empty : attacker.Info.NickName,
+                    attacker == null ? 1 : attacker.Level, attacker == null ? 0 : attacker.Title, b.Time, b.Report, b.IsRead,
+                    b.OpData != null, null);
+            })
+            .ToArray();
+        return new GcRefreshBattleReportLog(logs);
+    }
+
+    static GcGetPlayerDetails PlayerDetails(PlayerData player)
+    {
+        GcAllInfo info = player.Info;
+        return new GcGetPlayerDetails(player.Id, info.NickName, player.Level, player.Title, player.Fame, info.RoleRecord,
+            info.BuildingRecords, info.ResourceProducingRecords, info.TroopProducingRecords, info.TroopProducedRecords,
+            info.TroopTechnologyRecord, info.SundryRecord, info.AllianceTroop);
+    }
+
+    GcPlayerRankings PlayerRankings(PlayerData self)
+    {
+        PlayerData[] ranked = store.Players.OrderByDescending(p => p.Fame).ThenBy(p => p.Id).ToArray();
+        PlayerRankingsMacro Row(PlayerData p) => new PlayerRankingsMacro(p.Id, Array.IndexOf(ranked, p) + 1, 0,
+            p.Info.NickName, p.Level, p.Fame, string.Empty, 0, 0, p.Title);
+        return new GcPlayerRankings(ranked.Take(100).Select(Row).ToArray(), Row(self));
+    }
+
+    #endregion
+}

@@ -1,0 +1,98 @@
+// Stand-in for the game's server (not the real server): the table values it needs (level-1 buildings of
+// the starter base, shields), read from the same tableDataBytes it serves, through the game's own
+// decoding (XXTEA under the code's placeholder key, zip, DataManager.LoadFromStream).
+using System.IO;
+using System.Linq;
+using Message;
+using AutoGenerate.Data;
+using AutoGenerate.DataParserHelper;
+
+public sealed class GameTables
+{
+    readonly DataManager manager;
+
+    public GameTables(byte[] tableDataBytes)
+    {
+        if (tableDataBytes == null)
+            return;
+        manager = new DataManager();
+        byte[] bytes = FillZipTool.UnZipBytes(BufferBite.DebiteBuffer(tableDataBytes, "DATA_KEY_PLACEHOLDER"), string.Empty);
+        using (var stream = new MemoryStream(bytes))
+            manager.LoadFromStream(stream);
+    }
+
+    /// <summary>
+    /// Hit points of a starter building type at level 1 (0 when the tables are missing; the client sets
+    /// full hit points from its own tables when it builds the base).
+    /// </summary>
+    public int HitPoints(int buildingType)
+    {
+        if (manager == null)
+            return 0;
+        switch (buildingType)
+        {
+            case 1: return manager.MainBuildingPropertyData.GetPropertyByKeyName(1).Hitpoints;
+            case 3: return manager.AllianceCenterPropertyData.GetPropertyByKeyName(1).Hitpoints;
+            case 4: return manager.GoldMinePropertyData.GetPropertyByKeyName(1).Hitpoints;
+            case 7: return manager.ManaStoragePropertyData.GetPropertyByKeyName(1).Hitpoints;
+            case 21: return manager.WorkerShackPropertyData.GetPropertyByKeyName(1).Hitpoints;
+            default: return 0;
+        }
+    }
+
+    /// <summary>
+    /// The main building's level-1 gold and mana capacity: the resources a new player starts with, as
+    /// SceneBuilding.CreateDefaultBuilding fills them.
+    /// </summary>
+    public void StartingResources(out int gold, out int mana)
+    {
+        gold = mana = 0;
+        if (manager == null)
+            return;
+        MainBuildingProperty main = manager.MainBuildingPropertyData.GetPropertyByKeyName(1);
+        gold = main.GoldCapacity;
+        mana = main.ManaCapacity;
+    }
+
+    /// <summary>
+    /// A shield offer: its crystal cost, length and cool-down (hours), or false when unknown.
+    /// </summary>
+    public bool Shield(int id, out int cost, out float hours, out float coolDownHours)
+    {
+        cost = 0;
+        hours = coolDownHours = 0;
+        ShieldShopConfig config = manager == null ? null : manager.ShieldShopConfigData.GetPropertyByKeyName(id);
+        if (config == null)
+            return false;
+        cost = config.Cost;
+        hours = config.Length;
+        coolDownHours = config.CoolDown;
+        return true;
+    }
+
+    /// <summary>
+    /// The common quests a new player starts with: those the quest table marks active.
+    /// </summary>
+    public QuestMacro[] StartingQuests()
+    {
+        if (manager == null)
+            return new QuestMacro[0];
+        return manager.CommonQuestDefineData.CommonQuestDefineList.Where(q => q.Activation).Select(q => NewQuest(q.Id)).ToArray();
+    }
+
+    /// <summary>
+    /// The quests that follow a claimed one.
+    /// </summary>
+    public QuestMacro[] NextQuests(int questId)
+    {
+        CommonQuestDefine define = manager == null ? null : manager.CommonQuestDefineData.GetPropertyByKeyName(questId);
+        if (define == null || define.NextQuests == null)
+            return new QuestMacro[0];
+        return define.NextQuests.Select(NewQuest).ToArray();
+    }
+
+    static QuestMacro NewQuest(int id)
+    {
+        return new QuestMacro { QuestId = id, CanClaim = false, Data = new byte[0] };
+    }
+}

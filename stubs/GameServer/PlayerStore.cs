@@ -1,0 +1,131 @@
+// Stand-in for the game's server (not the real server): what it holds. Accounts, players and battles are
+// kept in one JSON file (store.json) in the data folder, written after every change, so a later start of
+// the server and of the client finds the same players.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using Message;
+
+public sealed class PlayerData
+{
+    public long Id { get; set; }
+    public string Pgid { get; set; }
+    public string Token { get; set; }
+    public int SessionId { get; set; }
+    public int Title { get; set; }
+    public int[] Titles { get; set; } = new int[0];
+    public long LastOpTime { get; set; }
+    public long ShieldEndTime { get; set; }
+    public long ShieldCdEndTime { get; set; }
+    public QuestMacro[] Quests { get; set; } = new QuestMacro[0];
+    public ActivityQuestMacro[] ActivityQuests { get; set; } = new ActivityQuestMacro[0];
+
+    /// <summary>
+    /// The player's records in the layout GcAllInfo sends them (nick name, role, buildings, resources,
+    /// troops, research, sundries, event, achievements).
+    /// </summary>
+    public GcAllInfo Info { get; set; }
+
+    public int Level => Info.RoleRecord.PlayerLevel;
+
+    public int Fame => Info.RoleRecord.PlayerFame;
+}
+
+public sealed class BattleData
+{
+    public short BattleId { get; set; }
+    public long AttackerId { get; set; }
+    public long DefenderId { get; set; }
+    public long Time { get; set; }
+    public bool Reported { get; set; }
+    public bool IsRead { get; set; }
+    public BattleReportMacro Report { get; set; }
+    public byte[] OpData { get; set; }
+}
+
+public sealed class PlayerStore
+{
+    sealed class Content
+    {
+        public long NextPgid { get; set; } = 100001;
+        public long NextPlayerId { get; set; } = 1;
+        public short NextBattleId { get; set; } = 1;
+        public Dictionary<string, long> Accounts { get; set; } = new Dictionary<string, long>();
+        public List<PlayerData> Players { get; set; } = new List<PlayerData>();
+        public List<BattleData> Battles { get; set; } = new List<BattleData>();
+    }
+
+    static readonly JsonSerializerOptions Options = new JsonSerializerOptions
+    {
+        WriteIndented = true,
+        NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals,
+        IgnoreReadOnlyProperties = true,
+    };
+
+    readonly string file;
+    readonly Content content;
+
+    public PlayerStore(string folder)
+    {
+        Directory.CreateDirectory(folder);
+        file = Path.Combine(folder, "store.json");
+        content = File.Exists(file) ? JsonSerializer.Deserialize<Content>(File.ReadAllText(file), Options) : new Content();
+    }
+
+    public IReadOnlyList<PlayerData> Players => content.Players;
+
+    public IReadOnlyList<BattleData> Battles => content.Battles;
+
+    public void Save()
+    {
+        string temp = file + ".tmp";
+        File.WriteAllText(temp, JsonSerializer.Serialize(content, Options));
+        File.Move(temp, file, true);
+    }
+
+    /// <summary>
+    /// The account id of a device token; a token never seen gets a new one when create is set, else -1.
+    /// </summary>
+    public long PgidOfToken(string token, bool create)
+    {
+        if (content.Accounts.TryGetValue(token, out long pgid))
+            return pgid;
+        if (!create)
+            return -1;
+        pgid = content.NextPgid++;
+        content.Accounts[token] = pgid;
+        Save();
+        return pgid;
+    }
+
+    public PlayerData Find(long id) => content.Players.FirstOrDefault(p => p.Id == id);
+
+    public PlayerData FindBySession(int session) => content.Players.FirstOrDefault(p => p.SessionId == session && session != 0);
+
+    public PlayerData FindByPgid(string pgid) => content.Players.FirstOrDefault(p => p.Pgid == pgid);
+
+    public PlayerData AddPlayer(string pgid, string token)
+    {
+        var player = new PlayerData { Id = content.NextPlayerId++, Pgid = pgid, Token = token };
+        content.Players.Add(player);
+        return player;
+    }
+
+    /// <summary>
+    /// Opens a battle of attacker on defender. Battle ids are Int16 on the wire and wrap round.
+    /// </summary>
+    public BattleData AddBattle(long attacker, long defender, long now)
+    {
+        short id = content.NextBattleId;
+        content.NextBattleId = (short)(id == short.MaxValue ? 1 : id + 1);
+        content.Battles.RemoveAll(b => b.BattleId == id);
+        var battle = new BattleData { BattleId = id, AttackerId = attacker, DefenderId = defender, Time = now };
+        content.Battles.Add(battle);
+        return battle;
+    }
+
+    public BattleData FindBattle(short id) => content.Battles.FirstOrDefault(b => b.BattleId == id);
+}

@@ -1,0 +1,221 @@
+// Stand-in for the game's server (not the real server): the loopback HTTP side. It serves the account-id
+// service, the /res/<version>/ downloads and status text, and hands POST /rttds_gameserver/process to
+// GameProtocol.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using System.Threading.Tasks;
+
+public sealed class StandInServer : IDisposable
+{
+    readonly HttpListener listener = new HttpListener();
+    readonly string resources;
+    readonly PlayerStore store;
+    readonly GameProtocol protocol;
+    readonly object gate = new object();
+    Task loop;
+
+    public int Port { get; }
+
+    public string BaseUrl => "http://127.0.0.1:" + Port + "/";
+
+    public PlayerStore Store => store;
+
+    public StandInServer(int port, string dataFolder, string resourcesFolder)
+    {
+        Port = port;
+        resources = resourcesFolder;
+        store = new PlayerStore(dataFolder);
+        protocol = new GameProtocol(store, new GameTables(ReadResource("tableDataBytes")));
+        listener.Prefixes.Add(BaseUrl);
+    }
+
+    public void Start()
+    {
+        listener.Start();
+        loop = Task.Run(Serve);
+    }
+
+    public void Dispose()
+    {
+        if (listener.IsListening)
+            listener.Stop();
+        listener.Close();
+    }
+
+    async Task Serve()
+    {
+        while (listener.IsListening)
+        {
+            HttpListenerContext context;
+            try
+            {
+                context = await listener.GetContextAsync();
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            try
+            {
+                Answer(context);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("request " + context.Request.Url + " failed: " + e);
+                Reply(context.Response, 500, "text/plain", Encoding.UTF8.GetBytes(e.Message));
+            }
+        }
+    }
+
+    void Answer(HttpListenerContext context)
+    {
+        HttpListenerRequest request = context.Request;
+        string[] path = request.Url.AbsolutePath.Trim('/').Split('/');
+        byte[] body = ReadBody(request);
+        if (path[0] == "rttds_gameserver" && request.HttpMethod == "POST")
+        {
+            byte[] answer;
+            lock (gate)
+                answer = protocol.Process(body);
+            Reply(context.Response, 200, "application/octet-stream", answer);
+        }
+        else if (path[0] == "account")
+        {
+            string json;
+            lock (gate)
+                json = AccountService(path.Length > 1 ? path[1] : string.Empty, Parameters(request, body));
+            Reply(context.Response, 200, "application/json", Encoding.UTF8.GetBytes(json));
+        }
+        else if (path[0] == "res" && path.Length == 2 && path[1] == "status")
+        {
+            Reply(context.Response, 200, "text/plain", Encoding.UTF8.GetBytes(string.Empty));
+        }
+        else if (path[0] == "res" && path.Length == 3 && path[2] == "config.txt")
+        {
+            Reply(context.Response, 200, "text/plain", Encoding.UTF8.GetBytes(ServerConfig()));
+        }
+        else if (path[0] == "res" && path.Length == 3 && ReadResource(path[2]) is byte[] file)
+        {
+            Reply(context.Response, 200, "application/octet-stream", file);
+        }
+        else
+        {
+            Reply(context.Response, 404, "text/plain", Encoding.UTF8.GetBytes("not found"));
+        }
+    }
+
+    /// <summary>
+    /// The server list the client reads with ServerUrlHelp: this server only, and the two table downloads
+    /// with the version of the files' write time, so a rebuilt file is fetched again.
+    /// </summary>
+    string ServerConfig()
+    {
+        var downloads = new List<object>();
+        foreach (string name in new[] { "tableDataBytes", "activityQuestDataBytes" })
+        {
+            string file = ResourcePath(name);
+            if (file != null)
+                downloads.Add(new { path = name, version = (int)(File.GetLastWriteTimeUtc(file).Ticks / TimeSpan.TicksPerSecond % int.MaxValue) });
+        }
+        return JsonSerializer.Serialize(new
+        {
+            port = Port,
+            status = 1,
+            urlList = new[] { new { url = "127.0.0.1" } },
+            downloadList = downloads,
+        });
+    }
+
+    /// <summary>
+    /// The account-id service LePlatform calls: register (or query) gives the pgid of a device token, a new
+    /// one for a token never seen. Logins by user name and password or by a store platform have no accounts
+    /// here and answer an error.
+    /// </summary>
+    string AccountService(string operation, Dictionary<string, string> parameters)
+    {
+        parameters.TryGetValue("token", out string token);
+        if (string.IsNullOrEmpty(token))
+            return JsonSerializer.Serialize(new { error = 1, pgid = -1L });
+        switch (operation)
+        {
+            case "register":
+                return JsonSerializer.Serialize(new { error = 0, pgid = store.PgidOfToken(token, true) });
+            case "query":
+                long known = store.PgidOfToken(token, false);
+                return JsonSerializer.Serialize(new { error = 0, pgid = known, hasUnbindAccount = known > 0, hasBindedAccountToRestore = false });
+            default:
+                return JsonSerializer.Serialize(new { error = 1, pgid = -1L });
+        }
+    }
+
+    /// <summary>
+    /// Query string and form (or JSON object) fields of a request, names in lower case.
+    /// </summary>
+    static Dictionary<string, string> Parameters(HttpListenerRequest request, byte[] body)
+    {
+        var result = new Dictionary<string, string>();
+        foreach (string key in request.QueryString.AllKeys)
+            if (key != null)
+                result[key.ToLowerInvariant()] = request.QueryString[key];
+        string text = Encoding.UTF8.GetString(body).Trim();
+        if (text.StartsWith("{"))
+        {
+            foreach (JsonProperty p in JsonDocument.Parse(text).RootElement.EnumerateObject())
+                result[p.Name.ToLowerInvariant()] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.GetRawText();
+        }
+        else if (text.Length > 0)
+        {
+            foreach (string pair in text.Split('&'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq > 0)
+                    result[WebUtility.UrlDecode(pair.Substring(0, eq)).ToLowerInvariant()] = WebUtility.UrlDecode(pair.Substring(eq + 1));
+            }
+        }
+        return result;
+    }
+
+    string ResourcePath(string name)
+    {
+        if (resources == null || name.Contains(".."))
+            return null;
+        foreach (string dir in new[] { "DataBase", Path.Combine("DataBase", "Activation") })
+        {
+            string folder = Path.Combine(resources, dir);
+            if (!Directory.Exists(folder))
+                continue;
+            foreach (string file in Directory.GetFiles(folder, name + "*"))
+                if (Path.GetFileNameWithoutExtension(file) == name || Path.GetFileName(file) == name)
+                    return file;
+        }
+        return null;
+    }
+
+    byte[] ReadResource(string name)
+    {
+        string file = ResourcePath(name);
+        return file == null ? null : File.ReadAllBytes(file);
+    }
+
+    static byte[] ReadBody(HttpListenerRequest request)
+    {
+        using (var memory = new MemoryStream())
+        {
+            request.InputStream.CopyTo(memory);
+            return memory.ToArray();
+        }
+    }
+
+    static void Reply(HttpListenerResponse response, int status, string contentType, byte[] bytes)
+    {
+        response.StatusCode = status;
+        response.ContentType = contentType;
+        response.ContentLength64 = bytes.Length;
+        response.OutputStream.Write(bytes, 0, bytes.Length);
+        response.Close();
+    }
+}

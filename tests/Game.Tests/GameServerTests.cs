@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text.Json;
+using Message;
+using Rudp;
+using Xunit;
+
+/// <summary>
+/// The server stand-in started in-process on a free loopback port, spoken to in the client's wire format
+/// (NetMessageCenter's framing, BufferBite under the net key, the game's message classes).
+/// </summary>
+public sealed class GameServerTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "gameserver-test-" + Guid.NewGuid().ToString("N"));
+    readonly HttpClient http = new HttpClient();
+    StandInServer server;
+
+    public GameServerTests()
+    {
+        server = Start();
+    }
+
+    public void Dispose()
+    {
+        server.Dispose();
+        http.Dispose();
+        Directory.Delete(data, true);
+    }
+
+    StandInServer Start()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var started = new StandInServer(port, data, null);
+        started.Start();
+        return started;
+    }
+
+    long Register(string token)
+    {
+        string json = http.GetStringAsync(server.BaseUrl + "account/register?token=" + token).Result;
+        return JsonDocument.Parse(json).RootElement.GetProperty("pgid").GetInt64();
+    }
+
+    List<AbstractNetMessage> Send(int session, params AbstractNetMessage[] messages)
+    {
+        RudpBuffer request = RudpBuffers.DynamicBuffer(RhttpConfig.LITTLE_ENDIAN, 1024);
+        request.WriteInt16(0);
+        request.WriteInt16((short)messages.Length);
+        request.WriteInt64(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
+        foreach (AbstractNetMessage message in messages)
+        {
+            request.WriteInt16(message.Type);
+            request.WriteInt32(session);
+            message.Write(request);
+        }
+        byte[] body = BufferBite.BiteBuffer(request.getDataBytes(), NetMessageCenter.NetBytes);
+        HttpResponseMessage response = http.PostAsync(server.BaseUrl + "rttds_gameserver/process", new ByteArrayContent(body)).Result;
+        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        byte[] plain = BufferBite.DebiteBuffer(response.Content.ReadAsByteArrayAsync().Result, NetMessageCenter.NetBytes);
+        RudpBuffer reply = new ByteRudpBuffer(RhttpConfig.LITTLE_ENDIAN, plain);
+        reply.SkipBytes(2);
+        var replies = new List<AbstractNetMessage>();
+        for (int count = reply.ReadByte(); count > 0; count--)
+        {
+            short type = reply.ReadInt16();
+            reply.ReadInt32();
+            AbstractNetMessage message = MessageFactory.NewMessage(type);
+            message.Read(reply);
+            replies.Add(message);
+        }
+        return replies;
+    }
+
+    List<AbstractNetMessage> Login(long pgid, string token)
+    {
+        return Send(0, new CgLoginByToken { Token = token, PgId = pgid.ToString(), Name = "4711", Version = "1.2.1", Platform = 8 });
+    }
+
+    [Fact]
+    public void AccountServiceGivesOneIdPerDeviceToken()
+    {
+        long first = Register("device-a");
+        Assert.True(first > 0);
+        Assert.Equal(first, Register("device-a"));
+        Assert.NotEqual(first, Register("device-b"));
+    }
+
+    [Fact]
+    public void NewPlayerLogsInToTheStarterBase()
+    {
+        List<AbstractNetMessage> replies = Login(Register("device-a"), "device-a");
+
+        var result = Assert.IsType<GcLoginResult>(replies[0]);
+        Assert.True(result.Result);
+        Assert.Equal((byte)GcLoginResultEnum.newPlayer, result.ErrorCode);
+        Assert.True(result.PlayerId > 0);
+        var info = Assert.IsType<GcAllInfo>(replies[1]);
+        Assert.Equal(new byte[] { 1, 21, 4, 7, 3 }, info.BuildingRecords.Select(b => b.BuildingType).ToArray());
+        Assert.Equal(new[] { 2f, 2f }, new[] { info.BuildingRecords[0].Position_x, info.BuildingRecords[0].Position_z });
+        Assert.All(info.BuildingRecords, b => Assert.Equal(1, b.Level));
+        Assert.NotNull(info.RoleRecord.HeroInfoList);
+        Assert.NotNull(info.AllianceTroop);
+        Assert.Equal(5, info.BuildingMaxUid);
+    }
+
+    [Fact]
+    public void SecondLoginFindsTheSamePlayer()
+    {
+        long pgid = Register("device-a");
+        var first = (GcLoginResult)Login(pgid, "device-a")[0];
+        var second = (GcLoginResult)Login(pgid, "device-a")[0];
+
+        Assert.Equal(first.PlayerId, second.PlayerId);
+        Assert.Equal((byte)GcLoginResultEnum.ok, second.ErrorCode);
+        Assert.NotEqual(first.SessionId, second.SessionId);
+    }
+
+    [Fact]
+    public void ReportedChangesAreStoredAcrossARestart()
+    {
+        long pgid = Register("device-a");
+        var login = (GcLoginResult)Login(pgid, "device-a")[0];
+        var barracks = new RecordBuildingInfoMacro(6, 2, 0, 10, 10, 0, 1000, 1060);
+        Send(login.SessionId,
+            new CgCreateBuilding { PlayerId = login.PlayerId, BuildingRecord = barracks },
+            new CgMoveBuilding { PlayerId = login.PlayerId, MoveBuilding = new[] { new MoveBuildingMacro(1, 6, 8) } },
+            new CgBuildOrUpgradeFinish { PlayerId = login.PlayerId, Uid = 6 });
+
+        server.Dispose();
+        server = Start();
+        List<AbstractNetMessage> replies = Login(pgid, "device-a");
+
+        var info = Assert.IsType<GcAllInfo>(replies[1]);
+        RecordBuildingInfoMacro built = Assert.Single(info.BuildingRecords, b => b.Uid == 6);
+        Assert.Equal(1, built.Level);
+        Assert.Equal(0, built.UpgradeEndTime);
+        Assert.Equal(new[] { 6f, 8f }, new[] { info.BuildingRecords[0].Position_x, info.BuildingRecords[0].Position_z });
+        Assert.Equal(6, info.BuildingMaxUid);
+    }
+
+    [Fact]
+    public void SearchFindsAnotherPlayersBaseAndTheReportReachesTheDefendersLog()
+    {
+        var defender = (GcLoginResult)Login(Register("device-a"), "device-a")[0];
+        var attacker = (GcLoginResult)Login(Register("device-b"), "device-b")[0];
+
+        var target = Assert.IsType<GcAttackTargetInfo>(Send(attacker.SessionId, new CgMarchAttackTargetById { AttackerUid = attacker.PlayerId }).Single());
+        Assert.Equal(defender.PlayerId, target.DefenderUid);
+        Assert.Equal(5, target.RecordBuildingInfoList.Length);
+        var report = new BattleReportMacro { BVictory = true, LootGold = 10, Star = 1, Fame_atk_win = target.Fame_atk_win, Fame_def_lost = target.Fame_def_lost };
+        List<AbstractNetMessage> stored = Send(attacker.SessionId,
+            new CgReportBattle { AttackerUid = attacker.PlayerId, DefenderUid = defender.PlayerId, BattleId = target.BattleId, Report = report },
+            new CgBattleOpInfo { AttackerUid = attacker.PlayerId, DefenderUid = defender.PlayerId, BattleId = target.BattleId, OpData = new byte[] { 1, 2, 3 } });
+        Assert.All(stored, m => Assert.IsType<GcReportBattleSuc>(m));
+
+        var logs = Assert.IsType<GcRefreshBattleReportLog>(Send(defender.SessionId, new CgRequestBattleLogs { Uid = defender.PlayerId }).Single());
+        BattleReportLogMacro log = Assert.Single(logs.BattleReportLogList);
+        Assert.Equal(attacker.PlayerId, log.AttackerId);
+        Assert.True(log.HasOpData);
+        var replay = Assert.IsType<GcBattleReplay>(Send(defender.SessionId, new CgGetBattleReplay { PlayerId = defender.PlayerId, Uid = log.BattleId }).Single());
+        Assert.Equal(new byte[] { 1, 2, 3 }, replay.OpData);
+    }
+
+    [Fact]
+    public void PurchaseChecksAreNeverPaid()
+    {
+        var login = (GcLoginResult)Login(Register("device-a"), "device-a")[0];
+
+        var result = Assert.IsType<GcCheckIapResult>(Send(login.SessionId, new CgFakeCheckIap { PlayerId = login.PlayerId, TypeId = "gem1" }).Single());
+        Assert.False(result.Result);
+    }
+}
