@@ -10,7 +10,7 @@ using System.Linq;
 using Message;
 using Rudp;
 
-public sealed class GameProtocol
+public sealed partial class GameProtocol
 {
     const byte MaxReplies = 255;
     const int LogCount = 20;
@@ -115,6 +115,9 @@ public sealed class GameProtocol
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
         replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
+        ClanAtLogin(player, replies);
+        foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
+            replies.Add(new GcUpdateUntreatedEquipmentByType((byte)pending.Key, pending.ToArray()));
         return player;
     }
 
@@ -177,6 +180,8 @@ public sealed class GameProtocol
         GcAllInfo info = player.Info;
         RoleRecordMacro role = info.RoleRecord;
         player.LastOpTime = Now;
+        if (HandleClan(player, message, replies))
+            return;
         switch (message)
         {
             case CgRequestAllInfo _:
@@ -295,6 +300,23 @@ public sealed class GameProtocol
             case CgDeleteUntreatedEquipment _:
                 role.UntreatedEquipment = null;
                 break;
+            case CgCreateEquipByName m:
+                // The equipment's values come from the equipment table by its name on the client.
+                var created = new UntreatedEquipMacro(m.CreateType, new RecordEquipmentInfoMacro(NextEquipId(player), m.EquipName, new EquipmentPropertyMacro[0]));
+                player.PendingEquipment = player.PendingEquipment.Concat(new[] { created }).ToArray();
+                replies.Add(new GcUpdateUntreatedEquipmentByType(m.CreateType, new[] { created }));
+                break;
+            case CgDealWithNewEquipment m:
+                DealWithNewEquipment(player, m.EquipId, (InventoryManager.PendingEquipmentOperation)m.OperationType, replies);
+                break;
+            case CgDealWithEquipmentInBag m:
+                bool inBag = role.EquipmentInfoList.Any(e => e.EquipId == m.EquipId);
+                role.EquipmentInfoList = role.EquipmentInfoList.Where(e => e.EquipId != m.EquipId).ToArray();
+                replies.Add(new GcDeleteEquipmentInBag { Result = inBag });
+                break;
+            case CgGetEquipment _:
+                replies.Add(new GcGetEquipment { UntreatedEquipment = player.PendingEquipment });
+                break;
             case CgClearClanTroop _:
                 info.AllianceTroop = new AllianceTroopMacro[0];
                 break;
@@ -342,9 +364,6 @@ public sealed class GameProtocol
                 break;
             case CgGetPlayerRankings _:
                 replies.Add(PlayerRankings(player));
-                break;
-            case CgGetAllianceRankings _:
-                replies.Add(new GcAllianceRankings { Rankings = new AllianceRankingsMacro[0] });
                 break;
             case CgGetActivityPlayerRankings _:
                 replies.Add(new GcActivityPlayerRankings { Rankings = new ActivityPlayerRankingsMacro[0] });
@@ -539,6 +558,37 @@ public sealed class GameProtocol
             player.ShieldCdEndTime = Now + (long)(coolDownHours * 3600000);
         }
         replies.Add(new GcBuyShieldResult(bought, SecondsLeft(player.ShieldEndTime), SecondsLeft(player.ShieldCdEndTime)));
+    }
+
+    static int NextEquipId(PlayerData player)
+    {
+        return player.PendingEquipment.Select(e => e.Equip.EquipId)
+            .Concat(player.Info.RoleRecord.EquipmentInfoList.Select(e => e.EquipId))
+            .DefaultIfEmpty(0).Max() + 1;
+    }
+
+    /// <summary>
+    /// A pending piece of equipment sold or put in the bag (if the bag has room); the bag gets it by
+    /// Gc171, as the client adds nothing itself.
+    /// </summary>
+    static void DealWithNewEquipment(PlayerData player, int equipId, InventoryManager.PendingEquipmentOperation operation, List<AbstractNetMessage> replies)
+    {
+        RoleRecordMacro role = player.Info.RoleRecord;
+        UntreatedEquipMacro pending = player.PendingEquipment.FirstOrDefault(e => e.Equip.EquipId == equipId);
+        InventoryManager.DealWithPendingEquipmentResult result = InventoryManager.DealWithPendingEquipmentResult.Success;
+        if (pending == null)
+            result = InventoryManager.DealWithPendingEquipmentResult.IdNotExist;
+        else if (operation == InventoryManager.PendingEquipmentOperation.PutToBag && role.EquipmentInfoList.Length >= role.MaxEquipmentCount)
+            result = InventoryManager.DealWithPendingEquipmentResult.BagFull;
+        replies.Add(new GcDealWithNewEquipmentResult { Error = (byte)result });
+        if (result != InventoryManager.DealWithPendingEquipmentResult.Success)
+            return;
+        player.PendingEquipment = player.PendingEquipment.Where(e => e != pending).ToArray();
+        if (operation == InventoryManager.PendingEquipmentOperation.PutToBag)
+        {
+            role.EquipmentInfoList = role.EquipmentInfoList.Concat(new[] { pending.Equip }).ToArray();
+            replies.Add(new GcUpdateEquipmentInBag(new[] { pending.Equip }));
+        }
     }
 
     void ClaimQuest(PlayerData player, int questId, List<AbstractNetMessage> replies)

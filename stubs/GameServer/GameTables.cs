@@ -55,6 +55,15 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The troops an alliance centre of that level holds (0 when unknown or not built).
+    /// </summary>
+    public int AllianceTroopCapacity(int level)
+    {
+        AllianceCenterProperty center = manager == null || level <= 0 ? null : manager.AllianceCenterPropertyData.GetPropertyByKeyName(level);
+        return center == null ? 0 : center.TroopCapacity;
+    }
+
+    /// <summary>
     /// A shield offer: its crystal cost, length and cool-down (hours), or false when unknown.
     /// </summary>
     public bool Shield(int id, out int cost, out float hours, out float coolDownHours)

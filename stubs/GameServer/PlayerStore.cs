@@ -15,6 +15,8 @@ public sealed class PlayerData
     public string Pgid { get; set; }
     public string Token { get; set; }
     public int SessionId { get; set; }
+    public long ClanId { get; set; }
+    public InvitedMessageMacro[] Invites { get; set; } = new InvitedMessageMacro[0];
     public int Title { get; set; }
     public int[] Titles { get; set; } = new int[0];
     public long LastOpTime { get; set; }
@@ -22,6 +24,11 @@ public sealed class PlayerData
     public long ShieldCdEndTime { get; set; }
     public QuestMacro[] Quests { get; set; } = new QuestMacro[0];
     public ActivityQuestMacro[] ActivityQuests { get; set; } = new ActivityQuestMacro[0];
+
+    /// <summary>
+    /// Equipment won but not yet put in the bag or sold; the bag itself is RoleRecord.EquipmentInfoList.
+    /// </summary>
+    public UntreatedEquipMacro[] PendingEquipment { get; set; } = new UntreatedEquipMacro[0];
 
     /// <summary>
     /// The player's records in the layout GcAllInfo sends them (nick name, role, buildings, resources,
@@ -53,9 +60,11 @@ public sealed class PlayerStore
         public long NextPgid { get; set; } = 100001;
         public long NextPlayerId { get; set; } = 1;
         public short NextBattleId { get; set; } = 1;
+        public long NextClanId { get; set; } = 1;
         public Dictionary<string, long> Accounts { get; set; } = new Dictionary<string, long>();
         public List<PlayerData> Players { get; set; } = new List<PlayerData>();
         public List<BattleData> Battles { get; set; } = new List<BattleData>();
+        public List<ClanData> Clans { get; set; } = new List<ClanData>();
     }
 
     static readonly JsonSerializerOptions Options = new JsonSerializerOptions
@@ -128,4 +137,18 @@ public sealed class PlayerStore
     }
 
     public BattleData FindBattle(short id) => content.Battles.FirstOrDefault(b => b.BattleId == id);
+
+    public IReadOnlyList<ClanData> Clans => content.Clans;
+
+    public ClanData FindClan(long id) => content.Clans.FirstOrDefault(c => c.Info.ClanId == id && id != 0);
+
+    public ClanData AddClan(ClanInfoMacro info)
+    {
+        info.ClanId = content.NextClanId++;
+        var clan = new ClanData { Info = info };
+        content.Clans.Add(clan);
+        return clan;
+    }
+
+    public void RemoveClan(ClanData clan) => content.Clans.Remove(clan);
 }
