@@ -1,0 +1,292 @@
+// The host: plays Unity's part for the game. It points the game at the server stand-in, builds the scenes the game
+// asks for, runs the player loop and turns input lines into the clicks, touches and console lines a player makes.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using AutoGenerate.DataParserHelper;
+using UnityEngine;
+
+public sealed class HostOptions
+{
+    public string ServerHost = "127.0.0.1";
+    public int ServerPort = 8081;
+    public string DataPath = "host-data";
+    public string ResourcesPath = FindResources();
+    public string FirstScene = SceneBuilder.StartScene;
+
+    /// <summary>The repo's Resources folder (the tables are built into it), looked for upward from the program.</summary>
+    static string FindResources()
+    {
+        for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+        {
+            string candidate = Path.Combine(dir.FullName, "Resources");
+            if (Directory.Exists(Path.Combine(candidate, "DataBase")))
+            {
+                return candidate;
+            }
+        }
+        return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
+    }
+
+    /// <summary>Reads `--server host:port`, `--data dir`, `--resources dir`, `--scene name`.</summary>
+    public static HostOptions Parse(string[] args)
+    {
+        var options = new HostOptions();
+        for (int i = 0; i + 1 < args.Length; i += 2)
+        {
+            string value = args[i + 1];
+            switch (args[i])
+            {
+                case "--server":
+                    int colon = value.LastIndexOf(':');
+                    options.ServerHost = colon < 0 ? value : value.Substring(0, colon);
+                    if (colon >= 0)
+                    {
+                        options.ServerPort = int.Parse(value.Substring(colon + 1), CultureInfo.InvariantCulture);
+                    }
+                    break;
+                case "--data":
+                    options.DataPath = value;
+                    break;
+                case "--resources":
+                    options.ResourcesPath = value;
+                    break;
+                case "--scene":
+                    options.FirstScene = value;
+                    break;
+                default:
+                    throw new ArgumentException("unknown option " + args[i]);
+            }
+        }
+        if (!SceneBuilder.IsKnown(options.FirstScene))
+        {
+            throw new ArgumentException("unknown scene " + options.FirstScene);
+        }
+        return options;
+    }
+}
+
+public sealed class GameHost
+{
+    public const int FramesPerSecond = 30;
+
+    readonly HostOptions _options;
+    readonly SceneBuilder _scenes = new SceneBuilder();
+    int _waitFrames;
+
+    public GameHost(HostOptions options)
+    {
+        _options = options;
+    }
+
+    public bool Quit { get; private set; }
+    public long Frame { get; private set; }
+    public SceneBuilder Scenes { get { return _scenes; } }
+
+    /// <summary>Sets the engine up, points the game at the server stand-in and builds the first scene.</summary>
+    public void Start()
+    {
+        Directory.CreateDirectory(_options.DataPath);
+        Engine.PersistentDataPath = Path.GetFullPath(_options.DataPath);
+        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath);
+        Engine.SetPlatform(RuntimePlatform.WindowsPlayer, false);
+        Engine.SetScreenSize(960, 640);
+        Engine.SceneBuilder = _scenes.Build;
+        // Unity's editor made the table files from the rows; here the host does (nothing when they are up to date).
+        if (Directory.Exists(Path.Combine(Engine.ResourcesPath, TableDataBuilder.RowsFolder)))
+        {
+            TableDataBuilder.Update(Engine.ResourcesPath);
+        }
+
+        // Every server address of the game is a setting: all of them name the stand-in, none the code's fixed ones.
+        foreach (ConfigManager.ServerList server in ConfigManager.IPDictionary.Keys.ToList())
+        {
+            ConfigManager.IPDictionary[server] = _options.ServerHost;
+        }
+        ConfigManager.Port = _options.ServerPort.ToString(CultureInfo.InvariantCulture);
+        PlatformConfig.AccountServerUrl = "http://" + _options.ServerHost + ":" + ConfigManager.Port;
+
+        // The Apple channel: its login is the game's own account-id service, no SDK, no key; its store answers unpaid.
+        PlatformManager.CurrentPlatform = PlatformManager.PlatformTypeDefine.Apple;
+        // Tables from the Resources folder, not the server list (whose backup addresses are the code's fixed ones).
+        ConfigManager.Instance.bUseServerList = false;
+
+        Engine.LoadLevel(_options.FirstScene);
+    }
+
+    /// <summary>Runs one frame of the player loop.</summary>
+    public void Step()
+    {
+        Engine.Step(1f / FramesPerSecond);
+        Frame++;
+        if (Engine.QuitRequested)
+        {
+            Quit = true;
+        }
+    }
+
+    /// <summary>Runs frames until the condition holds or the time is up (in real time, 30 frames a second).</summary>
+    public bool RunUntil(Func<bool> done, TimeSpan timeout)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (clock.Elapsed > timeout)
+            {
+                return false;
+            }
+            StepInRealTime(clock);
+        }
+        return true;
+    }
+
+    /// <summary>Runs the player loop in real time and feeds it the input lines until `quit` or the input ends.</summary>
+    public void Run(TextReader input, TextWriter output)
+    {
+        var lines = new BlockingCollection<string>();
+        var reader = new Thread(() =>
+        {
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                lines.Add(line);
+            }
+            lines.CompleteAdding();
+        }) { IsBackground = true };
+        reader.Start();
+
+        var clock = Stopwatch.StartNew();
+        while (!Quit)
+        {
+            while (_waitFrames == 0 && !Quit && lines.TryTake(out string line))
+            {
+                output.Write(Execute(line));
+                output.Flush();
+            }
+            if (_waitFrames == 0 && lines.IsCompleted)
+            {
+                break;
+            }
+            StepInRealTime(clock);
+            if (_waitFrames > 0)
+            {
+                _waitFrames--;
+            }
+        }
+    }
+
+    void StepInRealTime(Stopwatch clock)
+    {
+        Step();
+        long due = Frame * 1000 / FramesPerSecond;
+        long wait = due - clock.ElapsedMilliseconds;
+        if (wait > 0)
+        {
+            Thread.Sleep((int)wait);
+        }
+    }
+
+    /// <summary>Carries out one input line; returns what it prints.</summary>
+    public string Execute(string line)
+    {
+        string[] words = line.Trim().Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return string.Empty;
+        }
+        string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+        try
+        {
+            switch (words[0])
+            {
+                case "click":
+                    GameObject target = FindObject(rest);
+                    if (target == null)
+                    {
+                        return "no object " + rest + "\n";
+                    }
+                    return UICamera.Click(target) ? string.Empty : "not clickable now: " + rest + "\n";
+                case "touch":
+                    string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                    var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                    return UICamera.Touch(point) ? string.Empty : "no touch now\n";
+                case "gm":
+                    // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
+                    return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
+                case "frames":
+                    _waitFrames = int.Parse(rest, CultureInfo.InvariantCulture);
+                    return string.Empty;
+                case "show":
+                    return Show();
+                case "quit":
+                    Engine.Quit();
+                    Quit = true;
+                    return string.Empty;
+                default:
+                    return "commands: click <path> | touch <x> <y> | gm <command> | frames <n> | show | quit\n";
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+        {
+            return "bad line: " + line + "\n";
+        }
+    }
+
+    /// <summary>An object by its path from a scene root ("UI Root/Camera/Anchor/ViewInterface/...") or below the views.</summary>
+    static GameObject FindObject(string path)
+    {
+        GameObject found = GameObject.Find(path);
+        if (found != null || UIManager.Instance == null)
+        {
+            return found;
+        }
+        Transform views = UIManager.Instance.uiRoot.transform.Find("Camera/Anchor");
+        Transform child = views != null ? views.Find(path) : null;
+        return child != null ? child.gameObject : null;
+    }
+
+    /// <summary>The screen: each active view with its active labels, sprites and sliders, by path.</summary>
+    public static string Show()
+    {
+        var text = new StringBuilder();
+        if (UIManager.Instance == null)
+        {
+            return "no interface in this scene\n";
+        }
+        Transform views = UIManager.Instance.uiRoot.transform;
+        foreach (ViewBase view in views.GetComponentsInChildren<ViewBase>(false))
+        {
+            text.Append("[").Append(view.name).Append("]\n");
+            foreach (UILabel label in view.GetComponentsInChildren<UILabel>(false))
+            {
+                text.Append("  ").Append(PathOf(label.transform, view.transform)).Append(" label \"").Append(label.text).Append("\"\n");
+            }
+            foreach (UISprite sprite in view.GetComponentsInChildren<UISprite>(false))
+            {
+                text.Append("  ").Append(PathOf(sprite.transform, view.transform)).Append(" sprite ").Append(sprite.spriteName).Append("\n");
+            }
+            foreach (UISlider slider in view.GetComponentsInChildren<UISlider>(false))
+            {
+                text.Append("  ").Append(PathOf(slider.transform, view.transform)).Append(" slider ")
+                    .Append(slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture)).Append("\n");
+            }
+        }
+        return text.ToString();
+    }
+
+    static string PathOf(Transform t, Transform view)
+    {
+        var parts = new List<string>();
+        for (Transform p = t; p != null && p != view.parent; p = p.parent)
+        {
+            parts.Insert(0, p.name);
+        }
+        return string.Join("/", parts);
+    }
+}

@@ -1,0 +1,198 @@
+// The host's scene builder: creates the root objects a scene of the game holds in the Unity editor (the scenes
+// themselves are not part of the project), wires their inspector fields and wakes them in the order Unity would.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SolroVel;
+using UnityEngine;
+
+public sealed class SceneBuilder
+{
+    public const string StartScene = "start";
+    public const string LoadingScene = "ui_loading";
+    public const string HomeScene = "ui_001";
+    public const string AttackScene = "ui_002";
+    public const string ReplayScene = "ui_003";
+    public const string VisitScene = "ui_005";
+    public const string EventScene = "ui_006_Event";
+    public const string EditorScene = "editor";
+
+    // Each game scene: its SceneBase class and the view it shows as Level.interfaceView.
+    static readonly Dictionary<string, Type[]> GameScenes = new Dictionary<string, Type[]>
+    {
+        { HomeScene, new[] { typeof(SceneBuilding), typeof(ViewInterface) } },
+        { AttackScene, new[] { typeof(SceneAttack), typeof(AttackViewInterface) } },
+        { ReplayScene, new[] { typeof(SceneReplay), typeof(ReplayViewInterface) } },
+        { VisitScene, new[] { typeof(SceneViewPlayer), typeof(ViewOtherPlayerInterface) } },
+        { EventScene, new[] { typeof(SceneEventCard), typeof(ViewInterface) } },
+        { EditorScene, new[] { typeof(SceneEdit), typeof(EditorViewInterface) } },
+    };
+
+    static readonly Type[] InterfaceViews = GameScenes.Values.Select(s => s[1]).Distinct().ToArray();
+
+    public string CurrentScene { get; private set; }
+
+    public static bool IsKnown(string scene)
+    {
+        return scene == StartScene || scene == LoadingScene || GameScenes.ContainsKey(scene);
+    }
+
+    /// <summary>Builds the named scene; the objects of the scene before are already gone.</summary>
+    public void Build(string scene)
+    {
+        CurrentScene = scene;
+        Console.WriteLine("[host] scene " + scene);
+        var wake = new List<GameObject>();
+        GameObject camera = NewRoot("Main Camera", wake);
+        Camera cam = camera.AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 40f;
+        camera.tag = "MainCamera";
+        camera.transform.rotation = Quaternion.Euler(30f, 45f, 0f);
+        camera.transform.position = -camera.transform.forward * 500f;
+
+        if (scene == StartScene)
+        {
+            BuildStart(cam, wake);
+        }
+        else if (scene == LoadingScene)
+        {
+            NewRoot("LevelLoading", wake).AddComponent<LevelLoading>();
+        }
+        else if (GameScenes.TryGetValue(scene, out Type[] kind))
+        {
+            BuildGameScene(cam, kind[0], kind[1], scene == EditorScene, wake);
+        }
+        else
+        {
+            throw new ArgumentException("no such scene: " + scene);
+        }
+
+        foreach (GameObject root in wake)
+        {
+            root.SetActive(true);
+        }
+    }
+
+    // The first scene: the platform login (PlatformManager.ShowLogin, which loads ui_loading once it is done).
+    void BuildStart(Camera camera, List<GameObject> wake)
+    {
+        GameObject login = NewRoot("PlatformLogin", wake);
+        PlatformPPLogin ppLogin = login.AddComponent<PlatformPPLogin>();
+        ppLogin.camera = camera;
+        ppLogin.LabelLoading = NewChild(login, "LabelLoading").AddComponent<UILabel>();
+        ppLogin.logo = NewChild(login, "logo").AddComponent<UITexture>();
+    }
+
+    void BuildGameScene(Camera camera, Type sceneType, Type interfaceType, bool editor, List<GameObject> wake)
+    {
+        // The world: ScreenDrag (camera drag and the touches on the map), SceneMap, the scene class.
+        GameObject dragObject = NewRoot("ScreenDrag", wake);
+        ScreenDrag screenDrag = dragObject.AddComponent<ScreenDrag>();
+        GameObject bg = NewChild(dragObject, "bg");
+        bg.transform.rotation = camera.transform.rotation;
+        screenDrag.bg = bg.transform;
+        screenDrag.screenSize = new Vector2(200f, 150f);
+
+        GameObject mapObject = NewRoot("SceneMap", wake);
+        SceneMap sceneMap = mapObject.AddComponent<SceneMap>();
+        sceneMap.row = 100;
+        sceneMap.col = 100;
+        sceneMap.cellSize = 1;
+        sceneMap.buildCellSize = 2;
+        sceneMap.screenDrag = screenDrag;
+        sceneMap.ScenePlane = NewChild(mapObject, "ScenePlane");
+        sceneMap.ScenePlane.AddComponent<MeshRenderer>();
+        sceneMap.flagDefines = new List<FieldFlagInfo>
+        {
+            new FieldFlagInfo { idx = 0, name = "ground", cost = 1, canWalk = true },
+            new FieldFlagInfo { idx = 1, name = "building", cost = 1, canWalk = false },
+            new FieldFlagInfo { idx = 2, name = "wall", cost = 20, canWalk = true },
+            new FieldFlagInfo { idx = 3, name = "block", cost = 1, canWalk = false },
+        };
+
+        GameObject sceneObject = NewRoot("Scene", wake);
+        var gameScene = (SceneBase)sceneObject.AddComponent(sceneType);
+        gameScene.sceneMap = sceneMap;
+
+        // The interface: UIRoot with its camera, the UIManager, and one object per view of the game.
+        GameObject uiObject = NewRoot("UI Root", wake);
+        UIRoot uiRoot = uiObject.AddComponent<UIRoot>();
+        GameObject uiCameraObject = NewChild(uiObject, "Camera");
+        Camera uiCamera = uiCameraObject.AddComponent<Camera>();
+        uiCamera.orthographic = true;
+        uiCamera.orthographicSize = 1f;
+        uiCameraObject.AddComponent<UICamera>();
+        GameObject viewRoot = NewChild(uiCameraObject, "Anchor");
+        ViewBase interfaceView = null;
+        foreach (Type viewType in ViewTypes(interfaceType, editor))
+        {
+            GameObject viewObject = Engine.CreatePlaceholder(viewType.Name);
+            viewObject.transform.parent = viewRoot.transform;
+            viewObject.SetActive(false);
+            var view = (ViewBase)viewObject.AddComponent(viewType);
+            if (viewType == interfaceType)
+            {
+                interfaceView = view;
+            }
+        }
+        GameObject eventViews = Engine.CreatePlaceholder("GameEventViewManage");
+        eventViews.transform.parent = viewRoot.transform;
+        eventViews.AddComponent<GameEventViewManage>();
+
+        GameObject managerObject = NewRoot("UIManager", wake);
+        UIManager uiManager = managerObject.AddComponent<UIManager>();
+        uiManager.uiRoot = uiRoot;
+        uiManager.uiCamera = uiCamera;
+
+        // UI that lives in the world (the build menu over a building).
+        GameObject gameUiObject = NewRoot("GameUIRoot", wake);
+        LeUIRoot gameUIRoot = gameUiObject.AddComponent<LeUIRoot>();
+        GameObject menuObject = Engine.CreatePlaceholder("MenuBuild");
+        menuObject.transform.parent = gameUiObject.transform;
+        MenuBuild menuBuild = menuObject.AddComponent<MenuBuild>();
+
+        // Level last: its Awake starts the load, which finds all of the above.
+        GameObject levelObject = NewRoot("Level", wake);
+        Level level = levelObject.AddComponent<Level>();
+        level.gameScene = gameScene;
+        level.interfaceView = interfaceView;
+        level.gameUIRoot = gameUIRoot;
+        level.menuBuild = menuBuild;
+    }
+
+    // The views a scene holds: its own interface and every other view of the game; editor views only in the editor.
+    static IEnumerable<Type> ViewTypes(Type interfaceType, bool editor)
+    {
+        Type[] all = typeof(ViewBase).Assembly.GetTypes()
+            .Where(t => typeof(ViewBase).IsAssignableFrom(t) && t != typeof(ViewBase) && !t.IsAbstract && !t.IsGenericType)
+            .OrderBy(t => t.Name, StringComparer.Ordinal)
+            .ToArray();
+        yield return interfaceType;
+        foreach (Type t in all)
+        {
+            bool isBase = all.Any(other => other.BaseType == t);
+            bool editorView = t.Name.StartsWith("Editor", StringComparison.Ordinal);
+            if (t != interfaceType && !isBase && !InterfaceViews.Contains(t) && editorView == editor)
+            {
+                yield return t;
+            }
+        }
+    }
+
+    // A root object; it stays inactive (no Awake) until the whole scene is built.
+    static GameObject NewRoot(string name, List<GameObject> wake)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        wake.Add(go);
+        return go;
+    }
+
+    static GameObject NewChild(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+}

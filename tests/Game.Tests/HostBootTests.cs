@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J1 through the host's own boot: a new player gets an account id from the server stand-in (started
+/// in-process), the tables load, it logs in (Cg101 → Gc102 + Gc104) and the home scene places the starter base.
+/// </summary>
+public sealed class HostBootTests : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "host-boot-test-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose()
+    {
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void NewPlayerBootsToTheHomeBase()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
+        AutoGenerate.DataParserHelper.TableDataBuilder.Update(options.ResourcesPath);
+        using (var server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath))
+        {
+            server.Start();
+            var host = new GameHost(options);
+            host.Start();
+
+            bool home = host.RunUntil(() => Application.loadedLevelName == SceneBuilder.HomeScene
+                && UIManager.Instance != null && UIManager.Instance.IsInterFaceView(), TimeSpan.FromSeconds(60));
+
+            Assert.True(home, "the home scene did not finish loading");
+            Assert.True(LocalDataMap.recordAccount.Pgid > 0);
+            var buildings = Level.Instance.PlayerRole.BuildingList;
+            Assert.Equal(new[] { 1, 3, 4, 7, 21 }, buildings.Select(b => b.BuildingType).OrderBy(t => t));
+            Assert.All(buildings, b => Assert.Equal(1, b.BuildingLevel));
+            Assert.Contains("[ViewInterface]", GameHost.Show());
+        }
+    }
+}
