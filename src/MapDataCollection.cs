@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Message;
 using Record;
-using GameCore;
-using ProtobufMsg;
 
 public class MapDataCollection 
 {

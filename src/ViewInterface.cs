@@ -1,5 +1,4 @@
 using UnityEngine;
-using cn.sharesdk.unity3d;
 using System.Globalization;
 using System.Linq;
 
@@ -307,7 +306,7 @@ class ViewInterface : ViewBase
         if (viewStore != null)
         {
             // Opens the building store at the resource worker entry.
-            viewStore.SetBuildSort(AutoGenerate.Type.BuildingSort.Resource, (int)AutoGenerate.Type.ResourceBuildingSubEntry.ResourceBuildingSubEntry_Worker);
+            viewStore.SetBuildSort(AutoGenerate.Type.BuildingSort.Resource, (int)AutoGenerate.Type.BuildingType.WorkerShack);
         }
 	}
 
