@@ -14,6 +14,8 @@
 //   Engine.SetScreenSize, SetPlatform, SetMouse, SetMouseButton, SetKey, SetTouches: the device and its input
 //   Engine.Pause(bool)         OnApplicationPause(bool) to every active object;  Engine.Quit(): OnApplicationQuit
 //   Engine.QuitRequested       true once the game called Application.Quit (or Engine.Quit)
+//   Engine.Reset()             ends every object (DontDestroyOnLoad too) and scheduled work, clears the quit flag and
+//                              the Resources cache (for a second run in the same process, e.g. in tests)
 //   Engine.IsPlaceholder(go)   whether an object stands for a missing asset (blank: it answers every lookup)
 //   Engine.CreatePlaceholder(name)  a blank scene object of that kind (e.g. for a view the scene would hold)
 using System;
@@ -39,6 +41,13 @@ namespace UnityEngine
 		public static void Step(float dt) { Scene.Step(dt); }
 
 		public static void LoadLevel(string name) { Scene.LoadLevelNow(name); }
+
+		public static void Reset()
+		{
+			Scene.Reset();
+			Resources.ClearCache();
+			PlayerPrefs.Reload();
+		}
 
 		public static void SetScreenSize(int width, int height)
 		{

@@ -294,6 +294,8 @@ namespace UnityEngine
 			return null;
 		}
 
+		internal static void ClearCache() { s_Cache.Clear(); }
+
 		public static void UnloadUnusedAssets() { }
 		public static void UnloadAsset(Object assetToUnload) { }
 	}

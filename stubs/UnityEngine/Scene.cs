@@ -1017,6 +1017,22 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Ends every object (DontDestroyOnLoad ones too) and drops all scheduled work.</summary>
+		internal static void Reset()
+		{
+			foreach (GameObject go in s_Objects.ToArray())
+				if (!go.m_Destroyed && go.m_Transform.m_Parent == null)
+					DestroyNow(go);
+			s_Coroutines.Clear();
+			s_Invokes.Clear();
+			s_Destroys.Clear();
+			pendingLevel = null;
+			pendingLevelOp = null;
+			Application.s_QuitRequested = false;
+			Application.s_LoadedLevelName = "";
+			Compact();
+		}
+
 		internal static void Broadcast(string name, object value)
 		{
 			foreach (GameObject go in s_Objects.ToArray())
