@@ -349,9 +349,8 @@ internal class BattleLogManager
 			dropedTroopInfoPara = new DropedTroopInfoMacro[report.dropedTroopInfo.Count];
 			for (int i = 0; i < dropedTroopInfoPara.Length; i++)
 			{
-				// The level is widened to int for the macro. The macro order is type, number,
-				// level.
-				dropedTroopInfoPara[i] = new DropedTroopInfoMacro(report.dropedTroopInfo[i].type, report.dropedTroopInfo[i].number, (int)report.dropedTroopInfo[i].lv);
+				// The macro order is type, number, level.
+				dropedTroopInfoPara[i] = new DropedTroopInfoMacro(report.dropedTroopInfo[i].type, report.dropedTroopInfo[i].number, report.dropedTroopInfo[i].lv);
 			}
 		}
 

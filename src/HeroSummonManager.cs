@@ -130,7 +130,7 @@ class HeroSummonManager
         recordHeroInfo.changedType = MsgDataChangedType.add;
         message.PlayerId = MapDataCollection.PlayerId;
         message.ChangeType = (byte)recordHeroInfo.changedType;
-        message.RecordHeroInfo = recordHeroInfo.GetMacro();
+        message.RecordHeroInfo = (Message.RecordHeroInfoMacro)recordHeroInfo.GetMacro();
         // Both record uid and message uid are set to the hero name, so each hero type has exactly
         // one record on the server.
         message.RecordHeroInfo.Uid = message.RecordHeroInfo.HeroName;
