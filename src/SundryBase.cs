@@ -222,7 +222,7 @@ class SundryBase :
             SaveToRecord(record);
             cgRecordSundry.PlayerId = MapDataCollection.PlayerId;
             cgRecordSundry.ChangeType = 2;
-            cgRecordSundry.RecordSundry = record.GetMacro();
+            cgRecordSundry.RecordSundry = (RecordSundryMacro)record.GetMacro();
             NetMessageCenter.Instance.AddMessage(cgRecordSundry);
         }
        
