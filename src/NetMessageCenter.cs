@@ -546,9 +546,10 @@ public class NetMessageCenter : MonoBehaviour
 	
 	public void RecodeFailedMessage(GcSimpleMessage msg)
 	{
-		// Fixed 64 slots, cleared on each send. A 65th failure before the next send goes past the
-		// end of the array.
-		FailedMessageArray[FailedMessagedCount++] = msg;
+		// Fixed 64 slots, cleared on each send. Failures past the 64th before the next send are
+		// not kept.
+		if (FailedMessagedCount < FailedMessageArray.Length)
+			FailedMessageArray[FailedMessagedCount++] = msg;
 	}
 	
 	void clearFailedMessage()
