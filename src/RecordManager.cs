@@ -81,11 +81,12 @@ public class RecordManager
 
     /// <summary>
     /// Called when the home scene is ready. The base a new player starts with is built by the
-    /// client (obstacles, barrier), so it is sent to the server whole once.
+    /// client (obstacles, barrier), so it is sent to the server whole once; while the tutorial
+    /// runs, its own saves send it.
     /// </summary>
     public static void OnInitGameFinish()
     {
-        if (isNewPlayer && Instance().IsInitDataPrepare)
+        if (isNewPlayer && Instance().IsInitDataPrepare && !EventManage.Instance.GetEventRun)
         {
             SendAllMapDataToServer(null);
         }
