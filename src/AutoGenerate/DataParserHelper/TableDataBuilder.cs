@@ -39,7 +39,8 @@ namespace AutoGenerate.DataParserHelper
 			string rowsFolder = Path.Combine(resourcesFolder, RowsFolder);
 			string tableFile = Path.Combine(resourcesFolder, TableDataFile);
 			string activityFile = Path.Combine(resourcesFolder, ActivityQuestDataFile);
-			DateTime newestSource = File.GetLastWriteTimeUtc(typeof(DataManager).Assembly.Location);
+			string assembly = typeof(DataManager).Assembly.Location;
+			DateTime newestSource = assembly.Length > 0 ? File.GetLastWriteTimeUtc(assembly) : DateTime.MinValue;
 			foreach (string rowFile in Directory.GetFiles(rowsFolder, "*.txt"))
 			{
 				DateTime time = File.GetLastWriteTimeUtc(rowFile);
