@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Message;
 using System;
 using UnityEngine;
-using CodeStage.AntiCheat.Storage;
 using AutoGenerate.Type;
 
 //========================================

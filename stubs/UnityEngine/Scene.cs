@@ -82,6 +82,13 @@ namespace UnityEngine
 				if (ok && (!rootOnly || t == null))
 					return go;
 			}
+			// under an active placeholder, the rest of the path is made on demand
+			for (int k = parts.Length - 1; k >= 1; k--)
+			{
+				GameObject head = FindByPath((rootOnly ? "/" : "") + string.Join("/", parts, 0, k));
+				if (head != null)
+					return head.m_IsPlaceholder ? head.m_Transform.Find(string.Join("/", parts, k, parts.Length - k)).m_GameObject : null;
+			}
 			return null;
 		}
 
@@ -301,22 +308,21 @@ namespace UnityEngine
 				foreach (FieldInfo f in SerializedFields(c.GetType()))
 				{
 					Type ft = f.FieldType;
-					if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+					if (ft.IsArray && ft.GetArrayRank() == 1 && IsPlaceholderFieldType(ft.GetElementType()))
+					{
+						// an empty array of objects gets a few placeholder elements: name0, name1, ...
+						Array a = f.GetValue(c) as Array;
+						if (a != null && a.Length > 0)
+							continue;
+						a = Array.CreateInstance(ft.GetElementType(), PlaceholderArrayLength);
+						for (int i = 0; i < a.Length; i++)
+							a.SetValue(PlaceholderFieldValue(go, f.Name + i, ft.GetElementType()), i);
+						f.SetValue(c, a);
 						continue;
-					if (!Object.IsNull(f.GetValue(c) as Object))
+					}
+					if (!IsPlaceholderFieldType(ft) || !Object.IsNull(f.GetValue(c) as Object))
 						continue;
-					if (ft != typeof(GameObject) && ft != typeof(Transform) && !CanCreate(ft))
-						continue;
-					GameObject child = null;
-					foreach (Transform t in go.m_Transform.m_Children)
-						if (t.m_GameObject.name == f.Name)
-						{
-							child = t.m_GameObject;
-							break;
-						}
-					if (child == null)
-						child = CreatePlaceholderChild(go, f.Name);
-					object v = ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.m_Transform : (object)child.GetComponent(ft);
+					object v = PlaceholderFieldValue(go, f.Name, ft);
 					if (v != null)
 						f.SetValue(c, v);
 				}
@@ -325,6 +331,27 @@ namespace UnityEngine
 			{
 				s_FillDepth--;
 			}
+		}
+
+		const int PlaceholderArrayLength = 4;
+
+		static bool IsPlaceholderFieldType(Type ft)
+		{
+			return ft == typeof(GameObject) || ft == typeof(Transform) || CanCreate(ft);
+		}
+
+		static object PlaceholderFieldValue(GameObject go, string name, Type ft)
+		{
+			GameObject child = null;
+			foreach (Transform t in go.m_Transform.m_Children)
+				if (t.m_GameObject.name == name)
+				{
+					child = t.m_GameObject;
+					break;
+				}
+			if (child == null)
+				child = CreatePlaceholderChild(go, name);
+			return ft == typeof(GameObject) ? child : ft == typeof(Transform) ? child.m_Transform : (object)child.GetComponent(ft);
 		}
 
 		// ---------- activation ----------
@@ -401,17 +428,21 @@ namespace UnityEngine
 			if (s_Methods.TryGetValue((type, name), out MethodInfo[] found))
 				return found;
 			List<MethodInfo> list = new List<MethodInfo>();
+			// most derived first; a base method hidden or overridden by one of the same parameters is left out
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-			{
 				foreach (MethodInfo m in t.GetMethods(InstanceAll))
-					if (m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters)
+					if (m.Name == name && m.GetParameters().Length <= 1 && !m.ContainsGenericParameters
+						&& !list.Exists(o => SameParameters(o, m)))
 						list.Add(m);
-				if (list.Count > 0)
-					break;
-			}
 			found = list.ToArray();
 			s_Methods[(type, name)] = found;
 			return found;
+		}
+
+		static bool SameParameters(MethodInfo a, MethodInfo b)
+		{
+			ParameterInfo[] pa = a.GetParameters(), pb = b.GetParameters();
+			return pa.Length == pb.Length && (pa.Length == 0 || pa[0].ParameterType == pb[0].ParameterType);
 		}
 
 		static Action ResolveLoop(MonoBehaviour mb, string name)
@@ -464,7 +495,7 @@ namespace UnityEngine
 
 		internal static bool SendMessage(GameObject go, string name, object value)
 		{
-			if (go.m_Destroyed)
+			if (go.m_Destroyed || !go.m_IsAsset && !go.activeInHierarchy)
 				return false;
 			bool any = false;
 			foreach (Component c in go.m_Components.ToArray())
@@ -897,7 +928,25 @@ namespace UnityEngine
 			}
 		}
 
+		internal static bool inFrame;
+
 		internal static void Step(float dt)
+		{
+			bool quitting = Application.s_QuitRequested;
+			inFrame = true;
+			try
+			{
+				Frame(dt);
+			}
+			finally
+			{
+				inFrame = false;
+			}
+			if (!quitting && Application.s_QuitRequested)
+				Broadcast("OnApplicationQuit", null);
+		}
+
+		static void Frame(float dt)
 		{
 			Time.Advance(dt);
 			RunStarts();
@@ -926,7 +975,14 @@ namespace UnityEngine
 			Compact();
 			Application.s_LoadedLevelName = name;
 			Time.LevelLoaded();
-			Engine.SceneBuilder?.Invoke(name);
+			try
+			{
+				Engine.SceneBuilder?.Invoke(name);
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+			}
 			if (op != null)
 			{
 				op.isDone = true;
