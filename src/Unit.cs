@@ -5,8 +5,6 @@ using SolroVel.Agent;
 using AutoGenerate.Type;
 using MelnoRel.Replays;
 using SolroVel;
-using SolroVel.Env;
-using SolroVel.Math;
 
 class Unit : AnimationInterface
 {
@@ -67,6 +65,8 @@ class Unit : AnimationInterface
 		Trap = 4,
         Villager = 5,
         Worker = 6,
+        Building = 7,
+        Common = Soldier,
 	}
 
 	public int id;
