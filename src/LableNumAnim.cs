@@ -19,7 +19,7 @@ public class LableNumAnim : MonoBehaviour
     protected int mTo;
     protected float mStartTime;
     protected ItemButton.OnButtonIdxPressedDelegate OnFinishCallback = null;
-    public void SetAnimation(int from, int to, int changeTimes, ItemButton.OnButtonIdxPressedDelegate onFinish, bool isBegin = true)
+    public void SetAnimation(int from, int to, int changeTimes = 50, ItemButton.OnButtonIdxPressedDelegate onFinish = null, bool isBegin = true)
     {
 		mFrom = from;
 		mTo = to;

@@ -423,7 +423,7 @@ internal class MessageBoxManager
     /// A running box of a different type is closed first, so the queued prompt can open on the next
     /// Update. A running box of the same type stays open and the new request waits behind it.
     /// </summary>
-    public void OpenMessageBoxOkCancel(string tile, string msg, string ok, string cancel, ItemButton.OnButtonIdxPressedDelegate del, int delParam, MessageBoxType boxType = MessageBoxType.OkCancel)
+    public void OpenMessageBoxOkCancel(string tile, string msg, string ok, string cancel, ItemButton.OnButtonIdxPressedDelegate del = null, int delParam = 0, MessageBoxType boxType = MessageBoxType.OkCancel)
     {
         if (_curRunMsgBox != null && _curRunMsgBox.IsActive() && _curRunMsgBox.BoxType != boxType)
         {

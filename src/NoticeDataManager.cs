@@ -371,7 +371,7 @@ public class ActivityRecord
     public int OrderWeight;
     public DateTime ActivityStartTime;
     public DateTime ActivityOverTime;
-    public byte Status;
+    public bool Status;
     public string ShortTitle;
     public string LongTitle;
     public int JumpButtonType;
@@ -385,7 +385,7 @@ public class ActivityRecord
         OrderWeight = macro.OrderWeight;
         ActivityStartTime = NoticeDataManager.ServerTimeToDateTime(macro.ActivityStartTime);
         ActivityOverTime = NoticeDataManager.ServerTimeToDateTime(macro.ActivityOverTime);
-        Status = macro.Status;
+        Status = macro.Status != 0;
         ShortTitle = macro.ShortTitle;
         LongTitle = macro.LongTitle;
         JumpButtonType = macro.JumpButtonType;

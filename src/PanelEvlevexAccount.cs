@@ -70,7 +70,7 @@ public class PanelEvlevexAccount : PanelBase
     /// </summary>
     private void OnLoginResult(EnumPlatformError result, string email, long pgid)
     {
-        if (result == EnumPlatformError.None)
+        if (result == EnumPlatformError.NOERROR)
         {
             // Login successfully
             if (MapDataCollection.HasBinded)

@@ -170,7 +170,7 @@ class PanelExpStore : PanelGrid
         ResourceManager.costCrystalsContex.addExp = _data.exp;
         // Experience is granted and the row refreshed only when the crystal cost succeeds; on
         // failure nothing changes here.
-        if (Level.Instance.PlayerRole.ResourceManager.CrystalCost(_data.cost))
+        if (Level.Instance.PlayerRole.ResourceManager.CrystalCost(_data.cost, null))
         {
             DelBought();
             ItemAddExpButton btn = _buttons[idx] as ItemAddExpButton;

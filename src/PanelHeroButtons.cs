@@ -12,7 +12,7 @@ class PanelHeroButtons : PanelGrid
     Role _role;
     private readonly List<AutoGenerate.Data.AllHeroSettingsProperty> _heroSettings = new List<AutoGenerate.Data.AllHeroSettingsProperty>();
 
-    public  void RefreshItemsByData(Role role, BuildingShrine shrine, bool bRecoredLastPos)
+    public  void RefreshItemsByData(Role role, BuildingShrine shrine, bool bRecoredLastPos = false)
     {
         _shrine = shrine;
         _role = role;
@@ -49,7 +49,7 @@ class PanelHeroButtons : PanelGrid
                 sb.bUnLock = false;
             }
             
-            sb.requireInfo = Localization.instance.Get("HERO_REQUIREMENT").TranTextBySymbol("&n&", h.ShrineLevelRequired + string.Empty);
+            sb.requireInfo = UtilityEx.TranTextBySymbol(Localization.instance.Get("HERO_REQUIREMENT"), "&n&", h.ShrineLevelRequired + string.Empty);
             sb.cost = h.HireCost;
             sb.icon = sb.heroName;
             sb.costIcon = h.HireCostType == CostType.Mana ? "Energy" : h.HireCostType.ToString();
@@ -186,7 +186,7 @@ class PanelHeroButtons : PanelGrid
         if (property !=  null)
         {
             MessageBoxManager.Instance.OpenMessageBoxCost(Localization.instance.Get("HIRE_HERO"),
-                                                        Localization.instance.Get("ARE_YOU_SURE_HIRE_HERO").TranTextBySymbol("&b&",Localization.instance.Get("HERO_NAME_" + heroType)),
+                                                        UtilityEx.TranTextBySymbol(Localization.instance.Get("ARE_YOU_SURE_HIRE_HERO"), "&b&",Localization.instance.Get("HERO_NAME_" + heroType)),
                                                         property.HireCost + string.Empty,
                                                         property.HireCostType == CostType.Mana ? "Energy" : property.HireCostType.ToString(),
                                                          OnBuy,

@@ -45,7 +45,7 @@ internal class PanelHeroLevelUpSkillSlotList : PanelGrid
             else
             {
                 sb.bUnLock = false;
-                sb.requireInfo = Localization.instance.Get("HERO_SKILLS_REQUIRE2").TranTextBySymbol("&n&", unlockLevel.ToString());
+                sb.requireInfo = UtilityEx.TranTextBySymbol(Localization.instance.Get("HERO_SKILLS_REQUIRE2"), "&n&", unlockLevel.ToString());
                 sb.damage = 0;
                 sb.damageAdd = 0;
                 sb.maxQuantity = 0;

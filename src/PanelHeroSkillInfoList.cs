@@ -30,7 +30,7 @@ internal class PanelHeroSkillInfoList : PanelGrid
 
             if (unlockLevel > _hero.HeroLevel)
             {
-                sb.requireInfo = Localization.instance.Get("HERO_SKILLS_REQUIRE").TranTextBySymbol("&n&", unlockLevel.ToString()); ;
+                sb.requireInfo = UtilityEx.TranTextBySymbol(Localization.instance.Get("HERO_SKILLS_REQUIRE"), "&n&", unlockLevel.ToString()); ;
             }
             sb.skillInfo = _skillInfos[i];
             sb.skillIdx = i;

@@ -170,10 +170,10 @@ class ViewBattleEndReport : ViewBase
 		_isWaitForEquipment = true;
 		
 		bool isDropEquipment = true;
-		InventoryManager.CreateEquipmentByNameReason reason = EventManage.Instance.GetEventRun ? InventoryManager.CreateEquipmentByNameReason.Reward : InventoryManager.CreateEquipmentByNameReason.EqAttack;
+		InventoryManager.CreateEquipmentByNameReason reason = EventManage.Instance.GetEventRun ? InventoryManager.CreateEquipmentByNameReason.Tutorial : InventoryManager.CreateEquipmentByNameReason.PVE;
 
 		// During an event, a reward already pending from an attack is not requested again.
-		if(reason == InventoryManager.CreateEquipmentByNameReason.Reward && Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipmentByType(InventoryManager.InventorySourceType.Attack))
+		if(reason == InventoryManager.CreateEquipmentByNameReason.Tutorial && Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipmentByType(InventoryManager.InventorySourceType.Attack))
 			return ;
 		
 		Level.Instance.PlayerRole.InvetoryManager.SendAddEquipmentByNameToServer(

@@ -509,7 +509,7 @@ class ViewInterface : ViewBase
                             // A completion banner is shown only when the stretch label is idle, so
                             // a second completion while one is showing gets no banner; the
                             // indicator is still refreshed.
-                            if (quest.missionComplete && QuestCompletedStretch.GetState() == AutoStretchLabel.State.Free)
+                            if (quest.missionComplete && QuestCompletedStretch.GetState() == AutoStretchLabel.StretchState.None)
                             {
                                 // Common quests get the growth text; any other quest type gets the
                                 // timed-quest text.
@@ -783,7 +783,7 @@ class ViewInterface : ViewBase
 				{
 					// A new-notice banner is shown only when the notice label is idle; message
 					// types other than 1, 2 and 3 show nothing.
-					if (NoticeCompletedStretch.GetState() == AutoStretchLabel.State.Free)
+					if (NoticeCompletedStretch.GetState() == AutoStretchLabel.StretchState.None)
 					{
 						switch (NoticeDataManager.Instance.NoticeMessageType) 
 						{

@@ -314,7 +314,7 @@ class ViewQuest : ViewBase
             CommonQuest quest = commonQuests[i];
             // A quest whose sortType is not among the enum values gets -1 and is left out of every
             // group.
-            int index = QuestSortTypeArray.IndexOf(quest.sortType);
+            int index = QuestSortTypeArray.IndexOf((QuestSortType)quest.sortType);
             if (index >= 0)
             {
                 ItemQuestItemData item = new ItemQuestItemData();

@@ -107,7 +107,7 @@ class ViewStoreBuilding : ViewBase
     {
         // Only a real iPhone build on the App Store checks the network and store first; the
         // editor, other platforms and the fake store open straight away.
-        if (PlatformManager.CurrentPlatform == PlatformManager.TargetPlatform.AppleAppStore &&
+        if (PlatformManager.CurrentPlatform == PlatformManager.PlatformTypeDefine.Apple &&
             Application.platform == RuntimePlatform.IPhonePlayer && !ConfigManager.UseFakeStore)
             //Non-iPhone platform, editor environment always bypass the checking
         {
