@@ -3,14 +3,6 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// The moment the game asks the player to rate it.
-/// </summary>
-public enum RateStage
-{
-    EnoughResource,
-}
-
-/// <summary>
 /// The bridge to the device's own code: analytics events, the rating prompt, the network check
 /// and the Game Center screens. This build runs on no device, so the bridge is inert: events go to
 /// the log, the rating prompt and the Game Center screens do not open, and the network counts as
