@@ -124,7 +124,7 @@ public class AudioManager : MonoBehaviour {
 
 
 	
-	public bool PlayClip(string clipName,AudioType sourceType, bool bLoop, bool force = false)
+	public bool PlayClip(string clipName,AudioType sourceType = AudioType.sfx, bool bLoop = false, bool force = false)
 	{
 		// A missing clip is cached as null, so later requests fail fast without reloading from
 		// Resources.

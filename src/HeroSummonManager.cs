@@ -269,7 +269,7 @@ class HeroSummonManager
 
             // Hero level achievements fire in normal mode, or in other modes only for the player's
             // own role.
-            if (Level.Instance.gameScene.GameMode == Define.GameMode.normal
+            if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building
                 || Level.Instance.PlayerRole == myRole)
                 AchievementManager.Instance.TriggerAchievement(AutoGenerate.Type.TriggerType.LevelUpHero, hero.HeroLevel, "Any");
 

@@ -112,7 +112,7 @@ class MenuBuild : ItemBase
     {
         // Outside Campaign mode the menu's own active state is left unchanged; only the arrow is
         // toggled.
-        if (Level.Instance.gameScene.GameMode == Mode.Campaign)
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Building)
         {
             gameObject.SetActive(active);
         }

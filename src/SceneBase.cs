@@ -16,6 +16,8 @@ class SceneBase : MonoBehaviour
         View,
         Event,
         Editor,
+        Main = Building, Normal = Building, City = Building, Build = Building, Home = Building, Develope = Building,
+        Battle = Attack,
     }
     public virtual GameModeType GameMode { get { return GameModeType.Building; } }
 
