@@ -3,74 +3,74 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// When the game asks the player to rate it.
-/// </summary>
-public enum RateStage
-{
-    EnoughResource,
-}
-
-/// <summary>
-/// Calls into the phone's native side: analytics events, the rating prompt, Game Center screens and
-/// the network check. Here there is no native side: events go to the log, the prompts and screens
-/// are not shown, and the network check answers at once that the network is up.
+/// The bridge to the device's own code: analytics events, the rating prompt, the network check
+/// and the Game Center screens. This build runs on no device, so the bridge is inert: events go to
+/// the log, the rating prompt and the Game Center screens do not open, and the network counts as
+/// reachable.
 /// </summary>
 public static class NativeBridges
 {
-    public delegate void NativeCallBack(string param);
+    /// <summary>
+    /// Answer from the device; the string is the device's parameter.
+    /// </summary>
+    public delegate void NativeCallback(string param);
 
-    public static void LogEvent(string eventName)
+    public static void LogEvent(string eventId)
     {
-        Debug.Log("event: " + eventName);
+        Debug.Log("[event] " + eventId);
     }
 
-    public static void LogEventWithParam(string eventName, string key, string value)
+    public static void LogEventWithParam(string eventId, string key, string value)
     {
-        Debug.Log("event: " + eventName + " " + key + "=" + value);
+        Debug.Log("[event] " + eventId + " " + key + "=" + value);
     }
 
-    public static void LogEventWithParam(string eventName, Dictionary<string, string> parameters)
+    public static void LogEventWithParam(string eventId, Dictionary<string, string> parameters)
     {
-        StringBuilder text = new StringBuilder("event: " + eventName);
-        foreach (KeyValuePair<string, string> pair in parameters)
+        var text = new StringBuilder("[event] ").Append(eventId);
+        if (parameters != null)
         {
-            text.Append(' ').Append(pair.Key).Append('=').Append(pair.Value);
+            foreach (KeyValuePair<string, string> pair in parameters)
+            {
+                text.Append(' ').Append(pair.Key).Append('=').Append(pair.Value);
+            }
         }
         Debug.Log(text.ToString());
     }
 
     /// <summary>
-    /// The native prompt calls neverShowCallBack when the player asks not to be asked again; with
-    /// no prompt here the player is never asked.
+    /// Asks the store to show the rating prompt; onNeverShow would run when the player turns it
+    /// off for good. No prompt exists here, so neither happens.
     /// </summary>
-    public static void SendRateAlert(RateStage stage, NativeCallBack neverShowCallBack)
+    public static void SendRateAlert(RateStage stage, NativeCallback onNeverShow)
     {
-        Debug.Log("rate alert: " + stage);
-    }
-
-    public static void OpenAchivementUI()
-    {
-        Debug.Log("achievement screen");
-    }
-
-    public static void OpenLeaderboardWithCategory(string category)
-    {
-        Debug.Log("leaderboard screen: " + category);
-    }
-
-    public static void ShowGameCenterDisabledMessage()
-    {
-        Debug.Log("Game Center is not available");
+        Debug.Log("[native] rate alert " + stage + " not shown");
     }
 
     /// <summary>
-    /// Calls back once the network can be reached.
+    /// Checks the connection, blocking the screen until it is known, then calls back. The game's
+    /// server is reached over the local network, so the check passes at once.
     /// </summary>
-    public static void StartBlockCheckNetworkStatus(NativeCallBack onNetworkOk)
+    public static void StartBlockCheckNetworkStatus(NativeCallback onNetworkOk)
     {
         if (onNetworkOk != null)
         {
             onNetworkOk(string.Empty);
         }
+    }
+
+    public static void OpenAchivementUI()
+    {
+        Debug.Log("[native] achievement screen not available");
+    }
+
+    public static void OpenLeaderboardWithCategory(string category)
+    {
+        Debug.Log("[native] leaderboard screen not available: " + category);
+    }
+
+    public static void ShowGameCenterDisabledMessage()
+    {
+        Debug.Log("[native] Game Center is disabled");
     }
 }
