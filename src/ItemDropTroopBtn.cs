@@ -17,7 +17,7 @@ class ItemDropTroopBtn : ItemBase
 
     private ItemTrainedSlotData _data;
 
-    public void FillData(ItemTrainedSlotData data,int idx)
+    public void FillData(ItemTrainedSlotData data,int idx = 0)
     {
         RefreshCount(data);
         btnInfo.SetBtnCallback(idx, data.delInfo);

@@ -123,7 +123,7 @@ class ViewInventoryMain : ViewBase
     }
 
     // 打开界面显示指定英雄装备
-    public void OpenView(HeroInfo hero)
+    public void OpenView(HeroInfo hero = null)
     {
         _selHero = hero;
         if (!gameObject.activeSelf)

@@ -74,7 +74,7 @@ class ViewMsgCenter : ViewBase
         MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onReceivedNewClanMessage));
     }
 
-    public static void AddCountToType(StateType type, int count)
+    public static void AddCountToType(StateType type, int count = 1)
     {
         ViewMsgCenter viewInstance = UIManager.Instance.GetViewByType(typeof (ViewMsgCenter)) as ViewMsgCenter;
         if (viewInstance != null && (!viewInstance.gameObject.activeSelf || viewInstance.GetAcitveTab() != type))
