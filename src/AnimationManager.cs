@@ -23,6 +23,8 @@ class AnimationManager
 
     List<AnimationRecord> _animationRecordsList = new List<AnimationRecord>();
     private AnimationManager() { }
+    // The play source a behaviour step passes to Unit.PlayClip: the same as a plain state play (2).
+    public enum LoopParam { STEP = 2 }
 
     public static AnimationManager Instance
     {

@@ -395,7 +395,7 @@ class AttackViewInterface : ViewBase
             _dropHeroData.count = 0;
         }
         _dropHeroData.delInfo = OnSelHero;
-        dropHero.FillData(_dropHeroData);
+        dropHero.FillData(_dropHeroData, 0);
         dropHero.Select(!dropedHeroIsDead && selType == UnitManager.SelType.Hero);
         RegiestTipEvent();
 

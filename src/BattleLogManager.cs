@@ -494,7 +494,7 @@ internal class BattleLogManager
 		// the purchase succeeds.
 		_bCostAttack = false;
         int cost = GetMatchCost();
-		Level.Instance.PlayerRole.ResourceManager.GoldCost(cost, delBought: DelMatchPlayer);
+		Level.Instance.PlayerRole.ResourceManager.GoldCost(cost, true, DelMatchPlayer);
 	}
 
     public void AttackPlayer(long id)
@@ -638,7 +638,7 @@ internal class BattleLogManager
         if (_bCostAttack)
 		{
             int cost = GetMatchCost();
-			Level.Instance.PlayerRole.ResourceManager.GoldCost(cost, delBought: null);
+			Level.Instance.PlayerRole.ResourceManager.GoldCost(cost, true, null);
 			RecordManager.Instance().CurrentMapData.RefeshByType(Record.RecordType.RecordResourceProducing);
 
 			_bCostAttack = false;

@@ -103,7 +103,7 @@ internal class BuildingBarracks : BuildingBase
             }
             // Stored as bytes through BufferBite, so the getter decodes the value on every read. A
             // null buffer stands for -1, meaning no unit has a countdown yet.
-            return _leftTimeBytes.DebiteInt();
+            return BufferBite.DebiteInt(_leftTimeBytes);
 
         }
         set { _leftTimeBytes = BufferBite.Bite(value); }

@@ -12,7 +12,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-internal abstract class BuildingBase : ActorBase, IActorMove
+internal abstract partial class BuildingBase : ActorBase, IActorMove
 {
     public enum BuidingAnimationState
     {
@@ -1357,9 +1357,9 @@ internal abstract class BuildingBase : ActorBase, IActorMove
         }
     }
 
-    public void ShowAttackTargetHint(bool bShow)
+    public void ShowAttackTargetHint(bool show)
     {
-        if (bShow)
+        if (show)
         {
             ShowHintArrow();
         }

@@ -339,7 +339,7 @@ internal class BuildingTrap : BuildingDefenseBase
 					{
 						NavPoly otherPoly = buildingBase.Tile.GetPoly();
 						NavPoly.NeighbourType neighbourType = poly.IsNeighbour(otherPoly);
-						if (neighbourType != NavPoly.NeighbourType.Unknown)
+						if (neighbourType != NavPoly.NeighbourType.Empty)
 						{
 							_neighbourTypes.Add(neighbourType);
 						}

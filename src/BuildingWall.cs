@@ -1092,7 +1092,7 @@ class BuildingWall : BuildingBase
                 bCreated = nav.IsValidBuildingField(newPos, curPoly.Row, curPoly.Col, Level.Instance.gameScene.BuildingFlag);
             }
             index++;
-            if (index >= (int) NavPoly.NeighbourType.Num)
+            if (index >= (int) NavPoly.NeighbourType.Max)
                 index = 1;
             if (index == startIndex)
                 break;

@@ -156,7 +156,7 @@ class Bullet : Unit
     public virtual void FireTarget(DelBulletEnd del = null, BuildingBase target = null)
 	{
         // The fire command is issued before the callback and target are stored.
-        _controllerBullet.Command((int)ControllerBullet.BulletCommnd.Fire);
+        _controllerBullet.Command((int)ControllerBullet.CommandType.FireTarget);
 		_delBulletEnd = del;
 		// A null target keeps whatever building was set before.
 		if (target != null)

@@ -378,7 +378,7 @@ public class ClanManager
             {
                 if (RefreshMailDonateInfo()||deleted)
                 {
-                    ViewMsgCenter.AddCountToType(ViewMsgCenter.StateType.ClanEvent);
+                    ViewMsgCenter.AddCountToType(ViewMsgCenter.StateType.ClanEvent, 1);
                 }
             }
             UIClanMsg.SendUIClanMsg(MsgUIClanDefine.ClanMsgRefreshed);

@@ -158,7 +158,13 @@ internal class ControllerHero : ControllerBase
         Move2ShrineThenVisable=8,
         Death=9,
         AttackTo=10,
+        // Other names the hero code gives the same commands.
+        Idle_Heart = Idle, Idle_COLLECT = Idle, Count = none, Attack = AttackTo, attackBuilding = AttackTo,
+        attackTroop = MoveToExecSkill, UseAutoMoveSkill = MoveToExecSkill, doNothing = Death,
+        moveToShrineAction = Move2Camp, moveToShrineIdle = Move2ShrineThenVisable,
     }
+
+    public void Command(CommandType type) { Command((int)type); }
 
     private bool FirstTimeIdle = true;
     protected BehaviorBase SubBehavior;
@@ -817,10 +823,10 @@ internal class ControllerHero : ControllerBase
             case StateType.PlaySkillAnimation2:
                 var b = GetBehavior(typeof (BehaviorPlayAnimationOnce)) as BehaviorPlayAnimationOnce;
                 var index = st == StateType.PlaySkillAnimation
-                    ? (int) Unit.Unit.UnitAnimationState.Attack1
-                    : (int) Unit.Unit.UnitAnimationState.Attack2;
+                    ? (int) Unit.UnitAnimationState.Attack1
+                    : (int) Unit.UnitAnimationState.Attack2;
 
-                b.setClip((Unit.Unit.UnitAnimationState) index, _hero.GetTargetOrientation(_hero.FaceDir));
+                b.setClip((Unit.UnitAnimationState) index, _hero.GetTargetOrientation(_hero.FaceDir));
                 _runBehavior = b;
                 // This call reads _runBehavior, so it has to come after _runBehavior = b and
                 // before _state is updated.

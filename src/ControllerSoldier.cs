@@ -14,7 +14,10 @@ class ControllerSoldier : ControllerBase
         PatrolCamp,
         AttackTarget,
         TeleportTo,
+        Patrol = AutoAttackTarget,
     }
+
+    public void Command(CommandType type) { Command((int)type); }
 
     private enum StateType
     {

@@ -166,7 +166,7 @@ public partial class GameEventViewManage : MonoBehaviour
     private void Start()
     {
         AllHide();
-        EventButtonManage.Instance.AllHide(true);
+        EventButtonManage.Instance.AllHide(true, true);
     }
 
     // Update is called once per frame
@@ -1550,7 +1550,7 @@ public partial class GameEventViewManage : MonoBehaviour
                 EventButtonManage.Instance.LuckOtherButton(TipButtonType.BtnHeroBack, true);
                 // After hiring, every hero has no skill uses and skill recharge is paused, so
                 // skills cannot be cast until something else changes this.
-                foreach (var hero in HeroUpdateManager.getHeroList())
+                foreach (HeroBase hero in HeroUpdateManager.getHeroList())
                 {
                     hero.SetSkillAvalableCount(0, 0);
 					hero.PauseSkillRecharge = true;

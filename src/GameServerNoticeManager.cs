@@ -54,7 +54,7 @@ class GameServerNoticeManager
 
         var amsg = msg.msgBody as AbstractNetMessage;
         if (amsg == null) return;
-        if (amsg.Type == (int)ID.ID_GC_SIMPLE_NOTIFICATION)
+        if (amsg.Type == Message.MessageType.GC_SIMPLE_NOTIFICATION)
         {
 			// Notices show only in building mode with no loading screen. In any other state they
 			// are queued.

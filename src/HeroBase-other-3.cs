@@ -279,7 +279,7 @@ class HeroNinjia : HeroBase
                 _controllerHero.Command(ControllerHero.CommandType.Idle_Heart);
 
                 // 重置一个BehaviorPlayAnimationOnce的下一动作
-                (controllerHero.GetBehavior(typeof(BehaviorPlayAnimationOnce)) as BehaviorPlayAnimationOnce).SetNextCommand(controllerHero, ControllerHero.CommandType.Count);
+                (controllerHero.GetBehavior(typeof(BehaviorPlayAnimationOnce)) as BehaviorPlayAnimationOnce).SetNextCommand(controllerHero, (int)ControllerHero.CommandType.Count, null, Vector3.zero);
                 AudioManager.Instance.PlayClip("vfx_ninja_skill_1", AudioManager.AudioType.vfx,false,true);
                 // 如果，有warpDestBuild那么就需要设置shader，否则是不需要的，因为warp飞畅地点也可能有warpDestBuild时候null
                 if (typeIndex == (int)SillTypeList.warp && warpDestBuild != null)
@@ -820,7 +820,7 @@ class HeroPriest : HeroBase
             case (int)SillTypeList.guardian: // 结束的时候，恢复正常的动作
                 if (isAttacking && attackToBuild != null && !attackToBuild.IsDestroyedOrLevel0())
                 {
-                    behavior.SetNextCommand(controllerHero, ControllerHero.CommandType.Attack, attackToBuild);
+                    behavior.SetNextCommand(controllerHero, (int)ControllerHero.CommandType.Attack, attackToBuild, Vector3.zero);
                 }
                 break;
             case (int)SillTypeList.teleport:// 结束的时候隐身

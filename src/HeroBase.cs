@@ -166,7 +166,7 @@ internal abstract class HeroBase : Unit
 	}
 
 	public HeroBase(Role role, UnityEngine.Vector3 pos)
-		: base(role, pos, 2, 2, UnitType.Hero, regist: true)
+		: base(role, pos, 2, 2, UnitType.Hero, true)
 	{
 		_role = role;
 		_navAgent = getNavGent();
@@ -464,7 +464,7 @@ internal abstract class HeroBase : Unit
 		InitSkillCount();
 		CurrentMaxHP = Life;
 		_hp = Life;
-		ShowHideShadow(isShow: true);
+		ShowHideShadow(true);
 		UnityEngine.GameObject gameObject = UnityEngine.Resources.Load("ui/HeroSkillSelect") as UnityEngine.GameObject;
 		gameObject = UnityEngine.Object.Instantiate(gameObject) as UnityEngine.GameObject;
 		gameObject.name = "heroSkillSelect";
@@ -810,7 +810,7 @@ internal abstract class HeroBase : Unit
 	{
 		if (!isVisiable)
 		{
-			SetVisiable(isVisiable: true);
+			SetVisiable(true);
 		}
 		// Places the hero at the door of the first building of type 10, but only when coming from
 		// the shrine.
@@ -1039,7 +1039,7 @@ internal abstract class HeroBase : Unit
 	{
 		if (isAttacking && attackToBuild != null && !attackToBuild.IsDestroyedOrLevel0())
 		{
-			behavior.SetNextCommand(controllerHero, ControllerHero.CommandType.attackBuilding, attackToBuild, UnityEngine.Vector3.zero);
+			behavior.SetNextCommand(controllerHero, (int)ControllerHero.CommandType.attackBuilding, attackToBuild, UnityEngine.Vector3.zero);
 		}
 	}
 

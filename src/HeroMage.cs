@@ -122,9 +122,9 @@ class HeroMage : HeroBase
     {
         // Index 0 maps to Range, and any other index maps to Aoe.
         if (index == 0)
-            return (int)SkillInfo.Type.Range;
+            return (int)AutoGenerate.Type.HeroSkill.Frost;
         else
-            return (int)SkillInfo.Type.Aoe;
+            return (int)AutoGenerate.Type.HeroSkill.Blizzard;
     }
     public override int TotalSkillTypeCount
     {
@@ -346,7 +346,7 @@ class HeroMage : HeroBase
     public override bool OnCheckSelSkill(int skillName, out string errorText)
     {
         errorText = null;
-        if (skillName == (int)SkillInfo.Type.Range)
+        if (skillName == (int)AutoGenerate.Type.HeroSkill.Frost)
         {
             Level.Instance.DefendRole.GetAllBuilding(HeroBase.buildingList);
             int count = 0;
@@ -377,12 +377,12 @@ class HeroMage : HeroBase
         // The base hint is overwritten for Range and Aoe skills; for any other skill type, the
         // base result is kept.
         base.OnSelectSkill(info, out hintText);
-        if (info.heroSkillType == (int)SkillInfo.Type.Range)
+        if (info.heroSkillType == (int)AutoGenerate.Type.HeroSkill.Frost)
         {
             hintText = Localization.instance.Get("BATTLE_TIPS_6");
             return true;
         }
-        else if (info.heroSkillType == (int)SkillInfo.Type.Aoe)
+        else if (info.heroSkillType == (int)AutoGenerate.Type.HeroSkill.Blizzard)
         {
             hintText = Localization.instance.Get("BATTLE_TIPS_7");
             return true;

@@ -341,9 +341,9 @@ class HeroSwordman : HeroBase
                     if (currentSelectingSkill == 2 && !IsDead() && !_role.Troops.AllSoldierDead())
                     {
                         // can not select others
-                        if (!(markCanBeSelectedBuildings((int) AutoGenerate.Type.AttackType.Target)))
+                        if (!(markCanBeSelectedBuildings((int) SkillInfo.WantedInputType.destBuilding)))
                         {
-                            Level.Instance.unitManager.SetSelType(UnitManager.SelType.Hero);
+                            Level.Instance.unitManager.SetSelType(UnitManager.SelType.Hero, (int)HeroName);
                         }
                         // in case skillDestBuilding not marked
                         if (skillDestBuilding != null)
@@ -573,7 +573,7 @@ class HeroSwordman : HeroBase
                 // do not take base skill
                 if (isAttacking && attackToBuild != null && !attackToBuild.IsDestroyedOrLevel0())
                 {
-                    behavior.SetNextCommand(controllerHero, (int)AutoGenerate.Type.Action.Attack, attackToBuild, Vector3.zero);
+                    behavior.SetNextCommand(controllerHero, (int)ControllerHero.CommandType.AttackTo, attackToBuild, Vector3.zero);
                 }
                 break;
             case (int)SillTypeList.command:
@@ -592,14 +592,14 @@ class HeroSwordman : HeroBase
                 // The wave's damage is driven by animation events, so the delegate is set before
                 // the animation command starts.
                 animatedSprite.animationEventDelegate = skillWave.DoExecCallback;
-                _controllerHero.Command(AutoGenerate.Type.Action.Swordman1);
+                _controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim);
                 AudioManager.Instance.PlayClip("sfx_swordman_skill_1", AudioManager.AudioType.sfx,false,true);
                 return skillWave;
             case SillTypeList.command:
                 // Cleared so a leftover energy wave callback cannot fire during the command
                 // animation.
                 animatedSprite.animationEventDelegate = null;
-                _controllerHero.Command(AutoGenerate.Type.Action.Swordman2);
+                _controllerHero.Command((int)ControllerHero.CommandType.PlaySkillAnim2);
                 AudioManager.Instance.PlayClip("sfx_swordman_skill_2", AudioManager.AudioType.sfx,false,true);
                 SkillCommand skillCommand = new SkillCommand(this, skillDestBuilding);
                 _skillCommand = skillCommand;
@@ -748,7 +748,7 @@ class HeroSwordman : HeroBase
             foreach (SkillBase skill in Level.Instance.unitManager.skillUpdateManager.GetList())
             {
                 if (skill is SkillCommand)
-                    ((skill as SkillCommand).NowControlHero = false);
+                    (skill as SkillCommand).NowControlHero = false;
             }
         }
     }

@@ -164,7 +164,7 @@ internal class InventoryManager
         _equipmentInfoList.RemoveAt(idx);
         // A hero still pointing at the sold item is reset to -1 so it no longer references an item
         // that has left the bag.
-        foreach (var hero in HeroUpdateManager.getHeroList())
+        foreach (HeroBase hero in HeroUpdateManager.getHeroList())
         {
             if (hero.EquipmentPackage.EquipmentIndex == equipId)
             {

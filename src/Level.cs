@@ -864,7 +864,7 @@ class Level : MonoBehaviour
             FxPool.Instance.AddPreloadFx(FxPool.PreLoadFxName.dust, 1);
 
             GameObject fxo;
-            if (ConfigManager.Instance.QualitySetting == SceneQuality.High)
+            if (ConfigManager.Instance.QualitySetting == ConfigManager.QualityLevel.High)
             {
                 fxo = Resources.Load("Building/Fx/sceneFX") as GameObject;
             }
@@ -1359,7 +1359,7 @@ class Level : MonoBehaviour
 
         //查看队列上限
         List<BuildingBase> barracks = new List<BuildingBase>();
-        PlayerRole.GetAllBuildingByType((int)BuildingData.Type.BARRACKS, barracks, false);
+        PlayerRole.GetAllBuildingByType((int)AutoGenerate.Type.BuildingType.Barracks, barracks, false);
         if (barracks.Count == 0)
         {
             return;

@@ -301,7 +301,7 @@ public class OperationAction : ActionBase
 
 		if (updataTipArrowPos) {//箭头提示按钮 刷新
 			if(!EventState.Instance.GetIsEventStore)
-				GameEventViewManage.Instance.SetTipButtonArrow(TipArrowType,itemButton,ArrowPostion);
+				GameEventViewManage.Instance.SetTipButtonArrow(TipArrowType,itemButton,ArrowPostion,TipButton);
 		
 			//本步骤 加速按钮会变成有免费次数的按钮，需要设置。
 			if(TipButton == Type.TipButtonType.BtnGoldStorage){

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AutoGenerate.Data;
 
 public class PlatformPP : PlatformBase {
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using AutoGenerate.Data;
 using System;
 using System.Collections;
 using System.Collections.Generic;

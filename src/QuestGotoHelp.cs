@@ -144,7 +144,7 @@ class QuestGotoHelp
     {
         ViewInventoryMain view = UIManager.Instance.GetViewByType(typeof(ViewInventoryMain)) as ViewInventoryMain;
         // No null check on the view, unlike the other goto helpers.
-        view.OpenView();
+        view.OpenView(null);
     }
     public static void GotoSettingView()
     {

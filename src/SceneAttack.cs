@@ -1001,9 +1001,9 @@ class SceneAttack : SceneBase
                 //计算结算分数
                 BattleReport br = CaculateGameReport();
 
-                Record.LocalData.LocalDataMap pvpRecData =
+                LocalDataMap pvpRecData =
                     (RMS.Instance.GetRecord(RecordDataType.MapLocalData) as
-                     Record.LocalData.LocalDataMap);
+                     LocalDataMap);
 
                 pvpRecData.FillRecordBattleLogData(BattleLogManager.Instance.BattleId, br,
                     BattleLogManager.Instance.DefenderUid);

@@ -22,7 +22,7 @@ class SkillCommand : SkillBase
     {
         // Only one command may be active, so any earlier SkillCommand is taken out of the update
         // manager first.
-        foreach (var skill in Level.Instance.unitManager.skillUpdateManager.GetList())
+        foreach (SkillBase skill in Level.Instance.unitManager.skillUpdateManager.GetList())
         {
             if (skill is SkillCommand && skill != this)
             {
@@ -59,9 +59,9 @@ class SkillCommand : SkillBase
 
         // An existing command bullet is reused, and its endpoints are reset on the next line in
         // either case.
-        _command_bullet = sourceHero.Role.GetExistBullet(Bullet.BulletPrefabhIdInResources.Command) ??
+        _command_bullet = sourceHero.Role.GetExistBullet((int)AutoGenerate.Type.BulletName.Command_fly) ??
                           sourceHero.Role.CreateBullet(sourceHero.Position + sourceHero.GetTopOffset2(), _destBuild.RootPostion + sourceHero.GetTopOffset2(),
-                                                       Bullet.BulletPrefabhIdInResources.Command);
+                                                       (int)AutoGenerate.Type.BulletName.Command_fly);
 
         _command_bullet.SetStartEndPos(sourceHero.Position + sourceHero.GetTopOffset2(), _destBuild.RootPostion + sourceHero.GetTopOffset2());
         _command_bullet.FireTarget(CommandEnd);

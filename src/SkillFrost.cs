@@ -52,7 +52,7 @@ class SkillFrost : SkillBase
 			        {
 				        // This test checks the item, not skillPlus, so every entry in a matching
 				        // item's list would qualify. The break keeps it to one Duration per item.
-				        if (info.EquipAffectHeroSkill == HeroSkill.Frost)
+				        if (info.EquipAffectHeroSkill == (int)HeroSkill.Frost)
 				        {
 					        frostTime += skillPlus.Duration;
 					        break;

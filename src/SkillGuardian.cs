@@ -61,7 +61,7 @@ class SkillGuardian : SkillBase
         float LastTimePriest = LastTime;
         foreach (var info in sourceHero.EquipmentPackage.GetInfoList())
         {
-            if (info.EquipAffectHeroSkill == HeroSkill.Guardian)
+            if (info.EquipAffectHeroSkill == (int)HeroSkill.Guardian)
             {
                 LastTimePriest += info.Duration;
                 break;
@@ -76,7 +76,7 @@ class SkillGuardian : SkillBase
         totalRange = CuringRadius;
         foreach (var info in sourceHero.EquipmentPackage.GetInfoList())
         {
-            if (info.EquipAffectHeroSkill == HeroSkill.Guardian)
+            if (info.EquipAffectHeroSkill == (int)HeroSkill.Guardian)
             {
                 totalRange += info.CastDistance;
                 break;

@@ -27,7 +27,7 @@ class SkillTeleport : SkillBase
         // size.
         cellSize = Level.Instance.gameScene.sceneMap.cellSize * 0.2f * Level.Instance.gameScene.sceneMap.buildCellSize;
 
-        RoleBase Atr = Level.Instance.GetTargetRole(Level.Instance.PlayerRole);
+        Role Atr = Level.Instance.GetTargetRole(Level.Instance.PlayerRole);
         // If the target lands inside a standing building's block polygon, the building's position
         // becomes the destination instead of the raw point.
         foreach (BuildingBase destBuild in Atr.BuildingList)
@@ -36,7 +36,7 @@ class SkillTeleport : SkillBase
             {
                 continue;
             }
-            Polygon destPoly = destBuild.GetBlockPoly();
+            NavPoly destPoly = destBuild.GetBlockPoly();
             if (destPoly.IsInPoly(destPoint))
             {
                 destBuilding = destBuild;

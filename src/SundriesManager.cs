@@ -72,7 +72,7 @@ class SundriesManager
         // During an event the central 80 by 80 area is masked off too.
         if (EventManage.Instance.GetEventRun)
         {
-            NavPoly poly = NavPoly.CreatePolyByRange(new Vector3(-40, 0, 40), new Vector3(40, 0, -40), navMesh.CellSize);
+            NavPoly poly = NavPoly.CreatePolyByRange(new Vector3(-40, 0, 40), new Vector3(40, 0, -40), navMesh.CellSize, 0);
             polyList.Add(poly);
         }
         byte[] masks = navMesh.GetCellsMasks(polyList);

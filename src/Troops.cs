@@ -771,7 +771,7 @@ class Troops
         {
             // 技能将会移动至目标位置
             Level.Instance.AttackRole.Troops.dropedHero.controllerHero.CurrentCommandParm.destPoint = pos;
-            Level.Instance.AttackRole.Troops.dropedHero.controller.Command(ControllerHero.CommandType.UseAutoMoveSkill);
+            Level.Instance.AttackRole.Troops.dropedHero.controller.Command((int)ControllerHero.CommandType.UseAutoMoveSkill);
             return false;
         }
         

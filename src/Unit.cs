@@ -1867,7 +1867,7 @@ class Unit : AnimationInterface
         return selPoly;
     }
 
-    public NavPoly GetCanRangeAttackAndValidPoly(Vector3 targetPos, float range, float maxPathLength, BuildingWall intersectWall = null)
+    public NavPoly GetCanRangeAttackAndValidPoly(Vector3 targetPos, float range, float maxPathLength = 0f, BuildingWall intersectWall = null)
     {
         Vector3 curpos = Position;
         Vector3 tarpos = curpos;
@@ -2390,7 +2390,7 @@ class Unit : AnimationInterface
 
     public BuildingBase lastTargetBuilding;
 	
-	public void StartTelport(float timer)
+	public void StartTelport(float timer = 0.5f)
 	{
 		_telporting = true;
 		

@@ -623,8 +623,8 @@ namespace SolroVel
 
             if (null == selCell)
             {
-                var navCell =GetNearestViewCellByPos(pos);
-                pos = navCell.NearestPoint(pos) + offset;
+                var nearestCell =GetNearestViewCellByPos(pos);
+                pos = nearestCell.NearestPoint(pos) + offset;
                 center = pos;
             }
             else
