@@ -145,6 +145,11 @@ namespace UnityEngine
 	{
 	}
 
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh { get; set; }
+	}
+
 	public class ParticleSystemRenderer : Renderer
 	{
 		public float lengthScale { get; set; } = 2f;
