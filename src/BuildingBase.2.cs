@@ -1,5 +1,3 @@
-using AutoGenerate.Type;
-
 internal abstract partial class BuildingBase
 {
     /// <summary>
@@ -8,8 +6,8 @@ internal abstract partial class BuildingBase
     /// </summary>
     public enum TYPE
     {
-        WALL = BuildingType.Wall,
-        Shrine = BuildingType.Shrine,
+        WALL = AutoGenerate.Type.BuildingType.Wall,
+        Shrine = AutoGenerate.Type.BuildingType.Shrine,
         Door = -1,
         Checkpoint = -2,
     }
