@@ -109,7 +109,7 @@ public sealed partial class GameProtocol
         player.LastOpTime = Now;
 
         replies.Add(new GcLoginResult(true, (byte)(newPlayer ? GcLoginResultEnum.newPlayer : GcLoginResultEnum.ok),
-            player.Id, session, false, lastOpTime, Now));
+            player.Id, session, long.TryParse(player.Pgid, out long pgid) && store.IsBound(pgid), lastOpTime, Now));
         replies.Add(AllInfo(player));
         replies.Add(new GcAllQuestList { QuestList = player.Quests });
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
@@ -316,6 +316,14 @@ public sealed partial class GameProtocol
                 break;
             case CgGetEquipment _:
                 replies.Add(new GcGetEquipment { UntreatedEquipment = player.PendingEquipment });
+                break;
+            case CgBindUserPassword m:
+                bool bound = long.TryParse(m.PgId, out long bindPgid) && store.Bind(m.User, m.Password, bindPgid);
+                replies.Add(new GcBindUserPassword { Result = bound, Errorcode = bound ? string.Empty : EnumPlatformError.SIGNUP_ACCOUNT_ALREADY_EXISTS.ToString() });
+                break;
+            case CgBindOldUserPassword m:
+                EnumPlatformError checkedLogin = store.Login(m.User, m.Password, out long _);
+                replies.Add(new GcBindOldUserPassword { Result = checkedLogin == EnumPlatformError.NOERROR, Errorcode = checkedLogin == EnumPlatformError.NOERROR ? string.Empty : checkedLogin.ToString() });
                 break;
             case CgClearClanTroop _:
                 info.AllianceTroop = new AllianceTroopMacro[0];

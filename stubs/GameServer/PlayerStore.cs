@@ -5,6 +5,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Message;
@@ -55,6 +57,12 @@ public sealed class BattleData
 
 public sealed class PlayerStore
 {
+    public sealed class Binding
+    {
+        public long Pgid { get; set; }
+        public string PasswordHash { get; set; }
+    }
+
     sealed class Content
     {
         public long NextPgid { get; set; } = 100001;
@@ -62,6 +70,7 @@ public sealed class PlayerStore
         public short NextBattleId { get; set; } = 1;
         public long NextClanId { get; set; } = 1;
         public Dictionary<string, long> Accounts { get; set; } = new Dictionary<string, long>();
+        public Dictionary<string, Binding> Bindings { get; set; } = new Dictionary<string, Binding>();
         public List<PlayerData> Players { get; set; } = new List<PlayerData>();
         public List<BattleData> Battles { get; set; } = new List<BattleData>();
         public List<ClanData> Clans { get; set; } = new List<ClanData>();
@@ -108,6 +117,37 @@ public sealed class PlayerStore
         content.Accounts[token] = pgid;
         Save();
         return pgid;
+    }
+
+    public bool IsBound(long pgid) => content.Bindings.Values.Any(b => b.Pgid == pgid);
+
+    public bool IsUser(string user) => user != null && content.Bindings.ContainsKey(user);
+
+    /// <summary>
+    /// Binds a user name and password to an account id; false when the name is taken by another account.
+    /// </summary>
+    public bool Bind(string user, string password, long pgid)
+    {
+        if (string.IsNullOrEmpty(user) || (content.Bindings.TryGetValue(user, out Binding taken) && taken.Pgid != pgid))
+            return false;
+        content.Bindings[user] = new Binding { Pgid = pgid, PasswordHash = Hash(password) };
+        return true;
+    }
+
+    public EnumPlatformError Login(string user, string password, out long pgid)
+    {
+        pgid = -1;
+        if (user == null || !content.Bindings.TryGetValue(user, out Binding binding))
+            return EnumPlatformError.ACCOUNT_NOT_EXISTS;
+        if (binding.PasswordHash != Hash(password))
+            return EnumPlatformError.PASSWORD_WRONG;
+        pgid = binding.Pgid;
+        return EnumPlatformError.NOERROR;
+    }
+
+    static string Hash(string password)
+    {
+        return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(password ?? string.Empty)));
     }
 
     public PlayerData Find(long id) => content.Players.FirstOrDefault(p => p.Id == id);

@@ -131,25 +131,40 @@ public sealed class StandInServer : IDisposable
     }
 
     /// <summary>
-    /// The account-id service LePlatform calls: register (or query) gives the pgid of a device token, a new
-    /// one for a token never seen. Logins by user name and password or by a store platform have no accounts
-    /// here and answer an error.
+    /// The account-id service LePlatform calls, its reply a JSON object whose "error" is an EnumPlatformError:
+    /// register gives the pgid of a device token (a new one for a token never seen), query the pgid a token
+    /// already has (-1 for none), login the pgid bound to a user name and password (bound in the game by
+    /// CgBindUserPassword). Store-platform sign-ins and password mails are not offered here.
     /// </summary>
     string AccountService(string operation, Dictionary<string, string> parameters)
     {
         parameters.TryGetValue("token", out string token);
-        if (string.IsNullOrEmpty(token))
-            return JsonSerializer.Serialize(new { error = 1, pgid = -1L });
         switch (operation)
         {
             case "register":
-                return JsonSerializer.Serialize(new { error = 0, pgid = store.PgidOfToken(token, true) });
             case "query":
-                long known = store.PgidOfToken(token, false);
-                return JsonSerializer.Serialize(new { error = 0, pgid = known, hasUnbindAccount = known > 0, hasBindedAccountToRestore = false });
+                if (string.IsNullOrEmpty(token))
+                    return AccountReply(EnumPlatformError.PLATFORM_INTERNAL_ERROR, -1);
+                long pgid = store.PgidOfToken(token, operation == "register");
+                if (operation == "register")
+                    return AccountReply(EnumPlatformError.NOERROR, pgid);
+                return JsonSerializer.Serialize(new { error = (int)EnumPlatformError.NOERROR, pgid, hasUnbindAccount = pgid > 0 && !store.IsBound(pgid), hasBindedAccountToRestore = false });
+            case "login":
+                parameters.TryGetValue("user", out string user);
+                parameters.TryGetValue("password", out string password);
+                EnumPlatformError error = store.Login(user, password, out long bound);
+                return AccountReply(error, bound);
+            case "forget":
+                parameters.TryGetValue("email", out string email);
+                return AccountReply(store.IsUser(email) ? EnumPlatformError.PLATFORM_INTERNAL_ERROR : EnumPlatformError.ACCOUNT_NOT_EXISTS, -1);
             default:
-                return JsonSerializer.Serialize(new { error = 1, pgid = -1L });
+                return AccountReply(EnumPlatformError.BINDED_ACCOUNT_PLATFORM_NOT_DEFINE, -1);
         }
+    }
+
+    static string AccountReply(EnumPlatformError error, long pgid)
+    {
+        return JsonSerializer.Serialize(new { error = (int)error, pgid });
     }
 
     /// <summary>
