@@ -58,6 +58,8 @@ public sealed partial class GameProtocol
                 player = store.FindBySession(session) ?? player;
                 if (message is CgLoginByToken login)
                     player = Login(login, replies);
+                else if (message is CgGetNickNameNotLogin query)
+                    replies.Add(new GcGetNickNameNotLogin { NickName = store.FindByPgid(query.Pgid)?.Info.NickName ?? string.Empty });
                 else if (player == null)
                     replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, type));
                 else
@@ -298,6 +300,7 @@ public sealed partial class GameProtocol
                 role.UntreatedEquipment = m.RecordEquipmentInfo;
                 break;
             case CgDeleteUntreatedEquipment _:
+            case CgSellEquipment _:
                 role.UntreatedEquipment = null;
                 break;
             case CgCreateEquipByName m:

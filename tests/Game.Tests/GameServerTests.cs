@@ -177,4 +177,21 @@ public sealed class GameServerTests : IDisposable
         var result = Assert.IsType<GcCheckIapResult>(Send(login.SessionId, new CgFakeCheckIap { PlayerId = login.PlayerId, TypeId = "gem1" }).Single());
         Assert.False(result.Result);
     }
+
+    [Fact]
+    public void ClanMembersShareTheClanAndItsChat()
+    {
+        var founder = (GcLoginResult)Login(Register("device-a"), "device-a")[0];
+        var joiner = (GcLoginResult)Login(Register("device-b"), "device-b")[0];
+        var open = new ClanInfoMacro { ClanName = "Stand", JoinCondation = (int)ClanManager.JoinInCondation.free };
+        var created = Assert.IsType<GcSelfClanInfo>(Send(founder.SessionId, new CgCreateClan { PlayerId = founder.PlayerId, ClanInfo = open }).Single());
+
+        List<AbstractNetMessage> joined = Send(joiner.SessionId, new CgClanOperation { PlayerId = joiner.PlayerId, AllianceId = created.ClanInfo.ClanId, OpertionType = (byte)ClanMailMessageType.JoinIn });
+        Assert.Equal(1, Assert.IsType<GcClanOperationResult>(joined[0]).Result);
+        Send(joiner.SessionId, new CgClanOperation { PlayerId = joiner.PlayerId, AllianceId = created.ClanInfo.ClanId, OpertionType = (byte)ClanMailMessageType.Chat, ChatText = "hello" });
+
+        var clan = Assert.IsType<GcSelfClanInfo>(Login(Register("device-a"), "device-a").Single(m => m is GcSelfClanInfo));
+        Assert.Equal(2, clan.PlayerList.Length);
+        Assert.Equal("hello", Assert.Single(clan.ChatMessage).ChatText);
+    }
 }
