@@ -1,7 +1,7 @@
 // Stand-in for the game's server (not the real server). Written in issue 9.
 // A plain loopback HTTP program that speaks the client's protocol with the game's own message classes
 // and keeps each player's records as the client reports them. Usage:
-//   GameServer <port> <data folder> [<Resources folder holding DataBase/tableDataBytes>]
+//   GameServer <port> <data folder> [<Resources folder, by default the repo's>]
 using System;
 using System.IO;
 using System.Threading;

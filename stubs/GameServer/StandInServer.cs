@@ -8,6 +8,7 @@ using System.Net;
 using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
+using AutoGenerate.DataParserHelper;
 
 public sealed class StandInServer : IDisposable
 {
@@ -28,8 +29,11 @@ public sealed class StandInServer : IDisposable
     {
         Port = port;
         resources = resourcesFolder;
+        // The table files are made from the rows as the build does (nothing when they are up to date).
+        if (resources != null && Directory.Exists(Path.Combine(resources, TableDataBuilder.RowsFolder)))
+            TableDataBuilder.Update(resources);
         store = new PlayerStore(dataFolder);
-        protocol = new GameProtocol(store, new GameTables(ReadResource("tableDataBytes")));
+        protocol = new GameProtocol(store, new GameTables(ReadResource(TableDataBuilder.TableDataName)));
         listener.Prefixes.Add(BaseUrl);
     }
 
@@ -115,7 +119,7 @@ public sealed class StandInServer : IDisposable
     string ServerConfig()
     {
         var downloads = new List<object>();
-        foreach (string name in new[] { "tableDataBytes", "activityQuestDataBytes" })
+        foreach (string name in new[] { TableDataBuilder.TableDataName, TableDataBuilder.ActivityQuestDataName })
         {
             string file = ResourcePath(name);
             if (file != null)
@@ -194,20 +198,16 @@ public sealed class StandInServer : IDisposable
         return result;
     }
 
+    /// <summary>
+    /// The downloads offered: the two table files the build makes from the rows under Resources.
+    /// </summary>
     string ResourcePath(string name)
     {
-        if (resources == null || name.Contains(".."))
+        if (resources == null)
             return null;
-        foreach (string dir in new[] { "DataBase", Path.Combine("DataBase", "Activation") })
-        {
-            string folder = Path.Combine(resources, dir);
-            if (!Directory.Exists(folder))
-                continue;
-            foreach (string file in Directory.GetFiles(folder, name + "*"))
-                if (Path.GetFileNameWithoutExtension(file) == name || Path.GetFileName(file) == name)
-                    return file;
-        }
-        return null;
+        string file = name == TableDataBuilder.TableDataName ? TableDataBuilder.TableDataFile
+            : name == TableDataBuilder.ActivityQuestDataName ? TableDataBuilder.ActivityQuestDataFile : null;
+        return file != null && File.Exists(Path.Combine(resources, file)) ? Path.Combine(resources, file) : null;
     }
 
     byte[] ReadResource(string name)
