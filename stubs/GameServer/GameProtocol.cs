@@ -117,6 +117,7 @@ public sealed partial class GameProtocol
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
         replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
+        replies.Add(new GcVipInfo(0, 0, 0, 0, 0));
         ClanAtLogin(player, replies);
         foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
             replies.Add(new GcUpdateUntreatedEquipmentByType((byte)pending.Key, pending.ToArray()));
