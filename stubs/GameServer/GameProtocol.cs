@@ -642,6 +642,8 @@ public sealed partial class GameProtocol
         int shift = (defender.Fame - attacker.Fame) / 10;
         short win = (short)Math.Clamp(20 + shift, 1, 40);
         short lose = (short)Math.Clamp(20 - shift, 1, 40);
+        battle.FameWin = win;
+        battle.FameLose = lose;
         GcAllInfo info = defender.Info;
         return new GcAttackTargetInfo(battle.BattleId, defender.Id, info.NickName, defender.Level, defender.Title,
             win, lose, lose, win, info.BuildingRecords, info.ResourceProducingRecords, info.SundryRecord);
@@ -663,8 +665,8 @@ public sealed partial class GameProtocol
     }
 
     /// <summary>
-    /// Keeps the report for the defender's log and applies its outcome: fame to both sides and the loot
-    /// taken from the defender's stored resources.
+    /// Keeps the report for the defender's log and applies its outcome: the fame at stake to both sides
+    /// and the loot taken from the defender's stored resources.
     /// </summary>
     void ReportBattle(PlayerData attacker, CgReportBattle report)
     {
@@ -677,16 +679,9 @@ public sealed partial class GameProtocol
         if (report.RevengeBattleId > 0 && store.FindBattle(report.RevengeBattleId) is BattleData revenged && revenged.Report != null)
             revenged.Report.IsRevenge = true;
         BattleReportMacro result = report.Report;
-        if (result.BVictory)
-        {
-            attacker.Info.RoleRecord.PlayerFame += BattleLogManager.AdjustBattleFame(result.Fame_atk_win, result.Star);
-            defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - result.Fame_def_lost);
-        }
-        else
-        {
-            attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame - result.Fame_atk_lose);
-            defender.Info.RoleRecord.PlayerFame += result.Fame_def_win;
-        }
+        int fame = result.BVictory ? BattleLogManager.AdjustBattleFame(battle.FameWin, result.Star) : -battle.FameLose;
+        attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame + fame);
+        defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - fame);
         float gold = result.LootGold, mana = result.LootEnergy;
         foreach (RecordResourceProducingMacro stored in defender.Info.ResourceProducingRecords)
         {

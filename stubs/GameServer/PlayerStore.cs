@@ -49,6 +49,13 @@ public sealed class BattleData
     public long AttackerId { get; set; }
     public long DefenderId { get; set; }
     public long Time { get; set; }
+
+    /// <summary>
+    /// The fame at stake, as offered in Gc204: won by the attacker on a victory (less with fewer
+    /// stars), lost by the attacker on a defeat; the defender's fame moves the other way.
+    /// </summary>
+    public short FameWin { get; set; }
+    public short FameLose { get; set; }
     public bool Reported { get; set; }
     public bool IsRead { get; set; }
     public BattleReportMacro Report { get; set; }
