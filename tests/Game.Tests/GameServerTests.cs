@@ -167,6 +167,11 @@ public sealed class GameServerTests : IDisposable
         Assert.True(log.HasOpData);
         var replay = Assert.IsType<GcBattleReplay>(Send(defender.SessionId, new CgGetBattleReplay { PlayerId = defender.PlayerId, Uid = log.BattleId }).Single());
         Assert.Equal(new byte[] { 1, 2, 3 }, replay.OpData);
+        var after = Assert.IsType<GcAllInfo>(Send(attacker.SessionId, new CgRequestAllInfo { PlayerId = attacker.PlayerId }).Single());
+        Assert.Equal(BattleLogManager.AdjustBattleFame(target.Fame_atk_win, 1), after.RoleRecord.PlayerFame);
+        Assert.Empty(Send(attacker.SessionId, new CgReportBattle { AttackerUid = attacker.PlayerId, DefenderUid = defender.PlayerId, BattleId = target.BattleId, Report = report })
+            .OfType<GcSimpleMessage>());
+        Assert.Equal(after.RoleRecord.PlayerFame, ((GcAllInfo)Send(attacker.SessionId, new CgRequestAllInfo { PlayerId = attacker.PlayerId }).Single()).RoleRecord.PlayerFame);
     }
 
     [Fact]
