@@ -148,7 +148,7 @@ public sealed partial class GameProtocol
             },
             BuildingRecords = buildings.ToArray(),
             BuildingMaxUid = buildings.Count,
-            ResourceProducingRecords = new[] { new RecordResourceProducingMacro(1, Now, gold, mana) },
+            ResourceProducingRecords = new[] { new RecordResourceProducingMacro(1, Now / 1000, gold, mana) },
             TroopProducingRecords = new RecordTroopProducingMacro[0],
             TroopProducedRecords = new RecordTroopProducedMacro[0],
             TroopTechnologyRecord = new RecordTroopTechnologyMacro { UpgradingTroopType = -1, TroopInfoList = new RecordTroopInfoMacro[0] },
