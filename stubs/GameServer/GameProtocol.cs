@@ -126,7 +126,8 @@ public sealed partial class GameProtocol
 
     /// <summary>
     /// A new player's base as SceneBuilding.CreateDefaultBuilding lays it out: main building, worker
-    /// shack, gold mine, mana storage and alliance centre at level 1, the main building's storage full.
+    /// shack, gold mine, mana storage and alliance centre at level 1, the main building's storage full,
+    /// two equipment slots (CreateDefaultBuilding's InvetoryManager.CurrentSlot) and the active quests.
     /// </summary>
     void StarterBase(PlayerData player, string name)
     {
