@@ -58,6 +58,8 @@ public sealed partial class GameProtocol
                 player = store.FindBySession(session) ?? player;
                 if (message is CgLoginByToken login)
                     player = Login(login, replies);
+                else if (message is CgGetNickNameNotLogin query)
+                    replies.Add(new GcGetNickNameNotLogin { NickName = store.FindByPgid(query.Pgid)?.Info.NickName ?? string.Empty });
                 else if (player == null)
                     replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, type));
                 else
@@ -109,12 +111,13 @@ public sealed partial class GameProtocol
         player.LastOpTime = Now;
 
         replies.Add(new GcLoginResult(true, (byte)(newPlayer ? GcLoginResultEnum.newPlayer : GcLoginResultEnum.ok),
-            player.Id, session, false, lastOpTime, Now));
+            player.Id, session, long.TryParse(player.Pgid, out long pgid) && store.IsBound(pgid), lastOpTime, Now));
         replies.Add(AllInfo(player));
         replies.Add(new GcAllQuestList { QuestList = player.Quests });
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
         replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
+        replies.Add(new GcVipInfo(0, 0, 0, 0, 0));
         ClanAtLogin(player, replies);
         foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
             replies.Add(new GcUpdateUntreatedEquipmentByType((byte)pending.Key, pending.ToArray()));
@@ -123,7 +126,8 @@ public sealed partial class GameProtocol
 
     /// <summary>
     /// A new player's base as SceneBuilding.CreateDefaultBuilding lays it out: main building, worker
-    /// shack, gold mine, mana storage and alliance centre at level 1, the main building's storage full.
+    /// shack, gold mine, mana storage and alliance centre at level 1, the main building's storage full,
+    /// two equipment slots (CreateDefaultBuilding's InvetoryManager.CurrentSlot) and the active quests.
     /// </summary>
     void StarterBase(PlayerData player, string name)
     {
@@ -145,7 +149,7 @@ public sealed partial class GameProtocol
             },
             BuildingRecords = buildings.ToArray(),
             BuildingMaxUid = buildings.Count,
-            ResourceProducingRecords = new[] { new RecordResourceProducingMacro(1, Now, gold, mana) },
+            ResourceProducingRecords = new[] { new RecordResourceProducingMacro(1, Now / 1000, gold, mana) },
             TroopProducingRecords = new RecordTroopProducingMacro[0],
             TroopProducedRecords = new RecordTroopProducedMacro[0],
             TroopTechnologyRecord = new RecordTroopTechnologyMacro { UpgradingTroopType = -1, TroopInfoList = new RecordTroopInfoMacro[0] },
@@ -298,6 +302,7 @@ public sealed partial class GameProtocol
                 role.UntreatedEquipment = m.RecordEquipmentInfo;
                 break;
             case CgDeleteUntreatedEquipment _:
+            case CgSellEquipment _:
                 role.UntreatedEquipment = null;
                 break;
             case CgCreateEquipByName m:
@@ -316,6 +321,14 @@ public sealed partial class GameProtocol
                 break;
             case CgGetEquipment _:
                 replies.Add(new GcGetEquipment { UntreatedEquipment = player.PendingEquipment });
+                break;
+            case CgBindUserPassword m:
+                bool bound = long.TryParse(m.PgId, out long bindPgid) && store.Bind(m.User, m.Password, bindPgid);
+                replies.Add(new GcBindUserPassword { Result = bound, Errorcode = bound ? string.Empty : EnumPlatformError.SIGNUP_ACCOUNT_ALREADY_EXISTS.ToString() });
+                break;
+            case CgBindOldUserPassword m:
+                EnumPlatformError checkedLogin = store.Login(m.User, m.Password, out long _);
+                replies.Add(new GcBindOldUserPassword { Result = checkedLogin == EnumPlatformError.NOERROR, Errorcode = checkedLogin == EnumPlatformError.NOERROR ? string.Empty : checkedLogin.ToString() });
                 break;
             case CgClearClanTroop _:
                 info.AllianceTroop = new AllianceTroopMacro[0];
@@ -630,6 +643,8 @@ public sealed partial class GameProtocol
         int shift = (defender.Fame - attacker.Fame) / 10;
         short win = (short)Math.Clamp(20 + shift, 1, 40);
         short lose = (short)Math.Clamp(20 - shift, 1, 40);
+        battle.FameWin = win;
+        battle.FameLose = lose;
         GcAllInfo info = defender.Info;
         return new GcAttackTargetInfo(battle.BattleId, defender.Id, info.NickName, defender.Level, defender.Title,
             win, lose, lose, win, info.BuildingRecords, info.ResourceProducingRecords, info.SundryRecord);
@@ -651,8 +666,8 @@ public sealed partial class GameProtocol
     }
 
     /// <summary>
-    /// Keeps the report for the defender's log and applies its outcome: fame to both sides and the loot
-    /// taken from the defender's stored resources.
+    /// Keeps the report for the defender's log and applies its outcome: the fame at stake to both sides
+    /// and the loot taken from the defender's stored resources.
     /// </summary>
     void ReportBattle(PlayerData attacker, CgReportBattle report)
     {
@@ -665,16 +680,9 @@ public sealed partial class GameProtocol
         if (report.RevengeBattleId > 0 && store.FindBattle(report.RevengeBattleId) is BattleData revenged && revenged.Report != null)
             revenged.Report.IsRevenge = true;
         BattleReportMacro result = report.Report;
-        if (result.BVictory)
-        {
-            attacker.Info.RoleRecord.PlayerFame += BattleLogManager.AdjustBattleFame(result.Fame_atk_win, result.Star);
-            defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - result.Fame_def_lost);
-        }
-        else
-        {
-            attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame - result.Fame_atk_lose);
-            defender.Info.RoleRecord.PlayerFame += result.Fame_def_win;
-        }
+        int fame = result.BVictory ? BattleLogManager.AdjustBattleFame(battle.FameWin, result.Star) : -battle.FameLose;
+        attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame + fame);
+        defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - fame);
         float gold = result.LootGold, mana = result.LootEnergy;
         foreach (RecordResourceProducingMacro stored in defender.Info.ResourceProducingRecords)
         {
