@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the server stand-in and the host together; the host reads its input lines from this terminal
-# (click <path>, touch <x> <y>, gm <command>, frames <n>, show, quit). Saves go to .run/ (PORT sets the port).
+# (click <path>, touch <x> <y>, gm <command>, frames <n>, show, quit). Saves and logs go to .run/ (PORT sets the port).
 set -euo pipefail
 cd "$(dirname "$0")/.."
 port="${PORT:-8081}"
@@ -14,4 +14,4 @@ for _ in $(seq 50); do
     curl -s "http://127.0.0.1:$port/res/status" >/dev/null && break
     sleep 0.1
 done
-dotnet "example/Host/$bin/Host.dll" --server "127.0.0.1:$port" --data .run/client --resources "$PWD/Resources" "$@"
+dotnet "example/Host/$bin/Host.dll" --server "127.0.0.1:$port" --data .run/client --resources "$PWD/Resources" "$@" 2> .run/client.log

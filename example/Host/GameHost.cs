@@ -179,6 +179,15 @@ public sealed class GameHost
                 _waitFrames--;
             }
         }
+        Shutdown();
+    }
+
+    /// <summary>Quits as Unity does (OnApplicationQuit: the game saves and says goodbye to the server), then
+    /// runs frames until the last messages are answered.</summary>
+    public void Shutdown()
+    {
+        Engine.Quit();
+        RunUntil(() => NetMessageCenter.Instance.IsAllMsgReceived() || !NetMessageCenter.Instance.IsOK(), TimeSpan.FromSeconds(3));
     }
 
     void StepInRealTime(Stopwatch clock)
@@ -225,7 +234,6 @@ public sealed class GameHost
                 case "show":
                     return Show();
                 case "quit":
-                    Engine.Quit();
                     Quit = true;
                     return string.Empty;
                 default:
