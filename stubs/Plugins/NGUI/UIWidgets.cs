@@ -59,15 +59,16 @@ public class UITexture : UIWidget
 
 public class UISlider : MonoBehaviour
 {
-	public Transform foreground;
 	public int numberOfSteps;
 
+	Transform mForeground;
 	float mValue = 1f;
 
-	void Awake()
+	/// <summary>The bar; a slider standing for missing art finds (makes) it by name.</summary>
+	public Transform foreground
 	{
-		// A slider standing for missing art finds (makes) its bar by name.
-		if (foreground == null) foreground = transform.Find("Foreground");
+		get { return mForeground != null ? mForeground : (mForeground = transform.Find("Foreground")); }
+		set { mForeground = value; }
 	}
 
 	/// <summary>0 to 1, snapped to numberOfSteps when that is above 1.</summary>
