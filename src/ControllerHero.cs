@@ -823,8 +823,8 @@ internal class ControllerHero : ControllerBase
             case StateType.PlaySkillAnimation2:
                 var b = GetBehavior(typeof (BehaviorPlayAnimationOnce)) as BehaviorPlayAnimationOnce;
                 var index = st == StateType.PlaySkillAnimation
-                    ? (int) Unit.UnitAnimationState.Attack1
-                    : (int) Unit.UnitAnimationState.Attack2;
+                    ? (int) Unit.UnitAnimationState.skill1Cast
+                    : (int) Unit.UnitAnimationState.skill2Cast;
 
                 b.setClip((Unit.UnitAnimationState) index, _hero.GetTargetOrientation(_hero.FaceDir));
                 _runBehavior = b;
