@@ -36,7 +36,7 @@ class SkillTeleport : SkillBase
             {
                 continue;
             }
-            NavPoly destPoly = destBuild.GetBlockPoly();
+            SolroVel.NavPoly destPoly = destBuild.GetBlockPoly();
             if (destPoly.IsInPoly(destPoint))
             {
                 destBuilding = destBuild;
