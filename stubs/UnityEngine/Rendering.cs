@@ -105,9 +105,10 @@ namespace UnityEngine
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int sortingOrder { get; set; }
 
+		/// <summary>A renderer whose material is missing (the art is not here) has a blank one.</summary>
 		public Material sharedMaterial
 		{
-			get { return m_Shared; }
+			get { return m_Shared ?? (m_Shared = new Material((Shader)null)); }
 			set { m_Shared = value; m_Instanced = false; }
 		}
 
@@ -118,7 +119,7 @@ namespace UnityEngine
 			{
 				if (!m_Instanced)
 				{
-					m_Shared = m_Shared == null ? new Material((Shader)null) : new Material(m_Shared);
+					m_Shared = new Material(sharedMaterial);
 					m_Instanced = true;
 				}
 				return m_Shared;
