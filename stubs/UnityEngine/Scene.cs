@@ -323,7 +323,8 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>A component made on a placeholder gets a placeholder child for each of its empty object fields.</summary>
+		/// <summary>A component made on a placeholder gets a placeholder child for each of its empty object fields,
+		/// a few placeholder elements in an empty object array and one default element in an empty settings array.</summary>
 		static void FillPlaceholderFields(Component c)
 		{
 			if (s_FillDepth >= 3 || IsStandIn(c.GetType()))
@@ -344,6 +345,19 @@ namespace UnityEngine
 						a = Array.CreateInstance(ft.GetElementType(), PlaceholderArrayLength);
 						for (int i = 0; i < a.Length; i++)
 							a.SetValue(PlaceholderFieldValue(go, f.Name + i, ft.GetElementType()), i);
+						f.SetValue(c, a);
+						continue;
+					}
+					if (ft.IsArray && ft.GetArrayRank() == 1 && IsSerializableClass(ft.GetElementType()))
+					{
+						// an empty array of settings gets one element with its defaults
+						Array a = f.GetValue(c) as Array;
+						if (a != null && a.Length > 0)
+							continue;
+						a = Array.CreateInstance(ft.GetElementType(), 1);
+						object e = Activator.CreateInstance(ft.GetElementType());
+						InitSerializedFields(e, 1);
+						a.SetValue(e, 0);
 						f.SetValue(c, a);
 						continue;
 					}
