@@ -156,8 +156,6 @@ namespace UnityEngine
 		{
 			List<Component> list = new List<Component>();
 			Scene.CollectInChildren(this, typeof(T), includeInactive, list, false);
-			if (list.Count == 0 && m_IsPlaceholder && Scene.CanCreate(typeof(T)))
-				list.Add(AddComponent(typeof(T)));
 			T[] result = new T[list.Count];
 			for (int i = 0; i < result.Length; i++)
 				result[i] = (T)list[i];
@@ -168,8 +166,6 @@ namespace UnityEngine
 		{
 			List<Component> list = new List<Component>();
 			Scene.CollectInChildren(this, type, includeInactive, list, false);
-			if (list.Count == 0 && m_IsPlaceholder && Scene.CanCreate(type))
-				list.Add(AddComponent(type));
 			return list.ToArray();
 		}
 
