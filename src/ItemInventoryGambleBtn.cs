@@ -53,6 +53,8 @@ class ItemInventoryGambleBtn : ItemBase
     {
         equipInfo.SetBtnCallback(0, OnEquipInfoClick);
         detailBtn.SetBtnCallback(0, OnEquipDetailClick);
+        // The spin icons are the sprites laid out in itemGrid, in their order there.
+        itemIcons = itemIcons ?? itemGrid.GetComponentsInChildren<UISprite>(true);
     }
 
     /// <summary>
