@@ -72,4 +72,33 @@ public class NavMeshPathTests
 
         Assert.False(query.FindPath(startPoly, endPoly, start, end, new DtQueryFilter(WalkFlag, BlockFlag), new List<NavPoly>()));
     }
+
+    [Fact]
+    public void OpenListPopsTheLowestTotalFirst()
+    {
+        DtNodeQueue queue = new DtNodeQueue(4);
+        List<DtNode> nodes = new List<DtNode>();
+        System.Random random = new System.Random(7);
+        for (int i = 0; i < 40; i++)
+        {
+            DtNode node = new DtNode { total = random.Next(1000) };
+            nodes.Add(node);
+            queue.Push(node);
+        }
+        // A node whose total drops while queued moves to the front.
+        nodes[25].total = -1;
+        queue.Modify(nodes[25]);
+
+        Assert.Same(nodes[25], queue.Pop());
+        float last = -1;
+        int count = 1;
+        while (!queue.Empty())
+        {
+            DtNode node = queue.Pop();
+            Assert.True(node.total >= last);
+            last = node.total;
+            count++;
+        }
+        Assert.Equal(40, count);
+    }
 }
