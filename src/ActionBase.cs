@@ -19,7 +19,9 @@ public class ActionBase
     private string _tipTextID = string.Empty;
     private bool _isPauseSetting;
     private bool _runFinish;
-    private static bool _unitsPausedByEvent;
+    // The units a pausing step stopped, and that step; only those units are started again.
+    private static UnitManager _heldUnits;
+    private static ActionBase _heldBy;
 
     public int SetActionType
     {
@@ -45,9 +47,20 @@ public class ActionBase
         }
     }
 
+    /// <summary>
+    /// A finished step lets go of the units it held.
+    /// </summary>
     public bool SetRunFinish
     {
-        set { _runFinish = value; }
+        set
+        {
+            _runFinish = value;
+            if (value && _heldBy == this)
+            {
+                IsPause = false;
+                SetEventAIPause();
+            }
+        }
     }
 
     public bool GetRunFinish
@@ -98,7 +111,7 @@ public class ActionBase
 
     /// <summary>
     /// Holds (IsPause) or releases the battle's units for the player's turn in the tutorial.
-    /// Only units this pause stopped are started again.
+    /// Only units a step's pause stopped are started again, and only in the scene that stopped them.
     /// </summary>
     protected void SetEventAIPause()
     {
@@ -107,19 +120,25 @@ public class ActionBase
         {
             return;
         }
+        UnitManager units = Level.Instance.unitManager;
         if (IsPause)
         {
             EventState.Instance.SetEventAIPauseTime = Time.time;
-            if (Level.Instance.unitManager.IsStart())
+            if (units.IsStart())
             {
-                Level.Instance.unitManager.EndWork();
-                _unitsPausedByEvent = true;
+                units.EndWork();
+                _heldUnits = units;
+                _heldBy = this;
             }
         }
-        else if (_unitsPausedByEvent)
+        else if (_heldUnits != null)
         {
-            Level.Instance.unitManager.StartWork();
-            _unitsPausedByEvent = false;
+            if (_heldUnits == units)
+            {
+                units.StartWork();
+            }
+            _heldUnits = null;
+            _heldBy = null;
         }
     }
 }
