@@ -15,6 +15,12 @@ public sealed partial class GameProtocol
     const byte MaxReplies = 255;
     const int LogCount = 20;
 
+    /// <summary>
+    /// How long a battle lasts at most: 30 s to look at the base, then 180 s of fighting
+    /// (SceneAttack's StartViewTarget and StartBattle).
+    /// </summary>
+    const long BattleLength = 210000;
+
     readonly PlayerStore store;
     readonly GameTables tables;
     readonly Random random = new Random();
@@ -110,8 +116,16 @@ public sealed partial class GameProtocol
         long lastOpTime = player.LastOpTime;
         player.LastOpTime = Now;
 
-        replies.Add(new GcLoginResult(true, (byte)(newPlayer ? GcLoginResultEnum.newPlayer : GcLoginResultEnum.ok),
-            player.Id, session, long.TryParse(player.Pgid, out long pgid) && store.IsBound(pgid), lastOpTime, Now));
+        BattleData attack = RunningAttackOn(player);
+        var result = newPlayer ? GcLoginResultEnum.newPlayer : attack != null ? GcLoginResultEnum.beAttacked : GcLoginResultEnum.ok;
+        replies.Add(new GcLoginResult(true, (byte)result, player.Id, session,
+            long.TryParse(player.Pgid, out long pgid) && store.IsBound(pgid), lastOpTime, Now));
+        if (attack != null)
+        {
+            // PlayerNetStateManager.OnBeAttacked shows the negated value as the seconds to wait.
+            replies.Add(new GcPlayerBeAttacked { BattleTime = -(int)((attack.Time + BattleLength - Now) / 1000) });
+            return player;
+        }
         replies.Add(AllInfo(player));
         replies.Add(new GcAllQuestList { QuestList = player.Quests });
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
@@ -461,9 +475,13 @@ public sealed partial class GameProtocol
             case CgMmCheckIap _:
                 replies.Add(new GcMmCheckIapResult { ErrorCode = 1 });
                 break;
+            case CgCancelBattle m:
+                BattleData cancelled = store.FindBattle(m.BattleId);
+                if (cancelled != null && cancelled.AttackerId == player.Id)
+                    cancelled.Cancelled = true;
+                break;
             case CgHeartbeat _:
             case CgPlayerQuit _:
-            case CgCancelBattle _:
             case CgConsoleGameBattle _:
             case CgHeroAddExpCost _:
             case CgMarkNoticeRead _:
@@ -478,8 +496,7 @@ public sealed partial class GameProtocol
             case CgXiaomiCancelIap _:
             case CgNearMeCancelIap _:
             case CgMmCancelIap _:
-                // Reports with nothing kept beyond the records above (a cancelled battle is never
-                // reported, so it stays out of the logs), and cancelled store orders.
+                // Reports with nothing kept beyond the records above, and cancelled store orders.
                 break;
             default:
                 replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, message.Type));
@@ -621,12 +638,20 @@ public sealed partial class GameProtocol
     #region battles
 
     /// <summary>
+    /// The battle on that player still being fought (begun, not reported or cancelled, not timed out).
+    /// </summary>
+    BattleData RunningAttackOn(PlayerData defender)
+    {
+        return store.Battles.FirstOrDefault(b => b.DefenderId == defender.Id && !b.Reported && !b.Cancelled && b.Time + BattleLength > Now);
+    }
+
+    /// <summary>
     /// A random other player with a base and no running shield, or null when there is none.
     /// </summary>
     PlayerData Opponent(PlayerData attacker)
     {
         PlayerData[] candidates = store.Players
-            .Where(p => p != attacker && p.Info.BuildingRecords.Length > 1 && p.ShieldEndTime <= Now)
+            .Where(p => p != attacker && p.Info.BuildingRecords.Length > 1 && p.ShieldEndTime <= Now && RunningAttackOn(p) == null)
             .ToArray();
         return candidates.Length == 0 ? null : candidates[random.Next(candidates.Length)];
     }

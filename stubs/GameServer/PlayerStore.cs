@@ -57,6 +57,7 @@ public sealed class BattleData
     public short FameWin { get; set; }
     public short FameLose { get; set; }
     public bool Reported { get; set; }
+    public bool Cancelled { get; set; }
     public bool IsRead { get; set; }
     public BattleReportMacro Report { get; set; }
     public byte[] OpData { get; set; }

@@ -199,4 +199,20 @@ public sealed class GameServerTests : IDisposable
         Assert.Equal(2, clan.PlayerList.Length);
         Assert.Equal("hello", Assert.Single(clan.ChatMessage).ChatText);
     }
+
+    [Fact]
+    public void DefenderLoggingInDuringAnAttackIsToldToWait()
+    {
+        long defenderPgid = Register("device-a");
+        Login(defenderPgid, "device-a");
+        var attacker = (GcLoginResult)Login(Register("device-b"), "device-b")[0];
+        var target = (GcAttackTargetInfo)Send(attacker.SessionId, new CgMarchAttackTargetById { AttackerUid = attacker.PlayerId }).Single();
+
+        List<AbstractNetMessage> during = Login(defenderPgid, "device-a");
+        Assert.Equal((byte)GcLoginResultEnum.beAttacked, ((GcLoginResult)during[0]).ErrorCode);
+        Assert.True(Assert.IsType<GcPlayerBeAttacked>(during[1]).BattleTime < 0);
+
+        Send(attacker.SessionId, new CgCancelBattle { PlayerId = attacker.PlayerId, DisarmUid = target.DefenderUid, BattleId = target.BattleId });
+        Assert.Equal((byte)GcLoginResultEnum.ok, ((GcLoginResult)Login(defenderPgid, "device-a")[0]).ErrorCode);
+    }
 }
