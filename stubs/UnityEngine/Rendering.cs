@@ -105,9 +105,10 @@ namespace UnityEngine
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public int sortingOrder { get; set; }
 
+		/// <summary>Blank when none was set (its material is missing art, e.g. a Resources.Load(path) as Material).</summary>
 		public Material sharedMaterial
 		{
-			get { return m_Shared; }
+			get { return m_Shared ?? (m_Shared = new Material((Shader)null)); }
 			set { m_Shared = value; m_Instanced = false; }
 		}
 
