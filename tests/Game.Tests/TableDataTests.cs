@@ -34,7 +34,7 @@ public class TableDataTests
         Assert.True(CharacterDefineData.Instance.IsLoadComplete());
         DataManager tables = CharacterDefineData.Instance.Manager;
         Assert.Equal(1500, tables.MainBuildingPropertyData.GetPropertyByKeyName(1).Hitpoints);
-        Assert.Equal(4, tables.BuildingDefinesData.GetPropertyByKeyName(AutoGenerate.Type.BuildingType.Main).BuildSize);
+        Assert.Equal(8, tables.BuildingDefinesData.GetPropertyByKeyName(AutoGenerate.Type.BuildingType.Main).BuildSize);
         Assert.Equal(700, tables.Tower5PropertyData.GetPropertyByKeyName(1).Hitpoints);
         Assert.Equal(45, tables.TroopFootmanPropertyData.GetPropertyByKeyName(1).Life);
         Assert.Equal(400, tables.HeroSwordmanPropertyData.GetPropertyByKeyName(1).Life);
