@@ -9,7 +9,9 @@ using Xunit;
 /// <summary>
 /// J1 through the host's own boot: a new player gets an account id from the server stand-in (started
 /// in-process), the tables load, it logs in (Cg101 → Gc102 + Gc104) and the home scene places the starter base.
+/// In the "Engine" collection: the tests that use the engine's state and the table files run one at a time.
 /// </summary>
+[Collection("Engine")]
 public sealed class HostBootTests : IDisposable
 {
     readonly string folder = Path.Combine(Path.GetTempPath(), "host-boot-test-" + Guid.NewGuid().ToString("N"));

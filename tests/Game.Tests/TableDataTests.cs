@@ -3,6 +3,7 @@ using System.IO;
 using AutoGenerate.DataParserHelper;
 using Xunit;
 
+[Collection("Engine")]
 public class TableDataTests
 {
     /// <summary>
