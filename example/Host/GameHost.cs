@@ -259,7 +259,7 @@ public sealed class GameHost
         return child != null ? child.gameObject : null;
     }
 
-    /// <summary>The screen: each active view with its active labels, sprites and sliders, by path.</summary>
+    /// <summary>The screen: each active view with its active labels, sprites (those that show one) and sliders, by path.</summary>
     public static string Show()
     {
         var text = new StringBuilder();
@@ -277,6 +277,10 @@ public sealed class GameHost
             }
             foreach (UISprite sprite in view.GetComponentsInChildren<UISprite>(false))
             {
+                if (string.IsNullOrEmpty(sprite.spriteName))
+                {
+                    continue;
+                }
                 text.Append("  ").Append(PathOf(sprite.transform, view.transform)).Append(" sprite ").Append(sprite.spriteName).Append("\n");
             }
             foreach (UISlider slider in view.GetComponentsInChildren<UISlider>(false))
