@@ -246,7 +246,7 @@ public sealed class GameHost
         }
     }
 
-    /// <summary>An object by its path from a scene root ("UI Root/Camera/Anchor/ViewInterface/...") or below the views.</summary>
+    /// <summary>An object by its path from a scene root, from the views' parent or from the UI camera (message boxes).</summary>
     static GameObject FindObject(string path)
     {
         GameObject found = GameObject.Find(path);
@@ -254,48 +254,85 @@ public sealed class GameHost
         {
             return found;
         }
-        Transform views = UIManager.Instance.uiRoot.transform.Find("Camera/Anchor");
-        Transform child = views != null ? views.Find(path) : null;
-        return child != null ? child.gameObject : null;
+        foreach (Transform parent in new[] { UIManager.Instance.uiRoot.transform.Find("Camera/Anchor"), UIManager.Instance.uiCamera.transform })
+        {
+            Transform child = parent != null ? parent.Find(path) : null;
+            if (child != null)
+            {
+                return child.gameObject;
+            }
+        }
+        return null;
     }
 
-    /// <summary>The screen: each active view with its active labels, sprites (those that show one) and sliders, by path.</summary>
+    /// <summary>The screen: the active labels, sprites (those that show one) and sliders under the UI, by path, each under
+    /// its view (or the message box or effect it belongs to).</summary>
     public static string Show()
     {
-        var text = new StringBuilder();
         if (UIManager.Instance == null)
         {
             return "no interface in this scene\n";
         }
-        Transform views = UIManager.Instance.uiRoot.transform;
-        foreach (ViewBase view in views.GetComponentsInChildren<ViewBase>(false))
+        Transform root = UIManager.Instance.uiRoot.transform;
+        var groups = new List<Transform>();
+        var lines = new Dictionary<Transform, StringBuilder>();
+        void Add(Transform widget, string what)
         {
-            text.Append("[").Append(view.name).Append("]\n");
-            foreach (UILabel label in view.GetComponentsInChildren<UILabel>(false))
+            Transform group = GroupOf(widget, root);
+            if (!lines.ContainsKey(group))
             {
-                text.Append("  ").Append(PathOf(label.transform, view.transform)).Append(" label \"").Append(label.text).Append("\"\n");
+                groups.Add(group);
+                lines[group] = new StringBuilder();
             }
-            foreach (UISprite sprite in view.GetComponentsInChildren<UISprite>(false))
+            lines[group].Append("  ").Append(PathOf(widget, group)).Append(what).Append("\n");
+        }
+        foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
+        {
+            Add(label.transform, " label \"" + label.text + "\"");
+        }
+        foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(false))
+        {
+            if (!string.IsNullOrEmpty(sprite.spriteName))
             {
-                if (string.IsNullOrEmpty(sprite.spriteName))
-                {
-                    continue;
-                }
-                text.Append("  ").Append(PathOf(sprite.transform, view.transform)).Append(" sprite ").Append(sprite.spriteName).Append("\n");
+                Add(sprite.transform, " sprite " + sprite.spriteName);
             }
-            foreach (UISlider slider in view.GetComponentsInChildren<UISlider>(false))
-            {
-                text.Append("  ").Append(PathOf(slider.transform, view.transform)).Append(" slider ")
-                    .Append(slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture)).Append("\n");
-            }
+        }
+        foreach (UISlider slider in root.GetComponentsInChildren<UISlider>(false))
+        {
+            Add(slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
+        }
+        var text = new StringBuilder();
+        foreach (Transform group in groups)
+        {
+            text.Append("[").Append(group.name).Append("]\n").Append(lines[group]);
         }
         return text.ToString();
     }
 
-    static string PathOf(Transform t, Transform view)
+    // The nearest view above a widget, else the object below the UI camera that holds it. (GetComponents, which
+    // unlike GetComponent makes nothing on a placeholder.)
+    static Transform GroupOf(Transform widget, Transform root)
+    {
+        Transform top = widget;
+        for (Transform t = widget; t != null && t != root; t = t.parent)
+        {
+            if (t.GetComponents<ViewBase>().Length > 0)
+            {
+                return t;
+            }
+            if (t.parent != null && (t.parent.GetComponents<Camera>().Length > 0 || t.parent.name == "Anchor"))
+            {
+                return t;
+            }
+            top = t;
+        }
+        return top;
+    }
+
+    static string PathOf(Transform t, Transform group)
     {
         var parts = new List<string>();
-        for (Transform p = t; p != null && p != view.parent; p = p.parent)
+        for (Transform p = t; p != null && p != group.parent; p = p.parent)
         {
             parts.Insert(0, p.name);
         }
