@@ -249,20 +249,57 @@ public sealed class GameHost
     /// <summary>An object by its path from a scene root, from the views' parent or from the UI camera (message boxes).</summary>
     static GameObject FindObject(string path)
     {
-        GameObject found = GameObject.Find(path);
+        GameObject found = path.Contains('[') ? null : GameObject.Find(path);
         if (found != null || UIManager.Instance == null)
         {
             return found;
         }
         foreach (Transform parent in new[] { UIManager.Instance.uiRoot.transform.Find("Camera/Anchor"), UIManager.Instance.uiCamera.transform })
         {
-            Transform child = parent != null ? parent.Find(path) : null;
+            Transform child = parent != null ? FindChild(parent, path) : null;
             if (child != null)
             {
                 return child.gameObject;
             }
         }
         return null;
+    }
+
+    // Transform.Find, where a part `name[i]` picks the i-th (from 0) of the children that share that name (as `show` prints them).
+    static Transform FindChild(Transform parent, string path)
+    {
+        foreach (string part in path.Split('/'))
+        {
+            int open = part.LastIndexOf('[');
+            if (open < 0 || !part.EndsWith("]", StringComparison.Ordinal))
+            {
+                parent = parent.Find(part);
+            }
+            else
+            {
+                string name = part.Substring(0, open);
+                int index = int.Parse(part.Substring(open + 1, part.Length - open - 2), CultureInfo.InvariantCulture);
+                parent = SameNamed(parent, name).ElementAtOrDefault(index);
+            }
+            if (parent == null)
+            {
+                return null;
+            }
+        }
+        return parent;
+    }
+
+    static List<Transform> SameNamed(Transform parent, string name)
+    {
+        var list = new List<Transform>();
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            if (parent.GetChild(i).name == name)
+            {
+                list.Add(parent.GetChild(i));
+            }
+        }
+        return list;
     }
 
     /// <summary>The screen: the active labels, sprites (those that show one) and sliders under the UI, by path, each under
@@ -334,7 +371,8 @@ public sealed class GameHost
         var parts = new List<string>();
         for (Transform p = t; p != null && p != group.parent; p = p.parent)
         {
-            parts.Insert(0, p.name);
+            List<Transform> twins = p.parent != null ? SameNamed(p.parent, p.name) : null;
+            parts.Insert(0, twins != null && twins.Count > 1 ? p.name + "[" + twins.IndexOf(p) + "]" : p.name);
         }
         return string.Join("/", parts);
     }
