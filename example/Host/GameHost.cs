@@ -225,6 +225,26 @@ public sealed class GameHost
                     string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
                     return UICamera.Touch(point) ? string.Empty : "no touch now\n";
+                case "drag":
+                    // a press on the world, a move in small steps (the game sees each) and a release
+                    float[] p = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+                        .Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                    var from = new Vector2(p[0], p[1]);
+                    var to = new Vector2(p[2], p[3]);
+                    Engine.SetMouse(from);
+                    if (!UICamera.Press(0, from, null))
+                    {
+                        return "no touch now\n";
+                    }
+                    int steps = Mathf.Max(1, Mathf.CeilToInt((to - from).magnitude / 4f));
+                    for (int i = 1; i <= steps; i++)
+                    {
+                        Vector2 at = from + (to - from) * ((float)i / steps);
+                        Engine.SetMouse(at);
+                        UICamera.Drag(0, at);
+                    }
+                    UICamera.Release(0, to);
+                    return string.Empty;
                 case "gm":
                     // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
@@ -237,7 +257,7 @@ public sealed class GameHost
                     Quit = true;
                     return string.Empty;
                 default:
-                    return "commands: click <path> | touch <x> <y> | gm <command> | frames <n> | show | quit\n";
+                    return "commands: click <path> | touch <x> <y> | drag <x1> <y1> <x2> <y2> | gm <command> | frames <n> | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
@@ -338,7 +358,7 @@ public sealed class GameHost
         {
             Add(slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
         }
-        var text = new StringBuilder();
+        var text = new StringBuilder(MapView.Show());
         foreach (Transform group in groups)
         {
             text.Append("[").Append(group.name).Append("]\n").Append(lines[group]);

@@ -49,7 +49,9 @@ public sealed class SceneBuilder
         cam.orthographicSize = 40f;
         camera.tag = "MainCamera";
         camera.transform.rotation = Quaternion.Euler(30f, 45f, 0f);
-        camera.transform.position = -camera.transform.forward * 500f;
+        // The game keeps its camera on the ground at the point it looks at (ScreenDrag, BuildABuilding, the tutorial
+        // compare the camera's x and z with the map's); the orthographic view with its negative near plane sees the map.
+        camera.transform.position = Vector3.zero;
 
         if (scene == StartScene)
         {
