@@ -266,7 +266,7 @@ public sealed class GameHost
     }
 
     /// <summary>The screen: the active labels, sprites (those that show one) and sliders under the UI, by path, each under
-    /// its view (or the message box or effect it belongs to).</summary>
+    /// its view (or the message box it belongs to), and the text effects.</summary>
     public static string Show()
     {
         if (UIManager.Instance == null)
@@ -276,9 +276,8 @@ public sealed class GameHost
         Transform root = UIManager.Instance.uiRoot.transform;
         var groups = new List<Transform>();
         var lines = new Dictionary<Transform, StringBuilder>();
-        void Add(Transform widget, string what)
+        void Add(Transform group, Transform widget, string what)
         {
-            Transform group = GroupOf(widget, root);
             if (!lines.ContainsKey(group))
             {
                 groups.Add(group);
@@ -288,18 +287,26 @@ public sealed class GameHost
         }
         foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
         {
-            Add(label.transform, " label \"" + label.text + "\"");
+            Add(GroupOf(label.transform, root), label.transform, " label \"" + label.text + "\"");
         }
         foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(false))
         {
             if (!string.IsNullOrEmpty(sprite.spriteName))
             {
-                Add(sprite.transform, " sprite " + sprite.spriteName);
+                Add(GroupOf(sprite.transform, root), sprite.transform, " sprite " + sprite.spriteName);
             }
         }
         foreach (UISlider slider in root.GetComponentsInChildren<UISlider>(false))
         {
-            Add(slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
+            Add(GroupOf(slider.transform, root), slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
+        }
+        // Text the game throws on the screen or over the world (LeTextAnimatorManager) lives outside the UI root.
+        foreach (LeTextAnimator effect in UnityEngine.Object.FindObjectsOfType(typeof(LeTextAnimator)))
+        {
+            foreach (UILabel label in effect.GetComponentsInChildren<UILabel>(false))
+            {
+                Add(effect.transform, label.transform, " label \"" + label.text + "\"");
+            }
         }
         var text = new StringBuilder();
         foreach (Transform group in groups)
