@@ -40,7 +40,8 @@ public sealed class HostBootTests : IDisposable
                 && UIManager.Instance != null && UIManager.Instance.IsInterFaceView(), TimeSpan.FromSeconds(60));
 
             Assert.True(home, "the home scene did not finish loading");
-            Assert.True(LocalDataMap.recordAccount.Pgid > 0);
+            PlayerData player = server.Store.FindByPgid(LocalDataMap.recordAccount.Pgid.ToString());
+            Assert.Equal(player.Id, MapDataCollection.PlayerId);
             var buildings = Level.Instance.PlayerRole.BuildingList;
             Assert.Equal(new[] { 1, 3, 4, 7, 21 }, buildings.Select(b => b.BuildingType).OrderBy(t => t));
             Assert.All(buildings, b => Assert.Equal(1, b.BuildingLevel));
