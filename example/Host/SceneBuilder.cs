@@ -42,8 +42,12 @@ public sealed class SceneBuilder
     {
         CurrentScene = scene;
         Console.WriteLine("[host] scene " + scene);
+        // The roots are made under one inactive holder, so that, as in Unity, every object of the scene is active
+        // (FindObjectOfType finds it) when the first Awake runs.
+        var holder = new GameObject("scene " + scene);
+        holder.SetActive(false);
         var wake = new List<GameObject>();
-        GameObject camera = NewRoot("Main Camera", wake);
+        GameObject camera = NewRoot("Main Camera", holder, wake);
         Camera cam = camera.AddComponent<Camera>();
         cam.orthographic = true;
         cam.orthographicSize = 40f;
@@ -53,48 +57,50 @@ public sealed class SceneBuilder
 
         if (scene == StartScene)
         {
-            BuildStart(cam, wake);
+            BuildStart(cam, holder, wake);
         }
         else if (scene == LoadingScene)
         {
-            NewRoot("LevelLoading", wake).AddComponent<LevelLoading>();
+            NewRoot("LevelLoading", holder, wake).AddComponent<LevelLoading>();
         }
         else if (GameScenes.TryGetValue(scene, out Type[] kind))
         {
-            BuildGameScene(cam, kind[0], kind[1], scene == EditorScene, wake);
+            BuildGameScene(cam, kind[0], kind[1], scene == EditorScene, holder, wake);
         }
         else
         {
             throw new ArgumentException("no such scene: " + scene);
         }
 
+        holder.SetActive(true);
         foreach (GameObject root in wake)
         {
-            root.SetActive(true);
+            root.transform.parent = null;
         }
+        UnityEngine.Object.DestroyImmediate(holder);
     }
 
     // The first scene: the platform login (PlatformManager.ShowLogin, which loads ui_loading once it is done).
-    void BuildStart(Camera camera, List<GameObject> wake)
+    void BuildStart(Camera camera, GameObject holder, List<GameObject> wake)
     {
-        GameObject login = NewRoot("PlatformLogin", wake);
+        GameObject login = NewRoot("PlatformLogin", holder, wake);
         PlatformPPLogin ppLogin = login.AddComponent<PlatformPPLogin>();
         ppLogin.camera = camera;
         ppLogin.LabelLoading = NewChild(login, "LabelLoading").AddComponent<UILabel>();
         ppLogin.logo = NewChild(login, "logo").AddComponent<UITexture>();
     }
 
-    void BuildGameScene(Camera camera, Type sceneType, Type interfaceType, bool editor, List<GameObject> wake)
+    void BuildGameScene(Camera camera, Type sceneType, Type interfaceType, bool editor, GameObject holder, List<GameObject> wake)
     {
         // The world: ScreenDrag (camera drag and the touches on the map), SceneMap, the scene class.
-        GameObject dragObject = NewRoot("ScreenDrag", wake);
+        GameObject dragObject = NewRoot("ScreenDrag", holder, wake);
         ScreenDrag screenDrag = dragObject.AddComponent<ScreenDrag>();
         GameObject bg = NewChild(dragObject, "bg");
         bg.transform.rotation = camera.transform.rotation;
         screenDrag.bg = bg.transform;
         screenDrag.screenSize = new Vector2(200f, 150f);
 
-        GameObject mapObject = NewRoot("SceneMap", wake);
+        GameObject mapObject = NewRoot("SceneMap", holder, wake);
         SceneMap sceneMap = mapObject.AddComponent<SceneMap>();
         sceneMap.row = 100;
         sceneMap.col = 100;
@@ -111,12 +117,12 @@ public sealed class SceneBuilder
             new FieldFlagInfo { idx = 3, name = "block", cost = 1, canWalk = false },
         };
 
-        GameObject sceneObject = NewRoot("Scene", wake);
+        GameObject sceneObject = NewRoot("Scene", holder, wake);
         var gameScene = (SceneBase)sceneObject.AddComponent(sceneType);
         gameScene.sceneMap = sceneMap;
 
         // The interface: UIRoot with its camera, the UIManager, and one object per view of the game.
-        GameObject uiObject = NewRoot("UI Root", wake);
+        GameObject uiObject = NewRoot("UI Root", holder, wake);
         UIRoot uiRoot = uiObject.AddComponent<UIRoot>();
         GameObject uiCameraObject = NewChild(uiObject, "Camera");
         Camera uiCamera = uiCameraObject.AddComponent<Camera>();
@@ -140,20 +146,20 @@ public sealed class SceneBuilder
         eventViews.transform.parent = viewRoot.transform;
         eventViews.AddComponent<GameEventViewManage>();
 
-        GameObject managerObject = NewRoot("UIManager", wake);
+        GameObject managerObject = NewRoot("UIManager", holder, wake);
         UIManager uiManager = managerObject.AddComponent<UIManager>();
         uiManager.uiRoot = uiRoot;
         uiManager.uiCamera = uiCamera;
 
         // UI that lives in the world (the build menu over a building).
-        GameObject gameUiObject = NewRoot("GameUIRoot", wake);
+        GameObject gameUiObject = NewRoot("GameUIRoot", holder, wake);
         LeUIRoot gameUIRoot = gameUiObject.AddComponent<LeUIRoot>();
         GameObject menuObject = Engine.CreatePlaceholder("MenuBuild");
         menuObject.transform.parent = gameUiObject.transform;
         MenuBuild menuBuild = menuObject.AddComponent<MenuBuild>();
 
         // Level last: its Awake starts the load, which finds all of the above.
-        GameObject levelObject = NewRoot("Level", wake);
+        GameObject levelObject = NewRoot("Level", holder, wake);
         Level level = levelObject.AddComponent<Level>();
         level.gameScene = gameScene;
         level.interfaceView = interfaceView;
@@ -180,11 +186,11 @@ public sealed class SceneBuilder
         }
     }
 
-    // A root object; it stays inactive (no Awake) until the whole scene is built.
-    static GameObject NewRoot(string name, List<GameObject> wake)
+    // A root object of the scene; it wakes when the whole scene is built.
+    static GameObject NewRoot(string name, GameObject holder, List<GameObject> wake)
     {
         var go = new GameObject(name);
-        go.SetActive(false);
+        go.transform.parent = holder.transform;
         wake.Add(go);
         return go;
     }
