@@ -92,6 +92,10 @@ public sealed class SceneBuilder
 
     void BuildGameScene(Camera camera, Type sceneType, Type interfaceType, bool editor, GameObject holder, List<GameObject> wake)
     {
+        // Level wakes first (it is the first root after the camera): the views' Init already asks for Level.Instance, and
+        // a Level found before its own Awake would take itself for a second one and go.
+        GameObject levelObject = NewRoot("Level", holder, wake);
+
         // The world: ScreenDrag (camera drag and the touches on the map), SceneMap, the scene class.
         GameObject dragObject = NewRoot("ScreenDrag", holder, wake);
         ScreenDrag screenDrag = dragObject.AddComponent<ScreenDrag>();
@@ -158,8 +162,7 @@ public sealed class SceneBuilder
         menuObject.transform.parent = gameUiObject.transform;
         MenuBuild menuBuild = menuObject.AddComponent<MenuBuild>();
 
-        // Level last: its Awake starts the load, which finds all of the above.
-        GameObject levelObject = NewRoot("Level", holder, wake);
+        // Its Awake starts the load, which waits for all of the above.
         Level level = levelObject.AddComponent<Level>();
         level.gameScene = gameScene;
         level.interfaceView = interfaceView;
