@@ -33,7 +33,6 @@ namespace UnityEngine
 		}
 		static string s_Persistent = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string DataPath { get; set; } = Directory.GetCurrentDirectory();
-		public static string DeviceId { get; set; } = Guid.NewGuid().ToString("N");
 		public static TextWriter Log { get; set; } = Console.Error;
 		public static Action<string> SceneBuilder { get; set; }
 		public static bool QuitRequested { get { return Application.s_QuitRequested; } }

@@ -27,18 +27,10 @@ namespace UnityEngine
 			Scene.Register(this);
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
 		public int layer { get; set; }
 		public string tag { get; set; } = "Untagged";
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public bool activeSelf { get { return m_ActiveSelf; } }
 
@@ -130,16 +122,7 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in m_Components)
-				if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-					list.Add(c);
-			return list.ToArray();
-		}
-
-		public Component GetComponentInChildren(Type type)
+		Component GetComponentInChildren(Type type)
 		{
 			List<Component> list = new List<Component>();
 			Scene.CollectInChildren(this, type, false, list, true);
@@ -162,57 +145,16 @@ namespace UnityEngine
 			return result;
 		}
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-		{
-			List<Component> list = new List<Component>();
-			Scene.CollectInChildren(this, type, includeInactive, list, false);
-			return list.ToArray();
-		}
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
-
 		/// <summary>The active object with this name, or at this path ("a/b/c"; a leading '/' means a root).</summary>
 		public static GameObject Find(string name) { return Scene.FindByPath(name); }
 
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Scene.Objects())
-				if (go.tag == tag && go.activeInHierarchy)
-					return go;
-			return null;
-		}
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Scene.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = Scene.SendMessage(this, methodName, value);
-			foreach (Transform c in m_Transform.m_Children.ToArray())
-				if (c.m_GameObject.activeInHierarchy)
-				{
-					c.m_GameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-					any = true;
-				}
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver on " + name);
 		}
 	}
 }

@@ -53,12 +53,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Destroys the object at the end of the frame.</summary>
-		public static void Destroy(Object obj) { Destroy(obj, 0f); }
-
-		public static void Destroy(Object obj, float t)
+		public static void Destroy(Object obj)
 		{
 			if (!IsNull(obj))
-				Scene.QueueDestroy(obj, Time.time + t);
+				Scene.QueueDestroy(obj);
 		}
 
 		public static void DestroyImmediate(Object obj)
@@ -76,15 +74,9 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach (Object o in Scene.FindAll(type, true))
-				return o;
-			return null;
+			return Scene.FindFirst(type);
 		}
 
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return Scene.FindAll(type, false).ToArray();
-		}
 	}
 
 	public enum SendMessageOptions

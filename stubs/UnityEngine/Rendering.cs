@@ -10,23 +10,20 @@ namespace UnityEngine
 	{
 		static readonly List<Camera> s_All = new List<Camera>();
 
-		public Camera() { s_All.Add(this); }
+		internal Camera() { s_All.Add(this); }
 
 		public float orthographicSize { get; set; } = 5f;
 		public bool orthographic { get; set; } = true;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public int cullingMask { get; set; } = -1;
-		public float depth { get; set; }
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
-		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-		public int pixelWidth { get { return (int)(Screen.width * rect.width); } }
-		public int pixelHeight { get { return (int)(Screen.height * rect.height); } }
-		public Rect pixelRect { get { return new Rect(Screen.width * rect.x, Screen.height * rect.y, pixelWidth, pixelHeight); } }
-		public float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
+		/// <summary>The camera fills the screen.</summary>
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
+		float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
 
 		/// <summary>The enabled, active camera tagged "MainCamera", else the first enabled, active camera.</summary>
-		public static Camera main
+		public static Camera mainCamera
 		{
 			get
 			{
@@ -45,17 +42,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera mainCamera { get { return main; } }
-
-		public static Camera[] allCameras
-		{
-			get
-			{
-				s_All.RemoveAll(c => c.m_Destroyed);
-				return s_All.FindAll(c => c.m_GameObject != null && !c.m_GameObject.m_IsAsset && c.enabled && c.m_GameObject.activeInHierarchy).ToArray();
-			}
-		}
-
 		public Vector3 ViewportToWorldPoint(Vector3 p)
 		{
 			Vector3 local = new Vector3((p.x * 2f - 1f) * orthographicSize * aspect, (p.y * 2f - 1f) * orthographicSize, p.z);
@@ -63,36 +49,24 @@ namespace UnityEngine
 			return t.position + t.rotation * local;
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 p)
+		Vector3 WorldToViewportPoint(Vector3 p)
 		{
 			Transform t = transform;
 			Vector3 local = Quaternion.Inverse(t.rotation) * (p - t.position);
 			return new Vector3((local.x / (orthographicSize * aspect) + 1f) * 0.5f, (local.y / orthographicSize + 1f) * 0.5f, local.z);
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 p)
-		{
-			Rect r = pixelRect;
-			return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z);
-		}
+		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z)); }
 
-		public Vector3 ViewportToScreenPoint(Vector3 p)
+		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
-			Rect r = pixelRect;
-			return new Vector3(r.x + p.x * r.width, r.y + p.y * r.height, p.z);
+			Vector3 v = WorldToViewportPoint(p);
+			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
 		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return ViewportToWorldPoint(ScreenToViewportPoint(p)); }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return ViewportToScreenPoint(WorldToViewportPoint(p)); }
 
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward);
-		}
-
-		public Ray ViewportPointToRay(Vector3 p)
-		{
-			return new Ray(ViewportToWorldPoint(new Vector3(p.x, p.y, nearClipPlane)), transform.forward);
 		}
 	}
 
@@ -102,8 +76,6 @@ namespace UnityEngine
 		bool m_Instanced;
 
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-		public int sortingOrder { get; set; }
 
 		/// <summary>A renderer whose material is missing (the art is not here) has a blank one.</summary>
 		public Material sharedMaterial
@@ -126,20 +98,6 @@ namespace UnityEngine
 			}
 			set { m_Shared = value; m_Instanced = true; }
 		}
-
-		public Material[] sharedMaterials
-		{
-			get { return m_Shared == null ? new Material[0] : new[] { m_Shared }; }
-			set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; }
-		}
-
-		public Material[] materials
-		{
-			get { return new[] { material }; }
-			set { material = value != null && value.Length > 0 ? value[0] : null; }
-		}
-
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class MeshRenderer : Renderer
@@ -174,7 +132,6 @@ namespace UnityEngine
 		readonly Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> m_Scales = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, Vector2> m_Offsets = new Dictionary<string, Vector2>();
-		readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 
 		public Material(Shader shader)
 		{
@@ -182,23 +139,17 @@ namespace UnityEngine
 			name = shader != null ? shader.name : "";
 		}
 
-		public Material(Material source)
+		internal Material(Material source)
 		{
 			shader = source.shader;
 			name = source.name;
-			renderQueue = source.renderQueue;
 			m_Colors = new Dictionary<string, Color>(source.m_Colors);
 			m_Textures = new Dictionary<string, Texture>(source.m_Textures);
 			m_Scales = new Dictionary<string, Vector2>(source.m_Scales);
 			m_Offsets = new Dictionary<string, Vector2>(source.m_Offsets);
-			m_Floats = new Dictionary<string, float>(source.m_Floats);
 		}
 
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; } = -1;
-
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 
@@ -210,66 +161,36 @@ namespace UnityEngine
 		public Vector2 GetTextureScale(string propertyName) { return m_Scales.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.one; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { m_Offsets[propertyName] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { return m_Offsets.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.zero; }
-		public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
-		public float GetFloat(string propertyName) { return m_Floats.TryGetValue(propertyName, out float f) ? f : 0f; }
-		public bool HasProperty(string propertyName) { return true; }
 	}
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		ARGB4444 = 2,
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5
-	}
-
-	public enum FilterMode
-	{
-		Point,
-		Bilinear,
-		Trilinear
-	}
-
-	public enum TextureWrapMode
-	{
-		Repeat,
-		Clamp
+		RGBA32 = 4
 	}
 
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
 		Color[] m_Pixels;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+		internal Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 			m_Pixels = new Color[Math.Max(0, width * height)];
 		}
 
-		public TextureFormat format { get; private set; }
-
-		public void SetPixel(int x, int y, Color color)
+		void SetPixel(int x, int y, Color color)
 		{
 			if (x >= 0 && y >= 0 && x < width && y < height)
 				m_Pixels[y * width + x] = color;
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			return x >= 0 && y >= 0 && x < width && y < height ? m_Pixels[y * width + x] : Color.clear;
 		}
 
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
@@ -280,10 +201,7 @@ namespace UnityEngine
 						SetPixel(x + i, y + j, colors[j * blockWidth + i]);
 		}
 
-		public void SetPixels(Color[] colors) { SetPixels(0, 0, width, height, colors); }
-		public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 	}
 
 	public class Mesh : Object
@@ -293,31 +211,6 @@ namespace UnityEngine
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public Color[] colors { get; set; } = new Color[0];
 		public int[] triangles { get; set; } = new int[0];
-		public Bounds bounds { get; set; }
-
-		public void Clear()
-		{
-			vertices = new Vector3[0];
-			normals = new Vector3[0];
-			uv = new Vector2[0];
-			colors = new Color[0];
-			triangles = new int[0];
-		}
-
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0)
-			{
-				bounds = new Bounds();
-				return;
-			}
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices)
-				b.Encapsulate(v);
-			bounds = b;
-		}
-
-		public void RecalculateNormals() { }
 	}
 
 	public class MeshFilter : Component
@@ -333,35 +226,26 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Keeps its settings and play state; emits nothing.</summary>
+	/// <summary>Keeps its settings and play state; emits no particles.</summary>
 	[RequireComponent(typeof(ParticleSystemRenderer))]
 	public class ParticleSystem : Component
 	{
 		public struct Particle
 		{
-			public Vector3 position { get; set; }
 			public float size { get; set; }
-			public float lifetime { get; set; }
-			public Color32 color { get; set; }
 		}
 
 		bool m_Playing;
 		float m_StartTime;
 
 		public float duration { get; set; } = 5f;
-		public bool loop { get; set; } = true;
 		public float emissionRate { get; set; } = 10f;
 		public float startLifetime { get; set; } = 5f;
 		public float startSize { get; set; } = 1f;
-		public float startSpeed { get; set; } = 5f;
-		public Color startColor { get; set; } = Color.white;
-		public float playbackSpeed { get; set; } = 1f;
-		public bool playOnAwake { get; set; } = true;
-		public bool enableEmission { get; set; } = true;
 		public int particleCount { get { return 0; } }
-		public float time { get { return m_Playing ? Math.Min(Time.time - m_StartTime, loop ? float.MaxValue : duration) : 0f; } }
-		public bool isPlaying { get { return m_Playing && (loop || Time.time - m_StartTime < duration); } }
-		public bool isStopped { get { return !isPlaying; } }
+		/// <summary>Plays once: it plays for its duration and is alive until its last particles' lifetime is over.</summary>
+		public float time { get { return isPlaying ? Time.time - m_StartTime : 0f; } }
+		public bool isPlaying { get { return m_Playing && Time.time - m_StartTime < duration; } }
 
 		public void Play() { Play(true); }
 		public void Play(bool withChildren)
@@ -385,10 +269,18 @@ namespace UnityEngine
 		public void Clear() { Clear(true); }
 		public void Clear(bool withChildren) { }
 
-		public bool IsAlive() { return IsAlive(true); }
-		public bool IsAlive(bool withChildren) { return isPlaying; }
+		public bool IsAlive(bool withChildren) { return m_Playing && Time.time - m_StartTime < duration + startLifetime; }
 
 		public int GetParticles(Particle[] particles) { return 0; }
+
+		/// <summary>As with Unity's play-on-awake: playing from when its object becomes active until it goes inactive.</summary>
+		internal void SetObjectActive(bool active)
+		{
+			if (active)
+				Play(false);
+			else
+				m_Playing = false;
+		}
 
 		IEnumerable<ParticleSystem> Children()
 		{
@@ -400,7 +292,7 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public float length { get; set; }
+		internal float length;
 	}
 
 	/// <summary>Keeps clip, volume and loop; a clip "plays" for its length (a blank clip has none).</summary>
@@ -411,9 +303,7 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 
 		public bool isPlaying
@@ -423,86 +313,25 @@ namespace UnityEngine
 
 		public void Play() { m_Playing = true; m_StartTime = Time.realtimeSinceStartup; }
 		public void Stop() { m_Playing = false; }
-		public void Pause() { m_Playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
-	}
-
+	/// <summary>Plays nothing: its clips are art.</summary>
 	public class Animation : Behaviour
 	{
-		public bool playAutomatically { get; set; } = true;
-		public bool isPlaying { get { return false; } }
 		public bool Play() { return false; }
-		public bool Play(string animation) { return false; }
-		public void Stop() { }
-		public void Stop(string name) { }
-		public bool IsPlaying(string name) { return false; }
 	}
 
-	public struct Keyframe
-	{
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-
-		public Keyframe(float time, float value, float inTangent, float outTangent)
-		{
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
-
-		public float time { get; set; }
-		public float value { get; set; }
-		public float inTangent { get; set; }
-		public float outTangent { get; set; }
-	}
-
-	/// <summary>Hermite curve through its keys, clamped before the first and after the last.</summary>
+	/// <summary>The game's curves are art (set in prefabs, which are not here): a blank curve is the straight line
+	/// value = time, so what it eases still goes from start to end.</summary>
 	[Serializable]
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
-
-		public AnimationCurve() { keys = new Keyframe[0]; }
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys != null ? (Keyframe[])keys.Clone() : new Keyframe[0]; }
-
-		public int length { get { return keys.Length; } }
-
-		public float Evaluate(float time)
-		{
-			if (keys.Length == 0)
-				return 0f;
-			if (time <= keys[0].time)
-				return keys[0].value;
-			Keyframe last = keys[keys.Length - 1];
-			if (time >= last.time)
-				return last.value;
-			for (int i = 0; i < keys.Length - 1; i++)
-			{
-				Keyframe a = keys[i], b = keys[i + 1];
-				if (time > b.time)
-					continue;
-				float dt = b.time - a.time;
-				if (dt <= 0f)
-					return b.value;
-				float t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
-				return (2f * t3 - 3f * t2 + 1f) * a.value + (t3 - 2f * t2 + t) * a.outTangent * dt
-					+ (-2f * t3 + 3f * t2) * b.value + (t3 - t2) * b.inTangent * dt;
-			}
-			return last.value;
-		}
+		public float Evaluate(float time) { return time; }
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 	}
 
 	public class BoxCollider : Collider

@@ -13,12 +13,10 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time - s_LevelLoadTime; } }
 		public static float fixedTime { get { return time; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
-		static float s_LevelLoadTime;
+		internal static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
@@ -27,8 +25,6 @@ namespace UnityEngine
 			time += deltaTime;
 			realtimeSinceStartup += dt;
 		}
-
-		internal static void LevelLoaded() { s_LevelLoadTime = time; }
 	}
 
 	public enum TouchPhase
@@ -40,57 +36,40 @@ namespace UnityEngine
 		Canceled
 	}
 
+	/// <summary>Made by the host (Engine.SetTouches).</summary>
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt,
-		Mouse0 = 323, Mouse1, Mouse2
+		F12 = 293,
+		LeftShift = 304,
+		LeftControl = 306,
+		LeftAlt = 308
 	}
 
-	/// <summary>The host feeds the state (Engine.SetMouse/SetKey/SetTouches); Down/Up compare with the last frame.</summary>
+	/// <summary>The host feeds the state (Engine.SetMouse/SetMouseButton/SetKey/SetTouches); key Down/Up compare with the last frame.</summary>
 	public static class Input
 	{
 		internal static Vector3 s_MousePosition;
-		internal static readonly bool[] s_Mouse = new bool[3], s_MousePrev = new bool[3];
+		internal static readonly bool[] s_Mouse = new bool[3];
 		internal static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>(), s_KeysPrev = new HashSet<KeyCode>();
 		internal static Touch[] s_Touches = new Touch[0];
 
 		public static Vector3 mousePosition { get { return s_MousePosition; } }
 		public static bool GetMouseButton(int button) { return s_Mouse[button]; }
-		public static bool GetMouseButtonDown(int button) { return s_Mouse[button] && !s_MousePrev[button]; }
-		public static bool GetMouseButtonUp(int button) { return !s_Mouse[button] && s_MousePrev[button]; }
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key) && !s_KeysPrev.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !s_Keys.Contains(key) && s_KeysPrev.Contains(key); }
-		public static bool anyKey { get { return s_Keys.Count > 0 || s_Mouse[0] || s_Mouse[1] || s_Mouse[2]; } }
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
-		public static bool multiTouchEnabled { get; set; } = true;
 
 		internal static void EndFrame()
 		{
-			Array.Copy(s_Mouse, s_MousePrev, 3);
 			s_KeysPrev.Clear();
 			s_KeysPrev.UnionWith(s_Keys);
 		}
@@ -100,14 +79,11 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 960;
 		public static int height { get; internal set; } = 640;
-		public static float dpi { get { return 160f; } }
-		public static int sleepTimeout { get; set; }
 	}
 
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		OSXPlayer = 1,
 		WindowsPlayer = 2,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
@@ -124,12 +100,9 @@ namespace UnityEngine
 		public static bool isEditor { get; internal set; }
 		public static string dataPath { get { return Engine.DataPath; } }
 		public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
-		public static string temporaryCachePath { get { return Engine.PersistentDataPath; } }
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 		public static bool isLoadingLevel { get { return Scene.pendingLevel != null; } }
-		public static bool isPlaying { get { return true; } }
 
 		/// <summary>Ends the current scene's objects at the end of the frame, then has the host build the named scene.</summary>
 		public static void LoadLevel(string name)
@@ -191,23 +164,10 @@ namespace UnityEngine
 
 		internal static void Reload() { s_Values = null; }
 
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
+		public static string GetString(string key) { return Values.TryGetValue(key, out string v) ? v : ""; }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue; }
-		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return Values.TryGetValue(key, out string v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-		}
-		public static void SetFloat(string key, float value) { SetString(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 
-		public static void Save()
+		static void Save()
 		{
 			try
 			{
@@ -241,8 +201,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
 			}
 		}
-
-		public override string ToString() { return text; }
 	}
 
 	/// <summary>Loads from the host's Resources folder: files become TextAssets; anything missing (the art) is a blank placeholder.</summary>
@@ -297,13 +255,10 @@ namespace UnityEngine
 		internal static void ClearCache() { s_Cache.Clear(); }
 
 		public static void UnloadUnusedAssets() { }
-		public static void UnloadAsset(Object assetToUnload) { }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
-
 		static void Write(string kind, object message)
 		{
 			System.IO.TextWriter w = Engine.Log;
@@ -313,15 +268,10 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
-		public static void LogException(Exception exception) { Write("Exception: ", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		internal static void LogException(Exception exception) { Write("Exception: ", exception); }
+
 	}
 
 	/// <summary>Unity's xorshift128 generator, seeded as Unity seeds it.</summary>
@@ -384,27 +334,11 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-						return v;
-				}
-			}
-		}
 	}
 
 	public static class SystemInfo
 	{
 		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
-		public static string deviceUniqueIdentifier { get { return Engine.DeviceId; } }
-		public static string deviceModel { get { return "Host"; } }
-		public static string deviceName { get { return Environment.MachineName; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	public struct LayerMask
@@ -413,11 +347,6 @@ namespace UnityEngine
 		{
 			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }
 		};
-
-		public int value { get; set; }
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 
 		/// <summary>Built-in layers by their Unity numbers; other names get the user layers 8.. in order of first use.</summary>
 		public static int NameToLayer(string layerName)
@@ -434,22 +363,12 @@ namespace UnityEngine
 				return layer;
 			}
 		}
-
-		public static string LayerToName(int layer)
-		{
-			lock (s_Layers)
-				foreach (KeyValuePair<string, int> kv in s_Layers)
-					if (kv.Value == layer)
-						return kv.Key;
-			return "";
-		}
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
 		public AddComponentMenu(string menuName) { }
-		public AddComponentMenu(string menuName, int order) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -468,12 +387,10 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
+	internal sealed class RequireComponent : Attribute
 	{
-		internal Type m_Type0, m_Type1, m_Type2;
+		internal Type m_Type;
 
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
+		public RequireComponent(Type requiredComponent) { m_Type = requiredComponent; }
 	}
 }

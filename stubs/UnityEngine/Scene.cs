@@ -14,7 +14,7 @@ namespace UnityEngine
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-		static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+		static readonly List<Object> s_Destroys = new List<Object>();
 		static bool s_AnyDestroyed;
 		internal static string pendingLevel;
 		internal static AsyncOperation pendingLevelOp;
@@ -25,7 +25,7 @@ namespace UnityEngine
 		{
 			public MonoBehaviour owner;
 			public string name;
-			public float time, repeat;
+			public float time;
 		}
 
 		// ---------- registry ----------
@@ -43,23 +43,19 @@ namespace UnityEngine
 					yield return go;
 		}
 
-		internal static List<Object> FindAll(Type type, bool firstOnly)
+		internal static Object FindFirst(Type type)
 		{
-			List<Object> list = new List<Object>();
 			foreach (GameObject go in s_Objects)
 			{
 				if (go.m_Destroyed || !go.activeInHierarchy)
 					continue;
 				if (type.IsInstanceOfType(go))
-					list.Add(go);
-				else
-					foreach (Component c in go.m_Components)
-						if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-							list.Add(c);
-				if (firstOnly && list.Count > 0)
-					break;
+					return go;
+				foreach (Component c in go.m_Components)
+					if (type.IsInstanceOfType(c) && !c.m_Destroyed)
+						return c;
 			}
-			return list;
+			return null;
 		}
 
 		internal static GameObject FindByPath(string path)
@@ -194,9 +190,8 @@ namespace UnityEngine
 				return null;
 			}
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (req != null && HasComponent(go, req) == null && CanCreate(req))
-						AddComponent(go, req);
+				if (HasComponent(go, rc.m_Type) == null && CanCreate(rc.m_Type))
+					AddComponent(go, rc.m_Type);
 			Component c;
 			try
 			{
@@ -242,14 +237,14 @@ namespace UnityEngine
 		static bool IsSerializableClass(Type t)
 		{
 			return t.IsClass && !t.IsAbstract && !typeof(Object).IsAssignableFrom(t) && t != typeof(string)
-				&& (t.IsDefined(typeof(SerializableAttribute), false) || t == typeof(AnimationCurve))
+				&& t.IsDefined(typeof(SerializableAttribute), false)
 				&& !typeof(Delegate).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null;
 		}
 
 		/// <summary>As Unity's serializer does: null strings, arrays, lists and serializable classes get empty values.</summary>
 		static void InitSerializedFields(object obj, int depth)
 		{
-			if (depth > 3 || IsStandIn(obj.GetType()) && !(obj is AnimationCurve))
+			if (depth > 3 || IsStandIn(obj.GetType()))
 				return;
 			List<FieldInfo> fields = obj is Component ? SerializedFields(obj.GetType()) : PlainFields(obj.GetType());
 			foreach (FieldInfo f in fields)
@@ -399,6 +394,7 @@ namespace UnityEngine
 
 		static void BecameActive(Component c)
 		{
+			(c as ParticleSystem)?.SetObjectActive(true);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null || mb.m_Destroyed)
 				return;
@@ -416,6 +412,7 @@ namespace UnityEngine
 
 		static void BecameInactive(Component c)
 		{
+			(c as ParticleSystem)?.SetObjectActive(false);
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null)
 				return;
@@ -560,7 +557,7 @@ namespace UnityEngine
 				Debug.LogWarning("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, name = name, routine = routine };
+			Coroutine c = new Coroutine { owner = owner, name = name };
 			c.stack.Push(routine);
 			s_Coroutines.Add(c);
 			Advance(c);
@@ -648,32 +645,9 @@ namespace UnityEngine
 					c.done = true;
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+		internal static void AddInvoke(MonoBehaviour owner, string name, float time)
 		{
-			foreach (Coroutine c in s_Coroutines)
-				if (ReferenceEquals(c.owner, owner) && ReferenceEquals(c.routine, routine))
-					c.done = true;
-		}
-
-		internal static void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.done = true;
-		}
-
-		internal static void AddInvoke(MonoBehaviour owner, string name, float time, float repeat)
-		{
-			s_Invokes.Add(new InvokeEntry { owner = owner, name = name, time = Time.time + time, repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string name)
-		{
-			s_Invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (name == null || i.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return s_Invokes.Exists(i => ReferenceEquals(i.owner, owner) && i.name == name);
+			s_Invokes.Add(new InvokeEntry { owner = owner, name = name, time = Time.time + time });
 		}
 
 		static void RunInvokes()
@@ -685,12 +659,9 @@ namespace UnityEngine
 					s_Invokes.Remove(i);
 					continue;
 				}
-				if (Time.time < i.time || !s_Invokes.Contains(i))
+				if (Time.time < i.time)
 					continue;
-				if (i.repeat > 0f)
-					i.time += i.repeat;
-				else
-					s_Invokes.Remove(i);
+				s_Invokes.Remove(i);
 				CallMethod(i.owner, i.name, null, false, out bool found);
 				if (!found)
 					Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.name + " couldn't be called.");
@@ -699,21 +670,20 @@ namespace UnityEngine
 
 		// ---------- destruction ----------
 
-		internal static void QueueDestroy(Object obj, float time)
+		internal static void QueueDestroy(Object obj)
 		{
-			s_Destroys.Add(new KeyValuePair<Object, float>(obj, time));
+			s_Destroys.Add(obj);
 		}
 
 		static void RunDestroys()
 		{
-			if (s_Destroys.Count == 0)
-				return;
-			foreach (KeyValuePair<Object, float> d in s_Destroys.ToArray())
-				if (d.Value <= Time.time)
-				{
-					s_Destroys.Remove(d);
-					DestroyNow(d.Key);
-				}
+			while (s_Destroys.Count > 0)
+			{
+				Object[] due = s_Destroys.ToArray();
+				s_Destroys.Clear();
+				foreach (Object o in due)
+					DestroyNow(o);
+			}
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -901,11 +871,6 @@ namespace UnityEngine
 				copy = nl;
 				return true;
 			}
-			if (v is AnimationCurve curve)
-			{
-				copy = new AnimationCurve(curve.keys);
-				return true;
-			}
 			if (!standIn && type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
 			{
 				object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
@@ -1015,7 +980,6 @@ namespace UnityEngine
 					DestroyNow(go);
 			Compact();
 			Application.s_LoadedLevelName = name;
-			Time.LevelLoaded();
 			try
 			{
 				Engine.SceneBuilder?.Invoke(name);
@@ -1063,7 +1027,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal string name;
-		internal IEnumerator routine;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal float resumeAt;
@@ -1086,7 +1049,7 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
+		internal bool isDone;
+		internal float progress;
 	}
 }

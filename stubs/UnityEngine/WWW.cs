@@ -2,80 +2,63 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
+	/// <summary>Sent as multipart/form-data, one file part per binary field.</summary>
 	public sealed class WWWForm
 	{
-		readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-		readonly List<(string name, byte[] data, string fileName, string mimeType)> m_Files = new List<(string, byte[], string, string)>();
+		readonly List<KeyValuePair<string, byte[]>> m_Files = new List<KeyValuePair<string, byte[]>>();
 
-		public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
+		public void AddBinaryData(string fieldName, byte[] contents)
 		{
-			m_Files.Add((fieldName, contents, fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream"));
+			m_Files.Add(new KeyValuePair<string, byte[]>(fieldName, contents ?? new byte[0]));
 		}
 
-		/// <summary>url-encoded when it has only text fields, multipart when it carries binary data (as in Unity).</summary>
 		internal HttpContent ToContent()
 		{
-			if (m_Files.Count == 0)
-				return new FormUrlEncodedContent(m_Fields);
 			MultipartFormDataContent content = new MultipartFormDataContent();
-			foreach (KeyValuePair<string, string> f in m_Fields)
-				content.Add(new StringContent(f.Value, Encoding.UTF8), f.Key);
-			foreach ((string name, byte[] data, string fileName, string mimeType) in m_Files)
+			foreach (KeyValuePair<string, byte[]> f in m_Files)
 			{
-				ByteArrayContent b = new ByteArrayContent(data ?? new byte[0]);
-				b.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(mimeType);
-				content.Add(b, name, fileName);
+				ByteArrayContent part = new ByteArrayContent(f.Value);
+				part.Headers.ContentType = new MediaTypeHeaderValue("application/octet-stream");
+				content.Add(part, f.Key, f.Key + ".dat");
 			}
 			return content;
 		}
 	}
 
-	/// <summary>A GET (url only) or POST (byte[] body or form) sent at once; a coroutine may yield it until isDone.</summary>
-	public sealed class WWW : IDisposable
+	/// <summary>A GET (url only) or POST (byte[] body or form) sent at once; a coroutine may yield it until isDone.
+	/// A failed request, or a reply other than 2xx ("502 Bad Gateway"), sets error.</summary>
+	public sealed class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
 
 		readonly Task m_Task;
 		byte[] m_Bytes = new byte[0];
 		string m_Error;
-		Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 		volatile bool m_Done;
 
-		public WWW(string url) : this(url, (HttpContent)null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.ToContent(), null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, Body(postData), headers) { }
+		public WWW(string url) : this(url, (HttpContent)null) { }
+		public WWW(string url, WWWForm form) : this(url, form.ToContent()) { }
+		public WWW(string url, byte[] postData) : this(url, Body(postData)) { }
 
 		static HttpContent Body(byte[] postData)
 		{
 			ByteArrayContent c = new ByteArrayContent(postData ?? new byte[0]);
-			c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
+			c.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
 			return c;
 		}
 
-		WWW(string url, HttpContent body, Dictionary<string, string> headers)
+		WWW(string url, HttpContent body)
 		{
-			this.url = url;
 			HttpRequestMessage req;
 			try
 			{
 				req = new HttpRequestMessage(body == null ? HttpMethod.Get : HttpMethod.Post, url) { Content = body };
-				if (headers != null)
-					foreach (KeyValuePair<string, string> h in headers)
-						if (!req.Headers.TryAddWithoutValidation(h.Key, h.Value) && body != null)
-						{
-							body.Headers.Remove(h.Key);
-							body.Headers.TryAddWithoutValidation(h.Key, h.Value);
-						}
 			}
 			catch (Exception e)
 			{
@@ -94,12 +77,6 @@ namespace UnityEngine
 				using (HttpResponseMessage resp = await s_Client.SendAsync(req).ConfigureAwait(false))
 				{
 					m_Bytes = await resp.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers)
-						headers[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-					foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers)
-						headers[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-					m_ResponseHeaders = headers;
 					if (!resp.IsSuccessStatusCode)
 						m_Error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 				}
@@ -115,21 +92,22 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return m_Done; } }
-		public float progress { get { return m_Done ? 1f : 0f; } }
 
-		void Wait()
+		/// <summary>Null while the request runs and after a success.</summary>
+		public string error { get { return m_Done ? m_Error : null; } }
+
+		/// <summary>The body; waits for the request if it still runs.</summary>
+		public byte[] bytes
 		{
-			if (!m_Done)
-				m_Task.Wait();
+			get
+			{
+				if (!m_Done)
+					m_Task.Wait();
+				return m_Bytes;
+			}
 		}
 
-		public string error { get { return m_Done ? m_Error : null; } }
-		public byte[] bytes { get { Wait(); return m_Bytes; } }
-		public string text { get { Wait(); return Encoding.UTF8.GetString(m_Bytes); } }
-		public Dictionary<string, string> responseHeaders { get { Wait(); return m_ResponseHeaders; } }
-
-		public void Dispose() { }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 	}
 }
