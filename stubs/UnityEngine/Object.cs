@@ -74,7 +74,14 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type type)
 		{
-			return Scene.FindFirst(type);
+			Object[] found = Scene.FindAll(type, true);
+			return found.Length > 0 ? found[0] : null;
+		}
+
+		/// <summary>The active objects or components of that type.</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			return Scene.FindAll(type, false);
 		}
 
 	}

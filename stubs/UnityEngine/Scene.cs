@@ -43,19 +43,22 @@ namespace UnityEngine
 					yield return go;
 		}
 
-		internal static Object FindFirst(Type type)
+		internal static Object[] FindAll(Type type, bool firstOnly)
 		{
+			List<Object> list = new List<Object>();
 			foreach (GameObject go in s_Objects)
 			{
 				if (go.m_Destroyed || !go.activeInHierarchy)
 					continue;
 				if (type.IsInstanceOfType(go))
-					return go;
+					list.Add(go);
 				foreach (Component c in go.m_Components)
 					if (type.IsInstanceOfType(c) && !c.m_Destroyed)
-						return c;
+						list.Add(c);
+				if (firstOnly && list.Count > 0)
+					break;
 			}
-			return null;
+			return list.ToArray();
 		}
 
 		internal static GameObject FindByPath(string path)
