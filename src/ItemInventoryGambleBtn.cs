@@ -53,8 +53,18 @@ class ItemInventoryGambleBtn : ItemBase
     {
         equipInfo.SetBtnCallback(0, OnEquipInfoClick);
         detailBtn.SetBtnCallback(0, OnEquipDetailClick);
-        // The spin icons are the sprites laid out in itemGrid, in their order there.
-        itemIcons = itemIcons ?? itemGrid.GetComponentsInChildren<UISprite>(true);
+        // The spin icons are the sprites laid out in itemGrid, in their order there; a grid with
+        // none gets one, which shows the bag and then the won item.
+        if (itemIcons == null || itemIcons.Length == 0)
+        {
+            itemIcons = itemGrid.GetComponentsInChildren<UISprite>(true);
+        }
+        if (itemIcons.Length == 0)
+        {
+            var icon = new GameObject("Icon");
+            icon.transform.parent = itemGrid.transform;
+            itemIcons = new[] { icon.AddComponent<UISprite>() };
+        }
     }
 
     /// <summary>

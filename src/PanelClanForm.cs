@@ -49,7 +49,7 @@ class PanelClanForm : PanelBase
         InputDescription.text = description ?? string.Empty;
         _iconType = iconType;
         _joinCondation = joinCondation;
-        _fameToJoin = fameToJoin;
+        _fameToJoin = Mathf.Clamp(fameToJoin, 0, MaxFameToJoin);
         RefreshForm();
     }
 

@@ -6,7 +6,7 @@ using UnityEngine;
 /// The battle menu: FindButton searches another player's base to attack (the search costs gold),
 /// and stageButtons are the single-player stages in table order. A stage opens once a stage that
 /// leads to it (NextLevel) is finished; the first stage is always open. Its label shows the stars
-/// won there.
+/// won there (of 3).
 /// </summary>
 [AddComponentMenu("UI/Views/ViewStageMenu")]
 class ViewStageMenu : ViewBase
@@ -55,7 +55,7 @@ class ViewStageMenu : ViewBase
             StageLevelInfo info = GetStageInfo(stage);
             int stars = info != null ? info.StarNumber : 0;
             stageButtons[i].SetBackgoundSprite(stage.levelIcon);
-            stageButtons[i].SetLabelText(stage.LevelID + "\n" + new string('*', stars));
+            stageButtons[i].SetLabelText(stage.LevelID + "\n" + stars + "/3");
             stageButtons[i].SetClickEnable(opened.Contains(stage.LevelID));
             stageButtons[i].SetBtnCallback(i, OnStage);
         }
