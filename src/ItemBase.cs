@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of every UI item, panel and list: a MonoBehaviour that is set up once in Awake through
-/// Init, shown with Active and hidden with DeActive. EventMenuItem holds the buttons a tutorial
+/// Base of every UI item, panel and list: a MonoBehaviour whose Awake calls Init to set it up,
+/// shown with Active and hidden with DeActive. EventMenuItem holds the buttons a tutorial
 /// event may point at inside this item.
 /// </summary>
 [AddComponentMenu("UI/Items/ItemBase")]
