@@ -221,7 +221,8 @@ public sealed partial class GameProtocol
                 info.SundryRecord = Change(info.SundryRecord, m.ChangeType, m.RecordSundry, s => s.Uid);
                 break;
             case CgRecordHeroInfo m:
-                role.HeroInfoList = Change(role.HeroInfoList, m.ChangeType, m.RecordHeroInfo, h => h.Uid);
+                // A hero is known by its name (the encoder copies it into Uid, the full save does not).
+                role.HeroInfoList = Change(role.HeroInfoList, m.ChangeType, m.RecordHeroInfo, h => h.HeroName);
                 break;
             case CgRecordEquipmentInfo m:
                 role.EquipmentInfoList = Change(role.EquipmentInfoList, m.ChangeType, m.RecordEquipmentInfo, e => e.EquipId);
