@@ -4,9 +4,9 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 port="${PORT:-8081}"
-dotnet build Game.slnx -v q -nologo >/dev/null
-bin=bin/Debug/net10.0
 mkdir -p .run
+dotnet build Game.slnx -v q -nologo > .run/build.log || { grep -E " error " .run/build.log; exit 1; }
+bin=bin/Debug/net10.0
 dotnet "stubs/GameServer/$bin/GameServer.dll" "$port" .run/server "$PWD/Resources" > .run/server.log 2>&1 &
 server=$!
 trap 'kill "$server" 2>/dev/null' EXIT
