@@ -11,7 +11,7 @@ dotnet "stubs/GameServer/$bin/GameServer.dll" "$port" .run/server "$PWD/Resource
 server=$!
 trap 'kill "$server" 2>/dev/null' EXIT
 for _ in $(seq 50); do
-    curl -s "http://127.0.0.1:$port/res/status" >/dev/null && break
+    curl -s "http://127.0.0.1:$port/res/status" >/dev/null 2>&1 && break
     sleep 0.1
 done
 dotnet "example/Host/$bin/Host.dll" --server "127.0.0.1:$port" --data .run/client --resources "$PWD/Resources" "$@" 2> .run/client.log
