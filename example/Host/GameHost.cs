@@ -237,7 +237,8 @@ public sealed class GameHost
                     Quit = true;
                     return string.Empty;
                 default:
-                    return "commands: click <path> | touch <x> <y> | gm <command> | frames <n> | show | quit\n";
+                    return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
+                        + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
