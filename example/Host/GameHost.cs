@@ -94,7 +94,7 @@ public sealed class GameHost
     {
         Directory.CreateDirectory(_options.DataPath);
         Engine.PersistentDataPath = Path.GetFullPath(_options.DataPath);
-        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath);
+        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath).TrimEnd(Path.DirectorySeparatorChar);
         // Application.dataPath is the folder holding Resources (Unity's Assets): the map editor saves its maps there.
         Engine.DataPath = Path.GetDirectoryName(Engine.ResourcesPath);
         Engine.SetPlatform(RuntimePlatform.WindowsPlayer, false);
