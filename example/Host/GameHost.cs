@@ -87,7 +87,6 @@ public sealed class GameHost
 
     public bool Quit { get; private set; }
     public long Frame { get; private set; }
-    public SceneBuilder Scenes { get { return _scenes; } }
 
     /// <summary>Sets the engine up, points the game at the server stand-in and builds the first scene.</summary>
     public void Start()

@@ -30,8 +30,6 @@ public sealed class SceneBuilder
 
     static readonly Type[] InterfaceViews = GameScenes.Values.Select(s => s[1]).Distinct().ToArray();
 
-    public string CurrentScene { get; private set; }
-
     public static bool IsKnown(string scene)
     {
         return scene == StartScene || scene == LoadingScene || GameScenes.ContainsKey(scene);
@@ -40,7 +38,6 @@ public sealed class SceneBuilder
     /// <summary>Builds the named scene; the objects of the scene before are already gone.</summary>
     public void Build(string scene)
     {
-        CurrentScene = scene;
         Console.WriteLine("[host] scene " + scene);
         // The roots are made under one inactive holder, so that, as in Unity, every object of the scene is active
         // (FindObjectOfType finds it) when the first Awake runs.
@@ -73,7 +70,7 @@ public sealed class SceneBuilder
         }
 
         holder.SetActive(true);
-        foreach (GameObject root in wake)
+        foreach (GameObject root in wake.Where(root => root != null))
         {
             root.transform.parent = null;
         }
