@@ -81,13 +81,6 @@ namespace UnityEngine
 				if (ok && (!rootOnly || t == null))
 					return go;
 			}
-			// under an active placeholder, the rest of the path is made on demand
-			for (int k = parts.Length - 1; k >= 1; k--)
-			{
-				GameObject head = FindByPath((rootOnly ? "/" : "") + string.Join("/", parts, 0, k));
-				if (head != null)
-					return head.m_IsPlaceholder ? head.m_Transform.Find(string.Join("/", parts, k, parts.Length - k)).m_GameObject : null;
-			}
 			return null;
 		}
 
