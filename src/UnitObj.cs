@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Component on the plain parent object of a unit. Its transform is the unit's logic position;
-/// the sprite is a child of it. UnitManager steps every unit through UpdateObj and LateUpdateObj,
-/// and the controller (the AI) runs only while the component is enabled.
+/// the sprite is a child of it. UnitManager steps every unit through UpdateObj and LateUpdateObj;
+/// the controller (the AI) and its path searches run only while the component is enabled.
 /// </summary>
 class UnitObj : MonoBehaviour
 {
@@ -44,11 +44,18 @@ class UnitObj : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Runs the path search the unit's behaviours asked for this frame (NavAgent.FindPathSafely),
+    /// once every unit has moved.
+    /// </summary>
     public void LateUpdateObj(float dt)
     {
-        if (unit != null)
+        if (unit == null)
+            return;
+        unit.LateUpdate(dt);
+        if (enabled && unit.NavAgent != null)
         {
-            unit.LateUpdate(dt);
+            unit.NavAgent.ProcessFindPathRequest();
         }
     }
 }
