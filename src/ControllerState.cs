@@ -2,7 +2,8 @@
 /// Command ids given to ControllerBase.Command by units that do not know which controller they
 /// drive. Each value is the same command in every controller that takes it: Attack is
 /// AutoAttackTarget for soldiers and heroes, BackHome is Move2Camp for soldiers and Move2Home for
-/// villagers, Teleport is TeleportTo/Teleport, Destroy is the hero's Death.
+/// villagers, Teleport is TeleportTo/Teleport, Destroy sends the hero at the building in its
+/// command parameters (ForceAttackTo).
 /// </summary>
 class ControllerState
 {
@@ -13,7 +14,7 @@ class ControllerState
         public const int Attack = (int)ControllerSoldier.CommandType.AutoAttackTarget;
         public const int PatrolCamp = (int)ControllerSoldier.CommandType.PatrolCamp;
         public const int Teleport = (int)ControllerSoldier.CommandType.TeleportTo;
-        public const int Destroy = (int)ControllerHero.CommandType.Death;
+        public const int Destroy = (int)ControllerHero.CommandType.ForceAttackTo;
     }
 }
 
