@@ -16,14 +16,10 @@ public sealed class StandInServer : IDisposable
     readonly string resources;
     readonly PlayerStore store;
     readonly GameProtocol protocol;
-    readonly object gate = new object();
-    Task loop;
 
     public int Port { get; }
 
     public string BaseUrl => "http://127.0.0.1:" + Port + "/";
-
-    public PlayerStore Store => store;
 
     public StandInServer(int port, string dataFolder, string resourcesFolder)
     {
@@ -40,7 +36,8 @@ public sealed class StandInServer : IDisposable
     public void Start()
     {
         listener.Start();
-        loop = Task.Run(Serve);
+        // One request at a time, as the client sends them: the store needs no locking.
+        Task.Run(Serve);
     }
 
     public void Dispose()
@@ -82,16 +79,11 @@ public sealed class StandInServer : IDisposable
         byte[] body = ReadBody(request);
         if (path[0] == "rttds_gameserver" && request.HttpMethod == "POST")
         {
-            byte[] answer;
-            lock (gate)
-                answer = protocol.Process(body);
-            Reply(context.Response, 200, "application/octet-stream", answer);
+            Reply(context.Response, 200, "application/octet-stream", protocol.Process(body));
         }
         else if (path[0] == "account")
         {
-            string json;
-            lock (gate)
-                json = AccountService(path.Length > 1 ? path[1] : string.Empty, Parameters(request, body));
+            string json = AccountService(path.Length > 1 ? path[1] : string.Empty, Parameters(request, body));
             Reply(context.Response, 200, "application/json", Encoding.UTF8.GetBytes(json));
         }
         else if (path[0] == "res" && path.Length == 2 && path[1] == "status")
