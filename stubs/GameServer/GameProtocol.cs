@@ -21,6 +21,12 @@ public sealed partial class GameProtocol
     /// </summary>
     const long BattleLength = 210000;
 
+    /// <summary>
+    /// The code a store channel's order check answers when the order is not paid: PanelTreasureStore goes
+    /// on to the receipt check only on 1.
+    /// </summary>
+    const byte OrderNotPaid = 0;
+
     readonly PlayerStore store;
     readonly GameTables tables;
     readonly Random random = new Random();
@@ -450,31 +456,31 @@ public sealed partial class GameProtocol
                 replies.Add(new GcCheckIapResult { Result = false, ErrorCode = 1 });
                 break;
             case CgPPCheckIap _:
-                replies.Add(new GcPPCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcPPCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgUcAndroidCheckIap _:
-                replies.Add(new GcUcAndroidCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcUcAndroidCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgNineOneCheckIap _:
-                replies.Add(new GcNineOneCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcNineOneCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgTbtCheckIap _:
-                replies.Add(new GcTbtCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcTbtCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgLaohuCheckIap _:
-                replies.Add(new GcLaohuCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcLaohuCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgQihooCheckIap _:
-                replies.Add(new GcQihooCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcQihooCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgXiaomiCheckIap _:
-                replies.Add(new GcXiaomiCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcXiaomiCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgNearMeCheckIap _:
-                replies.Add(new GcNearMeCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcNearMeCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgMmCheckIap _:
-                replies.Add(new GcMmCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcMmCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgCancelBattle m:
                 BattleData cancelled = store.FindBattle(m.BattleId);

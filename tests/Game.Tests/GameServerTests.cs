@@ -181,6 +181,8 @@ public sealed class GameServerTests : IDisposable
 
         var result = Assert.IsType<GcCheckIapResult>(Send(login.SessionId, new CgFakeCheckIap { PlayerId = login.PlayerId, TypeId = "gem1" }).Single());
         Assert.False(result.Result);
+        var order = Assert.IsType<GcPPCheckIapResult>(Send(login.SessionId, new CgPPCheckIap { PlayerId = login.PlayerId, TypeId = "gem1", Billno = 1 }).Single());
+        Assert.NotEqual(1, order.ErrorCode);
     }
 
     [Fact]
