@@ -21,6 +21,8 @@ public sealed class StandInServer : IDisposable
 
     public string BaseUrl => "http://127.0.0.1:" + Port + "/";
 
+    public PlayerStore Store => store;
+
     public StandInServer(int port, string dataFolder, string resourcesFolder)
     {
         Port = port;
