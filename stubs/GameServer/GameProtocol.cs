@@ -314,7 +314,8 @@ public sealed partial class GameProtocol
                 info.AchievementData = m.AchievementData ?? info.AchievementData;
                 break;
             case CgAchievementChange m:
-                Achievement(info, m.Uid, m.ChangeType);
+                if (Achievement(info, m.Uid, m.ChangeType))
+                    role.Crystal += tables.AchievementCrystals(m.Uid);
                 break;
             case CgRolemaxEquipmentCount _:
                 role.MaxEquipmentCount++;
@@ -568,7 +569,11 @@ public sealed partial class GameProtocol
         technology.LeftTime = 0;
     }
 
-    static void Achievement(GcAllInfo info, int uid, byte changeType)
+    /// <summary>
+    /// Marks an achievement unlocked or claimed; true for a first claim, whose crystals the server adds
+    /// (the client reports no crystal gains).
+    /// </summary>
+    static bool Achievement(GcAllInfo info, int uid, byte changeType)
     {
         AchievementMacro achievement = info.AchievementRecords.FirstOrDefault(a => a.Uid == uid);
         if (achievement == null)
@@ -577,10 +582,12 @@ public sealed partial class GameProtocol
             info.AchievementRecords = info.AchievementRecords.Concat(new[] { achievement }).ToArray();
         }
         // CgAchievementChange.ChangeType: 1 unlocked, 2 claimed.
+        bool firstClaim = changeType == 2 && !achievement.Claimed;
         if (changeType == 1)
             achievement.Unlocked = true;
         else if (changeType == 2)
             achievement.Claimed = true;
+        return firstClaim;
     }
 
     void BuyShield(PlayerData player, int shieldId, List<AbstractNetMessage> replies)
@@ -637,6 +644,7 @@ public sealed partial class GameProtocol
             return;
         QuestMacro[] next = tables.NextQuests(questId).Where(n => player.Quests.All(q => q.QuestId != n.QuestId)).ToArray();
         player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
+        player.Info.RoleRecord.Crystal += tables.QuestCrystals(questId);
         replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
     }
 

@@ -6,6 +6,7 @@ using System.Linq;
 using Message;
 using AutoGenerate.Data;
 using AutoGenerate.DataParserHelper;
+using AutoGenerate.Type;
 
 public sealed class GameTables
 {
@@ -98,6 +99,26 @@ public sealed class GameTables
         if (define == null || define.NextQuests == null)
             return new QuestMacro[0];
         return define.NextQuests.Select(NewQuest).ToArray();
+    }
+
+    /// <summary>
+    /// The crystals a claimed quest gives.
+    /// </summary>
+    public int QuestCrystals(int questId)
+    {
+        CommonQuestDefine define = manager == null ? null : manager.CommonQuestDefineData.GetPropertyByKeyName(questId);
+        return define == null ? 0 : define.BonusCrystal;
+    }
+
+    /// <summary>
+    /// The crystals a claimed achievement gives (either of its two rewards).
+    /// </summary>
+    public int AchievementCrystals(int achievement)
+    {
+        AchievementDefine define = manager == null ? null : manager.AchievementDefineData.GetPropertyByKeyName((AchievementType)achievement);
+        if (define == null)
+            return 0;
+        return (define.RewardType1 == RewardType.Crystal ? define.RewardNum1 : 0) + (define.RewardType2 == RewardType.Crystal ? define.RewardNum2 : 0);
     }
 
     static QuestMacro NewQuest(int id)
