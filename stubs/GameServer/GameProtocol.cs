@@ -21,6 +21,12 @@ public sealed partial class GameProtocol
     /// </summary>
     const long BattleLength = 210000;
 
+    /// <summary>
+    /// The code a store channel's order check answers when the order is not paid: PanelTreasureStore goes
+    /// on to the receipt check only on 1.
+    /// </summary>
+    const byte OrderNotPaid = 0;
+
     readonly PlayerStore store;
     readonly GameTables tables;
     readonly Random random = new Random();
@@ -308,7 +314,8 @@ public sealed partial class GameProtocol
                 info.AchievementData = m.AchievementData ?? info.AchievementData;
                 break;
             case CgAchievementChange m:
-                Achievement(info, m.Uid, m.ChangeType);
+                if (Achievement(info, m.Uid, m.ChangeType))
+                    role.Crystal += tables.AchievementCrystals(m.Uid);
                 break;
             case CgRolemaxEquipmentCount _:
                 role.MaxEquipmentCount++;
@@ -450,31 +457,31 @@ public sealed partial class GameProtocol
                 replies.Add(new GcCheckIapResult { Result = false, ErrorCode = 1 });
                 break;
             case CgPPCheckIap _:
-                replies.Add(new GcPPCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcPPCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgUcAndroidCheckIap _:
-                replies.Add(new GcUcAndroidCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcUcAndroidCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgNineOneCheckIap _:
-                replies.Add(new GcNineOneCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcNineOneCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgTbtCheckIap _:
-                replies.Add(new GcTbtCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcTbtCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgLaohuCheckIap _:
-                replies.Add(new GcLaohuCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcLaohuCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgQihooCheckIap _:
-                replies.Add(new GcQihooCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcQihooCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgXiaomiCheckIap _:
-                replies.Add(new GcXiaomiCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcXiaomiCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgNearMeCheckIap _:
-                replies.Add(new GcNearMeCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcNearMeCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgMmCheckIap _:
-                replies.Add(new GcMmCheckIapResult { ErrorCode = 1 });
+                replies.Add(new GcMmCheckIapResult { ErrorCode = OrderNotPaid });
                 break;
             case CgCancelBattle m:
                 BattleData cancelled = store.FindBattle(m.BattleId);
@@ -562,7 +569,11 @@ public sealed partial class GameProtocol
         technology.LeftTime = 0;
     }
 
-    static void Achievement(GcAllInfo info, int uid, byte changeType)
+    /// <summary>
+    /// Marks an achievement unlocked or claimed; true for a first claim, whose crystals the server adds
+    /// (the client reports no crystal gains).
+    /// </summary>
+    static bool Achievement(GcAllInfo info, int uid, byte changeType)
     {
         AchievementMacro achievement = info.AchievementRecords.FirstOrDefault(a => a.Uid == uid);
         if (achievement == null)
@@ -571,10 +582,12 @@ public sealed partial class GameProtocol
             info.AchievementRecords = info.AchievementRecords.Concat(new[] { achievement }).ToArray();
         }
         // CgAchievementChange.ChangeType: 1 unlocked, 2 claimed.
+        bool firstClaim = changeType == 2 && !achievement.Claimed;
         if (changeType == 1)
             achievement.Unlocked = true;
         else if (changeType == 2)
             achievement.Claimed = true;
+        return firstClaim;
     }
 
     void BuyShield(PlayerData player, int shieldId, List<AbstractNetMessage> replies)
@@ -631,6 +644,7 @@ public sealed partial class GameProtocol
             return;
         QuestMacro[] next = tables.NextQuests(questId).Where(n => player.Quests.All(q => q.QuestId != n.QuestId)).ToArray();
         player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
+        player.Info.RoleRecord.Crystal += tables.QuestCrystals(questId);
         replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
     }
 
