@@ -116,7 +116,7 @@ public sealed class SceneBuilder
         sceneMap.flagDefines = new List<FieldFlagInfo>
         {
             new FieldFlagInfo { idx = 0, name = "ground", cost = 1, canWalk = true },
-            new FieldFlagInfo { idx = 1, name = "building", cost = 1, canWalk = false },
+            new FieldFlagInfo { idx = 1, name = "building", cost = 1, canWalk = true },
             new FieldFlagInfo { idx = 2, name = "wall", cost = 20, canWalk = true },
             new FieldFlagInfo { idx = 3, name = "block", cost = 1, canWalk = false },
         };
