@@ -456,33 +456,6 @@ public sealed partial class GameProtocol
             case CgFakeCheckIap _:
                 replies.Add(new GcCheckIapResult { Result = false, ErrorCode = 1 });
                 break;
-            case CgPPCheckIap _:
-                replies.Add(new GcPPCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgUcAndroidCheckIap _:
-                replies.Add(new GcUcAndroidCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgNineOneCheckIap _:
-                replies.Add(new GcNineOneCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgTbtCheckIap _:
-                replies.Add(new GcTbtCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgLaohuCheckIap _:
-                replies.Add(new GcLaohuCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgQihooCheckIap _:
-                replies.Add(new GcQihooCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgXiaomiCheckIap _:
-                replies.Add(new GcXiaomiCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgNearMeCheckIap _:
-                replies.Add(new GcNearMeCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
-            case CgMmCheckIap _:
-                replies.Add(new GcMmCheckIapResult { ErrorCode = OrderNotPaid });
-                break;
             case CgCancelBattle m:
                 BattleData cancelled = store.FindBattle(m.BattleId);
                 if (cancelled != null && cancelled.AttackerId == player.Id)
@@ -507,10 +480,27 @@ public sealed partial class GameProtocol
                 // Reports with nothing kept beyond the records above, and cancelled store orders.
                 break;
             default:
-                replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, message.Type));
+                replies.Add(UnpaidOrder(message) ?? Error(GcSimpleMessageErrorCode.NotFindPlayer, message.Type));
                 break;
         }
     }
+
+    /// <summary>
+    /// The answer to a store channel's order check: never paid.
+    /// </summary>
+    static AbstractNetMessage UnpaidOrder(AbstractNetMessage check) => check switch
+    {
+        CgPPCheckIap _ => new GcPPCheckIapResult { ErrorCode = OrderNotPaid },
+        CgUcAndroidCheckIap _ => new GcUcAndroidCheckIapResult { ErrorCode = OrderNotPaid },
+        CgNineOneCheckIap _ => new GcNineOneCheckIapResult { ErrorCode = OrderNotPaid },
+        CgTbtCheckIap _ => new GcTbtCheckIapResult { ErrorCode = OrderNotPaid },
+        CgLaohuCheckIap _ => new GcLaohuCheckIapResult { ErrorCode = OrderNotPaid },
+        CgQihooCheckIap _ => new GcQihooCheckIapResult { ErrorCode = OrderNotPaid },
+        CgXiaomiCheckIap _ => new GcXiaomiCheckIapResult { ErrorCode = OrderNotPaid },
+        CgNearMeCheckIap _ => new GcNearMeCheckIapResult { ErrorCode = OrderNotPaid },
+        CgMmCheckIap _ => new GcMmCheckIapResult { ErrorCode = OrderNotPaid },
+        _ => null,
+    };
 
     #region records
 
