@@ -105,11 +105,17 @@ public sealed class PlayerStore
 
     public IReadOnlyList<BattleData> Battles => content.Battles;
 
+    /// <summary>
+    /// Writes the file; a test may save the store it changed while the server saves after a request.
+    /// </summary>
     public void Save()
     {
-        string temp = file + ".tmp";
-        File.WriteAllText(temp, JsonSerializer.Serialize(content, Options));
-        File.Move(temp, file, true);
+        lock (content)
+        {
+            string temp = file + ".tmp";
+            File.WriteAllText(temp, JsonSerializer.Serialize(content, Options));
+            File.Move(temp, file, true);
+        }
     }
 
     /// <summary>
