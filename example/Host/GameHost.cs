@@ -87,14 +87,15 @@ public sealed class GameHost
 
     public bool Quit { get; private set; }
     public long Frame { get; private set; }
-    public SceneBuilder Scenes { get { return _scenes; } }
 
     /// <summary>Sets the engine up, points the game at the server stand-in and builds the first scene.</summary>
     public void Start()
     {
         Directory.CreateDirectory(_options.DataPath);
         Engine.PersistentDataPath = Path.GetFullPath(_options.DataPath);
-        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath);
+        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath).TrimEnd(Path.DirectorySeparatorChar);
+        // Application.dataPath is the folder holding Resources (Unity's Assets): the map editor saves its maps there.
+        Engine.DataPath = Path.GetDirectoryName(Engine.ResourcesPath);
         Engine.SetPlatform(RuntimePlatform.WindowsPlayer, false);
         Engine.SetScreenSize(960, 640);
         Engine.SceneBuilder = _scenes.Build;
