@@ -92,8 +92,15 @@ namespace UnityEngine
 			foreach (Component c in m_Components)
 				if (type.IsInstanceOfType(c) && !c.m_Destroyed)
 					return c;
-			if (m_IsPlaceholder && Scene.CanCreate(type))
-				return AddComponent(type);
+			if (m_IsPlaceholder)
+			{
+				// a blank asset stands for a prefab of the game's own kind named like it (ui/MessageBox/MessageBoxCost)
+				Type named = Scene.FindType(name.Replace("(Clone)", ""));
+				if (named != null && type.IsAssignableFrom(named) && Scene.CanCreate(named))
+					return AddComponent(named);
+				if (Scene.CanCreate(type))
+					return AddComponent(type);
+			}
 			return null;
 		}
 
