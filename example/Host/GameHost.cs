@@ -230,10 +230,10 @@ public sealed class GameHost
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
                     return UICamera.Touch(point) ? string.Empty : "no touch now\n";
                 case "gm":
-                    // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
+                    // The console's command is "gm" (GMCommands); `gm Rich` and `gm gm Rich` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
                 case "frames":
-                    _waitFrames = int.Parse(rest, CultureInfo.InvariantCulture);
+                    _waitFrames = Math.Max(0, int.Parse(rest, CultureInfo.InvariantCulture));
                     return string.Empty;
                 case "show":
                     return Show();
