@@ -29,7 +29,6 @@ public sealed class HostBootTests : IDisposable
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
-        AutoGenerate.DataParserHelper.TableDataBuilder.Update(options.ResourcesPath);
         using (var server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath))
         {
             server.Start();
