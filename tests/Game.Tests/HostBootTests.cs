@@ -18,6 +18,7 @@ public sealed class HostBootTests : IDisposable
 
     public void Dispose()
     {
+        Engine.Reset();
         Directory.Delete(folder, true);
     }
 
