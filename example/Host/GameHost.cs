@@ -38,7 +38,11 @@ public sealed class HostOptions
     public static HostOptions Parse(string[] args)
     {
         var options = new HostOptions();
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        if (args.Length % 2 != 0)
+        {
+            throw new ArgumentException("an option without its value: " + args[args.Length - 1]);
+        }
+        for (int i = 0; i < args.Length; i += 2)
         {
             string value = args[i + 1];
             switch (args[i])
