@@ -38,7 +38,11 @@ public sealed class HostOptions
     public static HostOptions Parse(string[] args)
     {
         var options = new HostOptions();
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        if (args.Length % 2 != 0)
+        {
+            throw new ArgumentException("an option without its value: " + args[args.Length - 1]);
+        }
+        for (int i = 0; i < args.Length; i += 2)
         {
             string value = args[i + 1];
             switch (args[i])
@@ -87,14 +91,15 @@ public sealed class GameHost
 
     public bool Quit { get; private set; }
     public long Frame { get; private set; }
-    public SceneBuilder Scenes { get { return _scenes; } }
 
     /// <summary>Sets the engine up, points the game at the server stand-in and builds the first scene.</summary>
     public void Start()
     {
         Directory.CreateDirectory(_options.DataPath);
         Engine.PersistentDataPath = Path.GetFullPath(_options.DataPath);
-        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath);
+        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath).TrimEnd(Path.DirectorySeparatorChar);
+        // Application.dataPath is the folder holding Resources (Unity's Assets): the map editor saves its maps there.
+        Engine.DataPath = Path.GetDirectoryName(Engine.ResourcesPath);
         Engine.SetPlatform(RuntimePlatform.WindowsPlayer, false);
         Engine.SetScreenSize(960, 640);
         Engine.SceneBuilder = _scenes.Build;
@@ -135,13 +140,14 @@ public sealed class GameHost
     public bool RunUntil(Func<bool> done, TimeSpan timeout)
     {
         var clock = Stopwatch.StartNew();
+        long first = Frame;
         while (!done())
         {
             if (clock.Elapsed > timeout)
             {
                 return false;
             }
-            StepInRealTime(clock);
+            StepInRealTime(clock, first);
         }
         return true;
     }
@@ -162,6 +168,7 @@ public sealed class GameHost
         reader.Start();
 
         var clock = Stopwatch.StartNew();
+        long first = Frame;
         while (!Quit)
         {
             while (_waitFrames == 0 && !Quit && lines.TryTake(out string line))
@@ -173,7 +180,7 @@ public sealed class GameHost
             {
                 break;
             }
-            StepInRealTime(clock);
+            StepInRealTime(clock, first);
             if (_waitFrames > 0)
             {
                 _waitFrames--;
@@ -190,10 +197,11 @@ public sealed class GameHost
         RunUntil(() => NetMessageCenter.Instance.IsAllMsgReceived() || !NetMessageCenter.Instance.IsOK(), TimeSpan.FromSeconds(3));
     }
 
-    void StepInRealTime(Stopwatch clock)
+    // One frame, then a wait until the frame's time (counted from the clock's start at frame `first`) has come.
+    void StepInRealTime(Stopwatch clock, long first)
     {
         Step();
-        long due = Frame * 1000 / FramesPerSecond;
+        long due = (Frame - first) * 1000 / FramesPerSecond;
         long wait = due - clock.ElapsedMilliseconds;
         if (wait > 0)
         {
@@ -246,10 +254,10 @@ public sealed class GameHost
                     UICamera.Release(0, to);
                     return string.Empty;
                 case "gm":
-                    // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
+                    // The console's command is "gm" (GMCommands); `gm Rich` and `gm gm Rich` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
                 case "frames":
-                    _waitFrames = int.Parse(rest, CultureInfo.InvariantCulture);
+                    _waitFrames = Math.Max(0, int.Parse(rest, CultureInfo.InvariantCulture));
                     return string.Empty;
                 case "show":
                     return Show();
@@ -257,7 +265,8 @@ public sealed class GameHost
                     Quit = true;
                     return string.Empty;
                 default:
-                    return "commands: click <path> | touch <x> <y> | drag <x1> <y1> <x2> <y2> | gm <command> | frames <n> | show | quit\n";
+                    return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
+                        + " | drag <x1> <y1> <x2> <y2> (press, move, release) | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
@@ -323,7 +332,7 @@ public sealed class GameHost
     }
 
     /// <summary>The screen: the active labels, sprites (those that show one) and sliders under the UI, by path, each under
-    /// its view (or the message box or effect it belongs to).</summary>
+    /// its view (or the message box it belongs to), and the text effects.</summary>
     public static string Show()
     {
         if (UIManager.Instance == null)
@@ -333,9 +342,8 @@ public sealed class GameHost
         Transform root = UIManager.Instance.uiRoot.transform;
         var groups = new List<Transform>();
         var lines = new Dictionary<Transform, StringBuilder>();
-        void Add(Transform widget, string what)
+        void Add(Transform group, Transform widget, string what)
         {
-            Transform group = GroupOf(widget, root);
             if (!lines.ContainsKey(group))
             {
                 groups.Add(group);
@@ -345,18 +353,26 @@ public sealed class GameHost
         }
         foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
         {
-            Add(label.transform, " label \"" + label.text + "\"");
+            Add(GroupOf(label.transform, root), label.transform, " label \"" + label.text + "\"");
         }
         foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(false))
         {
             if (!string.IsNullOrEmpty(sprite.spriteName))
             {
-                Add(sprite.transform, " sprite " + sprite.spriteName);
+                Add(GroupOf(sprite.transform, root), sprite.transform, " sprite " + sprite.spriteName);
             }
         }
         foreach (UISlider slider in root.GetComponentsInChildren<UISlider>(false))
         {
-            Add(slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
+            Add(GroupOf(slider.transform, root), slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
+        }
+        // Text the game throws on the screen or over the world (LeTextAnimatorManager) lives outside the UI root.
+        foreach (LeTextAnimator effect in UnityEngine.Object.FindObjectsOfType(typeof(LeTextAnimator)))
+        {
+            foreach (UILabel label in effect.GetComponentsInChildren<UILabel>(false))
+            {
+                Add(effect.transform, label.transform, " label \"" + label.text + "\"");
+            }
         }
         var text = new StringBuilder(MapView.Show());
         foreach (Transform group in groups)

@@ -21,6 +21,12 @@ public sealed partial class GameProtocol
     /// </summary>
     const long BattleLength = 210000;
 
+    /// <summary>
+    /// The code a store channel's order check answers when the order is not paid: PanelTreasureStore goes
+    /// on to the receipt check only on 1.
+    /// </summary>
+    const byte OrderNotPaid = 0;
+
     readonly PlayerStore store;
     readonly GameTables tables;
     readonly Random random = new Random();
@@ -221,7 +227,8 @@ public sealed partial class GameProtocol
                 info.SundryRecord = Change(info.SundryRecord, m.ChangeType, m.RecordSundry, s => s.Uid);
                 break;
             case CgRecordHeroInfo m:
-                role.HeroInfoList = Change(role.HeroInfoList, m.ChangeType, m.RecordHeroInfo, h => h.Uid);
+                // A hero is known by its name (the encoder copies it into Uid, the full save does not).
+                role.HeroInfoList = Change(role.HeroInfoList, m.ChangeType, m.RecordHeroInfo, h => h.HeroName);
                 break;
             case CgRecordEquipmentInfo m:
                 role.EquipmentInfoList = Change(role.EquipmentInfoList, m.ChangeType, m.RecordEquipmentInfo, e => e.EquipId);
@@ -307,7 +314,8 @@ public sealed partial class GameProtocol
                 info.AchievementData = m.AchievementData ?? info.AchievementData;
                 break;
             case CgAchievementChange m:
-                Achievement(info, m.Uid, m.ChangeType);
+                if (Achievement(info, m.Uid, m.ChangeType))
+                    role.Crystal += tables.AchievementCrystals(m.Uid);
                 break;
             case CgRolemaxEquipmentCount _:
                 role.MaxEquipmentCount++;
@@ -448,33 +456,6 @@ public sealed partial class GameProtocol
             case CgFakeCheckIap _:
                 replies.Add(new GcCheckIapResult { Result = false, ErrorCode = 1 });
                 break;
-            case CgPPCheckIap _:
-                replies.Add(new GcPPCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgUcAndroidCheckIap _:
-                replies.Add(new GcUcAndroidCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgNineOneCheckIap _:
-                replies.Add(new GcNineOneCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgTbtCheckIap _:
-                replies.Add(new GcTbtCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgLaohuCheckIap _:
-                replies.Add(new GcLaohuCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgQihooCheckIap _:
-                replies.Add(new GcQihooCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgXiaomiCheckIap _:
-                replies.Add(new GcXiaomiCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgNearMeCheckIap _:
-                replies.Add(new GcNearMeCheckIapResult { ErrorCode = 1 });
-                break;
-            case CgMmCheckIap _:
-                replies.Add(new GcMmCheckIapResult { ErrorCode = 1 });
-                break;
             case CgCancelBattle m:
                 BattleData cancelled = store.FindBattle(m.BattleId);
                 if (cancelled != null && cancelled.AttackerId == player.Id)
@@ -499,10 +480,27 @@ public sealed partial class GameProtocol
                 // Reports with nothing kept beyond the records above, and cancelled store orders.
                 break;
             default:
-                replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, message.Type));
+                replies.Add(UnpaidOrder(message) ?? Error(GcSimpleMessageErrorCode.NotFindPlayer, message.Type));
                 break;
         }
     }
+
+    /// <summary>
+    /// The answer to a store channel's order check: never paid.
+    /// </summary>
+    static AbstractNetMessage UnpaidOrder(AbstractNetMessage check) => check switch
+    {
+        CgPPCheckIap _ => new GcPPCheckIapResult { ErrorCode = OrderNotPaid },
+        CgUcAndroidCheckIap _ => new GcUcAndroidCheckIapResult { ErrorCode = OrderNotPaid },
+        CgNineOneCheckIap _ => new GcNineOneCheckIapResult { ErrorCode = OrderNotPaid },
+        CgTbtCheckIap _ => new GcTbtCheckIapResult { ErrorCode = OrderNotPaid },
+        CgLaohuCheckIap _ => new GcLaohuCheckIapResult { ErrorCode = OrderNotPaid },
+        CgQihooCheckIap _ => new GcQihooCheckIapResult { ErrorCode = OrderNotPaid },
+        CgXiaomiCheckIap _ => new GcXiaomiCheckIapResult { ErrorCode = OrderNotPaid },
+        CgNearMeCheckIap _ => new GcNearMeCheckIapResult { ErrorCode = OrderNotPaid },
+        CgMmCheckIap _ => new GcMmCheckIapResult { ErrorCode = OrderNotPaid },
+        _ => null,
+    };
 
     #region records
 
@@ -561,7 +559,11 @@ public sealed partial class GameProtocol
         technology.LeftTime = 0;
     }
 
-    static void Achievement(GcAllInfo info, int uid, byte changeType)
+    /// <summary>
+    /// Marks an achievement unlocked or claimed; true for a first claim, whose crystals the server adds
+    /// (the client reports no crystal gains).
+    /// </summary>
+    static bool Achievement(GcAllInfo info, int uid, byte changeType)
     {
         AchievementMacro achievement = info.AchievementRecords.FirstOrDefault(a => a.Uid == uid);
         if (achievement == null)
@@ -570,10 +572,12 @@ public sealed partial class GameProtocol
             info.AchievementRecords = info.AchievementRecords.Concat(new[] { achievement }).ToArray();
         }
         // CgAchievementChange.ChangeType: 1 unlocked, 2 claimed.
+        bool firstClaim = changeType == 2 && !achievement.Claimed;
         if (changeType == 1)
             achievement.Unlocked = true;
         else if (changeType == 2)
             achievement.Claimed = true;
+        return firstClaim;
     }
 
     void BuyShield(PlayerData player, int shieldId, List<AbstractNetMessage> replies)
@@ -630,6 +634,7 @@ public sealed partial class GameProtocol
             return;
         QuestMacro[] next = tables.NextQuests(questId).Where(n => player.Quests.All(q => q.QuestId != n.QuestId)).ToArray();
         player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
+        player.Info.RoleRecord.Crystal += tables.QuestCrystals(questId);
         replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
     }
 
