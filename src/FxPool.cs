@@ -136,8 +136,9 @@ class FxPool
         while (list.Count < count)
         {
             GameObject fx = Object.Instantiate(prefab) as GameObject;
-            fx.SetActiveRecursively(false);
+            // The particles are looked up while the copy is active: an inactive one finds none.
             list.Add(new FxPair(fx, fx.GetComponentInChildren<ParticleSystem>()));
+            fx.SetActiveRecursively(false);
         }
     }
 

@@ -21,7 +21,7 @@ public static class MapView
         }
         foreach (SundryBase sundry in Level.Instance.PlayerRole.SundriesManager.SundryList)
         {
-            text.Append("  obstacle ").Append(sundry.SundryType).Append(At(sundry.Position)).Append("\n");
+            text.Append("  obstacle ").Append((AutoGenerate.Type.ObstacleType)sundry.SundryType).Append(At(sundry.Position)).Append("\n");
         }
         return text.Length == 0 ? string.Empty : "[map]\n" + text;
     }
