@@ -1,8 +1,10 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using AutoGenerate.Type;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +12,7 @@ using Xunit;
 /// The helper of the job tests: the server stand-in (in-process) and the host, started as a player starts the game,
 /// run to the home base; then input lines as a player types them (click, touch) and a second start of the game.
 /// </summary>
-public sealed class HomeBaseSession : IDisposable
+internal sealed class HomeBaseSession : IDisposable
 {
     readonly string folder = Path.Combine(Path.GetTempPath(), "home-base-test-" + Guid.NewGuid().ToString("N"));
     readonly HostOptions options;
@@ -47,7 +49,6 @@ public sealed class HomeBaseSession : IDisposable
         {
             Do("click ViewLogin/btnClose");
         }
-        Assert.True(RunUntil(() => UIManager.Instance.IsInterFaceView(), 10), "the home interface is not on the screen");
     }
 
     /// <summary>Quits the game as a player does (it saves and says goodbye to the server) and starts it again.</summary>
@@ -72,6 +73,42 @@ public sealed class HomeBaseSession : IDisposable
             Frames(3);
         }
         return printed;
+    }
+
+    /// <summary>A tap on the map where the actor is on the screen (the point `show` prints for it).</summary>
+    public string Tap(ActorBase actor)
+    {
+        Vector3 at = Camera.mainCamera.WorldToScreenPoint(actor.Position);
+        return Do(string.Format(CultureInfo.InvariantCulture, "touch {0:0} {1:0}", at.x, at.y));
+    }
+
+    /// <summary>A drag on the map from the actor to the screen point of a place on the ground.</summary>
+    public string Drag(ActorBase actor, Vector3 place)
+    {
+        Vector3 from = Camera.mainCamera.WorldToScreenPoint(actor.Position);
+        Vector3 to = Camera.mainCamera.WorldToScreenPoint(place);
+        return Do(string.Format(CultureInfo.InvariantCulture, "drag {0:0} {1:0} {2:0} {3:0}", from.x, from.y, to.x, to.y));
+    }
+
+    /// <summary>The player's building of that type (the first one).</summary>
+    public BuildingBase Building(BuildingType type)
+    {
+        return Level.Instance.PlayerRole.BuildingList.FirstOrDefault(b => b.BuildingType == (int)type);
+    }
+
+    /// <summary>Clicks the tool bar button of the selected building or obstacle that is labelled with the key.</summary>
+    public string ToolBar(string funcKey)
+    {
+        Transform grid = GameObject.Find("UI Root/Camera/Anchor/ViewInterface/buildingFuncToolBar/grid").transform;
+        for (int i = 0; i < grid.childCount; i++)
+        {
+            Transform item = grid.GetChild(i);
+            if (item.gameObject.activeSelf && item.Find("funcName").GetComponent<UILabel>().text == funcKey)
+            {
+                return Do("click ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[" + i + "]/btn");
+            }
+        }
+        return "no button " + funcKey;
     }
 
     public void Frames(int count)

@@ -1,0 +1,81 @@
+using System.Linq;
+using AutoGenerate.Type;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The home base jobs through the host as a player does them (J2 build, upgrade, move, clear obstacles; J3 collect;
+/// J4 train; J5 research): clicks on the game's buttons and touches on the map, then a second start of the game shows
+/// what the server stand-in stored.
+/// </summary>
+[Collection("Engine")]
+public sealed class HomeBaseJobTests
+{
+    [Fact]
+    public void BuildUpgradeMoveAndClearAnObstacle()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            Role role = Level.Instance.PlayerRole;
+            int gold = role.ResourceManager.Gold;
+            int mana = role.ResourceManager.Mana;
+
+            // Store → Defence → Wall, put down where the game placed it; the next wall of the line it offers is not wanted.
+            s.Do("click ViewInterface/btnStore", "click ViewStore/store/grid/ItemStoreMainBtn(Clone)[5]/btnSel",
+                "click ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[8]/btnSelect", "click GameUIRoot/MenuBuild/btnOk");
+            if (Level.Instance.menuBuild.gameObject.activeSelf)
+            {
+                s.Do("click GameUIRoot/MenuBuild/btnClose");
+            }
+            BuildingBase wall = s.Building(BuildingType.Wall);
+            Assert.True(wall.IsCreated());
+            Assert.Equal(1, wall.BuildingLevel);
+            Assert.Equal(gold - 50, role.ResourceManager.Gold);
+
+            // The gold mine: tap, Upgrade, confirm (level 2 costs 300 mana and takes 60 s).
+            BuildingBase mine = s.Building(BuildingType.GoldMine);
+            s.Tap(mine);
+            s.ToolBar("FUNC_UPGRADE");
+            s.Do("click ViewBuildingUpgrade/btnUpgrade");
+            Assert.True(mine.IsUpgrading());
+            Assert.Equal(mana - 300, role.ResourceManager.Mana);
+
+            // Move the wall: select it, drag it, tap the empty corner of the screen to put it down.
+            s.Tap(wall);
+            Vector3 before = wall.Position;
+            foreach (Vector3 place in new[] { new Vector3(-20, 0, -20), new Vector3(20, 0, -30), new Vector3(-30, 0, 20) })
+            {
+                s.Drag(wall, place);
+                if (wall.Position != before && wall.CanPutDown())
+                {
+                    break;
+                }
+            }
+            s.Do("touch 950 630");
+            Vector3 moved = wall.Position;
+            Assert.NotEqual(before, moved);
+
+            Assert.True(s.RunUntil(() => mine.BuildingLevel == 2 && !mine.IsUpgrading(), 80), "the upgrade did not finish");
+
+            // An obstacle that costs gold: tap, Remove; the worker clears it.
+            var goldObstacles = new[] { ObstacleType.Bush, ObstacleType.Tree, ObstacleType.Pine, ObstacleType.Wall };
+            SundryBase obstacle = role.SundriesManager.SundryList.First(o => goldObstacles.Contains((ObstacleType)o.SundryType));
+            int obstacles = role.SundriesManager.SundryList.Count;
+            s.Tap(obstacle);
+            s.ToolBar("FUNC_REMOVE");
+            Assert.True(s.RunUntil(() => role.SundriesManager.SundryList.Count == obstacles - 1, 30), "the obstacle was not cleared");
+
+            // A second start: the server stand-in kept all of it.
+            s.Restart();
+            role = Level.Instance.PlayerRole;
+            Assert.Equal(2, s.Building(BuildingType.GoldMine).BuildingLevel);
+            Assert.Equal(450, s.Building(BuildingType.GoldMine).HpMax);
+            Assert.Equal(moved, s.Building(BuildingType.Wall).Position);
+            Assert.Equal(obstacles - 1, role.SundriesManager.SundryList.Count);
+            var stored = s.StoredPlayer.Info;
+            Assert.Contains(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.GoldMine && b.Level == 2);
+            Assert.Contains(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.Wall && b.Level == 1);
+            Assert.Equal(obstacles - 1, stored.SundryRecord.Length);
+        }
+    }
+}
