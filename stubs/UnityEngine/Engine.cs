@@ -14,8 +14,8 @@
 //   Engine.SetScreenSize, SetPlatform, SetMouse, SetMouseButton, SetKey, SetTouches: the device and its input
 //   Engine.Pause(bool)         OnApplicationPause(bool) to every active object;  Engine.Quit(): OnApplicationQuit
 //   Engine.QuitRequested       true once the game called Application.Quit (or Engine.Quit)
-//   Engine.Reset()             ends every object (DontDestroyOnLoad too) and scheduled work, clears the quit flag and
-//                              the Resources cache (for a second run in the same process, e.g. in tests)
+//   Engine.Reset()             ends every object (DontDestroyOnLoad too) and scheduled work, clears the quit flag,
+//                              the input and the Resources cache (for a second run in the same process, e.g. in tests)
 //   Engine.IsPlaceholder(go)   whether an object stands for a missing asset (blank: it answers every lookup)
 //   Engine.CreatePlaceholder(name)  a blank scene object of that kind (e.g. for a view the scene would hold)
 using System;
@@ -46,6 +46,7 @@ namespace UnityEngine
 			Scene.Reset();
 			Resources.ClearCache();
 			PlayerPrefs.Reload();
+			Input.Clear();
 		}
 
 		public static void SetScreenSize(int width, int height)

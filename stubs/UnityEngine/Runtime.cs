@@ -68,6 +68,15 @@ namespace UnityEngine
 		public static int touchCount { get { return s_Touches.Length; } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
+		internal static void Clear()
+		{
+			s_MousePosition = Vector3.zero;
+			Array.Clear(s_Mouse, 0, s_Mouse.Length);
+			s_Keys.Clear();
+			s_KeysPrev.Clear();
+			s_Touches = new Touch[0];
+		}
+
 		internal static void EndFrame()
 		{
 			s_KeysPrev.Clear();
