@@ -44,7 +44,7 @@ public class ItemProgressBar : ItemBase
     private float _targetValue;
     private bool _moving;
 
-    public void FillData(string label, string sprite, int max, int cur, ProgressType progressType, TextSuffixFormat textSuffix = TextSuffixFormat.CurrentMax, bool immediately = false)
+    public void FillData(string label, string sprite, int max, int cur, ProgressType progressType, TextSuffixFormat textSuffix = TextSuffixFormat.Current, bool immediately = false)
     {
         FillData2(label, sprite, max, cur, 0f, progressType, textSuffix, immediately);
     }
