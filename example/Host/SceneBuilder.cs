@@ -137,6 +137,7 @@ public sealed class SceneBuilder
             viewObject.transform.parent = viewRoot.transform;
             viewObject.SetActive(false);
             var view = (ViewBase)viewObject.AddComponent(viewType);
+            WidgetGroups.Apply(view);
             if (viewType == interfaceType)
             {
                 interfaceView = view;
@@ -146,6 +147,11 @@ public sealed class SceneBuilder
         GameObject eventViews = Engine.CreatePlaceholder("GameEventViewManage");
         eventViews.transform.parent = viewRoot.transform;
         eventViews.AddComponent<GameEventViewManage>();
+
+        // Level wakes before the UIManager, whose Awake runs the views' Init; AttackViewInterface's reaches
+        // Level.Instance, and a Level found before its own Awake destroys itself. Its load then waits for the views.
+        GameObject levelObject = NewRoot("Level", holder, wake);
+        Level level = levelObject.AddComponent<Level>();
 
         GameObject managerObject = NewRoot("UIManager", holder, wake);
         UIManager uiManager = managerObject.AddComponent<UIManager>();
@@ -159,9 +165,6 @@ public sealed class SceneBuilder
         menuObject.transform.parent = gameUiObject.transform;
         MenuBuild menuBuild = menuObject.AddComponent<MenuBuild>();
 
-        // Level last: its Awake starts the load, which finds all of the above.
-        GameObject levelObject = NewRoot("Level", holder, wake);
-        Level level = levelObject.AddComponent<Level>();
         level.gameScene = gameScene;
         level.interfaceView = interfaceView;
         level.gameUIRoot = gameUIRoot;
