@@ -87,14 +87,15 @@ public sealed class GameHost
 
     public bool Quit { get; private set; }
     public long Frame { get; private set; }
-    public SceneBuilder Scenes { get { return _scenes; } }
 
     /// <summary>Sets the engine up, points the game at the server stand-in and builds the first scene.</summary>
     public void Start()
     {
         Directory.CreateDirectory(_options.DataPath);
         Engine.PersistentDataPath = Path.GetFullPath(_options.DataPath);
-        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath);
+        Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath).TrimEnd(Path.DirectorySeparatorChar);
+        // Application.dataPath is the folder holding Resources (Unity's Assets): the map editor saves its maps there.
+        Engine.DataPath = Path.GetDirectoryName(Engine.ResourcesPath);
         Engine.SetPlatform(RuntimePlatform.WindowsPlayer, false);
         Engine.SetScreenSize(960, 640);
         Engine.SceneBuilder = _scenes.Build;
@@ -237,7 +238,8 @@ public sealed class GameHost
                     Quit = true;
                     return string.Empty;
                 default:
-                    return "commands: click <path> | touch <x> <y> | gm <command> | frames <n> | show | quit\n";
+                    return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
+                        + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)

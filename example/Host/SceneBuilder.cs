@@ -30,8 +30,6 @@ public sealed class SceneBuilder
 
     static readonly Type[] InterfaceViews = GameScenes.Values.Select(s => s[1]).Distinct().ToArray();
 
-    public string CurrentScene { get; private set; }
-
     public static bool IsKnown(string scene)
     {
         return scene == StartScene || scene == LoadingScene || GameScenes.ContainsKey(scene);
@@ -40,7 +38,6 @@ public sealed class SceneBuilder
     /// <summary>Builds the named scene; the objects of the scene before are already gone.</summary>
     public void Build(string scene)
     {
-        CurrentScene = scene;
         Console.WriteLine("[host] scene " + scene);
         // The roots are made under one inactive holder, so that, as in Unity, every object of the scene is active
         // (FindObjectOfType finds it) when the first Awake runs.
@@ -73,7 +70,7 @@ public sealed class SceneBuilder
         }
 
         holder.SetActive(true);
-        foreach (GameObject root in wake)
+        foreach (GameObject root in wake.Where(root => root != null))
         {
             root.transform.parent = null;
         }
@@ -92,6 +89,10 @@ public sealed class SceneBuilder
 
     void BuildGameScene(Camera camera, Type sceneType, Type interfaceType, bool editor, GameObject holder, List<GameObject> wake)
     {
+        // Level wakes first (it is the first root after the camera): the views' Init already asks for Level.Instance, and
+        // a Level found before its own Awake would take itself for a second one and go.
+        GameObject levelObject = NewRoot("Level", holder, wake);
+
         // The world: ScreenDrag (camera drag and the touches on the map), SceneMap, the scene class.
         GameObject dragObject = NewRoot("ScreenDrag", holder, wake);
         ScreenDrag screenDrag = dragObject.AddComponent<ScreenDrag>();
@@ -112,7 +113,7 @@ public sealed class SceneBuilder
         sceneMap.flagDefines = new List<FieldFlagInfo>
         {
             new FieldFlagInfo { idx = 0, name = "ground", cost = 1, canWalk = true },
-            new FieldFlagInfo { idx = 1, name = "building", cost = 1, canWalk = false },
+            new FieldFlagInfo { idx = 1, name = "building", cost = 1, canWalk = true },
             new FieldFlagInfo { idx = 2, name = "wall", cost = 20, canWalk = true },
             new FieldFlagInfo { idx = 3, name = "block", cost = 1, canWalk = false },
         };
@@ -143,15 +144,9 @@ public sealed class SceneBuilder
                 interfaceView = view;
             }
         }
-        GridItemPrefabs.Fill(viewRoot);
         GameObject eventViews = Engine.CreatePlaceholder("GameEventViewManage");
         eventViews.transform.parent = viewRoot.transform;
         eventViews.AddComponent<GameEventViewManage>();
-
-        // Level wakes before the UIManager, whose Awake runs the views' Init; AttackViewInterface's reaches
-        // Level.Instance, and a Level found before its own Awake destroys itself. Its load then waits for the views.
-        GameObject levelObject = NewRoot("Level", holder, wake);
-        Level level = levelObject.AddComponent<Level>();
 
         GameObject managerObject = NewRoot("UIManager", holder, wake);
         UIManager uiManager = managerObject.AddComponent<UIManager>();
@@ -165,6 +160,8 @@ public sealed class SceneBuilder
         menuObject.transform.parent = gameUiObject.transform;
         MenuBuild menuBuild = menuObject.AddComponent<MenuBuild>();
 
+        // Its Awake starts the load, which waits for all of the above.
+        Level level = levelObject.AddComponent<Level>();
         level.gameScene = gameScene;
         level.interfaceView = interfaceView;
         level.gameUIRoot = gameUIRoot;
