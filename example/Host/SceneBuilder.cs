@@ -144,6 +144,7 @@ public sealed class SceneBuilder
                 interfaceView = view;
             }
         }
+        GridItemPrefabs.Fill(viewRoot);
         GameObject eventViews = Engine.CreatePlaceholder("GameEventViewManage");
         eventViews.transform.parent = viewRoot.transform;
         eventViews.AddComponent<GameEventViewManage>();

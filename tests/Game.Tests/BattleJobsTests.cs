@@ -33,13 +33,17 @@ public sealed class BattleJobsTests : IDisposable
         bench.LogInAgain(() => bench.GiveArmy(attacker, 20));
 
         bench.Click("ViewInterface/btnAttack");
-        bench.RunUntil(() => false, 1);
-        output.WriteLine(GameHost.Show());
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
         bench.Click("ViewStageMenu/FindButton");
-        bool inBattle = bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene, 20);
-        output.WriteLine("scene " + Application.loadedLevelName);
-        bench.RunUntil(() => false, 3);
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
+            && GameHost.Show().Contains("targetName label \"defender\""), 30), "the search did not lead to the defender's base");
+        foreach (var point in new[] { (60, 320), (900, 320), (480, 40), (480, 600) })
+        {
+            bench.Touch(point.Item1, point.Item2);
+            bench.RunUntil(() => false, 1);
+        }
         output.WriteLine(GameHost.Show());
-        Assert.True(inBattle);
+        bench.RunUntil(() => false, 20);
+        output.WriteLine(GameHost.Show());
     }
 }
