@@ -64,6 +64,11 @@ public static class GridItemPrefabs
     /// <summary>Gives every grid panel under the root (views are inactive while the scene is built) its item prefab.</summary>
     public static void Fill(GameObject root)
     {
+        // ViewQuest makes its quest groups from a prefab of its own, which holds their panel
+        foreach (ViewQuest quest in root.GetComponentsInChildren<ViewQuest>(true))
+        {
+            quest.CommonQuestPrefabs.GetComponent<PanelQuestItem>();
+        }
         foreach (PanelGrid grid in root.GetComponentsInChildren<PanelGrid>(true))
         {
             if (Items.TryGetValue(grid.GetType(), out Type itemType))
