@@ -76,7 +76,7 @@ class AchievementManager
                 _completeNums[id] = value;
                 _completeNumsChanged = true;
             }
-            if (IsReached(define.CompareType, value, define.CompareValue))
+            if (IsReached(define.CompareType, define.CompareValue, value))
             {
                 localData.UnlockAchievement((short)id, value);
             }
@@ -111,23 +111,23 @@ class AchievementManager
     }
 
     /// <summary>
-    /// The count compared with the table's value: L less, LE less or equal, E equal, S greater,
-    /// SE greater or equal.
+    /// The table's value compared with the count: L less, LE less or equal (the count reached it),
+    /// E equal, S greater, SE greater or equal.
     /// </summary>
-    private static bool IsReached(CompareType compareType, int value, int compareValue)
+    private static bool IsReached(CompareType compareType, int compareValue, int value)
     {
         switch (compareType)
         {
             case CompareType.L:
-                return value < compareValue;
+                return compareValue < value;
             case CompareType.LE:
-                return value <= compareValue;
+                return compareValue <= value;
             case CompareType.E:
-                return value == compareValue;
+                return compareValue == value;
             case CompareType.S:
-                return value > compareValue;
+                return compareValue > value;
             case CompareType.SE:
-                return value >= compareValue;
+                return compareValue >= value;
         }
         return false;
     }

@@ -646,6 +646,32 @@ public sealed partial class GameProtocol
         player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
         player.Info.RoleRecord.Crystal += tables.QuestCrystals(questId);
         replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
+        replies.Add(new GcCrystalUpdated(player.Info.RoleRecord.Crystal));
+        tables.QuestResources(questId, out int gold, out int mana);
+        replies.Add(new GcResourceInfo { ResourceProducingRecords = Store(player.Info, gold, mana) });
+    }
+
+    /// <summary>
+    /// Puts gold and mana into the main building and the storages, each up to what it holds (what does not fit is
+    /// lost, as the client's claim check keeps it from happening); returns the records that changed.
+    /// </summary>
+    RecordResourceProducingMacro[] Store(GcAllInfo info, float gold, float mana)
+    {
+        var changed = new List<RecordResourceProducingMacro>();
+        foreach (RecordBuildingInfoMacro building in info.BuildingRecords)
+        {
+            tables.StorageCapacity(building.BuildingType, building.Level, out int goldCapacity, out int manaCapacity);
+            RecordResourceProducingMacro stored = info.ResourceProducingRecords.FirstOrDefault(r => r.Uid == building.Uid);
+            if (stored == null || (gold <= 0 || goldCapacity <= stored.Gold) && (mana <= 0 || manaCapacity <= stored.Energy))
+                continue;
+            float addGold = Math.Min(gold, Math.Max(0, goldCapacity - stored.Gold)), addMana = Math.Min(mana, Math.Max(0, manaCapacity - stored.Energy));
+            stored.Gold += addGold;
+            stored.Energy += addMana;
+            gold -= addGold;
+            mana -= addMana;
+            changed.Add(stored);
+        }
+        return changed.ToArray();
     }
 
     #endregion

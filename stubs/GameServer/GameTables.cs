@@ -102,6 +102,43 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The gold and mana a claimed quest gives.
+    /// </summary>
+    public void QuestResources(int questId, out int gold, out int mana)
+    {
+        CommonQuestDefine define = manager == null ? null : manager.CommonQuestDefineData.GetPropertyByKeyName(questId);
+        gold = define == null ? 0 : define.BonusGold;
+        mana = define == null ? 0 : define.BonusEnergy;
+    }
+
+    /// <summary>
+    /// How much gold and mana a building of that type and level stores (the main building and the storages; 0 for
+    /// the others).
+    /// </summary>
+    public void StorageCapacity(int buildingType, int level, out int gold, out int mana)
+    {
+        gold = mana = 0;
+        if (manager == null)
+            return;
+        switch (buildingType)
+        {
+            case 1:
+                MainBuildingProperty main = manager.MainBuildingPropertyData.GetPropertyByKeyName(level);
+                gold = main == null ? 0 : main.GoldCapacity;
+                mana = main == null ? 0 : main.ManaCapacity;
+                break;
+            case 6:
+                GoldStorageProperty goldStorage = manager.GoldStoragePropertyData.GetPropertyByKeyName(level);
+                gold = goldStorage == null ? 0 : goldStorage.GoldCapacity;
+                break;
+            case 7:
+                ManaStorageProperty manaStorage = manager.ManaStoragePropertyData.GetPropertyByKeyName(level);
+                mana = manaStorage == null ? 0 : manaStorage.ManaCapacity;
+                break;
+        }
+    }
+
+    /// <summary>
     /// The crystals a claimed quest gives.
     /// </summary>
     public int QuestCrystals(int questId)
