@@ -38,7 +38,11 @@ public sealed class HostOptions
     public static HostOptions Parse(string[] args)
     {
         var options = new HostOptions();
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        if (args.Length % 2 != 0)
+        {
+            throw new ArgumentException("an option without its value: " + args[args.Length - 1]);
+        }
+        for (int i = 0; i < args.Length; i += 2)
         {
             string value = args[i + 1];
             switch (args[i])
@@ -136,13 +140,14 @@ public sealed class GameHost
     public bool RunUntil(Func<bool> done, TimeSpan timeout)
     {
         var clock = Stopwatch.StartNew();
+        long first = Frame;
         while (!done())
         {
             if (clock.Elapsed > timeout)
             {
                 return false;
             }
-            StepInRealTime(clock);
+            StepInRealTime(clock, first);
         }
         return true;
     }
@@ -163,6 +168,7 @@ public sealed class GameHost
         reader.Start();
 
         var clock = Stopwatch.StartNew();
+        long first = Frame;
         while (!Quit)
         {
             while (_waitFrames == 0 && !Quit && lines.TryTake(out string line))
@@ -174,7 +180,7 @@ public sealed class GameHost
             {
                 break;
             }
-            StepInRealTime(clock);
+            StepInRealTime(clock, first);
             if (_waitFrames > 0)
             {
                 _waitFrames--;
@@ -191,10 +197,11 @@ public sealed class GameHost
         RunUntil(() => NetMessageCenter.Instance.IsAllMsgReceived() || !NetMessageCenter.Instance.IsOK(), TimeSpan.FromSeconds(3));
     }
 
-    void StepInRealTime(Stopwatch clock)
+    // One frame, then a wait until the frame's time (counted from the clock's start at frame `first`) has come.
+    void StepInRealTime(Stopwatch clock, long first)
     {
         Step();
-        long due = Frame * 1000 / FramesPerSecond;
+        long due = (Frame - first) * 1000 / FramesPerSecond;
         long wait = due - clock.ElapsedMilliseconds;
         if (wait > 0)
         {
@@ -227,10 +234,10 @@ public sealed class GameHost
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
                     return UICamera.Touch(point) ? string.Empty : "no touch now\n";
                 case "gm":
-                    // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
+                    // The console's command is "gm" (GMCommands); `gm Rich` and `gm gm Rich` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
                 case "frames":
-                    _waitFrames = int.Parse(rest, CultureInfo.InvariantCulture);
+                    _waitFrames = Math.Max(0, int.Parse(rest, CultureInfo.InvariantCulture));
                     return string.Empty;
                 case "show":
                     return Show();
