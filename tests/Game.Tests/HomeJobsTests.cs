@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Message;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -11,9 +13,16 @@ public sealed class HomeJobsTests : IDisposable
 {
     readonly BattleJobsHost bench = new BattleJobsHost();
 
+    public HomeJobsTests()
+    {
+        // Each test starts the program anew (a cold start logs in), whatever an earlier test left in the game.
+        Level.bNeedLogin = true;
+    }
+
     public void Dispose()
     {
         bench.Dispose();
+        UnityEngine.Engine.Reset();
     }
 
     /// <summary>A click, then a second of frames for the screen to follow.</summary>
@@ -42,5 +51,41 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(mana + define.BonusEnergy, role.ResourceManager.Mana);
         Assert.Contains(bench.Player.Quests, q => q.QuestId == 3);
         Assert.Contains("ViewRewards/Title label \"QUEST_REWARDS\"", GameHost.Show());
+    }
+
+    [Fact]
+    public void HeroIsHiredAtTheShrineAndKept()
+    {
+        bench.StartToHome();
+        PlayerData player = bench.Player;
+        bench.LogInAgain(() =>
+        {
+            HomeJobsHost.MakeReturning(player);
+            HomeJobsHost.AddBuilding(player, 10, 1, -20, 20, 400);
+            bench.Server.Store.Save();
+        });
+        bench.RunUntil(() => false, 4);
+        Role role = Level.Instance.PlayerRole;
+        int gold = role.ResourceManager.Gold;
+
+        HomeJobsHost.TapBuilding(bench, 10);
+        Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[2]/btn");
+        Tap("ViewHeroHire/heroButtons/grid/ItemHeroButton(Clone)[0]/btnBuy");
+        Tap("MessageBoxCost(Clone)/btnSubmit");
+
+        var swordman = CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(AutoGenerate.Type.HeroName.Swordman);
+        Assert.True(role.GetHeroSummonManager().ExistHero(AutoGenerate.Type.HeroName.Swordman));
+        Assert.Equal(gold - swordman.HireCost, role.ResourceManager.Gold);
+
+        // The next save (here: the player switches away from the game) stores the hero; logging in again
+        // brings the base back with it.
+        Engine.Pause(true);
+        bench.RunUntil(() => player.Info.RoleRecord.HeroInfoList.Length > 0, 5);
+        Engine.Pause(false);
+        bench.LogInAgain(() => { });
+        RoleRecordMacro stored = player.Info.RoleRecord;
+        Assert.Contains(stored.HeroInfoList, h => h.HeroName == (int)AutoGenerate.Type.HeroName.Swordman && h.Level == 1);
+        Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, stored.CurrentActiveHeroName);
+        Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, (int)Level.Instance.PlayerRole.CurActiveHero.HeroName);
     }
 }

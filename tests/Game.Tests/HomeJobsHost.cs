@@ -1,0 +1,36 @@
+using System.Linq;
+using Message;
+using UnityEngine;
+
+/// <summary>
+/// What the home jobs' tests (clans, heroes, inventory, quests) add to the battle jobs' bench: a returning
+/// player's stored record (tutorial done, named) with the buildings or loot a job starts from, and a tap on a
+/// building where the player sees it.
+/// </summary>
+public static class HomeJobsHost
+{
+    /// <summary>The stored player has finished the tutorial and chosen a name (no first-play prompts).</summary>
+    public static void MakeReturning(PlayerData player)
+    {
+        player.Info.CurrentEvent.FinishEvent = -1;
+        player.Info.CurrentEvent.RenameCount = 1;
+    }
+
+    /// <summary>A building of that type and level in the player's stored base.</summary>
+    public static void AddBuilding(PlayerData player, byte type, short level, float x, float z, int hp)
+    {
+        GcAllInfo info = player.Info;
+        int uid = info.BuildingRecords.Max(b => b.Uid) + 1;
+        info.BuildingRecords = info.BuildingRecords.Concat(new[] { new RecordBuildingInfoMacro(uid, type, level, x, z, hp, 0, 0) }).ToArray();
+        info.BuildingMaxUid = uid;
+    }
+
+    /// <summary>A tap on the screen where the player's building of that type is seen.</summary>
+    public static void TapBuilding(BattleJobsHost bench, int type)
+    {
+        BuildingBase building = Level.Instance.PlayerRole.BuildingList.First(b => b.BuildingType == type);
+        Vector3 point = Camera.mainCamera.WorldToScreenPoint(building.Position);
+        bench.Touch(point.x, point.y);
+        bench.RunUntil(() => false, 1);
+    }
+}
