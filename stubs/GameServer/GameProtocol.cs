@@ -318,7 +318,9 @@ public sealed partial class GameProtocol
                     role.Crystal += tables.AchievementCrystals(m.Uid);
                 break;
             case CgRolemaxEquipmentCount _:
+                // The client reports only the new slot; the price is the server's to take.
                 role.MaxEquipmentCount++;
+                SpendCrystals(role, tables.BagExpansionCost(role.MaxEquipmentCount));
                 break;
             case CgUntreatedEquipment m:
                 role.UntreatedEquipment = m.RecordEquipmentInfo;

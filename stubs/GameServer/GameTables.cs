@@ -139,6 +139,15 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The crystals that expanding the bag to that many slots costs (0 when the table has no price).
+    /// </summary>
+    public int BagExpansionCost(int slots)
+    {
+        TokenExpandInventoryCapacity price = manager == null ? null : manager.TokenExpandInventoryCapacityData.GetPropertyByKeyName(slots);
+        return price == null ? 0 : price.ExpandTokenCost;
+    }
+
+    /// <summary>
     /// The crystals a claimed quest gives.
     /// </summary>
     public int QuestCrystals(int questId)

@@ -88,4 +88,40 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, stored.CurrentActiveHeroName);
         Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, (int)Level.Instance.PlayerRole.CurActiveHero.HeroName);
     }
+
+    [Fact]
+    public void WonEquipmentGoesToTheBagAndTheBagIsExpanded()
+    {
+        bench.StartToHome();
+        PlayerData player = bench.Player;
+        // A returning player with crystals and a piece of equipment won in an attack, not yet taken.
+        bench.LogInAgain(() =>
+        {
+            HomeJobsHost.MakeReturning(player);
+            player.Info.RoleRecord.Crystal = 50;
+            player.PendingEquipment = new[] { new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
+                new RecordEquipmentInfoMacro(7, (int)AutoGenerate.Type.EquipName.silver_chainmail, new EquipmentPropertyMacro[0])) };
+            bench.Server.Store.Save();
+        });
+
+        // The loot pops up at home; once shown, the player keeps it.
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnPutToBag"), 10), "the won equipment was not shown");
+        Tap("ViewGamble/btnPutToBag");
+        Assert.Empty(player.PendingEquipment);
+        Assert.Contains(player.Info.RoleRecord.EquipmentInfoList, e => e.EquipId == 7 && e.EquipName == (int)AutoGenerate.Type.EquipName.silver_chainmail);
+
+        Tap("ViewInterface/btnInventory");
+        string screen = GameHost.Show();
+        Assert.Contains("ITEM_silver_chainmail", screen);
+        Assert.Contains("ViewInventoryMain/labelQuantity label \"1/2\"", screen);
+
+        // One more slot, at the table's price.
+        Tap("ViewInventoryMain/btnExpandBag");
+        Tap("MessageBoxCost(Clone)/btnSubmit");
+        int cost = CharacterDefineData.Instance.Manager.TokenExpandInventoryCapacityData.GetPropertyByKeyName(3).ExpandTokenCost;
+        Assert.Contains("ViewInventoryMain/labelQuantity label \"1/3\"", GameHost.Show());
+        Assert.Equal(50 - cost, Level.Instance.PlayerRole.Crystal);
+        Assert.Equal(50 - cost, player.Info.RoleRecord.Crystal);
+        Assert.Equal(3, player.Info.RoleRecord.MaxEquipmentCount);
+    }
 }
