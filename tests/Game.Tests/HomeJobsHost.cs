@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Message;
 using UnityEngine;
@@ -9,11 +10,19 @@ using UnityEngine;
 /// </summary>
 public static class HomeJobsHost
 {
-    /// <summary>The stored player has finished the tutorial and chosen a name (no first-play prompts).</summary>
-    public static void MakeReturning(PlayerData player)
+    /// <summary>Logs the player in again as a returning player (tutorial done and named: no first-play prompts)
+    /// whose stored record the setup has changed meanwhile; returns the stored player.</summary>
+    public static PlayerData ComeBack(BattleJobsHost bench, Action<PlayerData> setup)
     {
-        player.Info.CurrentEvent.FinishEvent = -1;
-        player.Info.CurrentEvent.RenameCount = 1;
+        PlayerData player = bench.Player;
+        bench.LogInAgain(() =>
+        {
+            player.Info.CurrentEvent.FinishEvent = -1;
+            player.Info.CurrentEvent.RenameCount = 1;
+            setup(player);
+            bench.Server.Store.Save();
+        });
+        return player;
     }
 
     /// <summary>A building of that type and level in the player's stored base.</summary>

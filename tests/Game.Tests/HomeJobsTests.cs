@@ -57,13 +57,7 @@ public sealed class HomeJobsTests : IDisposable
     public void HeroIsHiredAtTheShrineAndKept()
     {
         bench.StartToHome();
-        PlayerData player = bench.Player;
-        bench.LogInAgain(() =>
-        {
-            HomeJobsHost.MakeReturning(player);
-            HomeJobsHost.AddBuilding(player, 10, 1, -20, 20, 400);
-            bench.Server.Store.Save();
-        });
+        PlayerData player = HomeJobsHost.ComeBack(bench, p => HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400));
         bench.RunUntil(() => false, 4);
         Role role = Level.Instance.PlayerRole;
         int gold = role.ResourceManager.Gold;
@@ -93,15 +87,12 @@ public sealed class HomeJobsTests : IDisposable
     public void WonEquipmentGoesToTheBagAndTheBagIsExpanded()
     {
         bench.StartToHome();
-        PlayerData player = bench.Player;
         // A returning player with crystals and a piece of equipment won in an attack, not yet taken.
-        bench.LogInAgain(() =>
+        PlayerData player = HomeJobsHost.ComeBack(bench, p =>
         {
-            HomeJobsHost.MakeReturning(player);
-            player.Info.RoleRecord.Crystal = 50;
-            player.PendingEquipment = new[] { new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
+            p.Info.RoleRecord.Crystal = 50;
+            p.PendingEquipment = new[] { new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
                 new RecordEquipmentInfoMacro(7, (int)AutoGenerate.Type.EquipName.silver_chainmail, new EquipmentPropertyMacro[0])) };
-            bench.Server.Store.Save();
         });
 
         // The loot pops up at home; once shown, the player keeps it.
