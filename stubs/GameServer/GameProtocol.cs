@@ -592,6 +592,9 @@ public sealed partial class GameProtocol
             player.ShieldCdEndTime = Now + (long)(coolDownHours * 3600000);
         }
         replies.Add(new GcBuyShieldResult(bought, SecondsLeft(player.ShieldEndTime), SecondsLeft(player.ShieldCdEndTime)));
+        // The store panel only takes the crystals off; the shield's timers reach the client as a shield update.
+        if (bought)
+            replies.Add(new GcShiledUpdate { ShieldLeftTime = SecondsLeft(player.ShieldEndTime), ShieldBuyCdLeftTime = SecondsLeft(player.ShieldCdEndTime) });
     }
 
     static int NextEquipId(PlayerData player)
