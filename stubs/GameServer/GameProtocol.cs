@@ -138,6 +138,7 @@ public sealed partial class GameProtocol
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
         replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
         replies.Add(new GcVipInfo(0, 0, 0, 0, 0));
+        NoticesAtLogin(player, replies);
         ClanAtLogin(player, replies);
         foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
             replies.Add(new GcUpdateUntreatedEquipmentByType((byte)pending.Key, pending.ToArray()));
@@ -389,7 +390,13 @@ public sealed partial class GameProtocol
                 replies.Add(new GcClaimActivityQuestResult { InstId = m.InstId, Succ = claimable, ErrorCode = claimable ? 0 : 1 });
                 break;
             case CgClaimContinuousLogin _:
-                replies.Add(new GcClaimContinuousLoginResult { Succ = false });
+                ClaimLoginBonus(player, replies);
+                break;
+            case CgMarkNoticeRead m:
+                player.ReadNotices = MarkRead(player.ReadNotices, m.ReadArray);
+                break;
+            case CgMarkActivityNoticeRead m:
+                player.ReadActivities = MarkRead(player.ReadActivities, m.ReadArray);
                 break;
             case CgClaimActivityBonus m:
                 replies.Add(new GcClaimActivityBonusResult { Id = m.Id, Succ = false, ErrorCode = 1 });
@@ -465,8 +472,6 @@ public sealed partial class GameProtocol
             case CgPlayerQuit _:
             case CgConsoleGameBattle _:
             case CgHeroAddExpCost _:
-            case CgMarkNoticeRead _:
-            case CgMarkActivityNoticeRead _:
             case CgCommonFiledChangedInt _:
             case CgCommonFiledChangedShort _:
             case CgCommonFiledChangedByte _:

@@ -28,6 +28,15 @@ public sealed class PlayerData
     public ActivityQuestMacro[] ActivityQuests { get; set; } = new ActivityQuestMacro[0];
 
     /// <summary>
+    /// The run of daily logins: its day (1 on the first), the UTC day of the last login, today's bonus claimed.
+    /// </summary>
+    public int LoginDay { get; set; }
+    public long LoginDate { get; set; }
+    public bool LoginClaimed { get; set; }
+    public int[] ReadNotices { get; set; } = new int[0];
+    public int[] ReadActivities { get; set; } = new int[0];
+
+    /// <summary>
     /// Equipment won but not yet put in the bag or sold; the bag itself is RoleRecord.EquipmentInfoList.
     /// </summary>
     public UntreatedEquipMacro[] PendingEquipment { get; set; } = new UntreatedEquipMacro[0];
@@ -82,6 +91,8 @@ public sealed class PlayerStore
         public List<PlayerData> Players { get; set; } = new List<PlayerData>();
         public List<BattleData> Battles { get; set; } = new List<BattleData>();
         public List<ClanData> Clans { get; set; } = new List<ClanData>();
+        public List<NoticeMacro> Notices { get; set; } = new List<NoticeMacro>();
+        public List<ActivityNoticeMacro> Activities { get; set; } = new List<ActivityNoticeMacro>();
     }
 
     static readonly JsonSerializerOptions Options = new JsonSerializerOptions
@@ -104,6 +115,13 @@ public sealed class PlayerStore
     public IReadOnlyList<PlayerData> Players => content.Players;
 
     public IReadOnlyList<BattleData> Battles => content.Battles;
+
+    /// <summary>
+    /// The notice board (notifications and activities) every player is sent at login, as put in the store file.
+    /// </summary>
+    public List<NoticeMacro> Notices => content.Notices;
+
+    public List<ActivityNoticeMacro> Activities => content.Activities;
 
     /// <summary>
     /// Writes the file; a test may save the store it changed while the server saves after a request.

@@ -318,7 +318,7 @@ namespace UnityEngine
 		/// a few placeholder elements in an empty object array and one default element in an empty settings array.</summary>
 		static void FillPlaceholderFields(Component c)
 		{
-			if (s_FillDepth >= 3 || IsStandIn(c.GetType()))
+			if (s_FillDepth >= 4 || IsStandIn(c.GetType()))
 				return;
 			s_FillDepth++;
 			try
