@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A player at the home base, reached as in the host-boot test: the server stand-in in-process, the host
+/// started from the program's start, then the screen driven by clicks on the real view paths.
+/// </summary>
+public sealed class HomeSession : IDisposable
+{
+    readonly string folder = Path.Combine(Path.GetTempPath(), "home-session-" + Guid.NewGuid().ToString("N"));
+
+    public HomeSession()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
+        Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
+        Server.Start();
+        Engine.Reset();
+        Host = new GameHost(options);
+        Host.Start();
+        Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.HomeScene && UIManager.Instance != null
+            && UIManager.Instance.IsInterFaceView(), 60), "the home scene did not finish loading");
+    }
+
+    public StandInServer Server { get; }
+
+    public GameHost Host { get; }
+
+    public PlayerData Player => Server.Store.FindByPgid(LocalDataMap.recordAccount.Pgid.ToString());
+
+    public bool RunUntil(Func<bool> done, int seconds = 20)
+    {
+        return Host.RunUntil(done, TimeSpan.FromSeconds(seconds));
+    }
+
+    /// <summary>
+    /// Clicks as the host's `click` line does, after a few frames for the screen to settle.
+    /// </summary>
+    public void Click(string path)
+    {
+        Frames(10);
+        Assert.Equal(string.Empty, Host.Execute("click " + path));
+        Frames(10);
+    }
+
+    public void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Host.Step();
+        }
+    }
+
+    public static bool IsOpen(Type view)
+    {
+        ViewBase found = UIManager.Instance.GetViewByType(view);
+        return found != null && found.gameObject.activeInHierarchy;
+    }
+
+    public void Dispose()
+    {
+        Host.Shutdown();
+        Server.Dispose();
+        Directory.Delete(folder, true);
+    }
+}
