@@ -46,8 +46,18 @@ public sealed class HomeSession : IDisposable
     public void Click(string path)
     {
         Frames(10);
-        Assert.Equal(string.Empty, Host.Execute("click " + path));
+        string answer = Host.Execute("click " + path);
+        Assert.True(answer.Length == 0, answer + GameHost.Show());
         Frames(10);
+    }
+
+    /// <summary>
+    /// A new player's first home load pops up the notice board (the day's login bonus); closes it.
+    /// </summary>
+    public void CloseNoticeBoard()
+    {
+        Assert.True(RunUntil(() => IsOpen(typeof(ViewNotice))), "the notice board did not pop up");
+        Click("ViewNotice/btnClose");
     }
 
     public void Frames(int count)
