@@ -22,7 +22,7 @@ public sealed class HomeSession : IDisposable
         var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();
-        Engine.Reset();
+        ForgetLogin();
         Host = new GameHost(options);
         Host.Start();
         Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.HomeScene && UIManager.Instance != null
@@ -74,9 +74,19 @@ public sealed class HomeSession : IDisposable
         return found != null && found.gameObject.activeInHierarchy;
     }
 
+    /// <summary>
+    /// The game keeps its login in static state, which a later test of this process (a new start of the
+    /// program) must not inherit: the next start logs in afresh, as after a change of account.
+    /// </summary>
+    static void ForgetLogin()
+    {
+        Level.bNeedLogin = true;
+        PlayerNetStateManager.getInstance().IsLoginInSuccess = false;
+    }
+
     public void Dispose()
     {
-        Host.Shutdown();
+        ForgetLogin();
         Server.Dispose();
         Directory.Delete(folder, true);
     }
