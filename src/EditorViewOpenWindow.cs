@@ -41,10 +41,10 @@ internal class EditorViewOpenWindow : ViewBase
                     var data = new EditorItemListButtonData();
                     data.idx = i;
                     var str = files[i];
-                    // Only a backslash separator is handled. Without one, LastIndexOf returns -1,
-                    // the +1 makes it 0, and the full path is kept, so the check below never
+                    // The file name after the folder's separator. Without one, LastIndexOf returns
+                    // -1, the +1 makes it 0, and the full path is kept, so the check below never
                     // fires.
-                    var idx = str.LastIndexOf('\\') + 1;
+                    var idx = str.LastIndexOf(Path.DirectorySeparatorChar) + 1;
                     if (idx < 0)
                     {
                         idx = 0;

@@ -40,7 +40,7 @@ internal class EditorViewSaveWindow : ViewBase
                     var data = new EditorItemListButtonData();
                     data.idx = i;
                     var str = files[i];
-                    var idx = str.LastIndexOf('\\') + 1;
+                    var idx = str.LastIndexOf(Path.DirectorySeparatorChar) + 1;
                     if (idx < 0)
                     {
                         idx = 0;

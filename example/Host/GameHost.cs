@@ -229,6 +229,15 @@ public sealed class GameHost
                 case "gm":
                     // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
+                case "type":
+                case "submit":
+                    string[] pathText = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                    GameObject input = FindObject(pathText[0]);
+                    if (input == null)
+                    {
+                        return "no object " + pathText[0] + "\n";
+                    }
+                    return words[0] == "type" ? Type(input, pathText.Length > 1 ? pathText[1] : string.Empty) : Submit(input);
                 case "frames":
                     _waitFrames = int.Parse(rest, CultureInfo.InvariantCulture);
                     return string.Empty;
@@ -239,13 +248,43 @@ public sealed class GameHost
                     return string.Empty;
                 default:
                     return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
-                        + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
+                        + " | type <path> <text> (into an input) | submit <path> (Enter on an input) | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
         {
             return "bad line: " + line + "\n";
         }
+    }
+
+    /// <summary>The keyboard: the text goes into the input at the path (its UIInput, else the label the input shows).</summary>
+    static string Type(GameObject input, string text)
+    {
+        UIInput[] inputs = input.GetComponents<UIInput>();
+        if (inputs.Length > 0)
+        {
+            inputs[0].text = text;
+        }
+        else
+        {
+            input.GetComponent<UILabel>().text = text;
+        }
+        return string.Empty;
+    }
+
+    /// <summary>Enter on the input at the path: as NGUI's UIInput does, the selected input shows its caret at the end
+    /// of its label and sends OnSubmit to its receiver, the view that holds it.</summary>
+    static string Submit(GameObject input)
+    {
+        UILabel label = input.GetComponent<UILabel>();
+        string text = label.text;
+        label.text = text + "|";
+        for (Transform t = input.transform; t != null; t = t.parent)
+        {
+            t.gameObject.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver);
+        }
+        label.text = text;
+        return string.Empty;
     }
 
     /// <summary>An object by its path from a scene root, from the views' parent or from the UI camera (message boxes).</summary>
