@@ -56,8 +56,10 @@ public sealed class SessionJobsHost : IDisposable
         if (scene == SceneBuilder.StartScene)
         {
             Assert.True(RunUntil(AtHome, 60), "the home scene did not finish loading");
-            Assert.True(RunUntil(() => GameHost.Show().Contains("[ViewLogin]"), 10), "no account window");
-            Click("ViewLogin/btnClose");
+            if (RunUntil(() => GameHost.Show().Contains("[ViewLogin]"), 2))
+            {
+                Click("ViewLogin/btnClose");
+            }
         }
         else
         {

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using AutoGenerate.Type;
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -22,17 +23,19 @@ public sealed class SessionJobsTests : IDisposable
     public void TheEditorPlacesAndRemovesTowersAndSavesTheMap()
     {
         bench.Start(SceneBuilder.EditorScene);
+        // (Only the towers count: a role kept from an earlier test in this process may hold a base.)
+        Func<BuildingBase[]> towers = () => Level.Instance.PlayerRole.BuildingList.Where(b => b.BuildingType == (int)BuildingType.Tower1 || b.BuildingType == (int)BuildingType.Tower2).ToArray();
         bench.Click("EditorViewInterface/btnCreateBuilding");
         bench.Click("EditorViewStore/store/grid/ItemStoreMainBtn(Clone)[4]/btnSel");
         bench.Click("EditorViewStoreBuilding/buildingStore/grid/ItemButton(Clone)[0]");
         bench.Click("EditorViewInterface/btnCreateBuilding");
         bench.Click("EditorViewStore/store/grid/ItemStoreMainBtn(Clone)[4]/btnSel");
         bench.Click("EditorViewStoreBuilding/buildingStore/grid/ItemButton(Clone)[1]");
-        Assert.Equal(2, Level.Instance.PlayerRole.BuildingList.Count);
+        Assert.Equal(2, towers().Length);
         // The remove button shows each building's menu; its close button takes that building away.
         bench.Click("EditorViewInterface/btnRemoveBuilding");
         bench.Click("GameUIRoot/_editorMenuBuild/btnClose");
-        BuildingBase tower = Level.Instance.PlayerRole.BuildingList.Single();
+        BuildingBase tower = towers().Single();
         Assert.Equal((int)BuildingType.Tower2, tower.BuildingType);
 
         bench.Click("EditorViewInterface/btnSave");
@@ -41,9 +44,47 @@ public sealed class SessionJobsTests : IDisposable
         bench.Click("EditorViewSaveWindow/btnSave");
 
         string file = Path.Combine(bench.ResourcesPath, "MapData", "j21.txt");
-        var saved = new BuildingMap().Load(file).Single();
+        var saved = new BuildingMap().Load(file).Single(b => b.buildingType == (byte)BuildingType.Tower1 || b.buildingType == (byte)BuildingType.Tower2);
         Assert.Equal((byte)BuildingType.Tower2, saved.buildingType);
         Assert.Equal(tower.RootPostion.x, saved.position.x);
         Assert.Equal(tower.RootPostion.z, saved.position.z);
+    }
+
+    [Fact]
+    public void GmCommandsAddResourcesAndEquipment()
+    {
+        bench.Start();
+        ResourceManager resources = Level.Instance.PlayerRole.ResourceManager;
+        int mana = resources.Mana;
+
+        try { DebugConsole.Execute("gm Rich 0"); } catch (Exception e) { Assert.Fail(e.ToString()); }
+        Assert.Equal("Rich 200  success\n", bench.Do("gm Rich 200"));
+        Assert.Equal(mana + 200, resources.Mana);
+
+        // Cg172 CreateEquipByName: the server keeps the piece as pending and sends it back (Gc171).
+        Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
+        Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
+        Assert.Equal(1, bench.Player.PendingEquipment.Single().Equip.EquipName);
+
+        Assert.Equal("wrong msg type!bogus!\n", bench.Do("gm bogus"));
+    }
+
+    [Fact]
+    public void ATouchAfterALongQuietSendsAHeartbeatAndAnIdlePlayerLogsInAgain()
+    {
+        bench.Start();
+        long quiet = TimerManager.GetMillisecondFromNow() - 161000;
+        PlayerNetStateManager.LastSendingMsgTimeForHeartbeat = quiet; // the last message went out 161 s ago
+        bench.Do("touch 480 320");
+        Assert.True(bench.RunUntil(() => PlayerNetStateManager.LastSendingMsgTimeForHeartbeat > quiet + 160000, 10), "no heartbeat went out");
+
+        int session = MapDataCollection.SessionId;
+        PlayerNetStateManager.LastGameOperationiTime -= 121000; // and no touch for two minutes
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("\"INFO_AFK\""), 10), "no idle box");
+        bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.LoadingScene, 10), "home was not left " + Application.loadedLevelName + string.Join("|", GameHost.Show().Split((char)10).Where(l => !l.Contains("ViewInterface"))));
+        Assert.True(bench.RunUntil(SessionJobsHost.AtHome, 60), "no new login");
+        Assert.NotEqual(session, MapDataCollection.SessionId);
+        Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
     }
 }
