@@ -50,6 +50,11 @@ public sealed class SessionJobsHost : IDisposable
     /// screen, and closes the account window a new device opens over it.</summary>
     public void Start(string scene = SceneBuilder.StartScene)
     {
+        // A test before this one in the same process left a logged-in game behind: this start is a cold one, which
+        // logs in (as LoadManager.StartRelogin asks for it).
+        Engine.Reset();
+        Level.bNeedLogin = true;
+        PlayerNetStateManager.getInstance().IsLoginInSuccess = false;
         options.FirstScene = scene;
         Host = new GameHost(options);
         Host.Start();

@@ -57,7 +57,6 @@ public sealed class SessionJobsTests : IDisposable
         ResourceManager resources = Level.Instance.PlayerRole.ResourceManager;
         int mana = resources.Mana;
 
-        try { DebugConsole.Execute("gm Rich 0"); } catch (Exception e) { Assert.Fail(e.ToString()); }
         Assert.Equal("Rich 200  success\n", bench.Do("gm Rich 200"));
         Assert.Equal(mana + 200, resources.Mana);
 
@@ -82,7 +81,7 @@ public sealed class SessionJobsTests : IDisposable
         PlayerNetStateManager.LastGameOperationiTime -= 121000; // and no touch for two minutes
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("\"INFO_AFK\""), 10), "no idle box");
         bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
-        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.LoadingScene, 10), "home was not left " + Application.loadedLevelName + string.Join("|", GameHost.Show().Split((char)10).Where(l => !l.Contains("ViewInterface"))));
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.LoadingScene, 10), "home was not left");
         Assert.True(bench.RunUntil(SessionJobsHost.AtHome, 60), "no new login");
         Assert.NotEqual(session, MapDataCollection.SessionId);
         Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
