@@ -276,8 +276,7 @@ public sealed class GameHost
                 default:
                     return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
                         + " | drag <x1> <y1> <x2> <y2> (press, move, release) | type <path> <text> (into an input) | submit <path> (Enter on an input)"
-                        + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit
-";
+                        + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
