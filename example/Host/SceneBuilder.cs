@@ -140,6 +140,7 @@ public sealed class SceneBuilder
             viewObject.transform.parent = viewRoot.transform;
             viewObject.SetActive(false);
             var view = (ViewBase)viewObject.AddComponent(viewType);
+            WidgetGroups.Apply(view);
             if (viewType == interfaceType)
             {
                 interfaceView = view;
