@@ -65,8 +65,8 @@ public sealed class HomeBaseJobTests
             s.ToolBar("FUNC_REMOVE");
             Assert.True(s.RunUntil(() => role.SundriesManager.SundryList.Count == obstacles - 1, 30), "the obstacle was not cleared");
 
-            // A second start: the server stand-in kept all of it.
-            s.Restart();
+            // Logged in again, the base is built from what the server stand-in kept.
+            s.LogInAgain();
             role = Level.Instance.PlayerRole;
             Assert.Equal(2, s.Building(BuildingType.GoldMine).BuildingLevel);
             Assert.Equal(450, s.Building(BuildingType.GoldMine).HpMax);

@@ -36,7 +36,11 @@ internal sealed class HomeBaseSession : IDisposable
     /// <summary>Starts the game from its first scene and runs it until the home base is on the screen.</summary>
     void StartGame()
     {
+        // Statics of a game that ran before in this process (a start before, another test) would make this start skip
+        // its login: it is a cold start, which logs in.
         Engine.Reset();
+        Level.bNeedLogin = true;
+        PlayerNetStateManager.getInstance().IsLoginInSuccess = false;
         Host = new GameHost(options);
         Host.Start();
         // Home: the base placed, the camera's opening move done (touches on the map work again).
@@ -51,11 +55,15 @@ internal sealed class HomeBaseSession : IDisposable
         }
     }
 
-    /// <summary>Quits the game as a player does (it saves and says goodbye to the server) and starts it again.</summary>
-    public void Restart()
+    /// <summary>Logs in again as the game does after a long pause (Level.OnBackHome with a new login): it saves and
+    /// leaves, logs in and builds the home base afresh from the records the server stand-in sends.</summary>
+    public void LogInAgain()
     {
-        Host.Shutdown();
-        StartGame();
+        Level.OnBackHome(true);
+        Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.LoadingScene, 10), "the home scene was not left");
+        Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.HomeScene && Level.Instance != null
+            && Level.Instance.PlayerRole != null && Level.Instance.PlayerRole.BuildingList.Count > 0
+            && Level.Instance.gameScene.sceneMap.screenDrag.IsEnable(), 60), "the home scene did not load again");
     }
 
     public bool RunUntil(Func<bool> done, double seconds)
