@@ -1,5 +1,6 @@
 using System.Linq;
 using AutoGenerate.Type;
+using Message;
 using UnityEngine;
 using Xunit;
 
@@ -76,6 +77,36 @@ public sealed class HomeBaseJobTests
             Assert.Contains(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.GoldMine && b.Level == 2);
             Assert.Contains(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.Wall && b.Level == 1);
             Assert.Equal(obstacles - 1, stored.SundryRecord.Length);
+        }
+    }
+
+    [Fact]
+    public void CollectGoldFromTheMine()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            // A returning player: half the gold spent, 150 gold waiting in the mine.
+            int mainUid = s.StoredPlayer.Info.BuildingRecords.First(b => b.BuildingType == (int)BuildingType.Main).Uid;
+            int mineUid = s.StoredPlayer.Info.BuildingRecords.First(b => b.BuildingType == (int)BuildingType.GoldMine).Uid;
+            s.LogInAgain(player =>
+            {
+                long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                player.Info.ResourceProducingRecords.First(r => r.Uid == mainUid).Gold = 500;
+                RecordResourceProducingMacro mineRecord = player.Info.ResourceProducingRecords.First(r => r.Uid == mineUid);
+                mineRecord.Gold = 150;
+                mineRecord.LastCheckedTime = now;
+            });
+            Role role = Level.Instance.PlayerRole;
+            Assert.Equal(500, role.ResourceManager.Gold);
+
+            // Tap the mine, Collect: its gold goes to the storage.
+            s.Tap(s.Building(BuildingType.GoldMine));
+            s.ToolBar("FUNC_COLLECT");
+            Assert.InRange(role.ResourceManager.Gold, 650, 652);
+
+            s.LogInAgain();
+            Assert.InRange(Level.Instance.PlayerRole.ResourceManager.Gold, 650, 652);
+            Assert.InRange(s.StoredPlayer.Info.ResourceProducingRecords.First(r => r.Uid == mineUid).Gold, 0, 2);
         }
     }
 }

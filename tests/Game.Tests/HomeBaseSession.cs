@@ -56,11 +56,21 @@ internal sealed class HomeBaseSession : IDisposable
     }
 
     /// <summary>Logs in again as the game does after a long pause (Level.OnBackHome with a new login): it saves and
-    /// leaves, logs in and builds the home base afresh from the records the server stand-in sends.</summary>
-    public void LogInAgain()
+    /// leaves, (meanwhile the stored player may change, as from elsewhere), logs in and builds the home base afresh
+    /// from the records the server stand-in sends.</summary>
+    public void LogInAgain(Action<PlayerData> whileAway = null)
     {
+        // The player leaves the game for a while (the game saves to the server on pause) and comes back.
+        Engine.Pause(true);
+        Assert.True(RunUntil(() => NetMessageCenter.Instance.IsAllMsgReceived(), 10), "the save was not answered");
+        Engine.Pause(false);
         Level.OnBackHome(true);
         Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.LoadingScene, 10), "the home scene was not left");
+        if (whileAway != null)
+        {
+            whileAway(StoredPlayer);
+            Server.Store.Save();
+        }
         Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.HomeScene && Level.Instance != null
             && Level.Instance.PlayerRole != null && Level.Instance.PlayerRole.BuildingList.Count > 0
             && Level.Instance.gameScene.sceneMap.screenDrag.IsEnable(), 60), "the home scene did not load again");
