@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using AutoGenerate.Type;
 using Message;
@@ -107,6 +108,45 @@ public sealed class HomeBaseJobTests
             s.LogInAgain();
             Assert.InRange(Level.Instance.PlayerRole.ResourceManager.Gold, 650, 652);
             Assert.InRange(s.StoredPlayer.Info.ResourceProducingRecords.First(r => r.Uid == mineUid).Gold, 0, 2);
+        }
+    }
+
+    [Fact]
+    public void TrainFootmen()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            // A returning player who has built a barracks and an army camp.
+            s.LogInAgain(player =>
+            {
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, -16, 14, 250);
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Camp, 1, 16, -18, 250);
+            });
+            Role role = Level.Instance.PlayerRole;
+            int mana = role.ResourceManager.Mana;
+
+            // Tap the barracks, open it, two footmen (25 mana each, 20 s each).
+            var barracks = (BuildingBarracks)s.Building(BuildingType.Barracks);
+            s.Tap(barracks);
+            s.ToolBar("BARRACKS_OPEN");
+            s.Do("click ViewTrainingTroops/troopList/grid/ItemTroopProduceButton(Clone)[0]/btnTraining",
+                "click ViewTrainingTroops/troopList/grid/ItemTroopProduceButton(Clone)[0]/btnTraining");
+            Assert.Equal(mana - 50, role.ResourceManager.Mana);
+            Assert.Equal(new[] { 2 }, barracks.GetProducingNumArray());
+
+            var types = new List<int>();
+            var numbers = new List<int>();
+            Assert.True(s.RunUntil(() =>
+            {
+                role.CampManager.SoldierType(types, numbers);
+                return numbers.Sum() == 2;
+            }, 60), "the footmen did not reach the camp");
+            Assert.Equal(new[] { (int)TroopName.Footman }, types);
+
+            s.LogInAgain();
+            Level.Instance.PlayerRole.CampManager.SoldierType(types, numbers);
+            Assert.Equal(new[] { 2 }, numbers);
+            Assert.Equal(2, s.StoredPlayer.Info.TroopProducedRecords.SelectMany(r => r.TroopNumList).Sum(n => n.Value));
         }
     }
 }
