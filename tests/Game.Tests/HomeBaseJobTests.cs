@@ -149,4 +149,38 @@ public sealed class HomeBaseJobTests
             Assert.Equal(2, s.StoredPlayer.Info.TroopProducedRecords.SelectMany(r => r.TroopNumList).Sum(n => n.Value));
         }
     }
+
+    [Fact]
+    public void ResearchFootmenToLevelTwo()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            // A returning player who has built a barracks (it unlocks the footman) and a research center.
+            s.LogInAgain(player =>
+            {
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, 16, -18, 250);
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.ResearchCenter, 1, -16, 14, 500);
+            });
+            Role role = Level.Instance.PlayerRole;
+            int mana = role.ResourceManager.Mana;
+            Assert.Equal(1, role.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level);
+
+            // Tap the research center, open it, the footman, Upgrade (level 2: 1000 mana, 60 s).
+            var lab = (BuildingResearchCenter)s.Building(BuildingType.ResearchCenter);
+            s.Tap(lab);
+            s.ToolBar("RESEARCHCENTER_OPEN");
+            s.Do("click ViewResearchTroops/troopReserachList/grid/ItemTroopResearchButton(Clone)[0]/btnResearch",
+                "click ViewTroopUpgradeInfo/btnUpgrade");
+            Assert.Equal((int)TroopName.Footman, lab.UpgradingTroopType);
+            Assert.Equal(mana - 1000, role.ResourceManager.Mana);
+
+            Assert.True(s.RunUntil(() => role.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level == 2, 80),
+                "the research did not finish");
+
+            s.LogInAgain();
+            Assert.Equal(2, Level.Instance.PlayerRole.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level);
+            Assert.Contains(s.StoredPlayer.Info.TroopTechnologyRecord.TroopInfoList,
+                t => t.TroopType == (int)TroopName.Footman && t.TroopLevel == 2);
+        }
+    }
 }
