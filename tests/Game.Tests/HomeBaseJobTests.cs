@@ -14,7 +14,7 @@ using Xunit;
 public sealed class HomeBaseJobTests
 {
     [Fact]
-    public void BuildUpgradeMoveAndClearAnObstacle()
+    public void BuildUpgradeMoveRemoveAndClearAnObstacle()
     {
         using (var s = new HomeBaseSession())
         {
@@ -33,6 +33,20 @@ public sealed class HomeBaseJobTests
             Assert.True(wall.IsCreated());
             Assert.Equal(1, wall.BuildingLevel);
             Assert.Equal(gold - 50, role.ResourceManager.Gold);
+
+            // Store → Defence → Tower1 (250 gold), then Cancel while it is built: the building is removed, half refunded.
+            gold = role.ResourceManager.Gold;
+            s.Do("click ViewInterface/btnStore", "click ViewStore/store/grid/ItemStoreMainBtn(Clone)[5]/btnSel",
+                "click ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[0]/btnSelect", "click GameUIRoot/MenuBuild/btnOk");
+            BuildingBase tower = s.Building(BuildingType.Tower1);
+            Assert.True(tower.IsUpgrading());
+            Assert.Equal(gold - 250, role.ResourceManager.Gold);
+            s.Do("touch 950 630");
+            s.Tap(tower);
+            s.ToolBar("FUNC_CANCEL");
+            s.Do("click MessageBoxOkCancel(Clone)/btnOk");
+            Assert.Null(s.Building(BuildingType.Tower1));
+            Assert.Equal(gold - 125, role.ResourceManager.Gold);
 
             // The gold mine: tap, Upgrade, confirm (level 2 costs 300 mana and takes 60 s).
             BuildingBase mine = s.Building(BuildingType.GoldMine);
@@ -61,9 +75,11 @@ public sealed class HomeBaseJobTests
 
             // An obstacle that costs gold: tap, Remove; the worker clears it.
             var goldObstacles = new[] { ObstacleType.Bush, ObstacleType.Tree, ObstacleType.Pine, ObstacleType.Wall };
-            SundryBase obstacle = role.SundriesManager.SundryList.First(o => goldObstacles.Contains((ObstacleType)o.SundryType));
             int obstacles = role.SundriesManager.SundryList.Count;
-            s.Tap(obstacle);
+            var scene = (SceneBuilding)Level.Instance.gameScene;
+            // The first one a tap selects (one partly behind a building selects the building).
+            SundryBase obstacle = role.SundriesManager.SundryList.Where(o => goldObstacles.Contains((ObstacleType)o.SundryType))
+                .First(o => s.Tap(o) == string.Empty && scene.GetCurSelActor() == o);
             s.ToolBar("FUNC_REMOVE");
             Assert.True(s.RunUntil(() => role.SundriesManager.SundryList.Count == obstacles - 1, 30), "the obstacle was not cleared");
 
@@ -77,6 +93,7 @@ public sealed class HomeBaseJobTests
             var stored = s.StoredPlayer.Info;
             Assert.Contains(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.GoldMine && b.Level == 2);
             Assert.Contains(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.Wall && b.Level == 1);
+            Assert.DoesNotContain(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.Tower1);
             Assert.Equal(obstacles - 1, stored.SundryRecord.Length);
         }
     }

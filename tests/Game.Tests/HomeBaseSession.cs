@@ -117,7 +117,12 @@ internal sealed class HomeBaseSession : IDisposable
     /// <summary>Clicks the tool bar button of the selected building or obstacle that is labelled with the key.</summary>
     public string ToolBar(string funcKey)
     {
-        Transform grid = GameObject.Find("UI Root/Camera/Anchor/ViewInterface/buildingFuncToolBar/grid").transform;
+        GameObject bar = GameObject.Find("UI Root/Camera/Anchor/ViewInterface/buildingFuncToolBar/grid");
+        if (bar == null)
+        {
+            return "no tool bar";
+        }
+        Transform grid = bar.transform;
         for (int i = 0; i < grid.childCount; i++)
         {
             Transform item = grid.GetChild(i);
