@@ -95,6 +95,11 @@ public sealed class GameHost
     /// <summary>Sets the engine up, points the game at the server stand-in and builds the first scene.</summary>
     public void Start()
     {
+        // A start is a cold one, also after an earlier run in the same process (tests): the engine holds nothing and
+        // the game logs in anew.
+        Engine.Reset();
+        Level.bNeedLogin = true;
+        PlayerNetStateManager.getInstance().IsLoginInSuccess = false;
         Directory.CreateDirectory(_options.DataPath);
         Engine.PersistentDataPath = Path.GetFullPath(_options.DataPath);
         Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath).TrimEnd(Path.DirectorySeparatorChar);
