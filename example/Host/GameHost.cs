@@ -136,13 +136,14 @@ public sealed class GameHost
     public bool RunUntil(Func<bool> done, TimeSpan timeout)
     {
         var clock = Stopwatch.StartNew();
+        long firstFrame = Frame;
         while (!done())
         {
             if (clock.Elapsed > timeout)
             {
                 return false;
             }
-            StepInRealTime(clock);
+            StepInRealTime(clock, firstFrame);
         }
         return true;
     }
@@ -163,6 +164,7 @@ public sealed class GameHost
         reader.Start();
 
         var clock = Stopwatch.StartNew();
+        long firstFrame = Frame;
         while (!Quit)
         {
             while (_waitFrames == 0 && !Quit && lines.TryTake(out string line))
@@ -174,7 +176,7 @@ public sealed class GameHost
             {
                 break;
             }
-            StepInRealTime(clock);
+            StepInRealTime(clock, firstFrame);
             if (_waitFrames > 0)
             {
                 _waitFrames--;
@@ -191,10 +193,11 @@ public sealed class GameHost
         RunUntil(() => NetMessageCenter.Instance.IsAllMsgReceived() || !NetMessageCenter.Instance.IsOK(), TimeSpan.FromSeconds(3));
     }
 
-    void StepInRealTime(Stopwatch clock)
+    // One frame, then a wait until its time on the clock (started at firstFrame) has come.
+    void StepInRealTime(Stopwatch clock, long firstFrame)
     {
         Step();
-        long due = Frame * 1000 / FramesPerSecond;
+        long due = (Frame - firstFrame) * 1000 / FramesPerSecond;
         long wait = due - clock.ElapsedMilliseconds;
         if (wait > 0)
         {

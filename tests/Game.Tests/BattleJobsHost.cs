@@ -67,7 +67,7 @@ public sealed class BattleJobsHost : IDisposable
             && UIManager.Instance.IsInterFaceView();
     }
 
-    public bool RunUntil(Func<bool> done, int seconds)
+    public bool RunUntil(Func<bool> done, double seconds)
     {
         return Host.RunUntil(done, TimeSpan.FromSeconds(seconds));
     }
