@@ -136,8 +136,10 @@ class FxPool
         while (list.Count < count)
         {
             GameObject fx = Object.Instantiate(prefab) as GameObject;
+            // Looked up while active: GetComponentInChildren skips inactive objects.
+            var pair = new FxPair(fx, fx.GetComponentInChildren<ParticleSystem>());
             fx.SetActiveRecursively(false);
-            list.Add(new FxPair(fx, fx.GetComponentInChildren<ParticleSystem>()));
+            list.Add(pair);
         }
     }
 

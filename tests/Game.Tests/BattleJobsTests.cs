@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>
 /// J6-J9 through the host as a player drives them: attacking another stored player's base, a stage battle,
@@ -12,13 +11,6 @@ using Xunit.Abstractions;
 public sealed class BattleJobsTests : IDisposable
 {
     readonly BattleJobsHost bench = new BattleJobsHost();
-    readonly ITestOutputHelper output;
-
-    public BattleJobsTests(ITestOutputHelper output)
-    {
-        this.output = output;
-    }
-
     public void Dispose()
     {
         bench.Dispose();
@@ -37,12 +29,7 @@ public sealed class BattleJobsTests : IDisposable
         bench.Click("ViewStageMenu/FindButton");
         Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
             && GameHost.Show().Contains("targetName label \"defender\""), 30), "the search did not lead to the defender's base");
-        bench.RunUntil(() => false, 3);
-        var sa = Level.Instance.gameScene;
-        Func<string, object> f = n => sa.GetType().GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.FlattenHierarchy)?.GetValue(sa)
-            ?? typeof(SceneBase).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(sa);
-        output.WriteLine("init " + typeof(Level).GetField("_bInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Level.Instance) + " evpause " + EventState.Instance.GetEventAIPause + " ts " + Time.timeScale + " t " + Time.time + " " + Time.realtimeSinceStartup);
-        output.WriteLine("start " + Level.Instance.unitManager.IsStart() + " over " + f("_bGameOver") + " drag " + f("_bDrag") + " fall " + UICamera.fallThrough + " sd " + sa.sceneMap.screenDrag.gameObject + " cb " + sa.sceneMap.screenDrag.touchEndCallBack);
+        bench.RunUntil(() => false, 2);
         // Taps on open ground around the base, one footman each.
         for (int i = 0; i < 20; i++)
         {
@@ -50,12 +37,17 @@ public sealed class BattleJobsTests : IDisposable
             bench.Touch(point.Item1, point.Item2);
             bench.RunUntil(() => false, 0.1);
         }
-        output.WriteLine(GameHost.Show());
-        var troops = Level.Instance.PlayerRole.Troops;
-        output.WriteLine("sel " + Level.Instance.unitManager.selType + " " + Level.Instance.unitManager.selSubType + " droped " + troops.GetDropedSoldierNum() + " hero " + (troops.dropedHero != null));
-        foreach (var so in troops.dropedSoldiers) output.WriteLine(" s " + so.Position + " hp " + so.GetType());
-        bench.RunUntil(() => false, 20);
-        foreach (var so in troops.dropedSoldiers) output.WriteLine(" s " + so.Position + " hp " + so.GetType());
-        output.WriteLine(GameHost.Show());
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 200), "the battle did not end");
+        Assert.Contains("title label \"VICTORY\"", GameHost.Show());
+        Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
+        Assert.True(bench.RunUntil(() => battleOf()?.Reported == true && battleOf().OpData != null, 20), "no report reached the server");
+
+        // The server holds the report (Cg201: a victory, 3 stars, loot) and the replay (Cg203); the fame won is stored.
+        BattleData battle = battleOf();
+        Assert.True(battle.Report.BVictory);
+        Assert.Equal(3, battle.Report.Star);
+        Assert.True(battle.Report.LootGold + battle.Report.LootEnergy > 0);
+        Assert.NotNull(battle.OpData);
+        Assert.True(attacker.Fame > 0);
     }
 }
