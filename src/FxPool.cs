@@ -136,10 +136,9 @@ class FxPool
         while (list.Count < count)
         {
             GameObject fx = Object.Instantiate(prefab) as GameObject;
-            // Looked up while active: GetComponentInChildren skips inactive objects.
-            var pair = new FxPair(fx, fx.GetComponentInChildren<ParticleSystem>());
+            // The particles are looked up while the copy is active: an inactive one finds none.
+            list.Add(new FxPair(fx, fx.GetComponentInChildren<ParticleSystem>()));
             fx.SetActiveRecursively(false);
-            list.Add(pair);
         }
     }
 

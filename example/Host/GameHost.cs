@@ -38,7 +38,11 @@ public sealed class HostOptions
     public static HostOptions Parse(string[] args)
     {
         var options = new HostOptions();
-        for (int i = 0; i + 1 < args.Length; i += 2)
+        if (args.Length % 2 != 0)
+        {
+            throw new ArgumentException("an option without its value: " + args[args.Length - 1]);
+        }
+        for (int i = 0; i < args.Length; i += 2)
         {
             string value = args[i + 1];
             switch (args[i])
@@ -136,14 +140,14 @@ public sealed class GameHost
     public bool RunUntil(Func<bool> done, TimeSpan timeout)
     {
         var clock = Stopwatch.StartNew();
-        long firstFrame = Frame;
+        long first = Frame;
         while (!done())
         {
             if (clock.Elapsed > timeout)
             {
                 return false;
             }
-            StepInRealTime(clock, firstFrame);
+            StepInRealTime(clock, first);
         }
         return true;
     }
@@ -164,7 +168,7 @@ public sealed class GameHost
         reader.Start();
 
         var clock = Stopwatch.StartNew();
-        long firstFrame = Frame;
+        long first = Frame;
         while (!Quit)
         {
             while (_waitFrames == 0 && !Quit && lines.TryTake(out string line))
@@ -176,7 +180,7 @@ public sealed class GameHost
             {
                 break;
             }
-            StepInRealTime(clock, firstFrame);
+            StepInRealTime(clock, first);
             if (_waitFrames > 0)
             {
                 _waitFrames--;
@@ -193,11 +197,11 @@ public sealed class GameHost
         RunUntil(() => NetMessageCenter.Instance.IsAllMsgReceived() || !NetMessageCenter.Instance.IsOK(), TimeSpan.FromSeconds(3));
     }
 
-    // One frame, then a wait until its time on the clock (started at firstFrame) has come.
-    void StepInRealTime(Stopwatch clock, long firstFrame)
+    // One frame, then a wait until the frame's time (counted from the clock's start at frame `first`) has come.
+    void StepInRealTime(Stopwatch clock, long first)
     {
         Step();
-        long due = (Frame - firstFrame) * 1000 / FramesPerSecond;
+        long due = (Frame - first) * 1000 / FramesPerSecond;
         long wait = due - clock.ElapsedMilliseconds;
         if (wait > 0)
         {
@@ -229,11 +233,40 @@ public sealed class GameHost
                     string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
                     return UICamera.Touch(point) ? string.Empty : "no touch now\n";
+                case "drag":
+                    // a press on the world, a move in small steps (the game sees each) and a release
+                    float[] p = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+                        .Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                    var from = new Vector2(p[0], p[1]);
+                    var to = new Vector2(p[2], p[3]);
+                    Engine.SetMouse(from);
+                    if (!UICamera.Press(0, from, null))
+                    {
+                        return "no touch now\n";
+                    }
+                    int steps = Mathf.Max(1, Mathf.CeilToInt((to - from).magnitude / 4f));
+                    for (int i = 1; i <= steps; i++)
+                    {
+                        Vector2 at = from + (to - from) * ((float)i / steps);
+                        Engine.SetMouse(at);
+                        UICamera.Drag(0, at);
+                    }
+                    UICamera.Release(0, to);
+                    return string.Empty;
                 case "gm":
-                    // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
+                    // The console's command is "gm" (GMCommands); `gm Rich` and `gm gm Rich` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
+                case "type":
+                case "submit":
+                    string[] pathText = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                    GameObject input = FindObject(pathText[0]);
+                    if (input == null)
+                    {
+                        return "no object " + pathText[0] + "\n";
+                    }
+                    return words[0] == "type" ? Type(input, pathText.Length > 1 ? pathText[1] : string.Empty) : Submit(input);
                 case "frames":
-                    _waitFrames = int.Parse(rest, CultureInfo.InvariantCulture);
+                    _waitFrames = Math.Max(0, int.Parse(rest, CultureInfo.InvariantCulture));
                     return string.Empty;
                 case "show":
                     return Show();
@@ -242,6 +275,7 @@ public sealed class GameHost
                     return string.Empty;
                 default:
                     return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
+                        + " | drag <x1> <y1> <x2> <y2> (press, move, release) | type <path> <text> (into an input) | submit <path> (Enter on an input)"
                         + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
@@ -249,6 +283,36 @@ public sealed class GameHost
         {
             return "bad line: " + line + "\n";
         }
+    }
+
+    /// <summary>The keyboard: the text goes into the input at the path (its UIInput, else the label the input shows).</summary>
+    static string Type(GameObject input, string text)
+    {
+        UIInput[] inputs = input.GetComponents<UIInput>();
+        if (inputs.Length > 0)
+        {
+            inputs[0].text = text;
+        }
+        else
+        {
+            input.GetComponent<UILabel>().text = text;
+        }
+        return string.Empty;
+    }
+
+    /// <summary>Enter on the input at the path: as NGUI's UIInput does, the selected input shows its caret at the end
+    /// of its label and sends OnSubmit to its receiver, the view that holds it.</summary>
+    static string Submit(GameObject input)
+    {
+        UILabel label = input.GetComponent<UILabel>();
+        string text = label.text;
+        label.text = text + "|";
+        for (Transform t = input.transform; t != null; t = t.parent)
+        {
+            t.gameObject.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver);
+        }
+        label.text = text;
+        return string.Empty;
     }
 
     /// <summary>An object by its path from a scene root, from the views' parent or from the UI camera (message boxes).</summary>
@@ -350,7 +414,7 @@ public sealed class GameHost
                 Add(effect.transform, label.transform, " label \"" + label.text + "\"");
             }
         }
-        var text = new StringBuilder();
+        var text = new StringBuilder(MapView.Show());
         foreach (Transform group in groups)
         {
             text.Append("[").Append(group.name).Append("]\n").Append(lines[group]);

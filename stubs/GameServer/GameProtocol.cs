@@ -138,6 +138,7 @@ public sealed partial class GameProtocol
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
         replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
         replies.Add(new GcVipInfo(0, 0, 0, 0, 0));
+        NoticesAtLogin(player, replies);
         ClanAtLogin(player, replies);
         foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
             replies.Add(new GcUpdateUntreatedEquipmentByType((byte)pending.Key, pending.ToArray()));
@@ -318,7 +319,9 @@ public sealed partial class GameProtocol
                     role.Crystal += tables.AchievementCrystals(m.Uid);
                 break;
             case CgRolemaxEquipmentCount _:
+                // The client reports only the new slot; the price is the server's to take.
                 role.MaxEquipmentCount++;
+                SpendCrystals(role, tables.BagExpansionCost(role.MaxEquipmentCount));
                 break;
             case CgUntreatedEquipment m:
                 role.UntreatedEquipment = m.RecordEquipmentInfo;
@@ -389,7 +392,13 @@ public sealed partial class GameProtocol
                 replies.Add(new GcClaimActivityQuestResult { InstId = m.InstId, Succ = claimable, ErrorCode = claimable ? 0 : 1 });
                 break;
             case CgClaimContinuousLogin _:
-                replies.Add(new GcClaimContinuousLoginResult { Succ = false });
+                ClaimLoginBonus(player, replies);
+                break;
+            case CgMarkNoticeRead m:
+                player.ReadNotices = MarkRead(player.ReadNotices, m.ReadArray);
+                break;
+            case CgMarkActivityNoticeRead m:
+                player.ReadActivities = MarkRead(player.ReadActivities, m.ReadArray);
                 break;
             case CgClaimActivityBonus m:
                 replies.Add(new GcClaimActivityBonusResult { Id = m.Id, Succ = false, ErrorCode = 1 });
@@ -465,8 +474,6 @@ public sealed partial class GameProtocol
             case CgPlayerQuit _:
             case CgConsoleGameBattle _:
             case CgHeroAddExpCost _:
-            case CgMarkNoticeRead _:
-            case CgMarkActivityNoticeRead _:
             case CgCommonFiledChangedInt _:
             case CgCommonFiledChangedShort _:
             case CgCommonFiledChangedByte _:
@@ -592,6 +599,9 @@ public sealed partial class GameProtocol
             player.ShieldCdEndTime = Now + (long)(coolDownHours * 3600000);
         }
         replies.Add(new GcBuyShieldResult(bought, SecondsLeft(player.ShieldEndTime), SecondsLeft(player.ShieldCdEndTime)));
+        // The store panel only takes the crystals off; the shield's timers reach the client as a shield update.
+        if (bought)
+            replies.Add(new GcShiledUpdate { ShieldLeftTime = SecondsLeft(player.ShieldEndTime), ShieldBuyCdLeftTime = SecondsLeft(player.ShieldCdEndTime) });
     }
 
     static int NextEquipId(PlayerData player)
@@ -636,6 +646,32 @@ public sealed partial class GameProtocol
         player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
         player.Info.RoleRecord.Crystal += tables.QuestCrystals(questId);
         replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
+        replies.Add(new GcCrystalUpdated(player.Info.RoleRecord.Crystal));
+        tables.QuestResources(questId, out int gold, out int mana);
+        replies.Add(new GcResourceInfo { ResourceProducingRecords = Store(player.Info, gold, mana) });
+    }
+
+    /// <summary>
+    /// Puts gold and mana into the main building and the storages, each up to what it holds (what does not fit is
+    /// lost, as the client's claim check keeps it from happening); returns the records that changed.
+    /// </summary>
+    RecordResourceProducingMacro[] Store(GcAllInfo info, float gold, float mana)
+    {
+        var changed = new List<RecordResourceProducingMacro>();
+        foreach (RecordBuildingInfoMacro building in info.BuildingRecords)
+        {
+            tables.StorageCapacity(building.BuildingType, building.Level, out int goldCapacity, out int manaCapacity);
+            RecordResourceProducingMacro stored = info.ResourceProducingRecords.FirstOrDefault(r => r.Uid == building.Uid);
+            if (stored == null || (gold <= 0 || goldCapacity <= stored.Gold) && (mana <= 0 || manaCapacity <= stored.Energy))
+                continue;
+            float addGold = Math.Min(gold, Math.Max(0, goldCapacity - stored.Gold)), addMana = Math.Min(mana, Math.Max(0, manaCapacity - stored.Energy));
+            stored.Gold += addGold;
+            stored.Energy += addMana;
+            gold -= addGold;
+            mana -= addMana;
+            changed.Add(stored);
+        }
+        return changed.ToArray();
     }
 
     #endregion

@@ -18,6 +18,7 @@ public sealed class HostBootTests : IDisposable
 
     public void Dispose()
     {
+        Engine.Reset();
         Directory.Delete(folder, true);
     }
 
@@ -29,7 +30,6 @@ public sealed class HostBootTests : IDisposable
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
-        AutoGenerate.DataParserHelper.TableDataBuilder.Update(options.ResourcesPath);
         using (var server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath))
         {
             server.Start();

@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using Message;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J10-J13 through the host as a player drives them from the program's start: clans, heroes, inventory and
+/// equipment, quests and achievements.
+/// </summary>
+[Collection("Engine")]
+public sealed class HomeJobsTests : IDisposable
+{
+    readonly BattleJobsHost bench = new BattleJobsHost();
+
+    public HomeJobsTests()
+    {
+        // Each test starts the program anew (a cold start logs in), whatever an earlier test left in the game.
+        Level.bNeedLogin = true;
+    }
+
+    public void Dispose()
+    {
+        bench.Dispose();
+        UnityEngine.Engine.Reset();
+    }
+
+    /// <summary>A click, then a second of frames for the screen to follow.</summary>
+    void Tap(string path)
+    {
+        bench.Click(path);
+        bench.RunUntil(() => false, 1);
+    }
+
+    [Fact]
+    public void CompletedQuestIsClaimedForItsTableReward()
+    {
+        bench.StartToHome();
+        Role role = Level.Instance.PlayerRole;
+        float mana = role.ResourceManager.Mana;
+
+        // Quest 2 (upgrade a gold mine) is done by the starter base; its row has the claim button.
+        Tap("ViewInterface/btnQuest");
+        Tap("ViewQuest/Table/00/GridAnchor/grid/ItemQuestItem(Clone)[1]/BtnClam");
+        Assert.True(bench.RunUntil(() => bench.Player.Quests.All(q => q.QuestId != 2), 10), "the server did not take the claim");
+        bench.RunUntil(() => false, 1);
+
+        var define = CharacterDefineData.Instance.Manager.CommonQuestDefineData.GetPropertyByKeyName(2);
+        Assert.Equal(define.BonusCrystal, bench.Player.Info.RoleRecord.Crystal);
+        Assert.Equal(define.BonusCrystal, role.Crystal);
+        Assert.Equal(mana + define.BonusEnergy, role.ResourceManager.Mana);
+        Assert.Contains(bench.Player.Quests, q => q.QuestId == 3);
+        Assert.Contains("ViewRewards/Title label \"QUEST_REWARDS\"", GameHost.Show());
+    }
+
+    [Fact]
+    public void HeroIsHiredAtTheShrineAndKept()
+    {
+        bench.StartToHome();
+        PlayerData player = HomeJobsHost.ComeBack(bench, p => HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400));
+        bench.RunUntil(() => false, 4);
+        Role role = Level.Instance.PlayerRole;
+        int gold = role.ResourceManager.Gold;
+
+        HomeJobsHost.TapBuilding(bench, 10);
+        Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[2]/btn");
+        Tap("ViewHeroHire/heroButtons/grid/ItemHeroButton(Clone)[0]/btnBuy");
+        Tap("MessageBoxCost(Clone)/btnSubmit");
+
+        var swordman = CharacterDefineData.Instance.Manager.AllHeroSettingsPropertyData.GetPropertyByKeyName(AutoGenerate.Type.HeroName.Swordman);
+        Assert.True(role.GetHeroSummonManager().ExistHero(AutoGenerate.Type.HeroName.Swordman));
+        Assert.Equal(gold - swordman.HireCost, role.ResourceManager.Gold);
+
+        // The next save (here: the player switches away from the game) stores the hero; logging in again
+        // brings the base back with it.
+        Engine.Pause(true);
+        bench.RunUntil(() => player.Info.RoleRecord.HeroInfoList.Length > 0, 5);
+        Engine.Pause(false);
+        bench.LogInAgain(() => { });
+        RoleRecordMacro stored = player.Info.RoleRecord;
+        Assert.Contains(stored.HeroInfoList, h => h.HeroName == (int)AutoGenerate.Type.HeroName.Swordman && h.Level == 1);
+        Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, stored.CurrentActiveHeroName);
+        Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, (int)Level.Instance.PlayerRole.CurActiveHero.HeroName);
+    }
+
+    [Fact]
+    public void WonEquipmentGoesToTheBagAndTheBagIsExpanded()
+    {
+        bench.StartToHome();
+        // A returning player with crystals and a piece of equipment won in an attack, not yet taken.
+        PlayerData player = HomeJobsHost.ComeBack(bench, p =>
+        {
+            p.Info.RoleRecord.Crystal = 50;
+            p.PendingEquipment = new[] { new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
+                new RecordEquipmentInfoMacro(7, (int)AutoGenerate.Type.EquipName.silver_chainmail, new EquipmentPropertyMacro[0])) };
+        });
+
+        // The loot pops up at home; once shown, the player keeps it.
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnPutToBag"), 10), "the won equipment was not shown");
+        Tap("ViewGamble/btnPutToBag");
+        Assert.Empty(player.PendingEquipment);
+        Assert.Contains(player.Info.RoleRecord.EquipmentInfoList, e => e.EquipId == 7 && e.EquipName == (int)AutoGenerate.Type.EquipName.silver_chainmail);
+
+        Tap("ViewInterface/btnInventory");
+        string screen = GameHost.Show();
+        Assert.Contains("ITEM_silver_chainmail", screen);
+        Assert.Contains("ViewInventoryMain/labelQuantity label \"1/2\"", screen);
+
+        // One more slot, at the table's price.
+        Tap("ViewInventoryMain/btnExpandBag");
+        Tap("MessageBoxCost(Clone)/btnSubmit");
+        int cost = CharacterDefineData.Instance.Manager.TokenExpandInventoryCapacityData.GetPropertyByKeyName(3).ExpandTokenCost;
+        Assert.Contains("ViewInventoryMain/labelQuantity label \"1/3\"", GameHost.Show());
+        Assert.Equal(50 - cost, Level.Instance.PlayerRole.Crystal);
+        Assert.Equal(50 - cost, player.Info.RoleRecord.Crystal);
+        Assert.Equal(3, player.Info.RoleRecord.MaxEquipmentCount);
+    }
+}
