@@ -49,5 +49,10 @@ public sealed class BattleJobsTests : IDisposable
         Assert.True(battle.Report.LootGold + battle.Report.LootEnergy > 0);
         Assert.NotNull(battle.OpData);
         Assert.True(attacker.Fame > 0);
+
+        // Continue opens once the counters and stars have played.
+        bench.RunUntil(() => false, 5);
+        bench.Click("ViewBattleEndReport/btnContinue");
+        Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
     }
 }
