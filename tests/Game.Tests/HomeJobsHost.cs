@@ -42,4 +42,14 @@ public static class HomeJobsHost
         bench.Touch(point.x, point.y);
         bench.RunUntil(() => false, 1);
     }
+
+    /// <summary>Waits for the notices a returning player is shown at home, and closes them.</summary>
+    public static void CloseNotices(BattleJobsHost bench)
+    {
+        if (bench.RunUntil(() => GameHost.Show().Contains("[ViewNotice]"), 3))
+        {
+            bench.Click("ViewNotice/btnClose");
+            bench.RunUntil(() => false, 1);
+        }
+    }
 }

@@ -28,7 +28,8 @@ public sealed class HomeJobsTests : IDisposable
     /// <summary>A click, then a second of frames for the screen to follow.</summary>
     void Tap(string path)
     {
-        bench.Click(path);
+        string answer = bench.Host.Execute("click " + path);
+        Assert.True(answer.Length == 0, answer + GameHost.Show());
         bench.RunUntil(() => false, 1);
     }
 
@@ -114,5 +115,34 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(50 - cost, Level.Instance.PlayerRole.Crystal);
         Assert.Equal(50 - cost, player.Info.RoleRecord.Crystal);
         Assert.Equal(3, player.Info.RoleRecord.MaxEquipmentCount);
+    }
+
+    [Fact]
+    public void ClanIsCreatedAndChattedIn()
+    {
+        bench.StartToHome();
+        PlayerData player = HomeJobsHost.ComeBack(bench, p => { });
+        HomeJobsHost.CloseNotices(bench);
+
+        // Messages, the clan tab, join: the clan screen, whose create tab takes a name.
+        Tap("ViewInterface/btnMessages");
+        Tap("ViewMsgCenter/btnClanEvent");
+        Tap("ViewMsgCenter/PanelNoClanMsg/ButtonJoin");
+        Tap("ViewClanCreate/btnClanCreate");
+        Assert.Equal(string.Empty, bench.Host.Execute("type ViewClanCreate/panelClanCreate/InputName Wolves"));
+        Tap("ViewClanCreate/panelClanCreate/ButtonSubmit");
+
+        ClanData clan = Assert.Single(bench.Server.Store.Clans);
+        Assert.Equal("Wolves", clan.Info.ClanName);
+        Assert.Equal(new[] { player.Id }, clan.Members);
+        Assert.Equal(clan.Info.ClanId, player.ClanId);
+        Assert.True(Level.Instance.PlayerRole.ClanManager.HasClan());
+
+        Tap("ViewInterface/btnMessages");
+        Tap("ViewMsgCenter/btnClanChat");
+        Assert.Equal(string.Empty, bench.Host.Execute("type ViewMsgCenter/PanelClanChat/InputMessage Hello clan"));
+        Tap("ViewMsgCenter/PanelClanChat/ButtonSend");
+        Assert.Contains(clan.Chat, m => m.ChatText == "Hello clan" && m.SourcePlayerId == player.Id);
+        Assert.Contains(MailBoxManager.Instance.ClanEventBox.ChatList, m => m.ChatText == "Hello clan");
     }
 }
