@@ -145,4 +145,41 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains(clan.Chat, m => m.ChatText == "Hello clan" && m.SourcePlayerId == player.Id);
         Assert.Contains(MailBoxManager.Instance.ClanEventBox.ChatList, m => m.ChatText == "Hello clan");
     }
+
+    [Fact]
+    public void ClanIsJoinedFromTheListAndLeft()
+    {
+        bench.StartToHome();
+        ClanData bears = null;
+        PlayerData player = HomeJobsHost.ComeBack(bench, p =>
+        {
+            PlayerData chief = bench.AddPlayerLike(p, "bear-chief");
+            bears = bench.Server.Store.AddClan(new ClanInfoMacro { ClanName = "Bears", JoinCondation = (int)ClanManager.JoinInCondation.free });
+            bears.Members.Add(chief.Id);
+            bears.Managers.Add(chief.Id);
+            chief.ClanId = bears.Info.ClanId;
+        });
+        HomeJobsHost.CloseNotices(bench);
+
+        Tap("ViewInterface/btnMessages");
+        Tap("ViewMsgCenter/btnClanEvent");
+        Tap("ViewMsgCenter/PanelNoClanMsg/ButtonJoin");
+        Assert.Contains("ViewClanCreate/panelClanJoin/grid/ItemClanInfo(Clone)/clanName label \"Bears\"", GameHost.Show());
+        Tap("ViewClanCreate/panelClanJoin/grid/ItemClanInfo(Clone)");
+        Tap("ViewClanCreate/panelClanDetails/ButtonJoin");
+        Assert.Equal(bears.Info.ClanId, player.ClanId);
+        Assert.Contains(player.Id, bears.Members);
+        Assert.True(Level.Instance.PlayerRole.ClanManager.HasClan());
+
+        // The clan castle is off the screen's left edge: the player drags the map, taps it, opens its clan.
+        Assert.Equal(string.Empty, bench.Host.Execute("drag 300 320 700 320"));
+        bench.RunUntil(() => false, 2);
+        HomeJobsHost.TapBuilding(bench, (int)AutoGenerate.Type.BuildingType.AllianceCenter);
+        Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[2]/btn");
+        Tap("ViewClanDetails/panelClanDetails/ButtonLeave");
+        Tap("MessageBoxOkCancel(Clone)/btnOk");
+        Assert.Equal(0, player.ClanId);
+        Assert.DoesNotContain(player.Id, bears.Members);
+        Assert.False(Level.Instance.PlayerRole.ClanManager.HasClan());
+    }
 }
