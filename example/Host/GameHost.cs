@@ -19,6 +19,7 @@ public sealed class HostOptions
     public string DataPath = "host-data";
     public string ResourcesPath = FindResources();
     public string FirstScene = SceneBuilder.StartScene;
+    public bool Tutorial;
 
     /// <summary>The repo's Resources folder (the tables are built into it), looked for upward from the program.</summary>
     static string FindResources()
@@ -34,7 +35,7 @@ public sealed class HostOptions
         return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
     }
 
-    /// <summary>Reads `--server host:port`, `--data dir`, `--resources dir`, `--scene name`.</summary>
+    /// <summary>Reads `--server host:port`, `--data dir`, `--resources dir`, `--scene name`, `--tutorial on|off`.</summary>
     public static HostOptions Parse(string[] args)
     {
         var options = new HostOptions();
@@ -63,6 +64,9 @@ public sealed class HostOptions
                     break;
                 case "--scene":
                     options.FirstScene = value;
+                    break;
+                case "--tutorial":
+                    options.Tutorial = value == "on";
                     break;
                 default:
                     throw new ArgumentException("unknown option " + args[i]);
@@ -121,6 +125,8 @@ public sealed class GameHost
         PlatformManager.CurrentPlatform = PlatformManager.PlatformTypeDefine.Apple;
         // Tables from the Resources folder, not the server list (whose backup addresses are the code's fixed ones).
         ConfigManager.Instance.bUseServerList = false;
+        // The scene's switch for the scripted events (the tutorial a new player starts with).
+        ConfigManager.Instance.DebugGameEventHelp = _options.Tutorial;
 
         Engine.LoadLevel(_options.FirstScene);
     }

@@ -24,11 +24,12 @@ public sealed class SceneBuilder
         { AttackScene, new[] { typeof(SceneAttack), typeof(AttackViewInterface) } },
         { ReplayScene, new[] { typeof(SceneReplay), typeof(ReplayViewInterface) } },
         { VisitScene, new[] { typeof(SceneViewPlayer), typeof(ViewOtherPlayerInterface) } },
-        { EventScene, new[] { typeof(SceneEventCard), typeof(ViewInterface) } },
+        // The card event's scene shows the story cards and the tutorial's dialogs, no base and no home interface.
+        { EventScene, new[] { typeof(SceneEventCard), null } },
         { EditorScene, new[] { typeof(SceneEdit), typeof(EditorViewInterface) } },
     };
 
-    static readonly Type[] InterfaceViews = GameScenes.Values.Select(s => s[1]).Distinct().ToArray();
+    static readonly Type[] InterfaceViews = GameScenes.Values.Select(s => s[1]).Where(t => t != null).Distinct().ToArray();
 
     public static bool IsKnown(string scene)
     {
@@ -146,6 +147,14 @@ public sealed class SceneBuilder
         GameObject eventViews = Engine.CreatePlaceholder("GameEventViewManage");
         eventViews.transform.parent = viewRoot.transform;
         eventViews.AddComponent<GameEventViewManage>();
+        // The scripted events' dialog OK button: an EventButton that registers itself as DialogButtonOk; its click
+        // goes to GameButtonMessage; its collider takes a tap anywhere.
+        GameObject dialogOk = NewChild(eventViews, "DialogButtonOk");
+        dialogOk.AddComponent<BoxCollider>();
+        EventButton okButton = dialogOk.AddComponent<EventButton>();
+        okButton.ButtonType = AutoGenerate.Type.TipButtonType.DialogButtonOk;
+        okButton.AutoAdd = true;
+        dialogOk.AddComponent<GameButtonMessage>();
 
         GameObject managerObject = NewRoot("UIManager", holder, wake);
         UIManager uiManager = managerObject.AddComponent<UIManager>();
@@ -174,7 +183,10 @@ public sealed class SceneBuilder
             .Where(t => typeof(ViewBase).IsAssignableFrom(t) && t != typeof(ViewBase) && !t.IsAbstract && !t.IsGenericType)
             .OrderBy(t => t.Name, StringComparer.Ordinal)
             .ToArray();
-        yield return interfaceType;
+        if (interfaceType != null)
+        {
+            yield return interfaceType;
+        }
         foreach (Type t in all)
         {
             bool isBase = all.Any(other => other.BaseType == t);

@@ -13,20 +13,25 @@ public sealed class HomeSession : IDisposable
 {
     readonly string folder = Path.Combine(Path.GetTempPath(), "home-session-" + Guid.NewGuid().ToString("N"));
 
-    public HomeSession()
+    /// <summary>
+    /// With tutorial, the scene's switch for the scripted events is on and a new player starts the tutorial.
+    /// </summary>
+    public HomeSession(bool tutorial = false)
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
+        var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client"), Tutorial = tutorial };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();
         ForgetLogin();
         Host = new GameHost(options);
         Host.Start();
-        Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.HomeScene && UIManager.Instance != null
-            && UIManager.Instance.IsInterFaceView(), 60), "the home scene did not finish loading");
+        // A new player's tutorial starts in the card event's scene, which has no interface view.
+        Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.EventScene && EventManage.Instance.GetEventRun
+            || Application.loadedLevelName == SceneBuilder.HomeScene && UIManager.Instance != null && UIManager.Instance.IsInterFaceView(), 60),
+            "the home scene did not finish loading");
     }
 
     public StandInServer Server { get; }
@@ -76,12 +81,19 @@ public sealed class HomeSession : IDisposable
 
     /// <summary>
     /// The game keeps its login in static state, which a later test of this process (a new start of the
-    /// program) must not inherit: the next start logs in afresh, as after a change of account.
+    /// program) must not inherit: the next start logs in afresh and loads the home scene, as after a change of
+    /// account (LoadManager.StartRelogin).
     /// </summary>
     static void ForgetLogin()
     {
         Level.bNeedLogin = true;
         PlayerNetStateManager.getInstance().IsLoginInSuccess = false;
+        LevelLoading.nextLevel = SceneBuilder.HomeScene;
+        EventManage.Clear();
+        EventState.Clear();
+        // What Level.UnLoad drops when a scene is left: the pooled objects of the scene that is gone.
+        LeTextAnimatorManager.ClearAnimator();
+        ObjectPoolManager.Instance.Clear();
     }
 
     public void Dispose()

@@ -1,0 +1,33 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J20: a new player's tutorial (event 1 of the event table) starts in the card event's scene: the story
+/// card, then the dialog step's two texts, each closed with the dialog's OK button; at its end the event state
+/// is saved to the server stand-in as finished.
+/// </summary>
+[Collection("Engine")]
+public sealed class TutorialTests
+{
+    [Fact]
+    public void NewPlayerPlaysTheTutorialToItsEnd()
+    {
+        using (var session = new HomeSession(tutorial: true))
+        {
+            Assert.Equal(SceneBuilder.EventScene, Application.loadedLevelName);
+            Assert.True(session.RunUntil(() => GameEventViewManage.Instance.CardEventObj.SetCardEventStart), "the story card did not show");
+            session.Click("GameEventViewManage/CardEventObj");
+            Assert.True(session.RunUntil(() => GameHost.Show().Contains("EVENT_DIALOG_1")), "the first dialog did not show");
+            // Each tap on the dialog's OK button shows the next text (a text still being typed is first shown whole).
+            for (int tap = 0; tap < 8 && EventManage.Instance.GetEventRun; tap++)
+            {
+                session.Host.Execute("click GameEventViewManage/DialogButtonOk");
+                session.Frames(30);
+            }
+
+            Assert.True(session.RunUntil(() => session.Player.Info.CurrentEvent.FinishEvent == -1), "the finished tutorial was not saved");
+            Assert.False(EventManage.Instance.GetEventRun);
+            Assert.Equal(1, session.Player.Info.CurrentEvent.FristPlayGame);
+        }
+    }
+}
