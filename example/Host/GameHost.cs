@@ -239,9 +239,38 @@ public sealed class GameHost
                     string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
                     return UICamera.Touch(point) ? string.Empty : "no touch now\n";
+                case "drag":
+                    // a press on the world, a move in small steps (the game sees each) and a release
+                    float[] p = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
+                        .Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                    var from = new Vector2(p[0], p[1]);
+                    var to = new Vector2(p[2], p[3]);
+                    Engine.SetMouse(from);
+                    if (!UICamera.Press(0, from, null))
+                    {
+                        return "no touch now\n";
+                    }
+                    int steps = Mathf.Max(1, Mathf.CeilToInt((to - from).magnitude / 4f));
+                    for (int i = 1; i <= steps; i++)
+                    {
+                        Vector2 at = from + (to - from) * ((float)i / steps);
+                        Engine.SetMouse(at);
+                        UICamera.Drag(0, at);
+                    }
+                    UICamera.Release(0, to);
+                    return string.Empty;
                 case "gm":
                     // The console's command is "gm" (GMCommands); `gm Rich` and `gm gm Rich` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
+                case "type":
+                case "submit":
+                    string[] pathText = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                    GameObject input = FindObject(pathText[0]);
+                    if (input == null)
+                    {
+                        return "no object " + pathText[0] + "\n";
+                    }
+                    return words[0] == "type" ? Type(input, pathText.Length > 1 ? pathText[1] : string.Empty) : Submit(input);
                 case "frames":
                     _waitFrames = Math.Max(0, int.Parse(rest, CultureInfo.InvariantCulture));
                     return string.Empty;
@@ -252,6 +281,7 @@ public sealed class GameHost
                     return string.Empty;
                 default:
                     return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
+                        + " | drag <x1> <y1> <x2> <y2> (press, move, release) | type <path> <text> (into an input) | submit <path> (Enter on an input)"
                         + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
@@ -261,23 +291,90 @@ public sealed class GameHost
         }
     }
 
+    /// <summary>The keyboard: the text goes into the input at the path (its UIInput, else the label the input shows).</summary>
+    static string Type(GameObject input, string text)
+    {
+        UIInput[] inputs = input.GetComponents<UIInput>();
+        if (inputs.Length > 0)
+        {
+            inputs[0].text = text;
+        }
+        else
+        {
+            input.GetComponent<UILabel>().text = text;
+        }
+        return string.Empty;
+    }
+
+    /// <summary>Enter on the input at the path: as NGUI's UIInput does, the selected input shows its caret at the end
+    /// of its label and sends OnSubmit to its receiver, the view that holds it.</summary>
+    static string Submit(GameObject input)
+    {
+        UILabel label = input.GetComponent<UILabel>();
+        string text = label.text;
+        label.text = text + "|";
+        for (Transform t = input.transform; t != null; t = t.parent)
+        {
+            t.gameObject.SendMessage("OnSubmit", SendMessageOptions.DontRequireReceiver);
+        }
+        label.text = text;
+        return string.Empty;
+    }
+
     /// <summary>An object by its path from a scene root, from the views' parent or from the UI camera (message boxes).</summary>
     static GameObject FindObject(string path)
     {
-        GameObject found = GameObject.Find(path);
+        GameObject found = path.Contains('[') ? null : GameObject.Find(path);
         if (found != null || UIManager.Instance == null)
         {
             return found;
         }
         foreach (Transform parent in new[] { UIManager.Instance.uiRoot.transform.Find("Camera/Anchor"), UIManager.Instance.uiCamera.transform })
         {
-            Transform child = parent != null ? parent.Find(path) : null;
+            Transform child = parent != null ? FindChild(parent, path) : null;
             if (child != null)
             {
                 return child.gameObject;
             }
         }
         return null;
+    }
+
+    // Transform.Find, where a part `name[i]` picks the i-th (from 0) of the children that share that name (as `show` prints them).
+    static Transform FindChild(Transform parent, string path)
+    {
+        foreach (string part in path.Split('/'))
+        {
+            int open = part.LastIndexOf('[');
+            if (open < 0 || !part.EndsWith("]", StringComparison.Ordinal))
+            {
+                parent = parent.Find(part);
+            }
+            else
+            {
+                string name = part.Substring(0, open);
+                int index = int.Parse(part.Substring(open + 1, part.Length - open - 2), CultureInfo.InvariantCulture);
+                parent = SameNamed(parent, name).ElementAtOrDefault(index);
+            }
+            if (parent == null)
+            {
+                return null;
+            }
+        }
+        return parent;
+    }
+
+    static List<Transform> SameNamed(Transform parent, string name)
+    {
+        var list = new List<Transform>();
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            if (parent.GetChild(i).name == name)
+            {
+                list.Add(parent.GetChild(i));
+            }
+        }
+        return list;
     }
 
     /// <summary>The screen: the active labels, sprites (those that show one) and sliders under the UI, by path, each under
@@ -323,7 +420,7 @@ public sealed class GameHost
                 Add(effect.transform, label.transform, " label \"" + label.text + "\"");
             }
         }
-        var text = new StringBuilder();
+        var text = new StringBuilder(MapView.Show());
         foreach (Transform group in groups)
         {
             text.Append("[").Append(group.name).Append("]\n").Append(lines[group]);
@@ -356,7 +453,8 @@ public sealed class GameHost
         var parts = new List<string>();
         for (Transform p = t; p != null && p != group.parent; p = p.parent)
         {
-            parts.Insert(0, p.name);
+            List<Transform> twins = p.parent != null ? SameNamed(p.parent, p.name) : null;
+            parts.Insert(0, twins != null && twins.Count > 1 ? p.name + "[" + twins.IndexOf(p) + "]" : p.name);
         }
         return string.Join("/", parts);
     }
