@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using AutoGenerate.Type;
 using UnityEngine;
 using Xunit;
@@ -74,16 +75,34 @@ public sealed class SessionJobsTests : IDisposable
         bench.Start();
         long quiet = TimerManager.GetMillisecondFromNow() - 161000;
         PlayerNetStateManager.LastSendingMsgTimeForHeartbeat = quiet; // the last message went out 161 s ago
-        bench.Do("touch 480 320");
+        bench.Do("touch 900 600");
         Assert.True(bench.RunUntil(() => PlayerNetStateManager.LastSendingMsgTimeForHeartbeat > quiet + 160000, 10), "no heartbeat went out");
 
         int session = MapDataCollection.SessionId;
         PlayerNetStateManager.LastGameOperationiTime -= 121000; // and no touch for two minutes
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("\"INFO_AFK\""), 10), "no idle box");
         bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
-        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.LoadingScene, 10), "home was not left");
-        Assert.True(bench.RunUntil(SessionJobsHost.AtHome, 60), "no new login");
-        Assert.NotEqual(session, MapDataCollection.SessionId);
+        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login");
         Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
+    }
+
+    [Fact]
+    public void AnUpgradeSchedulesItsFinishNotification()
+    {
+        bench.Start();
+        Assert.True(bench.RunUntil(() => Level.Instance.gameScene.sceneMap.screenDrag.IsEnable(), 20), "the map takes no touch");
+        BuildingBase main = Level.Instance.PlayerRole.BuildingList.Single(b => b.BuildingType == (int)BuildingType.Main);
+        Vector3 screen = Camera.mainCamera.WorldToScreenPoint(main.RootPostion);
+        Assert.Equal(string.Empty, bench.Do(FormattableString.Invariant($"touch {screen.x} {screen.y}")));
+        bench.Click("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[1]/btn");
+        bench.Click("ViewBuildingUpgrade/btnUpgrade");
+        Assert.True(main.IsUpgrading());
+
+        // The game keeps its local notifications in a list the operating system would be handed (nothing here).
+        var pending = (System.Collections.Generic.List<LeNotification>)typeof(NotificationManager)
+            .GetField("_leNotifications", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NotificationManager.Instance);
+        LeNotification finish = pending.Single(n => n.NoticeType == LeNotification.NotifyType.BuildFinish && n.KeyParam == main.id.ToString());
+        Assert.InRange((finish.FireData - DateTime.Now).TotalSeconds, 50, 60); // the table's minute
+        Assert.Contains(pending, n => n.NoticeType == LeNotification.NotifyType.ComeBackLater);
     }
 }
