@@ -402,8 +402,10 @@ class Level : MonoBehaviour
 		{
 			_playerRoleCopy = new Role();
 			_playerRoleCopy.RegisterListener();
-			_playerRoleCopy.InitDebugCheat();
 		}
+		// Every scene's UnLoad clears the debug centre's listeners (MsgCenter.ClearAllListener), so the kept role
+		// listens again in each new scene.
+		_playerRoleCopy.InitDebugCheat();
         
         _playerRole = _playerRoleCopy;
     }

@@ -1320,6 +1320,8 @@ internal class Role
 
     public void InitDebugCheat()
     {
+        // Listens once, however often a scene asks.
+        MsgCenter.DebugCenter.RemoveListener(OnDebugCheat, MsgInternalDefine.Debug);
         MsgCenter.DebugCenter.AddListener(OnDebugCheat, MsgInternalDefine.Debug);
     }
 

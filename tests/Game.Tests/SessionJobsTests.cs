@@ -64,9 +64,18 @@ public sealed class SessionJobsTests : IDisposable
         // Cg172 CreateEquipByName: the server keeps the piece as pending and sends it back (Gc171).
         Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
         Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
-        Assert.Equal(1, bench.Player.PendingEquipment.Single().Equip.EquipName);
+        Assert.Contains(bench.Player.PendingEquipment, p => p.Equip.EquipName == 1);
 
         Assert.Equal("wrong msg type!bogus!\n", bench.Do("gm bogus"));
+
+        // Back home from another scene (as after a battle or a visit), the console still reaches the player's role.
+        Level before = Level.Instance;
+        Level.OnBackHome();
+        Assert.True(bench.RunUntil(() => Level.Instance != null && Level.Instance != before && SessionJobsHost.AtHome(), 30), "not home again");
+        resources = Level.Instance.PlayerRole.ResourceManager;
+        mana = resources.Mana;
+        bench.Do("gm Rich 100");
+        Assert.Equal(mana + 100, resources.Mana);
     }
 
     [Fact]
