@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts the server stand-in and the host together; the host reads its input lines from this terminal
-# (click <path>, touch <x> <y>, gm <command>, frames <n>, show, quit). Saves and logs go to .run/ (PORT sets the port).
+# (click <path>, touch <x> <y>, type <path> <text>, gm <command>, frames <n>, show, quit). Saves and logs go to .run/ (PORT sets the port).
 set -euo pipefail
 cd "$(dirname "$0")/.."
 port="${PORT:-8081}"

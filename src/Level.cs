@@ -525,6 +525,7 @@ class Level : MonoBehaviour
         if (gameScene.GameMode != SceneBase.GameModeType.Editor)
         {
             _playerRole.FillPropertyByRoleRecord(RecordManager.Instance().CurrentMapData.roleRecord);
+            _playerRole.NickName = RecordManager.Instance().CurrentMapData.NickName;
         }
 
         if (gameScene.GameMode == SceneBase.GameModeType.City

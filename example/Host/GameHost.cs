@@ -226,6 +226,17 @@ public sealed class GameHost
                     string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
                     return UICamera.Touch(point) ? string.Empty : "no touch now\n";
+                case "type":
+                    // Text typed into an input field (NGUI's UIInput), as the keyboard would fill it.
+                    string[] field = rest.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                    GameObject inputObject = FindObject(field[0]);
+                    UIInput input = inputObject != null ? inputObject.GetComponent<UIInput>() : null;
+                    if (input == null)
+                    {
+                        return "no input field " + field[0] + "\n";
+                    }
+                    input.text = field.Length > 1 ? field[1] : string.Empty;
+                    return string.Empty;
                 case "gm":
                     // The console's command is "gm" (GMCommands); `gm 225 12` and `gm gm 225 12` both run it.
                     return DebugConsole.Execute(rest.StartsWith("gm ", StringComparison.Ordinal) ? rest : "gm " + rest) + "\n";
@@ -239,7 +250,7 @@ public sealed class GameHost
                     return string.Empty;
                 default:
                     return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
-                        + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
+                        + " | type <path> <text> (into an input field) | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)

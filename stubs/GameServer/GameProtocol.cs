@@ -180,6 +180,8 @@ public sealed partial class GameProtocol
             AchievementData = new AchievementDataMacro(),
         };
         player.Quests = tables.StartingQuests();
+        // A new player holds the newcomer title (row 1 of the title table) to pick in the title view.
+        player.Titles = new[] { 1 };
     }
 
     GcAllInfo AllInfo(PlayerData player)
@@ -300,6 +302,9 @@ public sealed partial class GameProtocol
                 SpendCrystals(role, m.CrystalCosted);
                 break;
             case CgPlayerEventRecord m:
+                // The client keeps no rename count (it only reads it at login): the stored one stays.
+                if (m.CurrentEvent != null)
+                    m.CurrentEvent.RenameCount = info.CurrentEvent.RenameCount;
                 info.CurrentEvent = m.CurrentEvent ?? info.CurrentEvent;
                 break;
             case CgSkipTutorial _:
