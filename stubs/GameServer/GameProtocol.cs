@@ -136,8 +136,9 @@ public sealed partial class GameProtocol
         replies.Add(new GcAllQuestList { QuestList = player.Quests });
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
-        replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
-        replies.Add(new GcVipInfo(0, 0, 0, 0, 0));
+        replies.Add(new GcAllBuffList { BuffArray = tables.VipBuffs(player.Vip.Level) });
+        player.Vip.RemainingTime = Math.Max(0, player.VipEndTime - Now);
+        replies.Add(player.Vip);
         ClanAtLogin(player, replies);
         foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
             replies.Add(new GcUpdateUntreatedEquipmentByType((byte)pending.Key, pending.ToArray()));

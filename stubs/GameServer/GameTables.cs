@@ -121,6 +121,24 @@ public sealed class GameTables
         return (define.RewardType1 == RewardType.Crystal ? define.RewardNum1 : 0) + (define.RewardType2 == RewardType.Crystal ? define.RewardNum2 : 0);
     }
 
+    /// <summary>
+    /// The buffs a VIP level gives (the VIP level table): more hero PvP experience and loot (rates, a number
+    /// of times a day) and more luck (a fixed bonus). None below level 1.
+    /// </summary>
+    public BuffMacro[] VipBuffs(int level)
+    {
+        VipAffectContent vip = manager == null || level <= 0 ? null : manager.VipAffectContentData.GetPropertyByKeyName(level);
+        if (vip == null)
+            return new BuffMacro[0];
+        const int reason = (int)AffectReason.vip;
+        return new[]
+        {
+            new BuffMacro((int)BufType.HeroPvpExpEnhance, new[] { new BuffEffectorMacro(reason, vip.HeroPvpExpEnhance, 0, true, vip.HeroPvpExpEnhanceNumPerDay) }),
+            new BuffMacro((int)BufType.LootAmountEnhance, new[] { new BuffEffectorMacro(reason, vip.LootAmountEnhance, 0, true, vip.LootAmountEnhanceNumPerDay) }),
+            new BuffMacro((int)BufType.LuckyEnhance, new[] { new BuffEffectorMacro(reason, 0, vip.LuckyEnhance, false, 0) }),
+        };
+    }
+
     static QuestMacro NewQuest(int id)
     {
         return new QuestMacro { QuestId = id, CanClaim = false, Data = new byte[0] };

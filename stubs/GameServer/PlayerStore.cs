@@ -22,6 +22,12 @@ public sealed class PlayerData
     public int Title { get; set; }
     public int[] Titles { get; set; } = new int[0];
     public long LastOpTime { get; set; }
+    /// <summary>
+    /// The VIP card as Gc175 sends it (card type, level, points, crystals to claim; the time left is counted
+    /// to VipEndTime). Only a paid VIP card would raise it, and the store never grants one.
+    /// </summary>
+    public GcVipInfo Vip { get; set; } = new GcVipInfo(0, 0, 0, 0, 0);
+    public long VipEndTime { get; set; }
     public long ShieldEndTime { get; set; }
     public long ShieldCdEndTime { get; set; }
     public QuestMacro[] Quests { get; set; } = new QuestMacro[0];

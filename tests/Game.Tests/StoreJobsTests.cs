@@ -1,4 +1,5 @@
 using System;
+using Message;
 using Xunit;
 
 /// <summary>
@@ -64,5 +65,65 @@ public sealed class StoreJobsTests : IDisposable
         Assert.InRange(MapDataCollection.TimerShieldLeft.RealTimeLeft, (shield.Length - 0.1) * 3600, shield.Length * 3600);
         Tap("ViewStoreBuilding/btnClose");
         Assert.DoesNotContain("shieldLabel label \"SHIELD_NONE\"", GameHost.Show());
+    }
+
+    [Fact]
+    public void VipCardHeldOnTheServerShowsItsLevelAndBuffs()
+    {
+        bench.StartToHome();
+        PlayerData player = bench.Player;
+        bench.LogInAgain(() =>
+        {
+            // The test's own call stands for a paid VIP card (the store never grants one).
+            player.Vip = new GcVipInfo(1, 1, 100, 0, 0);
+            player.VipEndTime = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeMilliseconds();
+            bench.Server.Store.Save();
+        });
+
+        var level = CharacterDefineData.Instance.Manager.VipAffectContentData.GetPropertyByKeyName(1);
+        Assert.Contains("playerLuck label \"0 [66FF00]+" + level.LuckyEnhance + "[-]\"", GameHost.Show());
+        Tap("ViewInterface/btnVip");
+        Assert.Contains("ViewVipDetail/vipBenefit/CurrLevel label \"1\"", GameHost.Show());
+        Assert.Equal(1, VipManager.Instance.vipLevel);
+        Assert.InRange(VipManager.Instance.GetRemainSeconds(), 29 * 86400, 30 * 86400);
+        Assert.NotNull(GameBuffManager.Instance.GetBuff(AutoGenerate.Type.BufType.LootAmountEnhance));
+    }
+
+    [Fact]
+    public void RankListShowsTheStoredPlayersByFame()
+    {
+        bench.StartToHome();
+        PlayerData rival = bench.AddPlayerLike(bench.Player, "Rival");
+        rival.Info.RoleRecord.PlayerFame = 500;
+        bench.Server.Store.Save();
+
+        Tap("ViewInterface/btnFameInfo");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("PlayerName label \"Rival\""), 10), "the rank list did not come");
+        string screen = GameHost.Show();
+        Assert.Contains("ItemRankPlayer(Clone)[0]/PlayerName label \"Rival\"", screen);
+        Assert.Contains("ItemRankPlayer(Clone)[0]/Fame label \"500\"", screen);
+        Assert.Contains("ItemRankPlayer(Clone)[1]/PlayerName label \"" + bench.Player.Info.NickName + "\"", screen);
+    }
+
+    [Fact]
+    public void FirstNickNameAndTitleAreStoredOnTheServer()
+    {
+        bench.StartToHome();
+        // The name is asked for once the tutorial is over, at the next start.
+        Assert.True(bench.RunUntil(() => bench.Player.Info.CurrentEvent.FinishEvent == -1, 10), "the tutorial did not end");
+        bench.LogInAgain(() => { });
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewFirstNickName]"), 10), "the name was not asked for");
+        Assert.Equal(string.Empty, bench.Host.Execute("type ViewFirstNickName/inputName Alice"));
+        Tap("ViewFirstNickName/btnOk");
+        Assert.True(bench.RunUntil(() => bench.Player.Info.NickName == "Alice", 10), "the server did not store the name");
+        Assert.Equal(1, bench.Player.Info.CurrentEvent.RenameCount);
+        Assert.Contains("ViewInterface/playerName label \"Alice\"", GameHost.Show());
+
+        Tap("ViewInterface/btnSettings");
+        Tap("ViewOptionMyPlaytform/ButtonPlayerTitle");
+        Tap("ViewTitleSelection/TitleList/grid/ItemPlayerTitle(Clone)[1]/btnSelect");
+        Assert.True(bench.RunUntil(() => TitleManager.Instance.CurrentPlayerTitleId == 1, 10), "the title was not taken");
+        Assert.Equal(1, bench.Player.Title);
+        Assert.Contains("LabelName label \"[FFFFFF]<TITLE_NEWCOMER>[-]Alice\"", GameHost.Show());
     }
 }
