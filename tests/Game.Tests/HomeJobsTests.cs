@@ -28,7 +28,8 @@ public sealed class HomeJobsTests : IDisposable
     /// <summary>A click, then a second of frames for the screen to follow.</summary>
     void Tap(string path)
     {
-        bench.Click(path);
+        string answer = bench.Host.Execute("click " + path);
+        Assert.True(answer.Length == 0, answer + GameHost.Show());
         bench.RunUntil(() => false, 1);
     }
 
@@ -114,5 +115,71 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(50 - cost, Level.Instance.PlayerRole.Crystal);
         Assert.Equal(50 - cost, player.Info.RoleRecord.Crystal);
         Assert.Equal(3, player.Info.RoleRecord.MaxEquipmentCount);
+    }
+
+    [Fact]
+    public void ClanIsCreatedAndChattedIn()
+    {
+        bench.StartToHome();
+        PlayerData player = HomeJobsHost.ComeBack(bench, p => { });
+        HomeJobsHost.CloseNotices(bench);
+
+        // Messages, the clan tab, join: the clan screen, whose create tab takes a name.
+        Tap("ViewInterface/btnMessages");
+        Tap("ViewMsgCenter/btnClanEvent");
+        Tap("ViewMsgCenter/PanelNoClanMsg/ButtonJoin");
+        Tap("ViewClanCreate/btnClanCreate");
+        Assert.Equal(string.Empty, bench.Host.Execute("type ViewClanCreate/panelClanCreate/InputName Wolves"));
+        Tap("ViewClanCreate/panelClanCreate/ButtonSubmit");
+
+        ClanData clan = Assert.Single(bench.Server.Store.Clans);
+        Assert.Equal("Wolves", clan.Info.ClanName);
+        Assert.Equal(new[] { player.Id }, clan.Members);
+        Assert.Equal(clan.Info.ClanId, player.ClanId);
+        Assert.True(Level.Instance.PlayerRole.ClanManager.HasClan());
+
+        Tap("ViewInterface/btnMessages");
+        Tap("ViewMsgCenter/btnClanChat");
+        Assert.Equal(string.Empty, bench.Host.Execute("type ViewMsgCenter/PanelClanChat/InputMessage Hello clan"));
+        Tap("ViewMsgCenter/PanelClanChat/ButtonSend");
+        Assert.Contains(clan.Chat, m => m.ChatText == "Hello clan" && m.SourcePlayerId == player.Id);
+        Assert.Contains(MailBoxManager.Instance.ClanEventBox.ChatList, m => m.ChatText == "Hello clan");
+    }
+
+    [Fact]
+    public void ClanIsJoinedFromTheListAndLeft()
+    {
+        bench.StartToHome();
+        ClanData bears = null;
+        PlayerData player = HomeJobsHost.ComeBack(bench, p =>
+        {
+            PlayerData chief = bench.AddPlayerLike(p, "bear-chief");
+            bears = bench.Server.Store.AddClan(new ClanInfoMacro { ClanName = "Bears", JoinCondation = (int)ClanManager.JoinInCondation.free });
+            bears.Members.Add(chief.Id);
+            bears.Managers.Add(chief.Id);
+            chief.ClanId = bears.Info.ClanId;
+        });
+        HomeJobsHost.CloseNotices(bench);
+
+        Tap("ViewInterface/btnMessages");
+        Tap("ViewMsgCenter/btnClanEvent");
+        Tap("ViewMsgCenter/PanelNoClanMsg/ButtonJoin");
+        Assert.Contains("ViewClanCreate/panelClanJoin/grid/ItemClanInfo(Clone)/clanName label \"Bears\"", GameHost.Show());
+        Tap("ViewClanCreate/panelClanJoin/grid/ItemClanInfo(Clone)");
+        Tap("ViewClanCreate/panelClanDetails/ButtonJoin");
+        Assert.Equal(bears.Info.ClanId, player.ClanId);
+        Assert.Contains(player.Id, bears.Members);
+        Assert.True(Level.Instance.PlayerRole.ClanManager.HasClan());
+
+        // The clan castle is off the screen's left edge: the player drags the map, taps it, opens its clan.
+        Assert.Equal(string.Empty, bench.Host.Execute("drag 300 320 700 320"));
+        bench.RunUntil(() => false, 2);
+        HomeJobsHost.TapBuilding(bench, (int)AutoGenerate.Type.BuildingType.AllianceCenter);
+        Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[2]/btn");
+        Tap("ViewClanDetails/panelClanDetails/ButtonLeave");
+        Tap("MessageBoxOkCancel(Clone)/btnOk");
+        Assert.Equal(0, player.ClanId);
+        Assert.DoesNotContain(player.Id, bears.Members);
+        Assert.False(Level.Instance.PlayerRole.ClanManager.HasClan());
     }
 }
