@@ -19,6 +19,58 @@ public sealed class BattleJobsTests : IDisposable
     [Fact]
     public void AttackOnAnotherPlayersBaseIsReportedWithStarsAndLoot()
     {
+        (PlayerData attacker, PlayerData defender, BattleData battle) = WinAnAttack();
+
+        // The server holds the report (Cg201: a victory, 3 stars, loot) and the replay (Cg203); the fame won is stored.
+        Assert.True(battle.Report.BVictory);
+        Assert.Equal(3, battle.Report.Star);
+        Assert.True(battle.Report.LootGold + battle.Report.LootEnergy > 0);
+        Assert.NotNull(battle.OpData);
+        Assert.True(attacker.Fame > 0);
+        Assert.True(defender.Fame == 0);
+    }
+
+    [Fact]
+    public void TheBattleLogListsTheRaidAndTheRaidersBaseCanBeVisited()
+    {
+        OpenTheLogOfARaid();
+
+        // A tap on the row shows the visit button (the eye); it asks for the raider's base (Cg214 → Gc215).
+        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("panelBattleLogList/ButtonEye"), 5), "no visit button");
+        bench.Click("ViewMsgCenter/panelBattleLogList/ButtonEye");
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.VisitScene
+            && GameHost.Show().Contains("[ViewOtherPlayerInterface]"), 30), "the visit did not open");
+        Assert.Contains("ViewOtherPlayerInterface/playerName label \"raider\"", GameHost.Show());
+        bench.Click("ViewOtherPlayerInterface/btnReturnHome");
+        Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+    }
+
+    [Fact]
+    public void TheReplayOfARaidPlaysToItsEnd()
+    {
+        OpenTheLogOfARaid();
+
+        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)/btnReplay");
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.ReplayScene
+            && GameHost.Show().Contains("[ReplayViewInterface]"), 30), "the replay did not open");
+        // 1X → 2X → 4X
+        bench.Click("ReplayViewInterface/btnX");
+        bench.Click("ReplayViewInterface/btnX");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("xType label \"REPLAY_PLAYAGAIN\""), 60), "the replay did not end");
+        string screen = GameHost.Show();
+        Assert.Contains("ReplayViewInterface/overallDamage label \"100%\"", screen);
+        Assert.Contains("ReplayViewInterface/damageStars2 sprite Star2\n", screen);
+        bench.Click("ReplayViewInterface/btnReturnHome");
+        Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+    }
+
+    /// <summary>
+    /// J6 as a player does it: the battle menu, search, the other base, footmen deployed by taps, the end report;
+    /// then back home.
+    /// </summary>
+    (PlayerData attacker, PlayerData defender, BattleData battle) WinAnAttack()
+    {
         bench.StartToHome();
         PlayerData attacker = bench.Player;
         PlayerData defender = bench.AddPlayerLike(attacker, "defender");
@@ -42,17 +94,29 @@ public sealed class BattleJobsTests : IDisposable
         Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
         Assert.True(bench.RunUntil(() => battleOf()?.Reported == true && battleOf().OpData != null, 20), "no report reached the server");
 
-        // The server holds the report (Cg201: a victory, 3 stars, loot) and the replay (Cg203); the fame won is stored.
-        BattleData battle = battleOf();
-        Assert.True(battle.Report.BVictory);
-        Assert.Equal(3, battle.Report.Star);
-        Assert.True(battle.Report.LootGold + battle.Report.LootEnergy > 0);
-        Assert.NotNull(battle.OpData);
-        Assert.True(attacker.Fame > 0);
-
         // Continue opens once the counters and stars have played.
         bench.RunUntil(() => false, 5);
         bench.Click("ViewBattleEndReport/btnContinue");
         Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+        return (attacker, defender, battleOf());
+    }
+
+    /// <summary>
+    /// A raid on the player's base, with its report and replay, then the message centre's battle log (Cg216 → Gc207).
+    /// The raid is the attack the player has just won, told from the other side: the two bases are alike.
+    /// </summary>
+    void OpenTheLogOfARaid()
+    {
+        (PlayerData player, PlayerData other, BattleData battle) = WinAnAttack();
+        other.Info.NickName = "raider";
+        bench.LogInAgain(() =>
+        {
+            battle.AttackerId = other.Id;
+            battle.DefenderId = player.Id;
+            bench.Server.Store.Save();
+        });
+        bench.Click("ViewInterface/btnMessages");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("attackerName label \"raider\""), 10), "the log does not list the raid");
+        Assert.Contains("ItemMsgBattleLogInfo(Clone)/result label \"DEFENSE_FAILED\"", GameHost.Show());
     }
 }
