@@ -402,8 +402,10 @@ class Level : MonoBehaviour
 		{
 			_playerRoleCopy = new Role();
 			_playerRoleCopy.RegisterListener();
-			_playerRoleCopy.InitDebugCheat();
 		}
+		// Every scene's UnLoad clears the debug centre's listeners (MsgCenter.ClearAllListener), so the kept role
+		// listens again in each new scene.
+		_playerRoleCopy.InitDebugCheat();
         
         _playerRole = _playerRoleCopy;
     }
@@ -525,6 +527,7 @@ class Level : MonoBehaviour
         if (gameScene.GameMode != SceneBase.GameModeType.Editor)
         {
             _playerRole.FillPropertyByRoleRecord(RecordManager.Instance().CurrentMapData.roleRecord);
+            _playerRole.NickName = RecordManager.Instance().CurrentMapData.NickName;
         }
 
         if (gameScene.GameMode == SceneBase.GameModeType.City

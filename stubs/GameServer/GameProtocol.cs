@@ -136,8 +136,9 @@ public sealed partial class GameProtocol
         replies.Add(new GcAllQuestList { QuestList = player.Quests });
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
-        replies.Add(new GcAllBuffList { BuffArray = new BuffMacro[0] });
-        replies.Add(new GcVipInfo(0, 0, 0, 0, 0));
+        replies.Add(new GcAllBuffList { BuffArray = tables.VipBuffs(player.Vip.Level) });
+        player.Vip.RemainingTime = Math.Max(0, player.VipEndTime - Now);
+        replies.Add(player.Vip);
         NoticesAtLogin(player, replies);
         ClanAtLogin(player, replies);
         foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
@@ -181,6 +182,8 @@ public sealed partial class GameProtocol
             AchievementData = new AchievementDataMacro(),
         };
         player.Quests = tables.StartingQuests();
+        // A new player holds the newcomer title (row 1 of the title table) to pick in the title view.
+        player.Titles = new[] { 1 };
     }
 
     GcAllInfo AllInfo(PlayerData player)
@@ -301,6 +304,9 @@ public sealed partial class GameProtocol
                 SpendCrystals(role, m.CrystalCosted);
                 break;
             case CgPlayerEventRecord m:
+                // The client keeps no rename count (it only reads it at login): the stored one stays.
+                if (m.CurrentEvent != null)
+                    m.CurrentEvent.RenameCount = info.CurrentEvent.RenameCount;
                 info.CurrentEvent = m.CurrentEvent ?? info.CurrentEvent;
                 break;
             case CgSkipTutorial _:
