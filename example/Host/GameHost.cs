@@ -117,6 +117,8 @@ public sealed class GameHost
         {
             TableDataBuilder.Update(Engine.ResourcesPath);
         }
+        // The stage maps too (the game's map editor saved them in Unity).
+        StageMaps.Update(Engine.ResourcesPath);
 
         // Every server address of the game is a setting: all of them name the stand-in, none the code's fixed ones.
         foreach (ConfigManager.ServerList server in ConfigManager.IPDictionary.Keys.ToList())

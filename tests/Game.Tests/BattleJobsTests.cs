@@ -31,6 +31,42 @@ public sealed class BattleJobsTests : IDisposable
     }
 
     [Fact]
+    public void StageBattleIsWonAndItsStarsKept()
+    {
+        bench.StartToHome();
+        PlayerData player = bench.Player;
+        bench.LogInAgain(() => bench.GiveArmy(player, 20));
+
+        bench.Click("ViewInterface/btnAttack");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
+        bench.Click("ViewStageMenu/stageButtons0");
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
+            && GameHost.Show().Contains("[AttackViewInterface]"), 30), "the stage did not open");
+        DeployFootmen();
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 100), "the battle did not end");
+        Assert.Contains("title label \"VICTORY\"", GameHost.Show());
+        bench.RunUntil(() => false, 5);
+        bench.Click("ViewBattleEndReport/btnContinue");
+        Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+
+        // The first stage (id 0) is stored finished with its 3 stars (CgRecordStageLevelInfo).
+        Assert.True(bench.RunUntil(() => bench.Player.Info.RoleRecord.StageLevelInfoList.Any(s => s.Uid == 0 && s.IsFinish && s.StarNumber == 3), 10),
+            "the server did not store the stage's stars");
+    }
+
+    /// <summary>Taps on open ground around the base, one footman each.</summary>
+    void DeployFootmen()
+    {
+        bench.RunUntil(() => false, 2);
+        for (int i = 0; i < 20; i++)
+        {
+            var point = new[] { (683, 320), (480, 218), (480, 422), (276, 320) }[i % 4];
+            bench.Touch(point.Item1, point.Item2);
+            bench.RunUntil(() => false, 0.1);
+        }
+    }
+
+    [Fact]
     public void TheBattleLogListsTheRaidAndTheRaidersBaseCanBeVisited()
     {
         OpenTheLogOfARaid();
@@ -81,14 +117,7 @@ public sealed class BattleJobsTests : IDisposable
         bench.Click("ViewStageMenu/FindButton");
         Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
             && GameHost.Show().Contains("targetName label \"defender\""), 30), "the search did not lead to the defender's base");
-        bench.RunUntil(() => false, 2);
-        // Taps on open ground around the base, one footman each.
-        for (int i = 0; i < 20; i++)
-        {
-            var point = new[] { (683, 320), (480, 218), (480, 422), (276, 320) }[i % 4];
-            bench.Touch(point.Item1, point.Item2);
-            bench.RunUntil(() => false, 0.1);
-        }
+        DeployFootmen();
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 200), "the battle did not end");
         Assert.Contains("title label \"VICTORY\"", GameHost.Show());
         Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
