@@ -37,14 +37,7 @@ public sealed class BattleJobsTests : IDisposable
         PlayerData player = bench.Player;
         bench.LogInAgain(() => bench.GiveArmy(player, 20));
 
-        bench.Click("ViewInterface/btnAttack");
-        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
-        bench.Click("ViewStageMenu/stageButtons0");
-        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
-            && GameHost.Show().Contains("[AttackViewInterface]"), 30), "the stage did not open");
-        DeployFootmen();
-        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 100), "the battle did not end");
-        Assert.Contains("title label \"VICTORY\"", GameHost.Show());
+        WinFromTheBattleMenu("ViewStageMenu/stageButtons0", "[AttackViewInterface]");
         bench.RunUntil(() => false, 5);
         bench.Click("ViewBattleEndReport/btnContinue");
         Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
@@ -52,6 +45,21 @@ public sealed class BattleJobsTests : IDisposable
         // The first stage (id 0) is stored finished with its 3 stars (CgRecordStageLevelInfo).
         Assert.True(bench.RunUntil(() => bench.Player.Info.RoleRecord.StageLevelInfoList.Any(s => s.Uid == 0 && s.IsFinish && s.StarNumber == 3), 10),
             "the server did not store the stage's stars");
+    }
+
+    /// <summary>
+    /// The battle menu's button, the battle scene (once the screen shows what is expected), footmen deployed, a victory.
+    /// </summary>
+    void WinFromTheBattleMenu(string button, string expected)
+    {
+        bench.Click("ViewInterface/btnAttack");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
+        bench.Click(button);
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
+            && GameHost.Show().Contains(expected), 30), "the battle did not open: " + expected);
+        DeployFootmen();
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 200), "the battle did not end");
+        Assert.Contains("title label \"VICTORY\"", GameHost.Show());
     }
 
     /// <summary>Taps on open ground around the base, one footman each.</summary>
@@ -112,14 +120,7 @@ public sealed class BattleJobsTests : IDisposable
         PlayerData defender = bench.AddPlayerLike(attacker, "defender");
         bench.LogInAgain(() => bench.GiveArmy(attacker, 20));
 
-        bench.Click("ViewInterface/btnAttack");
-        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
-        bench.Click("ViewStageMenu/FindButton");
-        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
-            && GameHost.Show().Contains("targetName label \"defender\""), 30), "the search did not lead to the defender's base");
-        DeployFootmen();
-        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 200), "the battle did not end");
-        Assert.Contains("title label \"VICTORY\"", GameHost.Show());
+        WinFromTheBattleMenu("ViewStageMenu/FindButton", "targetName label \"defender\"");
         Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
         Assert.True(bench.RunUntil(() => battleOf()?.Reported == true && battleOf().OpData != null, 20), "no report reached the server");
 
