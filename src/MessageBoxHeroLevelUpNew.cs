@@ -40,6 +40,11 @@ internal class MessageBoxHeroLevelUpNew : MessageBoxBase
     public void Open(HeroBase hero, ItemButton.OnButtonIdxPressedDelegate onClose, int fromLevel)
     {
         ActiveAnim(false, false, false);
+        // HeroBase.LevelUp names no level (-1): the one before the hero's new level.
+        if (fromLevel < 1)
+        {
+            fromLevel = hero.HeroLevel - 1;
+        }
         heroName.text = Localization.instance.Get("HERO_NAME_" + hero.HeroName);
         heroIcon.spriteName = hero.HeroName.ToString();
         lastLevel.text = fromLevel.ToString();

@@ -318,6 +318,10 @@ public sealed partial class GameProtocol
                 if (Achievement(info, m.Uid, m.ChangeType))
                     role.Crystal += tables.AchievementCrystals(m.Uid);
                 break;
+            case CgHeroAddExpCost m:
+                // Bought experience: the client reports the amount (the hero's level comes with its record).
+                SpendCrystals(role, tables.ExperienceCost(m.AddExp));
+                break;
             case CgRolemaxEquipmentCount _:
                 // The client reports only the new slot; the price is the server's to take.
                 role.MaxEquipmentCount++;
@@ -473,7 +477,6 @@ public sealed partial class GameProtocol
             case CgHeartbeat _:
             case CgPlayerQuit _:
             case CgConsoleGameBattle _:
-            case CgHeroAddExpCost _:
             case CgCommonFiledChangedInt _:
             case CgCommonFiledChangedShort _:
             case CgCommonFiledChangedByte _:

@@ -148,6 +148,15 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The crystals that much hero experience costs (the experience exchange rule, as the client prices it).
+    /// </summary>
+    public int ExperienceCost(int exp)
+    {
+        TokenExchangeRulesProperty rule = manager == null ? null : manager.TokenExchangeRulesPropertyData.GetPropertyByKeyName(TokenExchangeType.TokenExchangeEXP);
+        return rule == null ? 0 : GameFuncTools.FuncToken(exp, rule.CoefInitial, rule.CoefDelta, rule.CoefThreshold);
+    }
+
+    /// <summary>
     /// The crystals a claimed quest gives.
     /// </summary>
     public int QuestCrystals(int questId)

@@ -55,10 +55,15 @@ public sealed class HomeJobsTests : IDisposable
     }
 
     [Fact]
-    public void HeroIsHiredAtTheShrineAndKept()
+    public void HeroIsHiredAtTheShrineLevelledUpAndKept()
     {
         bench.StartToHome();
-        PlayerData player = HomeJobsHost.ComeBack(bench, p => HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400));
+        PlayerData player = HomeJobsHost.ComeBack(bench, p =>
+        {
+            HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400);
+            p.Info.RoleRecord.Crystal = 100;
+        });
+        HomeJobsHost.CloseNotices(bench);
         bench.RunUntil(() => false, 4);
         Role role = Level.Instance.PlayerRole;
         int gold = role.ResourceManager.Gold;
@@ -72,6 +77,19 @@ public sealed class HomeJobsTests : IDisposable
         Assert.True(role.GetHeroSummonManager().ExistHero(AutoGenerate.Type.HeroName.Swordman));
         Assert.Equal(gold - swordman.HireCost, role.ResourceManager.Gold);
 
+        // Level up: the hero view, more experience from the store (bought with crystals), confirmed.
+        Tap("ViewHeroHire/btnClose");
+        Tap("ViewInterface/btnHeros");
+        Assert.Contains("HERO_SKILLS_EnergyWave", GameHost.Show());
+        Tap("ViewHeroManage/btnAddExp");
+        Tap("ViewStoreBuilding/expStore/grid/ItemAddExpButton(Clone)/btnSelect");
+        Tap("MessageBoxCost(Clone)/btnSubmit");
+        int price = GameFuncTools.GetCrystalByExp(CharacterDefineData.Instance.Manager.HeroSwordmanPropertyData.GetPropertyByKeyName(1).Exp);
+        Assert.Equal(2, role.CurActiveHero.HeroLevel);
+        Assert.Equal(100 - price, role.Crystal);
+        Assert.Equal(100 - price, player.Info.RoleRecord.Crystal);
+        Assert.Contains("MessageBoxHeroLevelUpNew(Clone)/newLevel label \"2\"", GameHost.Show());
+
         // The next save (here: the player switches away from the game) stores the hero; logging in again
         // brings the base back with it.
         Engine.Pause(true);
@@ -79,7 +97,7 @@ public sealed class HomeJobsTests : IDisposable
         Engine.Pause(false);
         bench.LogInAgain(() => { });
         RoleRecordMacro stored = player.Info.RoleRecord;
-        Assert.Contains(stored.HeroInfoList, h => h.HeroName == (int)AutoGenerate.Type.HeroName.Swordman && h.Level == 1);
+        Assert.Contains(stored.HeroInfoList, h => h.HeroName == (int)AutoGenerate.Type.HeroName.Swordman && h.Level == 2);
         Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, stored.CurrentActiveHeroName);
         Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, (int)Level.Instance.PlayerRole.CurActiveHero.HeroName);
     }
