@@ -103,12 +103,15 @@ public sealed class HomeJobsTests : IDisposable
     }
 
     [Fact]
-    public void WonEquipmentGoesToTheBagAndTheBagIsExpanded()
+    public void WonEquipmentGoesToTheBagIsEquippedAndTheBagIsExpanded()
     {
         bench.StartToHome();
-        // A returning player with crystals and a piece of equipment won in an attack, not yet taken.
+        // A returning player with a hero, crystals and a piece of equipment won in an attack, not yet taken.
         PlayerData player = HomeJobsHost.ComeBack(bench, p =>
         {
+            HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400);
+            p.Info.RoleRecord.HeroInfoList = new[] { new RecordHeroInfoMacro(1, 400, 0, 40, 40, 1, 0, 24, 1, 0, 0, 0, 400, 1, -1, 1, 1) };
+            p.Info.RoleRecord.CurrentActiveHeroName = 1;
             p.Info.RoleRecord.Crystal = 50;
             p.PendingEquipment = new[] { new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
                 new RecordEquipmentInfoMacro(7, (int)AutoGenerate.Type.EquipName.silver_chainmail, new EquipmentPropertyMacro[0])) };
@@ -124,6 +127,14 @@ public sealed class HomeJobsTests : IDisposable
         string screen = GameHost.Show();
         Assert.Contains("ITEM_silver_chainmail", screen);
         Assert.Contains("ViewInventoryMain/labelQuantity label \"1/2\"", screen);
+
+        // The active hero wears it; the next save (the player switches away) stores that.
+        Tap("ViewInventoryMain/inventoryMain/grid/ItemInventoryBtn(Clone)/equipButton");
+        Assert.Equal(7, Level.Instance.PlayerRole.CurActiveHero.EquipmentPackage.EquipmentIndex);
+        Assert.Contains("equipTips label \"EQUIPED\"", GameHost.Show());
+        Engine.Pause(true);
+        Assert.True(bench.RunUntil(() => player.Info.RoleRecord.HeroInfoList[0].EquipmentIndex == 7, 5), "the equipped hero was not stored");
+        Engine.Pause(false);
 
         // One more slot, at the table's price.
         Tap("ViewInventoryMain/btnExpandBag");
