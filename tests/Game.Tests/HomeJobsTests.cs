@@ -34,23 +34,36 @@ public sealed class HomeJobsTests : IDisposable
     }
 
     [Fact]
-    public void CompletedQuestIsClaimedForItsTableReward()
+    public void QuestProgressesAndACompletedOneIsClaimedForItsTableReward()
     {
         bench.StartToHome();
+        PlayerData player = HomeJobsHost.ComeBack(bench, p => { });
+        HomeJobsHost.CloseNotices(bench);
         Role role = Level.Instance.PlayerRole;
+
+        // Quest 1 (build a mana source): its Goto opens the store there; the player builds one, the row counts it.
+        Tap("ViewInterface/btnQuest");
+        Assert.Contains("ItemQuestItem(Clone)[0]/Progress label \"0/1\"", GameHost.Show());
+        Tap("ViewQuest/Table/00/GridAnchor/grid/ItemQuestItem(Clone)[0]/BtnGoto");
+        Tap("ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[1]/btnSelect");
+        Tap("GameUIRoot/MenuBuild/btnOk");
+        Assert.Contains(role.BuildingList, b => b.BuildingType == (int)AutoGenerate.Type.BuildingType.ManaSource && b.IsCreated());
+        Assert.True(bench.RunUntil(() => QuestManager.Instance.GetCommonQuest(1).missionComplete, 20), "the quest did not count the building");
+        Tap("ViewInterface/btnQuest");
+        Assert.Contains("ItemQuestItem(Clone)[0]/Progress label \"1/1\"", GameHost.Show());
         float mana = role.ResourceManager.Mana;
 
         // Quest 2 (upgrade a gold mine) is done by the starter base; its row has the claim button.
-        Tap("ViewInterface/btnQuest");
         Tap("ViewQuest/Table/00/GridAnchor/grid/ItemQuestItem(Clone)[1]/BtnClam");
-        Assert.True(bench.RunUntil(() => bench.Player.Quests.All(q => q.QuestId != 2), 10), "the server did not take the claim");
+        Assert.True(bench.RunUntil(() => player.Quests.All(q => q.QuestId != 2), 10), "the server did not take the claim");
         bench.RunUntil(() => false, 1);
 
         var define = CharacterDefineData.Instance.Manager.CommonQuestDefineData.GetPropertyByKeyName(2);
-        Assert.Equal(define.BonusCrystal, bench.Player.Info.RoleRecord.Crystal);
+        Assert.Equal(define.BonusCrystal, player.Info.RoleRecord.Crystal);
         Assert.Equal(define.BonusCrystal, role.Crystal);
         Assert.Equal(mana + define.BonusEnergy, role.ResourceManager.Mana);
-        Assert.Contains(bench.Player.Quests, q => q.QuestId == 3);
+        Assert.Contains(player.Quests, q => q.QuestId == 3);
+        Assert.Contains(player.Quests, q => q.QuestId == 1 && q.CanClaim);
         Assert.Contains("ViewRewards/Title label \"QUEST_REWARDS\"", GameHost.Show());
     }
 
