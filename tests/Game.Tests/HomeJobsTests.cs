@@ -189,7 +189,7 @@ public sealed class HomeJobsTests : IDisposable
     }
 
     [Fact]
-    public void ClanIsJoinedFromTheListAndLeft()
+    public void ClanIsJoinedFromTheListAskedForTroopsAndLeft()
     {
         bench.StartToHome();
         ClanData bears = null;
@@ -217,6 +217,10 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(string.Empty, bench.Host.Execute("drag 300 320 700 320"));
         bench.RunUntil(() => false, 2);
         HomeJobsHost.TapBuilding(bench, (int)AutoGenerate.Type.BuildingType.AllianceCenter);
+        // It asks the clan for troops (the castle's request), then opens its clan to leave it.
+        Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[3]/btn");
+        Assert.Contains(bears.Events, e => e.SourcePlayerId == player.Id && e.OpertionType == (int)ClanMailMessageType.RequistHelp);
+        Assert.Contains("ALLIANCECENTER_DONATE_NEXT", GameHost.Show());
         Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[2]/btn");
         Tap("ViewClanDetails/panelClanDetails/ButtonLeave");
         Tap("MessageBoxOkCancel(Clone)/btnOk");
