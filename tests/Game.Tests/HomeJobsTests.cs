@@ -65,6 +65,15 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains(player.Quests, q => q.QuestId == 3);
         Assert.Contains(player.Quests, q => q.QuestId == 1 && q.CanClaim);
         Assert.Contains("ViewRewards/Title label \"QUEST_REWARDS\"", GameHost.Show());
+
+        // Achievements: "base level 2" is not reached by the level-1 main building, so it offers no claim.
+        Tap("ViewRewards/btnClose");
+        Tap("ViewQuest/TabAchievement");
+        string screen = GameHost.Show();
+        Assert.Contains("ItemAchievementInfo(Clone)[0]/title label \"ACHIEVEMENT_BASE_LEVEL_1\"", screen);
+        Assert.Contains("ItemAchievementInfo(Clone)[0]/progress/description label \"0/2\"", screen);
+        Assert.DoesNotContain("ItemAchievementInfo(Clone)[0]/btnClaim", screen);
+        Assert.Empty(player.Info.AchievementRecords);
     }
 
     [Fact]
