@@ -34,31 +34,58 @@ public sealed class HomeJobsTests : IDisposable
     }
 
     [Fact]
-    public void CompletedQuestIsClaimedForItsTableReward()
+    public void QuestProgressesAndACompletedOneIsClaimedForItsTableReward()
     {
         bench.StartToHome();
+        PlayerData player = HomeJobsHost.ComeBack(bench, p => { });
+        HomeJobsHost.CloseNotices(bench);
         Role role = Level.Instance.PlayerRole;
+
+        // Quest 1 (build a mana source): its Goto opens the store there; the player builds one, the row counts it.
+        Tap("ViewInterface/btnQuest");
+        Assert.Contains("ItemQuestItem(Clone)[0]/Progress label \"0/1\"", GameHost.Show());
+        Tap("ViewQuest/Table/00/GridAnchor/grid/ItemQuestItem(Clone)[0]/BtnGoto");
+        Tap("ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[1]/btnSelect");
+        Tap("GameUIRoot/MenuBuild/btnOk");
+        Assert.Contains(role.BuildingList, b => b.BuildingType == (int)AutoGenerate.Type.BuildingType.ManaSource && b.IsCreated());
+        Assert.True(bench.RunUntil(() => QuestManager.Instance.GetCommonQuest(1).missionComplete, 20), "the quest did not count the building");
+        Tap("ViewInterface/btnQuest");
+        Assert.Contains("ItemQuestItem(Clone)[0]/Progress label \"1/1\"", GameHost.Show());
         float mana = role.ResourceManager.Mana;
 
         // Quest 2 (upgrade a gold mine) is done by the starter base; its row has the claim button.
-        Tap("ViewInterface/btnQuest");
         Tap("ViewQuest/Table/00/GridAnchor/grid/ItemQuestItem(Clone)[1]/BtnClam");
-        Assert.True(bench.RunUntil(() => bench.Player.Quests.All(q => q.QuestId != 2), 10), "the server did not take the claim");
+        Assert.True(bench.RunUntil(() => player.Quests.All(q => q.QuestId != 2), 10), "the server did not take the claim");
         bench.RunUntil(() => false, 1);
 
         var define = CharacterDefineData.Instance.Manager.CommonQuestDefineData.GetPropertyByKeyName(2);
-        Assert.Equal(define.BonusCrystal, bench.Player.Info.RoleRecord.Crystal);
+        Assert.Equal(define.BonusCrystal, player.Info.RoleRecord.Crystal);
         Assert.Equal(define.BonusCrystal, role.Crystal);
         Assert.Equal(mana + define.BonusEnergy, role.ResourceManager.Mana);
-        Assert.Contains(bench.Player.Quests, q => q.QuestId == 3);
+        Assert.Contains(player.Quests, q => q.QuestId == 3);
+        Assert.Contains(player.Quests, q => q.QuestId == 1 && q.CanClaim);
         Assert.Contains("ViewRewards/Title label \"QUEST_REWARDS\"", GameHost.Show());
+
+        // Achievements: "base level 2" is not reached by the level-1 main building, so it offers no claim.
+        Tap("ViewRewards/btnClose");
+        Tap("ViewQuest/TabAchievement");
+        string screen = GameHost.Show();
+        Assert.Contains("ItemAchievementInfo(Clone)[0]/title label \"ACHIEVEMENT_BASE_LEVEL_1\"", screen);
+        Assert.Contains("ItemAchievementInfo(Clone)[0]/progress/description label \"0/2\"", screen);
+        Assert.DoesNotContain("ItemAchievementInfo(Clone)[0]/btnClaim", screen);
+        Assert.Empty(player.Info.AchievementRecords);
     }
 
     [Fact]
-    public void HeroIsHiredAtTheShrineAndKept()
+    public void HeroIsHiredAtTheShrineLevelledUpAndKept()
     {
         bench.StartToHome();
-        PlayerData player = HomeJobsHost.ComeBack(bench, p => HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400));
+        PlayerData player = HomeJobsHost.ComeBack(bench, p =>
+        {
+            HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400);
+            p.Info.RoleRecord.Crystal = 100;
+        });
+        HomeJobsHost.CloseNotices(bench);
         bench.RunUntil(() => false, 4);
         Role role = Level.Instance.PlayerRole;
         int gold = role.ResourceManager.Gold;
@@ -72,6 +99,19 @@ public sealed class HomeJobsTests : IDisposable
         Assert.True(role.GetHeroSummonManager().ExistHero(AutoGenerate.Type.HeroName.Swordman));
         Assert.Equal(gold - swordman.HireCost, role.ResourceManager.Gold);
 
+        // Level up: the hero view, more experience from the store (bought with crystals), confirmed.
+        Tap("ViewHeroHire/btnClose");
+        Tap("ViewInterface/btnHeros");
+        Assert.Contains("HERO_SKILLS_EnergyWave", GameHost.Show());
+        Tap("ViewHeroManage/btnAddExp");
+        Tap("ViewStoreBuilding/expStore/grid/ItemAddExpButton(Clone)/btnSelect");
+        Tap("MessageBoxCost(Clone)/btnSubmit");
+        int price = GameFuncTools.GetCrystalByExp(CharacterDefineData.Instance.Manager.HeroSwordmanPropertyData.GetPropertyByKeyName(1).Exp);
+        Assert.Equal(2, role.CurActiveHero.HeroLevel);
+        Assert.Equal(100 - price, role.Crystal);
+        Assert.Equal(100 - price, player.Info.RoleRecord.Crystal);
+        Assert.Contains("MessageBoxHeroLevelUpNew(Clone)/newLevel label \"2\"", GameHost.Show());
+
         // The next save (here: the player switches away from the game) stores the hero; logging in again
         // brings the base back with it.
         Engine.Pause(true);
@@ -79,18 +119,21 @@ public sealed class HomeJobsTests : IDisposable
         Engine.Pause(false);
         bench.LogInAgain(() => { });
         RoleRecordMacro stored = player.Info.RoleRecord;
-        Assert.Contains(stored.HeroInfoList, h => h.HeroName == (int)AutoGenerate.Type.HeroName.Swordman && h.Level == 1);
+        Assert.Contains(stored.HeroInfoList, h => h.HeroName == (int)AutoGenerate.Type.HeroName.Swordman && h.Level == 2);
         Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, stored.CurrentActiveHeroName);
         Assert.Equal((int)AutoGenerate.Type.HeroName.Swordman, (int)Level.Instance.PlayerRole.CurActiveHero.HeroName);
     }
 
     [Fact]
-    public void WonEquipmentGoesToTheBagAndTheBagIsExpanded()
+    public void WonEquipmentGoesToTheBagIsEquippedAndTheBagIsExpanded()
     {
         bench.StartToHome();
-        // A returning player with crystals and a piece of equipment won in an attack, not yet taken.
+        // A returning player with a hero, crystals and a piece of equipment won in an attack, not yet taken.
         PlayerData player = HomeJobsHost.ComeBack(bench, p =>
         {
+            HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400);
+            p.Info.RoleRecord.HeroInfoList = new[] { new RecordHeroInfoMacro(1, 400, 0, 40, 40, 1, 0, 24, 1, 0, 0, 0, 400, 1, -1, 1, 1) };
+            p.Info.RoleRecord.CurrentActiveHeroName = 1;
             p.Info.RoleRecord.Crystal = 50;
             p.PendingEquipment = new[] { new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
                 new RecordEquipmentInfoMacro(7, (int)AutoGenerate.Type.EquipName.silver_chainmail, new EquipmentPropertyMacro[0])) };
@@ -106,6 +149,14 @@ public sealed class HomeJobsTests : IDisposable
         string screen = GameHost.Show();
         Assert.Contains("ITEM_silver_chainmail", screen);
         Assert.Contains("ViewInventoryMain/labelQuantity label \"1/2\"", screen);
+
+        // The active hero wears it; the next save (the player switches away) stores that.
+        Tap("ViewInventoryMain/inventoryMain/grid/ItemInventoryBtn(Clone)/equipButton");
+        Assert.Equal(7, Level.Instance.PlayerRole.CurActiveHero.EquipmentPackage.EquipmentIndex);
+        Assert.Contains("equipTips label \"EQUIPED\"", GameHost.Show());
+        Engine.Pause(true);
+        Assert.True(bench.RunUntil(() => player.Info.RoleRecord.HeroInfoList[0].EquipmentIndex == 7, 5), "the equipped hero was not stored");
+        Engine.Pause(false);
 
         // One more slot, at the table's price.
         Tap("ViewInventoryMain/btnExpandBag");
@@ -147,7 +198,7 @@ public sealed class HomeJobsTests : IDisposable
     }
 
     [Fact]
-    public void ClanIsJoinedFromTheListAndLeft()
+    public void ClanIsJoinedFromTheListAskedForTroopsAndLeft()
     {
         bench.StartToHome();
         ClanData bears = null;
@@ -175,6 +226,10 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(string.Empty, bench.Host.Execute("drag 300 320 700 320"));
         bench.RunUntil(() => false, 2);
         HomeJobsHost.TapBuilding(bench, (int)AutoGenerate.Type.BuildingType.AllianceCenter);
+        // It asks the clan for troops (the castle's request), then opens its clan to leave it.
+        Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[3]/btn");
+        Assert.Contains(bears.Events, e => e.SourcePlayerId == player.Id && e.OpertionType == (int)ClanMailMessageType.RequistHelp);
+        Assert.Contains("ALLIANCECENTER_DONATE_NEXT", GameHost.Show());
         Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[2]/btn");
         Tap("ViewClanDetails/panelClanDetails/ButtonLeave");
         Tap("MessageBoxOkCancel(Clone)/btnOk");
