@@ -45,11 +45,6 @@ public sealed class BattleJobsHost : IDisposable
     /// <summary>Starts the program and runs it until the home base is on the screen.</summary>
     public void StartToHome()
     {
-        // A test before this one in the same process left its objects and scenes behind, and a logged-in game;
-        // this start is a cold start, which logs in (as LoadManager.StartRelogin asks for it).
-        Engine.Reset();
-        Level.bNeedLogin = true;
-        PlayerNetStateManager.getInstance().IsLoginInSuccess = false;
         Host = new GameHost(options);
         Host.Start();
         Assert.True(RunUntil(AtHome, 60), "the home scene did not finish loading");

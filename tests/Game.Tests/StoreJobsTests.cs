@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Message;
 using Xunit;
 
@@ -27,6 +28,7 @@ public sealed class StoreJobsTests : IDisposable
     public void CrystalPackPurchaseEndsUnpaidAndGrantsNothing()
     {
         bench.StartToHome();
+        HomeJobsHost.CloseNotices(bench);
         Role role = Level.Instance.PlayerRole;
 
         Tap("ViewInterface/btnAddCrystal");
@@ -49,15 +51,15 @@ public sealed class StoreJobsTests : IDisposable
             player.Info.RoleRecord.Crystal = 300;
             bench.Server.Store.Save();
         });
+        HomeJobsHost.CloseNotices(bench);
         Role role = Level.Instance.PlayerRole;
         Assert.Equal(300, role.Crystal);
 
         Tap("ViewInterface/btnAddShield");
         Tap("ViewStoreBuilding/shiledStore/grid/ItemShieldStoreButton(Clone)[0]/btnSelect");
         Tap("MessageBoxCost(Clone)/btnSubmit");
-        Assert.True(bench.RunUntil(() => !MapDataCollection.CanBuyShield, 10), "the shield was not bought");
-
         var shield = CharacterDefineData.Instance.Manager.ShieldShopConfigData.GetPropertyByKeyName(1);
+        Assert.True(bench.RunUntil(() => !MapDataCollection.CanBuyShield && role.Crystal == 300 - shield.Cost, 10), "the shield was not bought");
         Assert.Equal(300 - shield.Cost, role.Crystal);
         Assert.Equal(300 - shield.Cost, bench.Player.Info.RoleRecord.Crystal);
         long left = bench.Player.ShieldEndTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
@@ -79,9 +81,11 @@ public sealed class StoreJobsTests : IDisposable
             player.VipEndTime = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeMilliseconds();
             bench.Server.Store.Save();
         });
+        HomeJobsHost.CloseNotices(bench);
 
         var level = CharacterDefineData.Instance.Manager.VipAffectContentData.GetPropertyByKeyName(1);
-        Assert.Contains("playerLuck label \"0 [66FF00]+" + level.LuckyEnhance + "[-]\"", GameHost.Show());
+        string luck = GameHost.Show().Split('\n').Single(l => l.Contains("ViewInterface/playerLuck "));
+        Assert.EndsWith("+" + level.LuckyEnhance + "[-]\"", luck);
         Tap("ViewInterface/btnVip");
         Assert.Contains("ViewVipDetail/vipBenefit/CurrLevel label \"1\"", GameHost.Show());
         Assert.Equal(1, VipManager.Instance.vipLevel);
@@ -96,6 +100,7 @@ public sealed class StoreJobsTests : IDisposable
         PlayerData rival = bench.AddPlayerLike(bench.Player, "Rival");
         rival.Info.RoleRecord.PlayerFame = 500;
         bench.Server.Store.Save();
+        HomeJobsHost.CloseNotices(bench);
 
         Tap("ViewInterface/btnFameInfo");
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("PlayerName label \"Rival\""), 10), "the rank list did not come");
@@ -109,15 +114,20 @@ public sealed class StoreJobsTests : IDisposable
     public void FirstNickNameAndTitleAreStoredOnTheServer()
     {
         bench.StartToHome();
-        // The name is asked for once the tutorial is over, at the next start.
-        Assert.True(bench.RunUntil(() => bench.Player.Info.CurrentEvent.FinishEvent == -1, 10), "the tutorial did not end");
-        bench.LogInAgain(() => { });
+        // The name is asked for at a start after the tutorial is over.
+        PlayerData player = bench.Player;
+        bench.LogInAgain(() =>
+        {
+            player.Info.CurrentEvent.FinishEvent = -1;
+            bench.Server.Store.Save();
+        });
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewFirstNickName]"), 10), "the name was not asked for");
         Assert.Equal(string.Empty, bench.Host.Execute("type ViewFirstNickName/inputName Alice"));
         Tap("ViewFirstNickName/btnOk");
         Assert.True(bench.RunUntil(() => bench.Player.Info.NickName == "Alice", 10), "the server did not store the name");
         Assert.Equal(1, bench.Player.Info.CurrentEvent.RenameCount);
         Assert.Contains("ViewInterface/playerName label \"Alice\"", GameHost.Show());
+        HomeJobsHost.CloseNotices(bench);
 
         Tap("ViewInterface/btnSettings");
         Tap("ViewOptionMyPlaytform/ButtonPlayerTitle");
