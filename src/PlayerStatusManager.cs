@@ -2,7 +2,8 @@ using Message;
 
 /// <summary>
 /// Applies the player's status as the server pushes it: crystals, shield timers, player level and
-/// experience, and being logged in elsewhere (kicked out, which logs in again).
+/// experience. (Being kicked out, Gc126, is MsgRetransmission's: the connection-lost box, whose OK
+/// logs in again.)
 /// </summary>
 class PlayerStatusManager
 {
@@ -55,9 +56,6 @@ class PlayerStatusManager
                     player.PlayerLevel = selfInfo.PlayerLevel;
                     player.PlayerExp = selfInfo.PlayerExp;
                 }
-                break;
-            case 126:
-                Level.OnBackHome(true);
                 break;
         }
     }

@@ -72,6 +72,8 @@ public sealed partial class GameProtocol
                     player = Login(login, replies);
                 else if (message is CgGetNickNameNotLogin query)
                     replies.Add(new GcGetNickNameNotLogin { NickName = store.FindByPgid(query.Pgid)?.Info.NickName ?? string.Empty });
+                else if (player == null && session != 0)
+                    replies.Add(new GcKickOut(type)); // the session is over: the account has logged in again elsewhere
                 else if (player == null)
                     replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, type));
                 else

@@ -79,19 +79,30 @@ public sealed class SessionJobsTests : IDisposable
     }
 
     [Fact]
-    public void ATouchAfterALongQuietSendsAHeartbeatAndAnIdlePlayerLogsInAgain()
+    public void AHeartbeatAfterALongQuietAndReLoginAfterAKickOrIdling()
     {
         bench.Start();
         long quiet = TimerManager.GetMillisecondFromNow() - 161000;
         PlayerNetStateManager.LastSendingMsgTimeForHeartbeat = quiet; // the last message went out 161 s ago
-        bench.Do("touch 900 600");
+        Assert.Equal(string.Empty, bench.Do("touch 900 600"));
         Assert.True(bench.RunUntil(() => PlayerNetStateManager.LastSendingMsgTimeForHeartbeat > quiet + 160000, 10), "no heartbeat went out");
 
+        // The account logs in elsewhere: the next message (a heartbeat) is answered with a kick (Gc126).
         int session = MapDataCollection.SessionId;
-        PlayerNetStateManager.LastGameOperationiTime -= 121000; // and no touch for two minutes
+        bench.Player.SessionId = session + 1;
+        bench.Server.Store.Save();
+        PlayerNetStateManager.LastSendingMsgTimeForHeartbeat -= 161000;
+        Assert.Equal(string.Empty, bench.Do("touch 900 600"));
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("\"HINT_SERVER_CONNECTION_LOST_CONTENT\""), 10), "no kick box");
+        bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
+        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login after the kick");
+        Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
+
+        session = MapDataCollection.SessionId;
+        PlayerNetStateManager.LastGameOperationiTime -= 121000; // no touch for two minutes
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("\"INFO_AFK\""), 10), "no idle box");
         bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
-        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login");
+        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login after idling");
         Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
     }
 
