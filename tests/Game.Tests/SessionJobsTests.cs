@@ -57,16 +57,8 @@ public sealed class SessionJobsTests : IDisposable
         bench.Start();
         ResourceManager resources = Level.Instance.PlayerRole.ResourceManager;
         int mana = resources.Mana;
-
         Assert.Equal("Rich 200  success\n", bench.Do("gm Rich 200"));
         Assert.Equal(mana + 200, resources.Mana);
-
-        // Cg172 CreateEquipByName: the server keeps the piece as pending and sends it back (Gc171).
-        Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
-        Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
-        Assert.Contains(bench.Player.PendingEquipment, p => p.Equip.EquipName == 1);
-
-        Assert.Equal("wrong msg type!bogus!\n", bench.Do("gm bogus"));
 
         // Back home from another scene (as after a battle or a visit), the console still reaches the player's role.
         Level before = Level.Instance;
@@ -76,6 +68,13 @@ public sealed class SessionJobsTests : IDisposable
         mana = resources.Mana;
         bench.Do("gm Rich 100");
         Assert.Equal(mana + 100, resources.Mana);
+
+        // Cg172 CreateEquipByName: the server keeps the piece as pending and sends it back (Gc171).
+        Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
+        Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
+        Assert.Contains(bench.Player.PendingEquipment, p => p.Equip.EquipName == 1);
+
+        Assert.Equal("wrong msg type!bogus!\n", bench.Do("gm bogus"));
     }
 
     [Fact]
