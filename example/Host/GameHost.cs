@@ -19,6 +19,7 @@ public sealed class HostOptions
     public string DataPath = "host-data";
     public string ResourcesPath = FindResources();
     public string FirstScene = SceneBuilder.StartScene;
+    public bool Tutorial;
 
     /// <summary>The repo's Resources folder (the tables are built into it), looked for upward from the program.</summary>
     static string FindResources()
@@ -34,7 +35,7 @@ public sealed class HostOptions
         return Path.Combine(Directory.GetCurrentDirectory(), "Resources");
     }
 
-    /// <summary>Reads `--server host:port`, `--data dir`, `--resources dir`, `--scene name`.</summary>
+    /// <summary>Reads `--server host:port`, `--data dir`, `--resources dir`, `--scene name`, `--tutorial on|off`.</summary>
     public static HostOptions Parse(string[] args)
     {
         var options = new HostOptions();
@@ -63,6 +64,9 @@ public sealed class HostOptions
                     break;
                 case "--scene":
                     options.FirstScene = value;
+                    break;
+                case "--tutorial":
+                    options.Tutorial = value == "on";
                     break;
                 default:
                     throw new ArgumentException("unknown option " + args[i]);
@@ -95,6 +99,11 @@ public sealed class GameHost
     /// <summary>Sets the engine up, points the game at the server stand-in and builds the first scene.</summary>
     public void Start()
     {
+        // A start is a cold one, also after an earlier run in the same process (tests): the engine holds nothing and
+        // the game logs in anew.
+        Engine.Reset();
+        Level.bNeedLogin = true;
+        PlayerNetStateManager.getInstance().IsLoginInSuccess = false;
         Directory.CreateDirectory(_options.DataPath);
         Engine.PersistentDataPath = Path.GetFullPath(_options.DataPath);
         Engine.ResourcesPath = Path.GetFullPath(_options.ResourcesPath).TrimEnd(Path.DirectorySeparatorChar);
@@ -121,6 +130,8 @@ public sealed class GameHost
         PlatformManager.CurrentPlatform = PlatformManager.PlatformTypeDefine.Apple;
         // Tables from the Resources folder, not the server list (whose backup addresses are the code's fixed ones).
         ConfigManager.Instance.bUseServerList = false;
+        // The scene's switch for the scripted events (the tutorial a new player starts with).
+        ConfigManager.Instance.DebugGameEventHelp = _options.Tutorial;
 
         Engine.LoadLevel(_options.FirstScene);
     }
