@@ -21,7 +21,7 @@ public sealed class SessionJobsTests : IDisposable
     }
 
     [Fact]
-    public void TheEditorPlacesAndRemovesTowersAndSavesTheMap()
+    public void TheEditorPlacesAndRemovesTowersSavesAndOpensTheMap()
     {
         bench.Start(SceneBuilder.EditorScene);
         // (Only the towers count: a role kept from an earlier test in this process may hold a base.)
@@ -49,6 +49,18 @@ public sealed class SessionJobsTests : IDisposable
         Assert.Equal((byte)BuildingType.Tower2, saved.buildingType);
         Assert.Equal(tower.RootPostion.x, saved.position.x);
         Assert.Equal(tower.RootPostion.z, saved.position.z);
+
+        // Another tower, then the saved map opened again: the map is the file's.
+        bench.Click("EditorViewInterface/btnCreateBuilding");
+        bench.Click("EditorViewStore/store/grid/ItemStoreMainBtn(Clone)[4]/btnSel");
+        bench.Click("EditorViewStoreBuilding/buildingStore/grid/ItemButton(Clone)[0]");
+        Assert.Equal(2, towers().Length);
+        bench.Click("EditorViewInterface/btnOpen");
+        Assert.Equal(string.Empty, bench.Do("submit EditorViewOpenWindow/filePath"));
+        bench.Click("EditorViewOpenWindow/fileList/grid/EditorItemListButton(Clone)/btn");
+        bench.Click("EditorViewOpenWindow/btnOpen");
+        Assert.Equal((int)BuildingType.Tower2, towers().Single().BuildingType);
+        Assert.Equal(saved.position.x, towers().Single().RootPostion.x);
     }
 
     [Fact]
