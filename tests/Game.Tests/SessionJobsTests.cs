@@ -135,5 +135,11 @@ public sealed class SessionJobsTests : IDisposable
         LeNotification finish = pending.Single(n => n.NoticeType == LeNotification.NotifyType.BuildFinish && n.KeyParam == main.id.ToString());
         Assert.InRange((finish.FireData - DateTime.Now).TotalSeconds, 50, 60); // the table's minute
         Assert.Contains(pending, n => n.NoticeType == LeNotification.NotifyType.ComeBackLater);
+
+        // The player switches away: the game commits its notifications (those due already dropped); the upgrade's stays.
+        Engine.Pause(true);
+        bench.Host.Step();
+        Engine.Pause(false);
+        Assert.Contains(finish, pending);
     }
 }
