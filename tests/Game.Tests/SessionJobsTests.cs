@@ -21,7 +21,7 @@ public sealed class SessionJobsTests : IDisposable
     }
 
     [Fact]
-    public void TheEditorPlacesAndRemovesTowersAndSavesTheMap()
+    public void TheEditorPlacesAndRemovesTowersSavesAndOpensTheMap()
     {
         bench.Start(SceneBuilder.EditorScene);
         // (Only the towers count: a role kept from an earlier test in this process may hold a base.)
@@ -49,6 +49,18 @@ public sealed class SessionJobsTests : IDisposable
         Assert.Equal((byte)BuildingType.Tower2, saved.buildingType);
         Assert.Equal(tower.RootPostion.x, saved.position.x);
         Assert.Equal(tower.RootPostion.z, saved.position.z);
+
+        // Another tower, then the saved map opened again: the map is the file's.
+        bench.Click("EditorViewInterface/btnCreateBuilding");
+        bench.Click("EditorViewStore/store/grid/ItemStoreMainBtn(Clone)[4]/btnSel");
+        bench.Click("EditorViewStoreBuilding/buildingStore/grid/ItemButton(Clone)[0]");
+        Assert.Equal(2, towers().Length);
+        bench.Click("EditorViewInterface/btnOpen");
+        Assert.Equal(string.Empty, bench.Do("submit EditorViewOpenWindow/filePath"));
+        bench.Click("EditorViewOpenWindow/fileList/grid/EditorItemListButton(Clone)/btn");
+        bench.Click("EditorViewOpenWindow/btnOpen");
+        Assert.Equal((int)BuildingType.Tower2, towers().Single().BuildingType);
+        Assert.Equal(saved.position.x, towers().Single().RootPostion.x);
     }
 
     [Fact]
@@ -57,16 +69,8 @@ public sealed class SessionJobsTests : IDisposable
         bench.Start();
         ResourceManager resources = Level.Instance.PlayerRole.ResourceManager;
         int mana = resources.Mana;
-
         Assert.Equal("Rich 200  success\n", bench.Do("gm Rich 200"));
         Assert.Equal(mana + 200, resources.Mana);
-
-        // Cg172 CreateEquipByName: the server keeps the piece as pending and sends it back (Gc171).
-        Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
-        Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
-        Assert.Contains(bench.Player.PendingEquipment, p => p.Equip.EquipName == 1);
-
-        Assert.Equal("wrong msg type!bogus!\n", bench.Do("gm bogus"));
 
         // Back home from another scene (as after a battle or a visit), the console still reaches the player's role.
         Level before = Level.Instance;
@@ -76,22 +80,40 @@ public sealed class SessionJobsTests : IDisposable
         mana = resources.Mana;
         bench.Do("gm Rich 100");
         Assert.Equal(mana + 100, resources.Mana);
+
+        // Cg172 CreateEquipByName: the server keeps the piece as pending and sends it back (Gc171).
+        Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
+        Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
+        Assert.Contains(bench.Player.PendingEquipment, p => p.Equip.EquipName == 1);
+
+        Assert.Equal("wrong msg type!bogus!\n", bench.Do("gm bogus"));
     }
 
     [Fact]
-    public void ATouchAfterALongQuietSendsAHeartbeatAndAnIdlePlayerLogsInAgain()
+    public void AHeartbeatAfterALongQuietAndReLoginAfterAKickOrIdling()
     {
         bench.Start();
         long quiet = TimerManager.GetMillisecondFromNow() - 161000;
         PlayerNetStateManager.LastSendingMsgTimeForHeartbeat = quiet; // the last message went out 161 s ago
-        bench.Do("touch 900 600");
+        Assert.Equal(string.Empty, bench.Do("touch 900 600"));
         Assert.True(bench.RunUntil(() => PlayerNetStateManager.LastSendingMsgTimeForHeartbeat > quiet + 160000, 10), "no heartbeat went out");
 
+        // The account logs in elsewhere: the next message (a heartbeat) is answered with a kick (Gc126).
         int session = MapDataCollection.SessionId;
-        PlayerNetStateManager.LastGameOperationiTime -= 121000; // and no touch for two minutes
+        bench.Player.SessionId = session + 1;
+        bench.Server.Store.Save();
+        PlayerNetStateManager.LastSendingMsgTimeForHeartbeat -= 161000;
+        Assert.Equal(string.Empty, bench.Do("touch 900 600"));
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("\"HINT_SERVER_CONNECTION_LOST_CONTENT\""), 10), "no kick box");
+        bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
+        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login after the kick");
+        Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
+
+        session = MapDataCollection.SessionId;
+        PlayerNetStateManager.LastGameOperationiTime -= 121000; // no touch for two minutes
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("\"INFO_AFK\""), 10), "no idle box");
         bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
-        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login");
+        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login after idling");
         Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
     }
 
@@ -113,5 +135,11 @@ public sealed class SessionJobsTests : IDisposable
         LeNotification finish = pending.Single(n => n.NoticeType == LeNotification.NotifyType.BuildFinish && n.KeyParam == main.id.ToString());
         Assert.InRange((finish.FireData - DateTime.Now).TotalSeconds, 50, 60); // the table's minute
         Assert.Contains(pending, n => n.NoticeType == LeNotification.NotifyType.ComeBackLater);
+
+        // The player switches away: the game commits its notifications (those due already dropped); the upgrade's stays.
+        Engine.Pause(true);
+        bench.Host.Step();
+        Engine.Pause(false);
+        Assert.Contains(finish, pending);
     }
 }
