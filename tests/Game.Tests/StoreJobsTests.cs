@@ -45,12 +45,7 @@ public sealed class StoreJobsTests : IDisposable
     public void ShieldBoughtWithCrystalsIsActive()
     {
         bench.StartToHome();
-        PlayerData player = bench.Player;
-        bench.LogInAgain(() =>
-        {
-            player.Info.RoleRecord.Crystal = 300;
-            bench.Server.Store.Save();
-        });
+        HomeJobsHost.ComeBack(bench, player => player.Info.RoleRecord.Crystal = 300);
         HomeJobsHost.CloseNotices(bench);
         Role role = Level.Instance.PlayerRole;
         Assert.Equal(300, role.Crystal);
@@ -73,13 +68,11 @@ public sealed class StoreJobsTests : IDisposable
     public void VipCardHeldOnTheServerShowsItsLevelAndBuffs()
     {
         bench.StartToHome();
-        PlayerData player = bench.Player;
-        bench.LogInAgain(() =>
+        HomeJobsHost.ComeBack(bench, player =>
         {
             // The test's own call stands for a paid VIP card (the store never grants one).
             player.Vip = new GcVipInfo(1, 1, 100, 0, 0);
             player.VipEndTime = DateTimeOffset.UtcNow.AddDays(30).ToUnixTimeMilliseconds();
-            bench.Server.Store.Save();
         });
         HomeJobsHost.CloseNotices(bench);
 
