@@ -25,6 +25,7 @@ public sealed class HomeSession : IDisposable
         var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client"), Tutorial = tutorial };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();
+        Engine.Reset();
         ForgetLogin();
         Host = new GameHost(options);
         Host.Start();
@@ -65,6 +66,19 @@ public sealed class HomeSession : IDisposable
         Click("ViewNotice/btnClose");
     }
 
+    /// <summary>
+    /// The first home load of a login pops up the notice board while the day's login bonus is unclaimed (the
+    /// server stand-in sends it): a player going on to other things closes it. For the other jobs' benches.
+    /// </summary>
+    public static void CloseNoticeBoardIfShown(GameHost host)
+    {
+        if (host.RunUntil(() => IsOpen(typeof(ViewNotice)), TimeSpan.FromSeconds(3)))
+        {
+            host.Execute("click ViewNotice/btnClose");
+            host.RunUntil(() => !IsOpen(typeof(ViewNotice)), TimeSpan.FromSeconds(3));
+        }
+    }
+
     public void Frames(int count)
     {
         for (int i = 0; i < count; i++)
@@ -98,6 +112,7 @@ public sealed class HomeSession : IDisposable
 
     public void Dispose()
     {
+        Engine.Reset();
         ForgetLogin();
         Server.Dispose();
         Directory.Delete(folder, true);
