@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -21,9 +20,9 @@ public sealed class SettingsTests
             Assert.False(((SettingData)RMS.Instance.LoadRecord(new SettingData())).MusicOn);
 
             session.Click("ViewOptionMyPlaytform/ButtonNew");
-            Type("ViewCreateID/inputEmail", "first@example.com");
-            Type("ViewCreateID/inputPassword", "secret1");
-            Type("ViewCreateID/inputPasswordAgain", "secret1");
+            Type(session, "ViewCreateID/inputEmail", "first@example.com");
+            Type(session, "ViewCreateID/inputPassword", "secret1");
+            Type(session, "ViewCreateID/inputPasswordAgain", "secret1");
             session.Click("ViewCreateID/btnCreate");
             Assert.True(session.RunUntil(() => MapDataCollection.HasBinded), "the account was not bound");
             long firstPgid = LocalDataMap.recordAccount.Pgid;
@@ -35,8 +34,8 @@ public sealed class SettingsTests
             session.Server.Store.Save();
             session.Click("ViewInterface/btnSettings");
             session.Click("ViewOptionMyPlaytform/ButtonLogin");
-            Type("ViewLogin/panelAccount/InputEmail", "second@example.com");
-            Type("ViewLogin/panelAccount/InputPassword", "secret2");
+            Type(session, "ViewLogin/panelAccount/InputEmail", "second@example.com");
+            Type(session, "ViewLogin/panelAccount/InputPassword", "secret2");
             session.Click("ViewLogin/panelAccount/ButtonLogin");
 
             Assert.True(session.RunUntil(() => LocalDataMap.recordAccount.Pgid == otherPgid && session.Player != null
@@ -46,11 +45,8 @@ public sealed class SettingsTests
         }
     }
 
-    /// <summary>
-    /// What the player types into an input field.
-    /// </summary>
-    static void Type(string path, string text)
+    static void Type(HomeSession session, string path, string text)
     {
-        GameObject.Find(path).GetComponent<UIInput>().text = text;
+        Assert.Equal(string.Empty, session.Host.Execute("type " + path + " " + text));
     }
 }
