@@ -72,6 +72,8 @@ public sealed partial class GameProtocol
                     player = Login(login, replies);
                 else if (message is CgGetNickNameNotLogin query)
                     replies.Add(new GcGetNickNameNotLogin { NickName = store.FindByPgid(query.Pgid)?.Info.NickName ?? string.Empty });
+                else if (player == null && session != 0)
+                    replies.Add(new GcKickOut(type)); // the session is over: the account has logged in again elsewhere
                 else if (player == null)
                     replies.Add(Error(GcSimpleMessageErrorCode.NotFindPlayer, type));
                 else
@@ -324,6 +326,10 @@ public sealed partial class GameProtocol
                 if (Achievement(info, m.Uid, m.ChangeType))
                     role.Crystal += tables.AchievementCrystals(m.Uid);
                 break;
+            case CgHeroAddExpCost m:
+                // Bought experience: the client reports the amount (the hero's level comes with its record).
+                SpendCrystals(role, tables.ExperienceCost(m.AddExp));
+                break;
             case CgRolemaxEquipmentCount _:
                 // The client reports only the new slot; the price is the server's to take.
                 role.MaxEquipmentCount++;
@@ -479,7 +485,6 @@ public sealed partial class GameProtocol
             case CgHeartbeat _:
             case CgPlayerQuit _:
             case CgConsoleGameBattle _:
-            case CgHeroAddExpCost _:
             case CgCommonFiledChangedInt _:
             case CgCommonFiledChangedShort _:
             case CgCommonFiledChangedByte _:

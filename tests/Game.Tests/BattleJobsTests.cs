@@ -19,40 +19,134 @@ public sealed class BattleJobsTests : IDisposable
     [Fact]
     public void AttackOnAnotherPlayersBaseIsReportedWithStarsAndLoot()
     {
-        bench.StartToHome();
-        PlayerData attacker = bench.Player;
-        PlayerData defender = bench.AddPlayerLike(attacker, "defender");
-        bench.LogInAgain(() => bench.GiveArmy(attacker, 20));
+        (PlayerData attacker, PlayerData defender, BattleData battle) = WinAnAttack();
 
+        // The server holds the report (Cg201: a victory, 3 stars, loot) and the replay (Cg203); the fame won is stored.
+        Assert.True(battle.Report.BVictory);
+        Assert.Equal(3, battle.Report.Star);
+        Assert.True(battle.Report.LootGold + battle.Report.LootEnergy > 0);
+        Assert.NotNull(battle.OpData);
+        Assert.True(attacker.Fame > 0);
+        Assert.True(defender.Fame == 0);
+    }
+
+    [Fact]
+    public void StageBattleIsWonAndItsStarsKept()
+    {
+        bench.StartToHome();
+        PlayerData player = bench.Player;
+        bench.LogInAgain(() => bench.GiveArmy(player, 20));
+
+        WinFromTheBattleMenu("ViewStageMenu/stageButtons0", "[AttackViewInterface]");
+        bench.RunUntil(() => false, 5);
+        bench.Click("ViewBattleEndReport/btnContinue");
+        Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+
+        // The first stage (id 0) is stored finished with its 3 stars (CgRecordStageLevelInfo).
+        Assert.True(bench.RunUntil(() => bench.Player.Info.RoleRecord.StageLevelInfoList.Any(s => s.Uid == 0 && s.IsFinish && s.StarNumber == 3), 10),
+            "the server did not store the stage's stars");
+    }
+
+    /// <summary>
+    /// The battle menu's button, the battle scene (once the screen shows what is expected), footmen deployed, a victory.
+    /// </summary>
+    void WinFromTheBattleMenu(string button, string expected)
+    {
         bench.Click("ViewInterface/btnAttack");
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
-        bench.Click("ViewStageMenu/FindButton");
+        bench.Click(button);
         Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
-            && GameHost.Show().Contains("targetName label \"defender\""), 30), "the search did not lead to the defender's base");
+            && GameHost.Show().Contains(expected), 30), "the battle did not open: " + expected);
+        DeployFootmen();
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 200), "the battle did not end");
+        Assert.Contains("title label \"VICTORY\"", GameHost.Show());
+    }
+
+    /// <summary>Taps on open ground around the base, one footman each.</summary>
+    void DeployFootmen()
+    {
         bench.RunUntil(() => false, 2);
-        // Taps on open ground around the base, one footman each.
         for (int i = 0; i < 20; i++)
         {
             var point = new[] { (683, 320), (480, 218), (480, 422), (276, 320) }[i % 4];
             bench.Touch(point.Item1, point.Item2);
             bench.RunUntil(() => false, 0.1);
         }
-        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 200), "the battle did not end");
-        Assert.Contains("title label \"VICTORY\"", GameHost.Show());
+    }
+
+    [Fact]
+    public void TheBattleLogListsTheRaidAndTheRaidersBaseCanBeVisited()
+    {
+        OpenTheLogOfARaid();
+
+        // A tap on the row shows the visit button (the eye); it asks for the raider's base (Cg214 → Gc215).
+        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("panelBattleLogList/ButtonEye"), 5), "no visit button");
+        bench.Click("ViewMsgCenter/panelBattleLogList/ButtonEye");
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.VisitScene
+            && GameHost.Show().Contains("[ViewOtherPlayerInterface]"), 30), "the visit did not open");
+        Assert.Contains("ViewOtherPlayerInterface/playerName label \"raider\"", GameHost.Show());
+        bench.Click("ViewOtherPlayerInterface/btnReturnHome");
+        Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+    }
+
+    [Fact]
+    public void TheReplayOfARaidPlaysToItsEnd()
+    {
+        OpenTheLogOfARaid();
+
+        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)/btnReplay");
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.ReplayScene
+            && GameHost.Show().Contains("[ReplayViewInterface]"), 30), "the replay did not open");
+        // 1X → 2X → 4X
+        bench.Click("ReplayViewInterface/btnX");
+        bench.Click("ReplayViewInterface/btnX");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("xType label \"REPLAY_PLAYAGAIN\""), 60), "the replay did not end");
+        string screen = GameHost.Show();
+        Assert.Contains("ReplayViewInterface/overallDamage label \"100%\"", screen);
+        Assert.Contains("ReplayViewInterface/damageStars2 sprite Star2\n", screen);
+        bench.Click("ReplayViewInterface/btnReturnHome");
+        Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+    }
+
+    /// <summary>
+    /// J6 as a player does it: the battle menu, search, the other base, footmen deployed by taps, the end report;
+    /// then back home.
+    /// </summary>
+    (PlayerData attacker, PlayerData defender, BattleData battle) WinAnAttack()
+    {
+        bench.StartToHome();
+        PlayerData attacker = bench.Player;
+        PlayerData defender = bench.AddPlayerLike(attacker, "defender");
+        bench.LogInAgain(() => bench.GiveArmy(attacker, 20));
+
+        WinFromTheBattleMenu("ViewStageMenu/FindButton", "targetName label \"defender\"");
         Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
         Assert.True(bench.RunUntil(() => battleOf()?.Reported == true && battleOf().OpData != null, 20), "no report reached the server");
-
-        // The server holds the report (Cg201: a victory, 3 stars, loot) and the replay (Cg203); the fame won is stored.
-        BattleData battle = battleOf();
-        Assert.True(battle.Report.BVictory);
-        Assert.Equal(3, battle.Report.Star);
-        Assert.True(battle.Report.LootGold + battle.Report.LootEnergy > 0);
-        Assert.NotNull(battle.OpData);
-        Assert.True(attacker.Fame > 0);
 
         // Continue opens once the counters and stars have played.
         bench.RunUntil(() => false, 5);
         bench.Click("ViewBattleEndReport/btnContinue");
         Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
+        return (attacker, defender, battleOf());
+    }
+
+    /// <summary>
+    /// A raid on the player's base, with its report and replay, then the message centre's battle log (Cg216 → Gc207).
+    /// The raid is the attack the player has just won, told from the other side: the two bases are alike.
+    /// </summary>
+    void OpenTheLogOfARaid()
+    {
+        (PlayerData player, PlayerData other, BattleData battle) = WinAnAttack();
+        other.Info.NickName = "raider";
+        bench.LogInAgain(() =>
+        {
+            battle.AttackerId = other.Id;
+            battle.DefenderId = player.Id;
+            bench.Server.Store.Save();
+        });
+        bench.Click("ViewInterface/btnMessages");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("attackerName label \"raider\""), 10), "the log does not list the raid");
+        Assert.Contains("ItemMsgBattleLogInfo(Clone)/result label \"DEFENSE_FAILED\"", GameHost.Show());
     }
 }
