@@ -48,7 +48,6 @@ public sealed class BattleJobsHost : IDisposable
         Host = new GameHost(options);
         Host.Start();
         Assert.True(RunUntil(AtHome, 60), "the home scene did not finish loading");
-        HomeSession.CloseNoticeBoardIfShown(Host);
     }
 
     /// <summary>Logs in again as the game does after a long pause (Level.OnBackHome with a new login): the client
@@ -60,7 +59,6 @@ public sealed class BattleJobsHost : IDisposable
         Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.LoadingScene, 10), "the home scene was not left");
         whileAway();
         Assert.True(RunUntil(AtHome, 60), "the home scene did not load again");
-        HomeSession.CloseNoticeBoardIfShown(Host);
     }
 
     public static bool AtHome()

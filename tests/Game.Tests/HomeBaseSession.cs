@@ -53,7 +53,6 @@ internal sealed class HomeBaseSession : IDisposable
         {
             Do("click ViewLogin/btnClose");
         }
-        HomeSession.CloseNoticeBoardIfShown(Host);
     }
 
     /// <summary>Logs in again as the game does after a long pause (Level.OnBackHome with a new login): it saves and
@@ -75,7 +74,6 @@ internal sealed class HomeBaseSession : IDisposable
         Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.HomeScene && Level.Instance != null
             && Level.Instance.PlayerRole != null && Level.Instance.PlayerRole.BuildingList.Count > 0
             && Level.Instance.gameScene.sceneMap.screenDrag.IsEnable(), 60), "the home scene did not load again");
-        HomeSession.CloseNoticeBoardIfShown(Host);
     }
 
     public bool RunUntil(Func<bool> done, double seconds)

@@ -66,19 +66,6 @@ public sealed class HomeSession : IDisposable
         Click("ViewNotice/btnClose");
     }
 
-    /// <summary>
-    /// The first home load of a login pops up the notice board while the day's login bonus is unclaimed (the
-    /// server stand-in sends it): a player going on to other things closes it. For the other jobs' benches.
-    /// </summary>
-    public static void CloseNoticeBoardIfShown(GameHost host)
-    {
-        if (host.RunUntil(() => IsOpen(typeof(ViewNotice)), TimeSpan.FromSeconds(3)))
-        {
-            host.Execute("click ViewNotice/btnClose");
-            host.RunUntil(() => !IsOpen(typeof(ViewNotice)), TimeSpan.FromSeconds(3));
-        }
-    }
-
     public void Frames(int count)
     {
         for (int i = 0; i < count; i++)
