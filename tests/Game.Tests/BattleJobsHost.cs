@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Message;
@@ -21,10 +19,7 @@ public sealed class BattleJobsHost : IDisposable
 
     public BattleJobsHost()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Loopback.FreePort();
         options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();

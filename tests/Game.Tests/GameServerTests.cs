@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text.Json;
 using Message;
 using Rudp;
@@ -34,10 +33,7 @@ public sealed class GameServerTests : IDisposable
 
     StandInServer Start()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Loopback.FreePort();
         var started = new StandInServer(port, data, null);
         started.Start();
         return started;

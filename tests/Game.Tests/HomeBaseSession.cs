@@ -2,8 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using AutoGenerate.Type;
 using UnityEngine;
 using Xunit;
@@ -22,10 +20,7 @@ internal sealed class HomeBaseSession : IDisposable
 
     public HomeBaseSession()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Loopback.FreePort();
         options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
         AutoGenerate.DataParserHelper.TableDataBuilder.Update(options.ResourcesPath);
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);

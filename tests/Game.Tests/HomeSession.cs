@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -18,10 +16,7 @@ public sealed class HomeSession : IDisposable
     /// </summary>
     public HomeSession(bool tutorial = false)
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Loopback.FreePort();
         var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client"), Tutorial = tutorial };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -25,10 +23,7 @@ public sealed class HostBootTests : IDisposable
     [Fact]
     public void NewPlayerBootsToTheHomeBase()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Loopback.FreePort();
         var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
         using (var server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath))
         {

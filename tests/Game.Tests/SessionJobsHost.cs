@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -16,10 +14,7 @@ public sealed class SessionJobsHost : IDisposable
 
     public SessionJobsHost()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
+        int port = Loopback.FreePort();
         string resources = Path.Combine(folder, "Resources");
         string tables = Path.Combine("DataBase", "tables");
         Directory.CreateDirectory(Path.Combine(resources, tables));
