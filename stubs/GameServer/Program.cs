@@ -1,4 +1,4 @@
-// Stand-in for the game's server (not the real server). Written in issue 9.
+// Stand-in for the game's server (not the real server).
 // A plain loopback HTTP program that speaks the client's protocol with the game's own message classes
 // and keeps each player's records as the client reports them. Usage:
 //   GameServer <port> <data folder> [<Resources folder, by default the repo's>]
