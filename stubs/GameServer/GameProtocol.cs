@@ -413,10 +413,10 @@ public sealed partial class GameProtocol
                 player.ReadActivities = MarkRead(player.ReadActivities, m.ReadArray);
                 break;
             case CgClaimActivityBonus m:
-                replies.Add(new GcClaimActivityBonusResult { Id = m.Id, Succ = false, ErrorCode = 1 });
+                ClaimActivityBonus(player, m.Id, replies);
                 break;
             case CgClaimSpecialActivity1 _:
-                replies.Add(new GcClaimSpecialActivity1Result { Succ = false });
+                ClaimSpecialActivity(player, replies);
                 break;
             case CgGetPlayerRankings _:
                 replies.Add(PlayerRankings(player));

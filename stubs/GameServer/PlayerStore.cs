@@ -41,6 +41,8 @@ public sealed class PlayerData
     public bool LoginClaimed { get; set; }
     public int[] ReadNotices { get; set; } = new int[0];
     public int[] ReadActivities { get; set; } = new int[0];
+    public int[] ClaimedBonuses { get; set; } = new int[0];
+    public bool SpecialActivityClaimed { get; set; }
 
     /// <summary>
     /// Equipment won but not yet put in the bag or sold; the bag itself is RoleRecord.EquipmentInfoList.
@@ -99,6 +101,9 @@ public sealed class PlayerStore
         public List<ClanData> Clans { get; set; } = new List<ClanData>();
         public List<NoticeMacro> Notices { get; set; } = new List<NoticeMacro>();
         public List<ActivityNoticeMacro> Activities { get; set; } = new List<ActivityNoticeMacro>();
+        public List<string> ServerNotices { get; set; } = new List<string>();
+        public List<ActivityBonusMacro> ActivityBonuses { get; set; } = new List<ActivityBonusMacro>();
+        public SpecialActivityData SpecialActivity { get; set; }
     }
 
     static readonly JsonSerializerOptions Options = new JsonSerializerOptions
@@ -128,6 +133,20 @@ public sealed class PlayerStore
     public List<NoticeMacro> Notices => content.Notices;
 
     public List<ActivityNoticeMacro> Activities => content.Activities;
+
+    /// <summary>
+    /// The server notices (texts) every player is sent at login, the activity bonuses each player may claim once,
+    /// and the special activity (none when null).
+    /// </summary>
+    public List<string> ServerNotices => content.ServerNotices;
+
+    public List<ActivityBonusMacro> ActivityBonuses => content.ActivityBonuses;
+
+    public SpecialActivityData SpecialActivity
+    {
+        get => content.SpecialActivity;
+        set => content.SpecialActivity = value;
+    }
 
     /// <summary>
     /// Writes the file; a test may save the store it changed while the server saves after a request.
