@@ -12,14 +12,16 @@ public sealed class HomeSession : IDisposable
     readonly string folder = Path.Combine(Path.GetTempPath(), "home-session-" + Guid.NewGuid().ToString("N"));
 
     /// <summary>
-    /// With tutorial, the scene's switch for the scripted events is on and a new player starts the tutorial.
+    /// With tutorial, the scene's switch for the scripted events is on and a new player starts the tutorial;
+    /// stock puts into the server's store what it holds before the program starts.
     /// </summary>
-    public HomeSession(bool tutorial = false)
+    public HomeSession(bool tutorial = false, Action<PlayerStore> stock = null)
     {
         int port = Loopback.FreePort();
         var options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client"), Tutorial = tutorial };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();
+        stock?.Invoke(Server.Store);
         Engine.Reset();
         ForgetLogin();
         Host = new GameHost(options);
