@@ -75,12 +75,12 @@ public sealed partial class GameProtocol
     void ClaimLoginBonus(PlayerData player, List<AbstractNetMessage> replies)
     {
         bool claimable = player.LoginDate == Today && !player.LoginClaimed;
-        replies.Add(new GcClaimContinuousLoginResult { Succ = claimable });
         if (claimable)
         {
             player.LoginClaimed = true;
             PayCrystals(player, LoginDayCrystals[Math.Min(player.LoginDay, LoginDayCrystals.Length) - 1], replies);
         }
+        replies.Add(new GcClaimContinuousLoginResult { Succ = claimable });
     }
 
     /// <summary>
