@@ -578,8 +578,8 @@ public sealed partial class GameProtocol
     }
 
     /// <summary>
-    /// Marks an achievement unlocked or claimed; true for a first claim, whose crystals the server adds
-    /// (the client reports no crystal gains).
+    /// Marks an achievement unlocked or claimed; true for a first claim of an unlocked one, whose crystals the
+    /// server adds (the client reports no crystal gains). A claim of one not unlocked is refused.
     /// </summary>
     static bool Achievement(GcAllInfo info, int uid, byte changeType)
     {
@@ -590,10 +590,10 @@ public sealed partial class GameProtocol
             info.AchievementRecords = info.AchievementRecords.Concat(new[] { achievement }).ToArray();
         }
         // CgAchievementChange.ChangeType: 1 unlocked, 2 claimed.
-        bool firstClaim = changeType == 2 && !achievement.Claimed;
+        bool firstClaim = changeType == 2 && achievement.Unlocked && !achievement.Claimed;
         if (changeType == 1)
             achievement.Unlocked = true;
-        else if (changeType == 2)
+        else if (firstClaim)
             achievement.Claimed = true;
         return firstClaim;
     }
@@ -649,17 +649,54 @@ public sealed partial class GameProtocol
     void ClaimQuest(PlayerData player, int questId, List<AbstractNetMessage> replies)
     {
         QuestMacro quest = player.Quests.FirstOrDefault(q => q.QuestId == questId);
-        bool claimable = quest != null && quest.CanClaim;
+        bool claimable = quest != null && quest.CanClaim && !player.ClaimedQuests.Contains(questId);
         replies.Add(new GcClaimQuestResult { QuestId = questId, Succ = claimable, ErrorCode = claimable ? 0 : 1 });
         if (!claimable)
             return;
-        QuestMacro[] next = tables.NextQuests(questId).Where(n => player.Quests.All(q => q.QuestId != n.QuestId)).ToArray();
+        player.ClaimedQuests = player.ClaimedQuests.Append(questId).ToArray();
+        QuestMacro[] next = tables.NextQuests(questId)
+            .Where(n => player.Quests.All(q => q.QuestId != n.QuestId) && !player.ClaimedQuests.Contains(n.QuestId)).ToArray();
         player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
         player.Info.RoleRecord.Crystal += tables.QuestCrystals(questId);
         replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
         replies.Add(new GcCrystalUpdated(player.Info.RoleRecord.Crystal));
         tables.QuestResources(questId, out int gold, out int mana);
         replies.Add(new GcResourceInfo { ResourceProducingRecords = Store(player.Info, gold, mana) });
+        replies.Add(new GcTroopInfo(tables.QuestTroops(questId).SelectMany(t => House(player.Info, t.type, t.count)).Distinct().ToArray()));
+    }
+
+    /// <summary>
+    /// Houses troops in the built camps that have room (what does not fit is lost, as the client's claim check
+    /// keeps it from happening); returns the camps' records that changed.
+    /// </summary>
+    RecordTroopProducedMacro[] House(GcAllInfo info, int troopType, int count)
+    {
+        var changed = new List<RecordTroopProducedMacro>();
+        int space = tables.HousingSpace(troopType);
+        foreach (RecordBuildingInfoMacro camp in info.BuildingRecords.Where(b => b.BuildingType == (byte)AutoGenerate.Type.BuildingType.Camp && b.Level > 0))
+        {
+            RecordTroopProducedMacro housed = info.TroopProducedRecords.FirstOrDefault(r => r.Uid == camp.Uid);
+            if (housed == null)
+            {
+                housed = new RecordTroopProducedMacro(camp.Uid, new RecordIntValueMacro[0], new RecordIntValueMacro[0]);
+                info.TroopProducedRecords = info.TroopProducedRecords.Append(housed).ToArray();
+            }
+            int used = housed.TroopTypeList.Zip(housed.TroopNumList, (type, num) => tables.HousingSpace(type.Value) * num.Value).Sum();
+            int fit = Math.Min(count, (tables.CampCapacity(camp.Level) - used) / space);
+            if (fit <= 0)
+                continue;
+            int index = Array.FindIndex(housed.TroopTypeList, t => t.Value == troopType);
+            if (index < 0)
+            {
+                housed.TroopTypeList = housed.TroopTypeList.Append(new RecordIntValueMacro(troopType)).ToArray();
+                housed.TroopNumList = housed.TroopNumList.Append(new RecordIntValueMacro(fit)).ToArray();
+            }
+            else
+                housed.TroopNumList[index].Value += fit;
+            count -= fit;
+            changed.Add(housed);
+        }
+        return changed.ToArray();
     }
 
     /// <summary>

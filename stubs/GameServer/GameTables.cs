@@ -112,6 +112,35 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The troops a claimed quest gives: each troop type (0 is none) with its number.
+    /// </summary>
+    public (int type, int count)[] QuestTroops(int questId)
+    {
+        CommonQuestDefine define = manager == null ? null : manager.CommonQuestDefineData.GetPropertyByKeyName(questId);
+        if (define == null || define.BonusSoldierTypes == null || define.BonusSoldierNums == null)
+            return new (int, int)[0];
+        return define.BonusSoldierTypes.Zip(define.BonusSoldierNums, (type, count) => (type, count)).Where(t => t.type > 0 && t.count > 0).ToArray();
+    }
+
+    /// <summary>
+    /// The housing room of a camp of that level (0 when unknown).
+    /// </summary>
+    public int CampCapacity(int level)
+    {
+        CampProperty camp = manager == null || level <= 0 ? null : manager.CampPropertyData.GetPropertyByKeyName(level);
+        return camp == null ? 0 : camp.TroopCapacity;
+    }
+
+    /// <summary>
+    /// The housing room one troop of that type takes (1 when unknown).
+    /// </summary>
+    public int HousingSpace(int troopType)
+    {
+        AllTroopSettingsProperty troop = manager == null ? null : manager.AllTroopSettingsPropertyData.GetPropertyByKeyName((TroopName)troopType);
+        return troop == null ? 1 : troop.HousingSpace;
+    }
+
+    /// <summary>
     /// How much gold and mana a building of that type and level stores (the main building and the storages; 0 for
     /// the others).
     /// </summary>

@@ -31,6 +31,11 @@ public sealed class PlayerData
     public long ShieldEndTime { get; set; }
     public long ShieldCdEndTime { get; set; }
     public QuestMacro[] Quests { get; set; } = new QuestMacro[0];
+
+    /// <summary>
+    /// The common quests claimed: never offered or paid again.
+    /// </summary>
+    public int[] ClaimedQuests { get; set; } = new int[0];
     public ActivityQuestMacro[] ActivityQuests { get; set; } = new ActivityQuestMacro[0];
 
     /// <summary>
