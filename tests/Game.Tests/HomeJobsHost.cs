@@ -37,8 +37,13 @@ public static class HomeJobsHost
     /// <summary>A tap on the screen where the player's building of that type is seen.</summary>
     public static void TapBuilding(BattleJobsHost bench, int type)
     {
-        BuildingBase building = Level.Instance.PlayerRole.BuildingList.First(b => b.BuildingType == type);
-        Vector3 point = Camera.mainCamera.WorldToScreenPoint(building.Position);
+        TapActor(bench, Level.Instance.PlayerRole.BuildingList.First(b => b.BuildingType == type));
+    }
+
+    /// <summary>A tap on the screen where a building or obstacle is seen.</summary>
+    internal static void TapActor(BattleJobsHost bench, ActorBase actor)
+    {
+        Vector3 point = Camera.mainCamera.WorldToScreenPoint(actor.Position);
         bench.Touch(point.x, point.y);
         bench.RunUntil(() => false, 1);
     }

@@ -37,7 +37,14 @@ public sealed class HomeJobsTests : IDisposable
     public void QuestProgressesAndACompletedOneIsClaimedForItsTableReward()
     {
         bench.StartToHome();
-        PlayerData player = HomeJobsHost.ComeBack(bench, p => { });
+        PlayerData player = HomeJobsHost.ComeBack(bench, p =>
+        {
+            // Room for quest 1's gold, quest 3's barracks built and a camp for its footmen, 4 obstacles cleared before.
+            p.Info.ResourceProducingRecords[0].Gold = 300;
+            HomeJobsHost.AddBuilding(p, (byte)AutoGenerate.Type.BuildingType.Barracks, 1, -16, 14, 250);
+            HomeJobsHost.AddBuilding(p, (byte)AutoGenerate.Type.BuildingType.Camp, 1, 16, -18, 250);
+            p.Info.AchievementData.CleanObstacles = 4;
+        });
         HomeJobsHost.CloseNotices(bench);
         Role role = Level.Instance.PlayerRole;
 
@@ -66,6 +73,15 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains(player.Quests, q => q.QuestId == 1 && q.CanClaim);
         Assert.Contains("ViewRewards/Title label \"QUEST_REWARDS\"", GameHost.Show());
 
+        // Quest 1 claimed next pays once and brings back no claimed quest 2; quest 3 (barracks) houses 5 footmen in the camp.
+        ClaimQuestIn("00");
+        ClaimQuestIn("01");
+        Assert.DoesNotContain(player.Quests, q => q.QuestId <= 3);
+        Assert.Equal(20, player.Info.RoleRecord.Crystal);
+        var camp = (BuildingCamp)role.BuildingList.First(b => b is BuildingCamp);
+        Assert.True(bench.RunUntil(() => camp.GetSoldierNum((int)AutoGenerate.Type.TroopName.Footman) == 5, 5), "the camp got no footmen");
+        Assert.Equal(5, player.Info.TroopProducedRecords.Single().TroopNumList.Single().Value);
+
         // Achievements: "base level 2" is not reached by the level-1 main building, so it offers no claim.
         Tap("ViewRewards/btnClose");
         Tap("ViewQuest/TabAchievement");
@@ -74,6 +90,28 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains("ItemAchievementInfo(Clone)[0]/progress/description label \"0/2\"", screen);
         Assert.DoesNotContain("ItemAchievementInfo(Clone)[0]/btnClaim", screen);
         Assert.Empty(player.Info.AchievementRecords);
+
+        // The fifth obstacle cleared unlocks "clear 5 obstacles" (row 1), which is claimed once for its crystals.
+        Tap("ViewQuest/btnClose");
+        var scene = (SceneBuilding)Level.Instance.gameScene;
+        SundryBase obstacle = role.SundriesManager.SundryList.Where(o => o.SundryType <= (int)AutoGenerate.Type.ObstacleType.Pine)
+            .First(o => { HomeJobsHost.TapActor(bench, o); return scene.GetCurSelActor() == o; });
+        Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[0]/btn");
+        Assert.True(bench.RunUntil(() => player.Info.AchievementRecords.Any(a => a.Unlocked), 30), "clearing obstacles unlocked nothing");
+        Tap("ViewInterface/btnQuest");
+        Tap("ViewQuest/TabAchievement");
+        Tap("ViewQuest/panelAchievementList/grid/ItemAchievementInfo(Clone)[1]/btnClaim");
+        Assert.True(bench.RunUntil(() => player.Info.AchievementRecords.Single().Claimed, 5), "the claim did not reach the server");
+        Assert.Equal(25, player.Info.RoleRecord.Crystal);
+        Assert.DoesNotContain("ItemAchievementInfo(Clone)[1]/btnClaim", GameHost.Show());
+    }
+
+    /// <summary>Claims the quest of that group of the quest view whose row offers a claim.</summary>
+    void ClaimQuestIn(string group)
+    {
+        Tap("ViewRewards/btnClose");
+        string row = GameHost.Show().Split('\n').First(l => l.Contains("ViewQuest/Table/" + group + "/") && l.Contains("BtnClamLabel label \"QUEST_CLAM\""));
+        Tap(row.Trim().Split(' ')[0].Replace("BtnClamLabel", "BtnClam"));
     }
 
     [Fact]
