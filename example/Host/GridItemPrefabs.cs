@@ -69,15 +69,29 @@ public static class GridItemPrefabs
         {
             quest.CommonQuestPrefabs.GetComponent<PanelQuestItem>();
         }
+        // The clan chat and event lists are tables: one row prefab per item type (both lists have only type 0)
+        foreach (PanelClanChat chat in root.GetComponentsInChildren<PanelClanChat>(true))
+        {
+            chat.TabelMessage.itemPrefabs = new[] { Prefab(typeof(ItemClanChat)) };
+        }
+        foreach (PanelClanMsgTable events in root.GetComponentsInChildren<PanelClanMsgTable>(true))
+        {
+            events.TabelMessage.itemPrefabs = new[] { Prefab(typeof(ItemClanMsgInfo)) };
+        }
         foreach (PanelGrid grid in root.GetComponentsInChildren<PanelGrid>(true))
         {
             if (Items.TryGetValue(grid.GetType(), out Type itemType))
             {
-                // A missing asset loaded as a component: a blank prefab holding that component.
-                grid.btnPrefabs = ((Component)Resources.Load("ui/Items/" + itemType.Name, itemType)).gameObject;
+                grid.btnPrefabs = Prefab(itemType);
                 // an item that is itself a grid (a sub grid) gets its own item prefab
                 Fill(grid.btnPrefabs);
             }
         }
+    }
+
+    // A missing asset loaded as a component: a blank prefab holding that component.
+    static GameObject Prefab(Type itemType)
+    {
+        return ((Component)Resources.Load("ui/Items/" + itemType.Name, itemType)).gameObject;
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not the real server): clans made of the stored players. A clan keeps
 // its info, members, managers, chat and events; requests are answered with the replies MailBoxManager
-// and ClanManager handle (Gc302, 303, 305, 307, 312, 314, 322, 323, 325, 328, 330).
+// and ClanManager handle (Gc302, 303, 305, 307, 312, 314, 319, 322, 323, 325, 328, 330). What the other
+// members did comes with the player's next heartbeat.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +19,23 @@ public sealed class ClanData
 public sealed partial class GameProtocol
 {
     const int ClanMessagesKept = 50;
+
+    /// <summary>
+    /// Troops given to a player that his client has not been told of yet (Gc319), by player id.
+    /// </summary>
+    readonly Dictionary<long, List<GcBeDonated>> beDonated = new Dictionary<long, List<GcBeDonated>>();
+
+    /// <summary>
+    /// The help requests (by asking player) each player was last told of in Gc305, so that those gone since go
+    /// in its DeleteList.
+    /// </summary>
+    readonly Dictionary<long, long[]> toldRequests = new Dictionary<long, long[]>();
+
+    /// <summary>
+    /// The rank each player and each clan had in the last list the server gave.
+    /// </summary>
+    readonly Dictionary<long, int> playerRanks = new Dictionary<long, int>();
+    readonly Dictionary<long, int> clanRanks = new Dictionary<long, int>();
 
     /// <summary>
     /// Handles a clan request; false when the message is not one.
@@ -69,10 +87,13 @@ public sealed partial class GameProtocol
                 replies.Add(ClanDetail(member == null ? null : store.FindClan(member.ClanId)));
                 break;
             case CgGetClanMessage m:
-                replies.Add(new GcClanMessage(
-                    clan == null ? new ClanMessageChatMacro[0] : clan.Chat.Where(c => c.MsgTimeInServer > m.LoaclNewestMessageTime).ToArray(),
-                    clan == null ? new ClanMessageEventMacro[0] : clan.Events.Where(e => e.MsgTimeInServer > m.LoaclNewestMessageTime).ToArray()));
+                replies.Add(ClanMessages(clan, m.LoaclNewestMessageTime));
+                if (clan != null)
+                    replies.Add(DonateState(player, clan));
                 break;
+            case CgHeartbeat _:
+                ClanNews(player, clan, replies);
+                return false; // the heartbeat is handled further too
             case CgClanOperation m:
                 ClanOperation(player, clan, m, replies);
                 break;
@@ -100,9 +121,10 @@ public sealed partial class GameProtocol
                 break;
             case CgGetAllianceRankings _:
                 ClanData[] ranked = store.Clans.OrderByDescending(ClanFame).ToArray();
-                AllianceRankingsMacro Row(ClanData c) => new AllianceRankingsMacro(c.Info.ClanId, Array.IndexOf(ranked, c) + 1, 0,
-                    c.Info.ClanName, c.Info.ClanIconType, ClanFame(c), c.Members.Count);
+                AllianceRankingsMacro Row(ClanData c) => new AllianceRankingsMacro(c.Info.ClanId, Array.IndexOf(ranked, c) + 1,
+                    LastRank(clanRanks, c.Info.ClanId, Array.IndexOf(ranked, c) + 1), c.Info.ClanName, c.Info.ClanIconType, ClanFame(c), c.Members.Count);
                 replies.Add(new GcAllianceRankings { Rankings = ranked.Take(100).Select(Row).ToArray(), SelfInfo = clan == null ? null : Row(clan) });
+                RememberRanks(clanRanks, ranked.Select(c => c.Info.ClanId));
                 break;
             default:
                 return false;
@@ -116,8 +138,13 @@ public sealed partial class GameProtocol
     void ClanAtLogin(PlayerData player, List<AbstractNetMessage> replies)
     {
         ClanData clan = store.FindClan(player.ClanId);
+        beDonated.Remove(player.Id); // the troops come in GcAllInfo
+        toldRequests.Remove(player.Id);
         if (clan != null)
+        {
             replies.Add(SelfClanInfo(clan));
+            replies.Add(DonateState(player, clan));
+        }
         else if (player.Invites.Length > 0)
             replies.Add(new GcInvitedMessageList { MessageList = player.Invites });
     }
@@ -161,9 +188,9 @@ public sealed partial class GameProtocol
                 done = clan != null;
                 if (done)
                 {
-                    clan.Events.RemoveAll(e => e.SourcePlayerId == player.Id && e.OpertionType == (byte)ClanMailMessageType.RequistHelp);
+                    RemoveHelpRequest(player, clan);
                     Keep(clan.Events, new ClanMessageEventMacro(player.Id, player.Info.NickName, player.Level, player.Title, operation.OpertionType,
-                        player.Info.AllianceTroop.Sum(t => t.Num), tables.AllianceTroopCapacity(AllianceCenterLevel(player)), Now, 0, null, new AllianceTroopMacro[0]));
+                        player.Info.AllianceTroop.Sum(t => tables.HousingSpace(t.Type) * t.Num), tables.AllianceTroopCapacity(AllianceCenterLevel(player)), Now, 0, null, new AllianceTroopMacro[0]));
                 }
                 break;
             case ClanMailMessageType.Fire:
@@ -181,7 +208,8 @@ public sealed partial class GameProtocol
 
     /// <summary>
     /// Troops given to a clan member who asked for help: taken from the giver's camps, added to the
-    /// receiver's alliance troops (seen in their next GcAllInfo) and counted on the help request.
+    /// receiver's alliance troops (told in his next heartbeat, and in his next GcAllInfo) and counted, in
+    /// housing space, on the help request, which they must fit.
     /// </summary>
     void Donate(PlayerData player, ClanData clan, CgDonate donate, List<AbstractNetMessage> replies)
     {
@@ -190,7 +218,8 @@ public sealed partial class GameProtocol
             e.SourcePlayerId == donate.TargetPlayerId && e.OpertionType == (byte)ClanMailMessageType.RequistHelp);
         Dictionary<int, int> troops = donate.TroopTypeList ?? new Dictionary<int, int>();
         bool done = target != null && target != player && target.ClanId == player.ClanId && request != null
-            && troops.All(t => t.Value > 0 && CampTroops(player, t.Key) >= t.Value);
+            && troops.All(t => t.Value > 0 && CampTroops(player, t.Key) >= t.Value)
+            && request.CurCount + troops.Sum(t => tables.HousingSpace(t.Key) * t.Value) <= request.MaxCount;
         if (done)
         {
             var given = new List<AllianceTroopMacro>();
@@ -201,10 +230,77 @@ public sealed partial class GameProtocol
                 given.Add(new AllianceTroopMacro((byte)troop.Key, troop.Value, research == null ? (byte)1 : research.TroopLevel));
             }
             target.Info.AllianceTroop = target.Info.AllianceTroop.Concat(given).ToArray();
-            request.CurCount += troops.Values.Sum();
+            request.CurCount += troops.Sum(t => tables.HousingSpace(t.Key) * t.Value);
             request.TroopTypeList = (request.TroopTypeList ?? new AllianceTroopMacro[0]).Concat(given).ToArray();
+            if (!beDonated.TryGetValue(target.Id, out List<GcBeDonated> told))
+                beDonated[target.Id] = told = new List<GcBeDonated>();
+            told.Add(new GcBeDonated(player.Id, player.Info.NickName, given.ToArray(), Now));
         }
         replies.Add(new GcDonateResult { Result = done, TroopTypeList = player.Info.TroopProducedRecords, TroopList = troops });
+        if (clan != null)
+            replies.Add(DonateState(player, clan));
+    }
+
+    /// <summary>
+    /// The news of the player's clan for his heartbeat: troops given to him, the chat and events (help requests
+    /// come only in Gc305, from which the client makes their rows) and the help requests.
+    /// </summary>
+    void ClanNews(PlayerData player, ClanData clan, List<AbstractNetMessage> replies)
+    {
+        if (beDonated.Remove(player.Id, out List<GcBeDonated> donated))
+            replies.AddRange(donated);
+        if (clan == null)
+            return;
+        replies.Add(ClanMessages(clan, 0));
+        replies.Add(DonateState(player, clan));
+    }
+
+    static GcClanMessage ClanMessages(ClanData clan, long after)
+    {
+        return new GcClanMessage(
+            clan == null ? new ClanMessageChatMacro[0] : clan.Chat.Where(c => c.MsgTimeInServer > after).ToArray(),
+            clan == null ? new ClanMessageEventMacro[0] : clan.Events.Where(e => e.MsgTimeInServer > after && !IsHelpRequest(e)).ToArray());
+    }
+
+    /// <summary>
+    /// The clan's help requests (Gc305): the seconds until the player may ask again, every request, and
+    /// the askers of those the player was told of that are gone.
+    /// </summary>
+    GcDonateState DonateState(PlayerData player, ClanData clan)
+    {
+        ClanMessageEventMacro[] requests = clan.Events.Where(IsHelpRequest).ToArray();
+        ClanMessageEventMacro own = requests.FirstOrDefault(e => e.SourcePlayerId == player.Id);
+        long wait = own == null ? 0 : own.MsgTimeInServer + ClanManager.TIME_REQUEST_HELP_CD * 1000L - Now;
+        long[] asking = requests.Select(e => e.SourcePlayerId).ToArray();
+        long[] gone = toldRequests.TryGetValue(player.Id, out long[] told) ? told.Except(asking).ToArray() : new long[0];
+        toldRequests[player.Id] = asking;
+        return new GcDonateState((int)Math.Max(0, wait / 1000), requests.Select(e => new DonateMacro(e.SourcePlayerId, e.SourcePlayerName,
+            e.SourcePlayerLevel, e.SourcePlayerTitle, e.MsgTimeInServer, e.CurCount, e.MaxCount)).ToArray(), gone);
+    }
+
+    static bool IsHelpRequest(ClanMessageEventMacro message)
+    {
+        return message.OpertionType == (byte)ClanMailMessageType.RequistHelp;
+    }
+
+    static void RemoveHelpRequest(PlayerData player, ClanData clan)
+    {
+        clan.Events.RemoveAll(e => e.SourcePlayerId == player.Id && IsHelpRequest(e));
+    }
+
+    static int LastRank(Dictionary<long, int> given, long id, int rank)
+    {
+        return given.TryGetValue(id, out int last) ? last : rank;
+    }
+
+    /// <summary>
+    /// Keeps the ranks of a list as given (ids in rank order) for the next list's LastRanking.
+    /// </summary>
+    static void RememberRanks(Dictionary<long, int> given, IEnumerable<long> ranked)
+    {
+        given.Clear();
+        foreach (long id in ranked)
+            given[id] = given.Count + 1;
     }
 
     static int CampTroops(PlayerData player, int troopType)
@@ -252,6 +348,7 @@ public sealed partial class GameProtocol
 
     void Leave(PlayerData player, ClanData clan)
     {
+        RemoveHelpRequest(player, clan);
         player.ClanId = 0;
         clan.Members.Remove(player.Id);
         clan.Managers.Remove(player.Id);

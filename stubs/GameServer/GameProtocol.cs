@@ -799,9 +799,11 @@ public sealed partial class GameProtocol
     GcPlayerRankings PlayerRankings(PlayerData self)
     {
         PlayerData[] ranked = store.Players.OrderByDescending(p => p.Fame).ThenBy(p => p.Id).ToArray();
-        PlayerRankingsMacro Row(PlayerData p) => new PlayerRankingsMacro(p.Id, Array.IndexOf(ranked, p) + 1, 0,
-            p.Info.NickName, p.Level, p.Fame, string.Empty, 0, 0, p.Title);
-        return new GcPlayerRankings(ranked.Take(100).Select(Row).ToArray(), Row(self));
+        PlayerRankingsMacro Row(PlayerData p) => new PlayerRankingsMacro(p.Id, Array.IndexOf(ranked, p) + 1, LastRank(playerRanks, p.Id, Array.IndexOf(ranked, p) + 1),
+            p.Info.NickName, p.Level, p.Fame, store.FindClan(p.ClanId)?.Info.ClanName ?? string.Empty, store.FindClan(p.ClanId)?.Info.ClanIconType ?? 0, 0, p.Title);
+        var rankings = new GcPlayerRankings(ranked.Take(100).Select(Row).ToArray(), Row(self));
+        RememberRanks(playerRanks, ranked.Select(p => p.Id));
+        return rankings;
     }
 
     #endregion

@@ -65,6 +65,14 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The housing space one troop of that type takes (1 when the tables are missing).
+    /// </summary>
+    public int HousingSpace(int troopType)
+    {
+        return manager == null ? 1 : manager.AllTroopSettingsPropertyData.GetPropertyByKeyName((TroopName)troopType).HousingSpace;
+    }
+
+    /// <summary>
     /// A shield offer: its crystal cost, length and cool-down (hours), or false when unknown.
     /// </summary>
     public bool Shield(int id, out int cost, out float hours, out float coolDownHours)
