@@ -195,6 +195,7 @@ public sealed class HomeJobsTests : IDisposable
         Tap("ViewMsgCenter/PanelClanChat/ButtonSend");
         Assert.Contains(clan.Chat, m => m.ChatText == "Hello clan" && m.SourcePlayerId == player.Id);
         Assert.Contains(MailBoxManager.Instance.ClanEventBox.ChatList, m => m.ChatText == "Hello clan");
+        Assert.Contains("PanelClanChat/TabelMessage/table/0000/clanMsg label \"Hello clan\"", GameHost.Show());
     }
 
     [Fact]
@@ -202,13 +203,17 @@ public sealed class HomeJobsTests : IDisposable
     {
         bench.StartToHome();
         ClanData bears = null;
+        PlayerData chief = null;
         PlayerData player = HomeJobsHost.ComeBack(bench, p =>
         {
-            PlayerData chief = bench.AddPlayerLike(p, "bear-chief");
+            chief = bench.AddPlayerLike(p, "bear-chief");
             bears = bench.Server.Store.AddClan(new ClanInfoMacro { ClanName = "Bears", JoinCondation = (int)ClanManager.JoinInCondation.free });
             bears.Members.Add(chief.Id);
             bears.Managers.Add(chief.Id);
             chief.ClanId = bears.Info.ClanId;
+            // the chief has asked for troops (room for 10); the player has 5 footmen
+            bears.Events.Add(new ClanMessageEventMacro(chief.Id, chief.Info.NickName, 1, 0, (byte)ClanMailMessageType.RequistHelp, 0, 10, 1, 0, null, new AllianceTroopMacro[0]));
+            bench.GiveArmy(p, 5);
         });
         HomeJobsHost.CloseNotices(bench);
 
@@ -221,6 +226,19 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(bears.Info.ClanId, player.ClanId);
         Assert.Contains(player.Id, bears.Members);
         Assert.True(Level.Instance.PlayerRole.ClanManager.HasClan());
+
+        // The player gives the chief two footmen from the chief's request row (sent when the popup closes).
+        Tap("ViewInterface/btnMessages");
+        Tap("ViewMsgCenter/btnClanEvent");
+        Tap("ViewMsgCenter/PanelClanEvent/PanelClanMsgTable/TabelMessage/table/0000/btnDonate");
+        Tap("ViewMsgCenter/PanelClanEvent/PanelClanMsgTable/donateTroopList/grid/ItemClanDonateTroopBtn(Clone)/btnDonate");
+        Tap("ViewMsgCenter/PanelClanEvent/PanelClanMsgTable/donateTroopList/grid/ItemClanDonateTroopBtn(Clone)/btnDonate");
+        Tap("ViewMsgCenter/btnClanChat");
+        Assert.Equal(2, Assert.Single(chief.Info.AllianceTroop).Num);
+        Level.Instance.PlayerRole.CampManager.GetTroops(out var troopTypes, out var troopNums);
+        Assert.Equal(3, troopNums[troopTypes.IndexOf((int)AutoGenerate.Type.TroopName.Footman)]);
+        Assert.Equal(3, player.Info.TroopProducedRecords[0].TroopNumList[0].Value);
+        Tap("ViewMsgCenter/btnClose");
 
         // The clan castle is off the screen's left edge: the player drags the map, taps it, opens its clan.
         Assert.Equal(string.Empty, bench.Host.Execute("drag 300 320 700 320"));
@@ -236,5 +254,6 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(0, player.ClanId);
         Assert.DoesNotContain(player.Id, bears.Members);
         Assert.False(Level.Instance.PlayerRole.ClanManager.HasClan());
+        Assert.DoesNotContain(bears.Events, e => e.SourcePlayerId == player.Id);
     }
 }

@@ -92,6 +92,9 @@ public sealed class StoreJobsTests : IDisposable
         bench.StartToHome();
         PlayerData rival = bench.AddPlayerLike(bench.Player, "Rival");
         rival.Info.RoleRecord.PlayerFame = 500;
+        ClanData pack = bench.Server.Store.AddClan(new ClanInfoMacro { ClanName = "Pack", ClanIconType = 2 });
+        pack.Members.Add(rival.Id);
+        rival.ClanId = pack.Info.ClanId;
         bench.Server.Store.Save();
         HomeJobsHost.CloseNotices(bench);
 
@@ -101,6 +104,12 @@ public sealed class StoreJobsTests : IDisposable
         Assert.Contains("ItemRankPlayer(Clone)[0]/PlayerName label \"Rival\"", screen);
         Assert.Contains("ItemRankPlayer(Clone)[0]/Fame label \"500\"", screen);
         Assert.Contains("ItemRankPlayer(Clone)[1]/PlayerName label \"" + bench.Player.Info.NickName + "\"", screen);
+        // The rival's row shows his clan and no change of rank (a first list); its menu views his clan.
+        Assert.Contains("ItemRankPlayer(Clone)[0]/ClanName label \"Pack\"", screen);
+        Assert.DoesNotContain("SpriteChanged", screen);
+        Tap("ViewRank/PanelRankPlayer/grid/ItemRankPlayer(Clone)[0]");
+        Tap("ViewRank/PanelRankPlayerPopupMenu/grid/ItemButton(Clone)[1]");
+        Assert.Contains("ViewRank/PanelClanDetails/ClanName label \"Pack\"", GameHost.Show());
     }
 
     [Fact]
