@@ -13,6 +13,28 @@ class PanelAllianceCenterBuildingInfo : PanelBuildingInfoBase
 
     public PanelTroopDonatedSlotList troopList;
 
+    void OnEnable()
+    {
+        MsgCenter.GUICenter.AddListener((OnMsgDelegate)OnMsg, MsgInternalDefine.UIClan);
+    }
+
+    void OnDisable()
+    {
+        MsgCenter.GUICenter.RemoveListener((OnMsgDelegate)OnMsg, MsgInternalDefine.UIClan);
+    }
+
+    /// <summary>
+    /// Troops donated while the panel is open are shown at once, as the attribute bars above show them.
+    /// </summary>
+    private void OnMsg(MsgBase msg)
+    {
+        UIClanMsg data = msg as UIClanMsg;
+        if (this != null && data != null && data.msgType == MsgUIClanDefine.ClanTroopsRefreshed && Level.Instance.PlayerRole.AllianceCenter != null)
+        {
+            RefreshData(Level.Instance.PlayerRole.AllianceCenter);
+        }
+    }
+
     public override void RefreshData(BuildingBase building)
     {
         base.RefreshData(building);
