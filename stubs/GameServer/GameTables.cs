@@ -140,15 +140,6 @@ public sealed class GameTables
     }
 
     /// <summary>
-    /// The housing room one troop of that type takes (1 when unknown).
-    /// </summary>
-    public int HousingSpace(int troopType)
-    {
-        AllTroopSettingsProperty troop = manager == null ? null : manager.AllTroopSettingsPropertyData.GetPropertyByKeyName((TroopName)troopType);
-        return troop == null ? 1 : troop.HousingSpace;
-    }
-
-    /// <summary>
     /// How much gold and mana a building of that type and level stores (the main building and the storages; 0 for
     /// the others).
     /// </summary>
