@@ -1,25 +1,29 @@
-// What the map shows: the buildings and obstacles of the scene, each with the screen point (`touch x y`) that taps it.
+// What the map shows: the buildings and obstacles of the base on screen (the player's at home, the defender's in an
+// attack, the replayed or the visited one), each with the screen point (`touch x y`) that taps it.
 using System.Globalization;
 using System.Text;
 using UnityEngine;
 
 public static class MapView
 {
-    /// <summary>One line per building (type, level, state) and per obstacle, at its screen point; empty without a map.</summary>
+    /// <summary>One line per building (type, level, state, hit points once damaged) and per obstacle, at its screen
+    /// point; empty without a map. The base is the defending role's (the player's own at home).</summary>
     public static string Show()
     {
-        if (Level.Instance == null || Level.Instance.PlayerRole == null || Camera.mainCamera == null)
+        Role role = Level.Instance == null ? null : Level.Instance.DefendRole ?? Level.Instance.PlayerRole;
+        if (role == null || Camera.mainCamera == null)
         {
             return string.Empty;
         }
         var text = new StringBuilder();
-        foreach (BuildingBase building in Level.Instance.PlayerRole.BuildingList)
+        foreach (BuildingBase building in role.BuildingList)
         {
-            string state = !building.IsCreated() ? " (not built)" : building.IsUpgrading() ? " (upgrading)" : string.Empty;
+            string state = building.IsDestroyed() ? " (destroyed)" : !building.IsCreated() ? " (not built)"
+                : building.IsUpgrading() ? " (upgrading)" : building.Hp < building.HpMax ? " (hp " + building.Hp + "/" + building.HpMax + ")" : string.Empty;
             text.Append("  ").Append((AutoGenerate.Type.BuildingType)building.BuildingType).Append(" level ")
                 .Append(building.BuildingLevel).Append(state).Append(At(building.RootPostion)).Append("\n");
         }
-        foreach (SundryBase sundry in Level.Instance.PlayerRole.SundriesManager.SundryList)
+        foreach (SundryBase sundry in role.SundriesManager.SundryList)
         {
             text.Append("  obstacle ").Append((AutoGenerate.Type.ObstacleType)sundry.SundryType).Append(At(sundry.Position)).Append("\n");
         }

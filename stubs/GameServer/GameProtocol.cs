@@ -425,6 +425,9 @@ public sealed partial class GameProtocol
                 replies.Add(new GcActivityPlayerRankings { Rankings = new ActivityPlayerRankingsMacro[0] });
                 break;
             case CgMarchAttackTargetById m:
+                // Each search is paid (BattleLogManager charges it as the answer comes, found or not); the attack
+                // scene saves nothing, so a search from there is kept only here.
+                TakeResources(info, tables.SearchCost(MainLevel(info)), 0, true);
                 replies.Add(AttackTarget(player, Opponent(player)));
                 break;
             case CgMarchAttackTargetByName m:
@@ -482,9 +485,12 @@ public sealed partial class GameProtocol
                 if (cancelled != null && cancelled.AttackerId == player.Id)
                     cancelled.Cancelled = true;
                 break;
+            case CgConsoleGameBattle m:
+                // The end of a stage: the troops used leave the camps (the attack scene saves nothing).
+                TakeTroops(info, m.DropedTroopInfoList);
+                break;
             case CgHeartbeat _:
             case CgPlayerQuit _:
-            case CgConsoleGameBattle _:
             case CgCommonFiledChangedInt _:
             case CgCommonFiledChangedShort _:
             case CgCommonFiledChangedByte _:
@@ -743,8 +749,9 @@ public sealed partial class GameProtocol
     }
 
     /// <summary>
-    /// Keeps the report for the defender's log and applies its outcome: the fame at stake to both sides
-    /// and the loot taken from the defender's stored resources.
+    /// Keeps the report for the defender's log and applies its outcome: the fame at stake to both sides,
+    /// the loot taken from the defender's stored resources and put into the attacker's storages (up to what they
+    /// hold), and the troops deployed taken from the attacker's camps (the attack scene saves nothing).
     /// </summary>
     void ReportBattle(PlayerData attacker, CgReportBattle report)
     {
@@ -760,14 +767,65 @@ public sealed partial class GameProtocol
         int fame = result.BVictory ? BattleLogManager.AdjustBattleFame(battle.FameWin, result.Star) : -battle.FameLose;
         attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame + fame);
         defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - fame);
-        float gold = result.LootGold, mana = result.LootEnergy;
-        foreach (RecordResourceProducingMacro stored in defender.Info.ResourceProducingRecords)
+        TakeResources(defender.Info, result.LootGold, result.LootEnergy, false);
+        Store(attacker.Info, result.LootGold, result.LootEnergy);
+        TakeTroops(attacker.Info, result.DropedTroopInfoList);
+    }
+
+    /// <summary>
+    /// Takes gold and mana from the stored resources, each record giving what it holds: from every record (loot
+    /// comes from mines too) or only from the main building and the storages (a cost, as ResourceManager.GoldCost).
+    /// </summary>
+    void TakeResources(GcAllInfo info, float gold, float mana, bool storagesOnly)
+    {
+        foreach (RecordResourceProducingMacro stored in info.ResourceProducingRecords)
         {
+            RecordBuildingInfoMacro building = info.BuildingRecords.FirstOrDefault(b => b.Uid == stored.Uid);
+            int goldCapacity = 0, manaCapacity = 0;
+            if (building != null)
+                tables.StorageCapacity(building.BuildingType, building.Level, out goldCapacity, out manaCapacity);
+            if (storagesOnly && goldCapacity + manaCapacity == 0)
+                continue;
             float takenGold = Math.Min(gold, stored.Gold), takenMana = Math.Min(mana, stored.Energy);
             stored.Gold -= takenGold;
             stored.Energy -= takenMana;
             gold -= takenGold;
             mana -= takenMana;
+        }
+    }
+
+    static int MainLevel(GcAllInfo info)
+    {
+        RecordBuildingInfoMacro main = info.BuildingRecords.FirstOrDefault(b => b.BuildingType == (int)AutoGenerate.Type.BuildingType.Main);
+        return main == null ? 1 : main.Level;
+    }
+
+    /// <summary>
+    /// Takes the troops deployed in a battle out of the camps, each kind from the first camps that hold it; a kind
+    /// none are left of leaves the camp's record (as BuildingCamp.WriteFuncRecord writes it).
+    /// </summary>
+    static void TakeTroops(GcAllInfo info, DropedTroopInfoMacro[] deployed)
+    {
+        foreach (DropedTroopInfoMacro troop in deployed ?? new DropedTroopInfoMacro[0])
+        {
+            int left = troop.Number;
+            foreach (RecordTroopProducedMacro camp in info.TroopProducedRecords)
+            {
+                for (int i = 0; i < camp.TroopTypeList.Length && left > 0; i++)
+                {
+                    if (camp.TroopTypeList[i].Value != troop.Type)
+                        continue;
+                    int taken = Math.Min(left, camp.TroopNumList[i].Value);
+                    camp.TroopNumList[i].Value -= taken;
+                    left -= taken;
+                }
+            }
+        }
+        foreach (RecordTroopProducedMacro camp in info.TroopProducedRecords)
+        {
+            int[] kept = Enumerable.Range(0, camp.TroopNumList.Length).Where(i => camp.TroopNumList[i].Value > 0).ToArray();
+            camp.TroopTypeList = kept.Select(i => camp.TroopTypeList[i]).ToArray();
+            camp.TroopNumList = kept.Select(i => camp.TroopNumList[i]).ToArray();
         }
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's server (not the real server): the table values it needs (level-1 buildings of
 // the starter base, shields), read from the same tableDataBytes it serves, through the game's own
 // decoding (XXTEA under the code's placeholder key, zip, DataManager.LoadFromStream).
+using System;
 using System.IO;
 using System.Linq;
 using Message;
@@ -136,6 +137,21 @@ public sealed class GameTables
                 mana = manaStorage == null ? 0 : manaStorage.ManaCapacity;
                 break;
         }
+    }
+
+    /// <summary>
+    /// The gold a battle search costs at that main building level (BattleLogManager.GetMatchCost: initial at level 1,
+    /// else delta*(L-1)^1.75 - delta*(L-2)^0.5 + initial, rounded to the nearest 10).
+    /// </summary>
+    public int SearchCost(int mainLevel)
+    {
+        RoleProperty role = manager == null ? null : manager.RolePropertyData.GetPropertyByKeyName(1);
+        if (role == null)
+            return 0;
+        float cost = mainLevel == 1 ? role.PVPSearchCostInitial
+            : role.PVPSearchCostDelta * (float)Math.Pow(mainLevel - 1, 1.75f) - role.PVPSearchCostDelta * (float)Math.Pow(mainLevel - 2, 0.5f) + role.PVPSearchCostInitial;
+        float left = cost % 10;
+        return (int)Math.Round(cost - left + (left >= 5 ? 10 : 0));
     }
 
     /// <summary>
