@@ -289,7 +289,10 @@ public sealed partial class GameProtocol
                 break;
             case CgFinishTrain m:
                 info.TroopProducingRecords = m.TroopProducingRecords ?? info.TroopProducingRecords;
-                info.TroopProducedRecords = m.TroopProducedRecords ?? info.TroopProducedRecords;
+                // Only the camps the scene holds are listed (none while the attack scene is being built): the others
+                // keep their troops.
+                foreach (RecordTroopProducedMacro camp in m.TroopProducedRecords ?? new RecordTroopProducedMacro[0])
+                    info.TroopProducedRecords = Change(info.TroopProducedRecords, (byte)MsgDataChangedType.modify, camp, c => c.Uid);
                 SpendCrystals(role, m.CrystalCosted);
                 break;
             case CgStartReseach m:

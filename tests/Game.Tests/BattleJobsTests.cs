@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Message;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +30,21 @@ public sealed class BattleJobsTests : IDisposable
         Assert.NotNull(battle.OpData);
         Assert.True(attacker.Fame > 0);
         Assert.True(defender.Fame == 0);
+        // The attacker's storages hold the loot: gold up to the main building's 1000 (the two searches paid), mana
+        // in the mana storage's room too; his camp lacks the troops deployed.
+        Assert.Equal(1000, MainBuilding(attacker).Gold);
+        Assert.Equal(1000 + battle.Report.LootEnergy, attacker.Info.ResourceProducingRecords.Sum(r => r.Energy));
+        Assert.Equal(20 - battle.Report.DropedTroopInfoList.Sum(t => t.Number), Footmen(attacker));
+    }
+
+    static RecordResourceProducingMacro MainBuilding(PlayerData player)
+    {
+        return player.Info.ResourceProducingRecords.Single(r => r.Uid == 1);
+    }
+
+    static int Footmen(PlayerData player)
+    {
+        return player.Info.TroopProducedRecords.Sum(c => c.TroopTypeList.Select((t, i) => t.Value == 1 ? c.TroopNumList[i].Value : 0).Sum());
     }
 
     [Fact]
@@ -38,6 +55,7 @@ public sealed class BattleJobsTests : IDisposable
         bench.LogInAgain(() => bench.GiveArmy(player, 20));
 
         WinFromTheBattleMenu("ViewStageMenu/stageButtons0", "[AttackViewInterface]");
+        int deployed = int.Parse(Regex.Match(GameHost.Show(), "dropedTroopList/grid/ItemTroopTrainedSlot\\(Clone\\)\\[0\\]/trainingNumber label \"x(\\d+)").Groups[1].Value);
         bench.RunUntil(() => false, 5);
         bench.Click("ViewBattleEndReport/btnContinue");
         Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
@@ -45,21 +63,25 @@ public sealed class BattleJobsTests : IDisposable
         // The first stage (id 0) is stored finished with its 3 stars (CgRecordStageLevelInfo).
         Assert.True(bench.RunUntil(() => bench.Player.Info.RoleRecord.StageLevelInfoList.Any(s => s.Uid == 0 && s.IsFinish && s.StarNumber == 3), 10),
             "the server did not store the stage's stars");
+        Assert.Equal(20 - deployed, Footmen(bench.Player));
     }
 
     /// <summary>
     /// The battle menu's button, the battle scene (once the screen shows what is expected), footmen deployed, a victory.
     /// </summary>
-    void WinFromTheBattleMenu(string button, string expected)
+    void WinFromTheBattleMenu(string button, string expected, Action beforeDeploying = null)
     {
         bench.Click("ViewInterface/btnAttack");
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
         bench.Click(button);
         Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
             && GameHost.Show().Contains(expected), 30), "the battle did not open: " + expected);
+        beforeDeploying?.Invoke();
         DeployFootmen();
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewBattleEndReport]"), 200), "the battle did not end");
         Assert.Contains("title label \"VICTORY\"", GameHost.Show());
+        // The map shows the base attacked (the attacker's own has no gold mine in this scene), its buildings fallen.
+        Assert.Matches("\n  GoldMine level 1 \\(destroyed\\) at \\d+ \\d+\n", GameHost.Show());
     }
 
     /// <summary>Taps on open ground around the base, one footman each.</summary>
@@ -120,8 +142,16 @@ public sealed class BattleJobsTests : IDisposable
         PlayerData defender = bench.AddPlayerLike(attacker, "defender");
         bench.LogInAgain(() => bench.GiveArmy(attacker, 20));
 
-        WinFromTheBattleMenu("ViewStageMenu/FindButton", "targetName label \"defender\"");
-        Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
+        WinFromTheBattleMenu("ViewStageMenu/FindButton", "targetName label \"defender\"", () =>
+        {
+            // Next: a second search (the defender again, the first battle cancelled), each paid 50 gold once.
+            Level searched = Level.Instance;
+            bench.Click("AttackViewInterface/btnNextPlayer");
+            Assert.True(bench.RunUntil(() => Level.Instance != searched && Level.Instance != null && Application.loadedLevelName == SceneBuilder.AttackScene
+                && GameHost.Show().Contains("targetName label \"defender\""), 30), "no second search");
+            Assert.Equal(900, MainBuilding(attacker).Gold);
+        });
+        Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id && !b.Cancelled);
         Assert.True(bench.RunUntil(() => battleOf()?.Reported == true && battleOf().OpData != null, 20), "no report reached the server");
 
         // Continue opens once the counters and stars have played.
