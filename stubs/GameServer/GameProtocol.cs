@@ -152,11 +152,13 @@ public sealed partial class GameProtocol
     /// A new player's base as SceneBuilding.CreateDefaultBuilding lays it out: main building, worker
     /// shack, gold mine, mana storage and alliance centre at level 1, the main building's storage full,
     /// two equipment slots (CreateDefaultBuilding's InvetoryManager.CurrentSlot) and the active quests.
+    /// Beside them a research centre at level 1: the store does not sell one (PanelBuildingStore.OnBuild)
+    /// and no event builds one, so it comes with the base.
     /// </summary>
     void StarterBase(PlayerData player, string name)
     {
         var buildings = new List<RecordBuildingInfoMacro>();
-        foreach (var (type, x, z) in new (byte, float, float)[] { (1, 2, 2), (21, -4, -12), (4, 18, -2), (7, 18, 10), (3, -46, 46) })
+        foreach (var (type, x, z) in new (byte, float, float)[] { (1, 2, 2), (21, -4, -12), (4, 18, -2), (7, 18, 10), (3, -46, 46), (2, -14, 0) })
             buildings.Add(new RecordBuildingInfoMacro(buildings.Count + 1, type, 1, x, z, tables.HitPoints(type), 0, 0));
         tables.StartingResources(out int gold, out int mana);
         player.Info = new GcAllInfo
@@ -193,6 +195,10 @@ public sealed partial class GameProtocol
         GcAllInfo info = player.Info;
         info.ShieldLeftTime = SecondsLeft(player.ShieldEndTime);
         info.ShieldBuyCdLeftTime = SecondsLeft(player.ShieldCdEndTime);
+        // Work whose time ran out while the home base was not running (a battle, an idle quit) is finished here: the
+        // client finishes (Cg149) only what it sees run out, and takes a building whose time is over as it comes.
+        foreach (RecordBuildingInfoMacro building in info.BuildingRecords.Where(b => b.UpgradeEndTime != 0 && b.UpgradeEndTime <= Now / 1000))
+            FinishUpgrade(building);
         info.BuildingMaxUid = Math.Max(info.BuildingMaxUid, info.BuildingRecords.Select(b => b.Uid).DefaultIfEmpty(0).Max());
         info.SundryMaxUid = Math.Max(info.SundryMaxUid, info.SundryRecord.Select(s => s.Uid).DefaultIfEmpty(0).Max());
         return info;
@@ -278,7 +284,7 @@ public sealed partial class GameProtocol
                 Building(info, m.Uid, b => { b.UpgradeStartTime = 0; b.UpgradeEndTime = 0; });
                 break;
             case CgBuildOrUpgradeFinish m:
-                Building(info, m.Uid, b => { b.Level++; b.UpgradeStartTime = 0; b.UpgradeEndTime = 0; });
+                Building(info, m.Uid, FinishUpgrade);
                 SpendCrystals(role, m.CrystalCosted);
                 break;
             case CgCrystalCost m:
@@ -557,6 +563,13 @@ public sealed partial class GameProtocol
         RecordBuildingInfoMacro building = info.BuildingRecords.FirstOrDefault(b => b.Uid == uid);
         if (building != null)
             change(building);
+    }
+
+    static void FinishUpgrade(RecordBuildingInfoMacro building)
+    {
+        building.Level++;
+        building.UpgradeStartTime = 0;
+        building.UpgradeEndTime = 0;
     }
 
     static void SpendCrystals(RoleRecordMacro role, int count)

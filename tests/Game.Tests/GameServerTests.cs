@@ -99,12 +99,12 @@ public sealed class GameServerTests : IDisposable
         Assert.Equal((byte)GcLoginResultEnum.newPlayer, result.ErrorCode);
         Assert.True(result.PlayerId > 0);
         var info = Assert.IsType<GcAllInfo>(replies[1]);
-        Assert.Equal(new byte[] { 1, 21, 4, 7, 3 }, info.BuildingRecords.Select(b => b.BuildingType).ToArray());
+        Assert.Equal(new byte[] { 1, 21, 4, 7, 3, 2 }, info.BuildingRecords.Select(b => b.BuildingType).ToArray());
         Assert.Equal(new[] { 2f, 2f }, new[] { info.BuildingRecords[0].Position_x, info.BuildingRecords[0].Position_z });
         Assert.All(info.BuildingRecords, b => Assert.Equal(1, b.Level));
         Assert.NotNull(info.RoleRecord.HeroInfoList);
         Assert.NotNull(info.AllianceTroop);
-        Assert.Equal(5, info.BuildingMaxUid);
+        Assert.Equal(6, info.BuildingMaxUid);
     }
 
     [Fact]
@@ -124,22 +124,22 @@ public sealed class GameServerTests : IDisposable
     {
         long pgid = Register("device-a");
         var login = (GcLoginResult)Login(pgid, "device-a")[0];
-        var barracks = new RecordBuildingInfoMacro(6, 2, 0, 10, 10, 0, 1000, 1060);
+        var barracks = new RecordBuildingInfoMacro(7, 2, 0, 10, 10, 0, 1000, 1060);
         Send(login.SessionId,
             new CgCreateBuilding { PlayerId = login.PlayerId, BuildingRecord = barracks },
             new CgMoveBuilding { PlayerId = login.PlayerId, MoveBuilding = new[] { new MoveBuildingMacro(1, 6, 8) } },
-            new CgBuildOrUpgradeFinish { PlayerId = login.PlayerId, Uid = 6 });
+            new CgBuildOrUpgradeFinish { PlayerId = login.PlayerId, Uid = 7 });
 
         server.Dispose();
         server = Start();
         List<AbstractNetMessage> replies = Login(pgid, "device-a");
 
         var info = Assert.IsType<GcAllInfo>(replies[1]);
-        RecordBuildingInfoMacro built = Assert.Single(info.BuildingRecords, b => b.Uid == 6);
+        RecordBuildingInfoMacro built = Assert.Single(info.BuildingRecords, b => b.Uid == 7);
         Assert.Equal(1, built.Level);
         Assert.Equal(0, built.UpgradeEndTime);
         Assert.Equal(new[] { 6f, 8f }, new[] { info.BuildingRecords[0].Position_x, info.BuildingRecords[0].Position_z });
-        Assert.Equal(6, info.BuildingMaxUid);
+        Assert.Equal(7, info.BuildingMaxUid);
     }
 
     [Fact]
@@ -150,7 +150,7 @@ public sealed class GameServerTests : IDisposable
 
         var target = Assert.IsType<GcAttackTargetInfo>(Send(attacker.SessionId, new CgMarchAttackTargetById { AttackerUid = attacker.PlayerId }).Single());
         Assert.Equal(defender.PlayerId, target.DefenderUid);
-        Assert.Equal(5, target.RecordBuildingInfoList.Length);
+        Assert.Equal(6, target.RecordBuildingInfoList.Length);
         var report = new BattleReportMacro { BVictory = true, LootGold = 10, Star = 1, Fame_atk_win = target.Fame_atk_win, Fame_def_lost = target.Fame_def_lost };
         List<AbstractNetMessage> stored = Send(attacker.SessionId,
             new CgReportBattle { AttackerUid = attacker.PlayerId, DefenderUid = defender.PlayerId, BattleId = target.BattleId, Report = report },

@@ -83,12 +83,18 @@ public sealed class HomeBaseJobTests
             s.ToolBar("FUNC_REMOVE");
             Assert.True(s.RunUntil(() => role.SundriesManager.SundryList.Count == obstacles - 1, 30), "the obstacle was not cleared");
 
+            // Store → Resources → ManaSource (150 gold, 10 s); the player leaves while it is built and is away longer.
+            s.Do("click ViewInterface/btnStore", "click ViewStore/store/grid/ItemStoreMainBtn(Clone)[1]/btnSel",
+                "click ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[1]/btnSelect", "click GameUIRoot/MenuBuild/btnOk");
+            Assert.True(s.Building(BuildingType.ManaSource).IsUpgrading());
+
             // Logged in again, the base is built from what the server stand-in kept.
-            s.LogInAgain();
+            s.LogInAgain(player => System.Threading.Thread.Sleep(11000));
             role = Level.Instance.PlayerRole;
             Assert.Equal(2, s.Building(BuildingType.GoldMine).BuildingLevel);
             Assert.Equal(450, s.Building(BuildingType.GoldMine).HpMax);
             Assert.Equal(moved, s.Building(BuildingType.Wall).Position);
+            Assert.Equal(1, s.Building(BuildingType.ManaSource).BuildingLevel);
             Assert.Equal(obstacles - 1, role.SundriesManager.SundryList.Count);
             var stored = s.StoredPlayer.Info;
             Assert.Contains(stored.BuildingRecords, b => b.BuildingType == (int)BuildingType.GoldMine && b.Level == 2);
@@ -172,12 +178,8 @@ public sealed class HomeBaseJobTests
     {
         using (var s = new HomeBaseSession())
         {
-            // A returning player who has built a barracks (it unlocks the footman) and a research center.
-            s.LogInAgain(player =>
-            {
-                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, 16, -18, 250);
-                HomeJobsHost.AddBuilding(player, (byte)BuildingType.ResearchCenter, 1, -16, 14, 500);
-            });
+            // A returning player who has built a barracks (it unlocks the footman); the research center comes with the base.
+            s.LogInAgain(player => HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, 16, -18, 250));
             Role role = Level.Instance.PlayerRole;
             int mana = role.ResourceManager.Mana;
             Assert.Equal(1, role.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level);
