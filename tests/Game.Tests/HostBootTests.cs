@@ -38,7 +38,7 @@ public sealed class HostBootTests : IDisposable
             PlayerData player = server.Store.FindByPgid(LocalDataMap.recordAccount.Pgid.ToString());
             Assert.Equal(player.Id, MapDataCollection.PlayerId);
             var buildings = Level.Instance.PlayerRole.BuildingList;
-            Assert.Equal(new[] { 1, 3, 4, 7, 21 }, buildings.Select(b => b.BuildingType).OrderBy(t => t));
+            Assert.Equal(new[] { 1, 2, 3, 4, 7, 21 }, buildings.Select(b => b.BuildingType).OrderBy(t => t));
             Assert.All(buildings, b => Assert.Equal(1, b.BuildingLevel));
             Assert.Contains("[ViewInterface]", GameHost.Show());
         }
