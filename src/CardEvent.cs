@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The story cards shown before the first tutorial step. Each child of the prefab is one card; a
-/// tap shows the next one, and after the last the cards close and EventManage goes on with the
-/// camera's entry into the scene.
+/// tap shows the next one, and after the last the cards close and the player goes home, where
+/// EventManage goes on with the camera's entry into the scene.
 /// </summary>
 public class CardEvent : MonoBehaviour
 {
@@ -49,5 +49,8 @@ public class CardEvent : MonoBehaviour
         }
         SetCardEventStart = false;
         EventState.Instance.SetCardEventFinish = false;
+        // The tutorial takes its first step in this scene (which ends the login's call for it), then goes on at home.
+        EventManage.Instance.Update();
+        Level.OnBackHome();
     }
 }

@@ -150,7 +150,10 @@ public sealed class SceneBuilder
         GridItemPrefabs.Fill(viewRoot);
         GameObject eventViews = Engine.CreatePlaceholder("GameEventViewManage");
         eventViews.transform.parent = viewRoot.transform;
-        eventViews.AddComponent<GameEventViewManage>();
+        GameEventViewManage eventManage = eventViews.AddComponent<GameEventViewManage>();
+        // The scene holds no card event (its field is empty): StartCardEvent loads the prefab ui/CardEvent/CardEvent.
+        UnityEngine.Object.DestroyImmediate(eventManage.CardEventObj.gameObject);
+        eventManage.CardEventObj = null;
         // The scripted events' dialog OK button: an EventButton that registers itself as DialogButtonOk; its click
         // goes to GameButtonMessage; its collider takes a tap anywhere.
         GameObject dialogOk = NewChild(eventViews, "DialogButtonOk");
