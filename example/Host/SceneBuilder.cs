@@ -142,6 +142,12 @@ public sealed class SceneBuilder
             viewObject.SetActive(false);
             var view = (ViewBase)viewObject.AddComponent(viewType);
             WidgetGroups.Apply(view);
+            if (view is ViewVipDetail vipDetail)
+            {
+                // The VIP view's charge button is its benefit panel's labelled one: both fields name one button.
+                UnityEngine.Object.DestroyImmediate(vipDetail.BtnVipCharge.gameObject);
+                vipDetail.BtnVipCharge = vipDetail.vipBenefit.BtnVipCharge;
+            }
             if (viewType == interfaceType)
             {
                 interfaceView = view;

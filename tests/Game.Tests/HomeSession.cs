@@ -24,6 +24,22 @@ public sealed class HomeSession : IDisposable
         ForgetLogin();
         Host = new GameHost(options);
         Host.Start();
+        WaitForFirstScene();
+    }
+
+    /// <summary>
+    /// The program started again on this device: a cold start that logs the same player in.
+    /// </summary>
+    public void Restart()
+    {
+        Host.Shutdown();
+        ForgetLogin();
+        Host.Start();
+        WaitForFirstScene();
+    }
+
+    void WaitForFirstScene()
+    {
         // A new player's tutorial starts in the card event's scene, which has no interface view.
         Assert.True(RunUntil(() => Application.loadedLevelName == SceneBuilder.EventScene && EventManage.Instance.GetEventRun
             || Application.loadedLevelName == SceneBuilder.HomeScene && UIManager.Instance != null && UIManager.Instance.IsInterFaceView(), 60),

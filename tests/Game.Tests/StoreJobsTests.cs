@@ -81,6 +81,10 @@ public sealed class StoreJobsTests : IDisposable
         Assert.EndsWith("+" + level.LuckyEnhance + "[-]\"", luck);
         Tap("ViewInterface/btnVip");
         Assert.Contains("ViewVipDetail/vipBenefit/CurrLevel label \"1\"", GameHost.Show());
+        // The labelled button (GOON_VIP while the card lasts) opens the treasure store.
+        Assert.Contains("ViewVipDetail/vipBenefit/BtnVipCharge/label label \"GOON_VIP\"", GameHost.Show());
+        Tap("ViewVipDetail/vipBenefit/BtnVipCharge");
+        Assert.Contains("treasureHint label \"CRYSTAL_500\"", GameHost.Show());
         Assert.Equal(1, VipManager.Instance.vipLevel);
         Assert.InRange(VipManager.Instance.GetRemainSeconds(), 29 * 86400, 30 * 86400);
         Assert.NotNull(GameBuffManager.Instance.GetBuff(AutoGenerate.Type.BufType.LootAmountEnhance));

@@ -3,8 +3,8 @@ using Xunit;
 
 /// <summary>
 /// J20: a new player's tutorial (event 1 of the event table) starts in the card event's scene: the story
-/// card, then the dialog step's two texts, each closed with the dialog's OK button; at its end the event state
-/// is saved to the server stand-in as finished.
+/// card from its prefab, then at home the dialog step's two texts, each closed with the dialog's OK button; at
+/// its end the event state is saved to the server stand-in as finished, and a restart does not run it again.
 /// </summary>
 [Collection("Engine")]
 public sealed class TutorialTests
@@ -15,9 +15,11 @@ public sealed class TutorialTests
         using (var session = new HomeSession(tutorial: true))
         {
             Assert.Equal(SceneBuilder.EventScene, Application.loadedLevelName);
-            Assert.True(session.RunUntil(() => GameEventViewManage.Instance.CardEventObj.SetCardEventStart), "the story card did not show");
-            session.Click("GameEventViewManage/CardEventObj");
+            Assert.True(session.RunUntil(() => GameEventViewManage.Instance.CardEventObj != null
+                && GameEventViewManage.Instance.CardEventObj.SetCardEventStart), "the story card did not show");
+            session.Click("GameEventViewManage/DialogAction/Anchor_center/CardEvent(Clone)");
             Assert.True(session.RunUntil(() => GameHost.Show().Contains("EVENT_DIALOG_1")), "the first dialog did not show");
+            Assert.Equal(SceneBuilder.HomeScene, Application.loadedLevelName);
             // Each tap on the dialog's OK button shows the next text (a text still being typed is first shown whole).
             for (int tap = 0; tap < 8 && EventManage.Instance.GetEventRun; tap++)
             {
@@ -28,6 +30,11 @@ public sealed class TutorialTests
             Assert.True(session.RunUntil(() => session.Player.Info.CurrentEvent.FinishEvent == -1), "the finished tutorial was not saved");
             Assert.False(EventManage.Instance.GetEventRun);
             Assert.Equal(1, session.Player.Info.CurrentEvent.FristPlayGame);
+            Assert.Contains("[ViewInterface]", GameHost.Show());
+
+            session.Restart();
+            Assert.Equal(SceneBuilder.HomeScene, Application.loadedLevelName);
+            Assert.False(EventManage.Instance.GetEventRun);
         }
     }
 }
