@@ -384,19 +384,20 @@ public sealed class GameHost
         return list;
     }
 
-    /// <summary>The screen: the active labels, sprites (those that show one) and sliders under the UI, by path, each under
-    /// its view (or the message box it belongs to), and the text effects.</summary>
+    /// <summary>The screen: the active labels, sprites (those that show one) and sliders of every UI root the player
+    /// sees, by path: under the game's UI each under its view (or the message box it belongs to); the UI in the world
+    /// (the build menu) and the loading screen (with a message box on it) each whole, from its scene root; and the
+    /// text effects.</summary>
     public static string Show()
     {
-        if (UIManager.Instance == null)
-        {
-            return "no interface in this scene\n";
-        }
-        Transform root = UIManager.Instance.uiRoot.transform;
         var groups = new List<Transform>();
         var lines = new Dictionary<Transform, StringBuilder>();
         void Add(Transform group, Transform widget, string what)
         {
+            if (group == null)
+            {
+                return;
+            }
             if (!lines.ContainsKey(group))
             {
                 groups.Add(group);
@@ -404,20 +405,40 @@ public sealed class GameHost
             }
             lines[group].Append("  ").Append(PathOf(widget, group)).Append(what).Append("\n");
         }
-        foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
+        void AddWidgets(Transform root, Func<Transform, Transform> groupOf)
         {
-            Add(GroupOf(label.transform, root), label.transform, " label \"" + label.text + "\"");
-        }
-        foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(false))
-        {
-            if (!string.IsNullOrEmpty(sprite.spriteName))
+            foreach (UILabel label in root.GetComponentsInChildren<UILabel>(false))
             {
-                Add(GroupOf(sprite.transform, root), sprite.transform, " sprite " + sprite.spriteName);
+                Add(groupOf(label.transform), label.transform, " label \"" + label.text + "\"");
+            }
+            foreach (UISprite sprite in root.GetComponentsInChildren<UISprite>(false))
+            {
+                if (!string.IsNullOrEmpty(sprite.spriteName))
+                {
+                    Add(groupOf(sprite.transform), sprite.transform, " sprite " + sprite.spriteName);
+                }
+            }
+            foreach (UISlider slider in root.GetComponentsInChildren<UISlider>(false))
+            {
+                Add(groupOf(slider.transform), slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
             }
         }
-        foreach (UISlider slider in root.GetComponentsInChildren<UISlider>(false))
+        if (UIManager.Instance != null)
         {
-            Add(GroupOf(slider.transform, root), slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
+            Transform root = UIManager.Instance.uiRoot.transform;
+            AddWidgets(root, widget => GroupOf(widget, root));
+        }
+        foreach (LeUIRoot worldUi in UnityEngine.Object.FindObjectsOfType(typeof(LeUIRoot)))
+        {
+            // (the text effects in the world are printed each on its own, below)
+            AddWidgets(worldUi.transform, widget => InEffect(widget) ? null : worldUi.transform);
+        }
+        foreach (ViewLoading loading in UnityEngine.Object.FindObjectsOfType(typeof(ViewLoading)))
+        {
+            if (loading.uiRoot != null && loading.uiRoot.gameObject.activeInHierarchy)
+            {
+                AddWidgets(loading.transform, widget => loading.transform);
+            }
         }
         // Text the game throws on the screen or over the world (LeTextAnimatorManager) lives outside the UI root.
         foreach (LeTextAnimator effect in UnityEngine.Object.FindObjectsOfType(typeof(LeTextAnimator)))
@@ -427,12 +448,29 @@ public sealed class GameHost
                 Add(effect.transform, label.transform, " label \"" + label.text + "\"");
             }
         }
+        if (UIManager.Instance == null && groups.Count == 0)
+        {
+            return "no interface in this scene\n";
+        }
         var text = new StringBuilder(MapView.Show());
         foreach (Transform group in groups)
         {
             text.Append("[").Append(group.name).Append("]\n").Append(lines[group]);
         }
         return text.ToString();
+    }
+
+    // Whether a widget belongs to a text effect (GetComponents, which makes nothing on a placeholder).
+    static bool InEffect(Transform widget)
+    {
+        for (Transform t = widget; t != null; t = t.parent)
+        {
+            if (t.GetComponents<LeTextAnimator>().Length > 0)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     // The nearest view above a widget, else the object below the UI camera that holds it. (GetComponents, which

@@ -179,6 +179,8 @@ public sealed class SceneBuilder
         LeUIRoot gameUIRoot = gameUiObject.AddComponent<LeUIRoot>();
         GameObject menuObject = Engine.CreatePlaceholder("MenuBuild");
         menuObject.transform.parent = gameUiObject.transform;
+        // Hidden until a building is placed (Level.ShowMenuBuild).
+        menuObject.SetActive(false);
         MenuBuild menuBuild = menuObject.AddComponent<MenuBuild>();
 
         // Its Awake starts the load, which waits for all of the above.

@@ -46,6 +46,7 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains("ItemQuestItem(Clone)[0]/Progress label \"0/1\"", GameHost.Show());
         Tap("ViewQuest/Table/00/GridAnchor/grid/ItemQuestItem(Clone)[0]/BtnGoto");
         Tap("ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[1]/btnSelect");
+        Assert.Contains("GameUIRoot/MenuBuild/btnOk/label", GameHost.Show());
         Tap("GameUIRoot/MenuBuild/btnOk");
         Assert.Contains(role.BuildingList, b => b.BuildingType == (int)AutoGenerate.Type.BuildingType.ManaSource && b.IsCreated());
         Assert.True(bench.RunUntil(() => QuestManager.Instance.GetCommonQuest(1).missionComplete, 20), "the quest did not count the building");
