@@ -220,9 +220,11 @@ public class DialogAction : ActionBase
             return;
         }
 
-        // Clearing activation makes the next Run set up the next text ID.
+        // Clearing activation makes the next Run set up the next text ID, typed from its start.
         IsActionActivation = false;
         DialogTextIndex++;
+        SubstringLength = -1;
+        TypewriterFinishi = false;
 
         if (DialogTextIndex >= DialogTextIDList.Count)
         {

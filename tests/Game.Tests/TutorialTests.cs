@@ -20,6 +20,8 @@ public sealed class TutorialTests
             session.Click("GameEventViewManage/DialogAction/Anchor_center/CardEvent(Clone)");
             Assert.True(session.RunUntil(() => GameHost.Show().Contains("EVENT_DIALOG_1")), "the first dialog did not show");
             Assert.Equal(SceneBuilder.HomeScene, Application.loadedLevelName);
+            session.Host.Execute("click GameEventViewManage/DialogButtonOk");
+            Assert.True(session.RunUntil(() => GameHost.Show().Contains("EVENT_DIALOG_2")), "the second dialog did not show");
             // Each tap on the dialog's OK button shows the next text (a text still being typed is first shown whole).
             for (int tap = 0; tap < 8 && EventManage.Instance.GetEventRun; tap++)
             {
