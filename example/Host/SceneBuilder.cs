@@ -145,7 +145,10 @@ public sealed class SceneBuilder
             if (view is ViewVipDetail vipDetail)
             {
                 // The VIP view's charge button is its benefit panel's labelled one: both fields name one button.
-                UnityEngine.Object.DestroyImmediate(vipDetail.BtnVipCharge.gameObject);
+                if (vipDetail.BtnVipCharge != null)
+                {
+                    UnityEngine.Object.DestroyImmediate(vipDetail.BtnVipCharge.gameObject);
+                }
                 vipDetail.BtnVipCharge = vipDetail.vipBenefit.BtnVipCharge;
             }
             if (viewType == interfaceType)
@@ -158,8 +161,11 @@ public sealed class SceneBuilder
         eventViews.transform.parent = viewRoot.transform;
         GameEventViewManage eventManage = eventViews.AddComponent<GameEventViewManage>();
         // The scene holds no card event (its field is empty): StartCardEvent loads the prefab ui/CardEvent/CardEvent.
-        UnityEngine.Object.DestroyImmediate(eventManage.CardEventObj.gameObject);
-        eventManage.CardEventObj = null;
+        if (eventManage.CardEventObj != null)
+        {
+            UnityEngine.Object.DestroyImmediate(eventManage.CardEventObj.gameObject);
+            eventManage.CardEventObj = null;
+        }
         // The scripted events' dialog OK button: an EventButton that registers itself as DialogButtonOk; its click
         // goes to GameButtonMessage; its collider takes a tap anywhere.
         GameObject dialogOk = NewChild(eventViews, "DialogButtonOk");
