@@ -142,6 +142,15 @@ public sealed class SceneBuilder
             viewObject.SetActive(false);
             var view = (ViewBase)viewObject.AddComponent(viewType);
             WidgetGroups.Apply(view);
+            if (view is ViewVipDetail vipDetail)
+            {
+                // The VIP view's charge button is its benefit panel's labelled one: both fields name one button.
+                if (vipDetail.BtnVipCharge != null)
+                {
+                    UnityEngine.Object.DestroyImmediate(vipDetail.BtnVipCharge.gameObject);
+                }
+                vipDetail.BtnVipCharge = vipDetail.vipBenefit.BtnVipCharge;
+            }
             if (viewType == interfaceType)
             {
                 interfaceView = view;
@@ -150,7 +159,13 @@ public sealed class SceneBuilder
         GridItemPrefabs.Fill(viewRoot);
         GameObject eventViews = Engine.CreatePlaceholder("GameEventViewManage");
         eventViews.transform.parent = viewRoot.transform;
-        eventViews.AddComponent<GameEventViewManage>();
+        GameEventViewManage eventManage = eventViews.AddComponent<GameEventViewManage>();
+        // The scene holds no card event (its field is empty): StartCardEvent loads the prefab ui/CardEvent/CardEvent.
+        if (eventManage.CardEventObj != null)
+        {
+            UnityEngine.Object.DestroyImmediate(eventManage.CardEventObj.gameObject);
+            eventManage.CardEventObj = null;
+        }
         // The scripted events' dialog OK button: an EventButton that registers itself as DialogButtonOk; its click
         // goes to GameButtonMessage; its collider takes a tap anywhere.
         GameObject dialogOk = NewChild(eventViews, "DialogButtonOk");
@@ -170,6 +185,8 @@ public sealed class SceneBuilder
         LeUIRoot gameUIRoot = gameUiObject.AddComponent<LeUIRoot>();
         GameObject menuObject = Engine.CreatePlaceholder("MenuBuild");
         menuObject.transform.parent = gameUiObject.transform;
+        // Hidden until a building is placed (Level.ShowMenuBuild).
+        menuObject.SetActive(false);
         MenuBuild menuBuild = menuObject.AddComponent<MenuBuild>();
 
         // Its Awake starts the load, which waits for all of the above.
