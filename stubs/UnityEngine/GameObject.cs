@@ -14,6 +14,8 @@ namespace UnityEngine
 		internal bool m_IsAsset;
 		/// <summary>Stands for a missing asset: lookups on it create what they ask for.</summary>
 		internal bool m_IsPlaceholder;
+		/// <summary>Made by Instantiate: a prefab's object.</summary>
+		internal bool m_IsInstance;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -97,9 +99,9 @@ namespace UnityEngine
 				// a blank asset stands for a prefab of the game's own kind named like it (ui/MessageBox/MessageBoxCost)
 				Type named = Scene.FindType(name.Replace("(Clone)", ""));
 				if (named != null && type.IsAssignableFrom(named) && Scene.CanCreate(named))
-					return AddComponent(named);
+					return Scene.AddComponent(this, named, true);
 				if (Scene.CanCreate(type))
-					return AddComponent(type);
+					return Scene.AddComponent(this, type, true);
 			}
 			return null;
 		}
@@ -115,7 +117,7 @@ namespace UnityEngine
 			{
 				Type t = Scene.FindType(type);
 				if (t != null && Scene.CanCreate(t))
-					return AddComponent(t);
+					return Scene.AddComponent(this, t, true);
 			}
 			return null;
 		}

@@ -10,6 +10,8 @@ namespace UnityEngine
 	internal static class Scene
 	{
 		internal static int creatingAsset;
+		// while the host builds a scene (Engine.SceneBuilder): placeholders then get their widgets, as the scene holds them
+		static int s_Building;
 		static readonly List<GameObject> s_Objects = new List<GameObject>();
 		static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
@@ -176,6 +178,12 @@ namespace UnityEngine
 
 		internal static Component AddComponent(GameObject go, Type type)
 		{
+			return AddComponent(go, type, false);
+		}
+
+		/// <summary>onDemand: made by a lookup on a placeholder, where it stands for the component of a prefab's object.</summary>
+		internal static Component AddComponent(GameObject go, Type type, bool onDemand)
+		{
 			if (Object.IsNull(go))
 				return null;
 			if (type == typeof(Transform))
@@ -187,7 +195,7 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (HasComponent(go, rc.m_Type) == null && CanCreate(rc.m_Type))
-					AddComponent(go, rc.m_Type);
+					AddComponent(go, rc.m_Type, onDemand);
 			Component c;
 			try
 			{
@@ -199,7 +207,8 @@ namespace UnityEngine
 				return null;
 			}
 			InitSerializedFields(c, 0);
-			if (go.m_IsPlaceholder)
+			// placeholder widgets only for what the host builds or a prefab holds, none for what the game adds as it runs
+			if (go.m_IsPlaceholder && (s_Building > 0 || onDemand && (go.m_IsAsset || go.m_IsInstance)))
 				FillPlaceholderFields(c);
 			if (!go.m_IsAsset && go.activeInHierarchy)
 				BecameActive(c);
@@ -309,13 +318,15 @@ namespace UnityEngine
 		{
 			GameObject go = CreatePlaceholder(name, parent.m_IsAsset);
 			go.m_Transform.m_Parent = parent.m_Transform;
+			go.m_IsInstance = parent.m_IsInstance;
 			parent.m_Transform.m_Children.Add(go.m_Transform);
 			go.layer = parent.layer;
 			return go;
 		}
 
-		/// <summary>A component made on a placeholder gets a placeholder child for each of its empty object fields,
-		/// a few placeholder elements in an empty object array and one default element in an empty settings array.</summary>
+		/// <summary>A component made on a placeholder while a scene is built, or looked up on a prefab's placeholder, gets a
+		/// placeholder child for each of its empty object fields, a few placeholder elements in an empty object array and
+		/// one default element in an empty settings array.</summary>
 		static void FillPlaceholderFields(Component c)
 		{
 			if (s_FillDepth >= 4 || IsStandIn(c.GetType()))
@@ -775,6 +786,7 @@ namespace UnityEngine
 			GameObject go = new GameObject(src.name);
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.m_IsPlaceholder = src.m_IsPlaceholder;
+			go.m_IsInstance = true;
 			go.layer = src.layer;
 			go.tag = src.tag;
 			map[src] = go;
@@ -978,11 +990,16 @@ namespace UnityEngine
 			Application.s_LoadedLevelName = name;
 			try
 			{
+				s_Building++;
 				Engine.SceneBuilder?.Invoke(name);
 			}
 			catch (Exception e)
 			{
 				Debug.LogException(e);
+			}
+			finally
+			{
+				s_Building--;
 			}
 			if (op != null)
 			{

@@ -124,8 +124,12 @@ public sealed class BattleJobsTests : IDisposable
         Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
         Assert.True(bench.RunUntil(() => battleOf()?.Reported == true && battleOf().OpData != null, 20), "no report reached the server");
 
-        // Continue opens once the counters and stars have played.
+        // Continue opens once the counters and stars have played; the report's labels hold the loot and fame won.
         bench.RunUntil(() => false, 5);
+        string report = GameHost.Show();
+        Assert.Contains("ViewBattleEndReport/gold label \"" + battleOf().Report.LootGold + "\"", report);
+        Assert.Contains("ViewBattleEndReport/energy label \"" + battleOf().Report.LootEnergy + "\"", report);
+        Assert.Contains("ViewBattleEndReport/fame label \"" + BattleLogManager.AdjustBattleFame(battleOf().FameWin, 3) + "\"", report);
         bench.Click("ViewBattleEndReport/btnContinue");
         Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
         return (attacker, defender, battleOf());

@@ -57,6 +57,8 @@ public sealed class StoreJobsTests : IDisposable
         Assert.True(bench.RunUntil(() => !MapDataCollection.CanBuyShield && role.Crystal == 300 - shield.Cost, 10), "the shield was not bought");
         Assert.Equal(300 - shield.Cost, role.Crystal);
         Assert.Equal(300 - shield.Cost, bench.Player.Info.RoleRecord.Crystal);
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("ViewInterface/crystalLabel label \"" + (300 - shield.Cost) + "\""), 5),
+            "the crystal count at home did not follow");
         long left = bench.Player.ShieldEndTime - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         Assert.InRange(left, (shield.Length - 0.1) * 3600000, shield.Length * 3600000);
         Assert.InRange(MapDataCollection.TimerShieldLeft.RealTimeLeft, (shield.Length - 0.1) * 3600, shield.Length * 3600);
