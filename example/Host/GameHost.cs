@@ -87,6 +87,7 @@ public sealed class GameHost
     readonly HostOptions _options;
     readonly SceneBuilder _scenes = new SceneBuilder();
     int _waitFrames;
+    bool _paused;
 
     public GameHost(HostOptions options)
     {
@@ -193,6 +194,14 @@ public sealed class GameHost
             {
                 break;
             }
+            if (_paused)
+            {
+                // a paused device runs no frame; the frames' clock starts again when it resumes
+                Thread.Sleep(1000 / FramesPerSecond);
+                clock.Restart();
+                first = Frame;
+                continue;
+            }
             StepInRealTime(clock, first);
             if (_waitFrames > 0)
             {
@@ -245,6 +254,8 @@ public sealed class GameHost
                 case "touch":
                     string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+                    // the pointer goes where the touch is, as with drag (the map editor's placing follows it)
+                    Engine.SetMouse(point);
                     return UICamera.Touch(point) ? string.Empty : "no touch now\n";
                 case "drag":
                     // a press on the world, a move in small steps (the game sees each) and a release
@@ -283,13 +294,20 @@ public sealed class GameHost
                     return string.Empty;
                 case "show":
                     return Show();
+                case "pause":
+                case "resume":
+                    // the device's home button and the way back: OnApplicationPause to the game's objects; the game
+                    // times the pause by the wall clock, and no frame runs until it resumes
+                    _paused = words[0] == "pause";
+                    Engine.Pause(_paused);
+                    return string.Empty;
                 case "quit":
                     Quit = true;
                     return string.Empty;
                 default:
                     return "commands: click <path> (as show prints it) | touch <x> <y> (screen pixels of 960x640, from the bottom left)"
                         + " | drag <x1> <y1> <x2> <y2> (press, move, release) | type <path> <text> (into an input) | submit <path> (Enter on an input)"
-                        + " | gm <command> | frames <n> (the next lines wait n frames) | show | quit\n";
+                        + " | gm <command> | frames <n> (the next lines wait n frames) | pause | resume (the home button and back) | show | quit\n";
             }
         }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)

@@ -1,6 +1,7 @@
-// The stage (PvE) maps: in the Unity editor the game's map editor saved them (BuildingMap.Flush2File) as
-// Resources/MapData/<name>. Here each map is plain text in Resources/MapData/maps/<name>.txt, one building a line
-// (type name, level, x, z, gold, mana), and the host has the game's own BuildingMap write the map file from it.
+// The stage (PvE) maps: the game's map editor (--scene editor) saves them (BuildingMap.Flush2File) as
+// Resources/MapData/<name>.txt, which the attack scene loads. Here each map starts as plain text in
+// Resources/MapData/maps/<name>.txt, one building a line (type name, level, x, z, gold, mana), and the host has the
+// game's own BuildingMap write the map file from it; a map the editor saved since is newer and stays.
 using System;
 using System.Globalization;
 using System.IO;
@@ -11,7 +12,7 @@ static class StageMaps
 {
     public const string MapsFolder = "MapData/maps";
 
-    /// <summary>Writes Resources/MapData/name.bytes for every map text newer than it.</summary>
+    /// <summary>Writes Resources/MapData/name.txt for every map text newer than it.</summary>
     public static void Update(string resourcesFolder)
     {
         string folder = Path.Combine(resourcesFolder, MapsFolder);
@@ -21,7 +22,7 @@ static class StageMaps
         }
         foreach (string text in Directory.GetFiles(folder, "*.txt"))
         {
-            string file = Path.Combine(resourcesFolder, "MapData", Path.GetFileNameWithoutExtension(text) + ".bytes");
+            string file = Path.Combine(resourcesFolder, "MapData", Path.GetFileName(text));
             if (!File.Exists(file) || File.GetLastWriteTimeUtc(file) < File.GetLastWriteTimeUtc(text))
             {
                 Write(text, file);

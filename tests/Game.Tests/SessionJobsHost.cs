@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The bench of the editor, GM, notification and session jobs: the server stand-in in-process and the host started
-/// on it as a player starts the program. The Resources folder is a copy, so what the map editor saves stays here.
+/// on it as a player starts the program. The Resources folder is a copy (tables and stage maps), so what the map editor saves stays here.
 /// </summary>
 public sealed class SessionJobsHost : IDisposable
 {
@@ -16,11 +16,13 @@ public sealed class SessionJobsHost : IDisposable
     {
         int port = Loopback.FreePort();
         string resources = Path.Combine(folder, "Resources");
-        string tables = Path.Combine("DataBase", "tables");
-        Directory.CreateDirectory(Path.Combine(resources, tables));
-        foreach (string file in Directory.GetFiles(Path.Combine(new HostOptions().ResourcesPath, tables)))
+        foreach (string rows in new[] { Path.Combine("DataBase", "tables"), Path.Combine("MapData", "maps") })
         {
-            File.Copy(file, Path.Combine(resources, tables, Path.GetFileName(file)));
+            Directory.CreateDirectory(Path.Combine(resources, rows));
+            foreach (string file in Directory.GetFiles(Path.Combine(new HostOptions().ResourcesPath, rows)))
+            {
+                File.Copy(file, Path.Combine(resources, rows, Path.GetFileName(file)));
+            }
         }
         options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client"), ResourcesPath = resources };
         Server = new StandInServer(port, Path.Combine(folder, "server"), resources);

@@ -64,6 +64,36 @@ public sealed class SessionJobsTests : IDisposable
     }
 
     [Fact]
+    public void TheEditorChangesStageOnesMapAndTheStageLoadsIt()
+    {
+        bench.Start(SceneBuilder.EditorScene);
+        bench.Click("EditorViewInterface/btnOpen");
+        Assert.Equal(string.Empty, bench.Do("submit EditorViewOpenWindow/filePath"));
+        Assert.Contains("EditorItemListButton(Clone)/txt label \"test_001.txt\"", GameHost.Show());
+        bench.Click("EditorViewOpenWindow/fileList/grid/EditorItemListButton(Clone)/btn");
+        bench.Click("EditorViewOpenWindow/btnOpen");
+        Assert.Equal(5, Level.Instance.PlayerRole.BuildingList.Count); // the rows of MapData/maps/test_001.txt
+
+        // A touch on open ground, a tower (it follows the pointer), a touch elsewhere puts it down where the first was.
+        Assert.Equal(string.Empty, bench.Do("touch 600 420"));
+        bench.Click("EditorViewInterface/btnCreateBuilding");
+        bench.Click("EditorViewStore/store/grid/ItemStoreMainBtn(Clone)[4]/btnSel");
+        bench.Click("EditorViewStoreBuilding/buildingStore/grid/ItemButton(Clone)[2]");
+        Assert.Equal(string.Empty, bench.Do("touch 300 150"));
+        BuildingBase tower = Level.Instance.PlayerRole.BuildingList.Single(b => b.BuildingType == (int)BuildingType.Tower3);
+        Assert.InRange(((Vector2)Camera.mainCamera.WorldToScreenPoint(tower.RootPostion) - new Vector2(600, 420)).magnitude, 0, 80);
+
+        bench.Click("EditorViewInterface/btnSave");
+        Assert.Equal(string.Empty, bench.Do("submit EditorViewSaveWindow/filePath"));
+        bench.Click("EditorViewSaveWindow/fileList/grid/EditorItemListButton(Clone)/btn");
+        bench.Click("EditorViewSaveWindow/btnSave");
+        // The stage loads its map as the attack scene does (Resources.Load("MapData/" + the stage's map)).
+        var stage = new BuildingMap().LoadByTextAsset(Resources.Load("MapData/test_001") as TextAsset);
+        Assert.Equal(6, stage.Count);
+        Assert.Contains(stage, b => b.buildingType == (byte)BuildingType.Tower3 && b.position.x == tower.RootPostion.x && b.position.z == tower.RootPostion.z);
+    }
+
+    [Fact]
     public void GmCommandsAddResourcesAndEquipment()
     {
         bench.Start();
@@ -115,6 +145,19 @@ public sealed class SessionJobsTests : IDisposable
         bench.Click("MessageBoxOkCancel(Clone)/btnOkCenter");
         Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login after idling");
         Assert.Equal(bench.Player.SessionId, MapDataCollection.SessionId);
+
+        // The home button, for more than a minute by the clock the game reads (the pause it noted is dated back), then
+        // back: it logs in again and the base is the same.
+        session = MapDataCollection.SessionId;
+        int buildings = Level.Instance.PlayerRole.BuildingList.Count;
+        FieldInfo loaded = typeof(Level).GetField("_bInit", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.True(bench.RunUntil(() => (bool)loaded.GetValue(Level.Instance), 10), "the base did not finish loading");
+        Assert.Equal(string.Empty, bench.Do("pause", 0));
+        FieldInfo paused = typeof(Level).GetField("_lastPauseTime", BindingFlags.NonPublic | BindingFlags.Instance);
+        paused.SetValue(Level.Instance, (long)paused.GetValue(Level.Instance) - 61000);
+        Assert.Equal(string.Empty, bench.Do("resume"));
+        Assert.True(bench.RunUntil(() => MapDataCollection.SessionId != session && SessionJobsHost.AtHome(), 60), "no new login after the pause");
+        Assert.Equal(buildings, Level.Instance.PlayerRole.BuildingList.Count);
     }
 
     [Fact]
