@@ -196,13 +196,16 @@ public sealed class GameHost
             }
             if (_paused)
             {
-                // a paused device runs no frame; the frames' clock starts again when it resumes
+                // a paused device runs no frame (a wait still passes, a frame's time at a time); the frames' clock
+                // starts again when it resumes
                 Thread.Sleep(1000 / FramesPerSecond);
                 clock.Restart();
                 first = Frame;
-                continue;
             }
-            StepInRealTime(clock, first);
+            else
+            {
+                StepInRealTime(clock, first);
+            }
             if (_waitFrames > 0)
             {
                 _waitFrames--;
