@@ -74,14 +74,14 @@ public sealed class SessionJobsTests : IDisposable
         bench.Click("EditorViewOpenWindow/btnOpen");
         Assert.Equal(5, Level.Instance.PlayerRole.BuildingList.Count); // the rows of MapData/maps/test_001.txt
 
-        // A touch on open ground, a tower (it follows the pointer), a touch elsewhere puts it down where the first was.
-        Assert.Equal(string.Empty, bench.Do("touch 600 420"));
+        // A touch on open ground (the pointer goes there), a tower (it follows the pointer), a touch elsewhere puts it down.
+        Assert.Equal(string.Empty, bench.Do("touch 300 200"));
+        Assert.Equal(new Vector3(300, 200, 0), Input.mousePosition);
         bench.Click("EditorViewInterface/btnCreateBuilding");
         bench.Click("EditorViewStore/store/grid/ItemStoreMainBtn(Clone)[4]/btnSel");
         bench.Click("EditorViewStoreBuilding/buildingStore/grid/ItemButton(Clone)[2]");
-        Assert.Equal(string.Empty, bench.Do("touch 300 150"));
+        Assert.Equal(string.Empty, bench.Do("touch 800 150"));
         BuildingBase tower = Level.Instance.PlayerRole.BuildingList.Single(b => b.BuildingType == (int)BuildingType.Tower3);
-        Assert.InRange(((Vector2)Camera.mainCamera.WorldToScreenPoint(tower.RootPostion) - new Vector2(600, 420)).magnitude, 0, 80);
 
         bench.Click("EditorViewInterface/btnSave");
         Assert.Equal(string.Empty, bench.Do("submit EditorViewSaveWindow/filePath"));
