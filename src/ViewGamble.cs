@@ -122,13 +122,13 @@ class ViewGamble : ViewBase
     }
 
     /// <summary>
-    /// The gold is paid: the server is asked for an equipment drawn from every kind, which comes
-    /// back as equipment waiting in the attack list.
+    /// The gold is paid: the server is asked for an equipment drawn from the equipment table's rows
+    /// (as the drops draw), which comes back as equipment waiting in the attack list.
     /// </summary>
     private void OnGambleBought()
     {
-        System.Array names = System.Enum.GetValues(typeof(AutoGenerate.Type.EquipName));
-        int equipName = (int)names.GetValue(Random.Range(0, names.Length));
+        var rows = CharacterDefineData.Instance.Manager.EquipPropertyData.EquipPropertyList;
+        int equipName = (int)rows[Random.Range(0, rows.Count)].EquipName;
         _waitGamble = true;
         gambleBtn.equipButton.SetClickEnable(false);
         Level.Instance.PlayerRole.InvetoryManager.SendAddEquipmentByNameToServer(equipName, InventoryManager.CreateEquipmentByNameReason.PVE);
@@ -165,6 +165,21 @@ class ViewGamble : ViewBase
         {
             CloseView(0);
         }
+    }
+
+    /// <summary>
+    /// Opened from a battle's report, closing goes home as the report's Continue does when nothing
+    /// waits; the battle's own interface has no way home once the battle is over.
+    /// </summary>
+    protected override void CloseView(int idx)
+    {
+        if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Attack)
+        {
+            EventButtonManage.Instance.ClearList();
+            Level.OnBackHome();
+            return;
+        }
+        base.CloseView(idx);
     }
 
     /// <summary>

@@ -143,8 +143,10 @@ public sealed partial class GameProtocol
         replies.Add(player.Vip);
         NoticesAtLogin(player, replies);
         ClanAtLogin(player, replies);
-        foreach (var pending in player.PendingEquipment.GroupBy(e => e.EquipGetType))
-            replies.Add(new GcUpdateUntreatedEquipmentByType((byte)pending.Key, pending.ToArray()));
+        // All that waits comes as Gc206 (kept until home shows it, SceneBuilding.CheckPopupViews): a Gc167 here
+        // would open the view before the base is built.
+        if (player.PendingEquipment.Length > 0)
+            replies.Add(new GcGetEquipment { UntreatedEquipment = player.PendingEquipment });
         return player;
     }
 
@@ -343,10 +345,16 @@ public sealed partial class GameProtocol
                 role.UntreatedEquipment = null;
                 break;
             case CgCreateEquipByName m:
-                // The equipment's values come from the equipment table by its name on the client.
-                var created = new UntreatedEquipMacro(m.CreateType, new RecordEquipmentInfoMacro(NextEquipId(player), m.EquipName, new EquipmentPropertyMacro[0]));
+                // The client takes the kind of the equipment from its table by name, its bonuses from the
+                // properties; a name the table lacks makes nothing. Whatever the reason (tutorial, stage,
+                // gamble), the piece waits as won in an attack, where the end report, the gamble view and the
+                // home look for it.
+                EquipmentPropertyMacro[] properties = tables.EquipmentProperties(m.EquipName);
+                if (properties == null)
+                    break;
+                var created = new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack, new RecordEquipmentInfoMacro(NextEquipId(player), m.EquipName, properties));
                 player.PendingEquipment = player.PendingEquipment.Concat(new[] { created }).ToArray();
-                replies.Add(new GcUpdateUntreatedEquipmentByType(m.CreateType, new[] { created }));
+                replies.Add(new GcUpdateUntreatedEquipmentByType((byte)created.EquipGetType, new[] { created }));
                 break;
             case CgDealWithNewEquipment m:
                 DealWithNewEquipment(player, m.EquipId, (InventoryManager.PendingEquipmentOperation)m.OperationType, replies);

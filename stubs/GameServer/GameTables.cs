@@ -148,6 +148,23 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The hero and troop bonuses of a piece of equipment, from its row in the equipment table, as the
+    /// client writes them (EquipmentInfo.GetPropertyByMarcoArray); null when the table has no row for it.
+    /// </summary>
+    public EquipmentPropertyMacro[] EquipmentProperties(int equipName)
+    {
+        EquipProperty row = manager == null ? null : manager.EquipPropertyData.GetPropertyByKeyName((EquipName)equipName);
+        if (row == null)
+            return null;
+        var info = new EquipmentInfo
+        {
+            HeroLife = row.HeroLife, HeroLifePercent = row.HeroLifeP, HeroDps = row.HeroDps, HeroDpsPercent = row.HeroDpsP,
+            TroopLife = row.TroopLife, TroopLifePercent = row.TroopLifeP, TroopDps = row.TroopDps, TroopDpsPercent = row.TroopDpsP
+        };
+        return info.GetPropertyByMarcoArray();
+    }
+
+    /// <summary>
     /// The crystals that much hero experience costs (the experience exchange rule, as the client prices it).
     /// </summary>
     public int ExperienceCost(int exp)
