@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Message;
@@ -23,6 +24,9 @@ public sealed class BattleJobsHost : IDisposable
         options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();
+        // The message centres' array outlives Engine.Reset, and the destroyed centres in it are skipped when a
+        // re-login clears the listeners: an earlier test's role would hear this one's console too. The game makes new ones.
+        typeof(MsgCenter).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public StandInServer Server { get; }

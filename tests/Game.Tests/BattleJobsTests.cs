@@ -38,8 +38,12 @@ public sealed class BattleJobsTests : IDisposable
         bench.LogInAgain(() => bench.GiveArmy(player, 20));
 
         WinFromTheBattleMenu("ViewStageMenu/stageButtons0", "[AttackViewInterface]");
+        bench.Host.Execute("gm item 1");
         bench.RunUntil(() => false, 5);
+        // The piece won waits behind the report; sold, the player goes home.
         bench.Click("ViewBattleEndReport/btnContinue");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("equipName label \"ITEM_shabby_robe\""), 10), "the won piece was not shown");
+        bench.Click("ViewGamble/btnSell");
         Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
 
         // The first stage (id 0) is stored finished with its 3 stars (CgRecordStageLevelInfo).

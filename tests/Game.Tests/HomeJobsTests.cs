@@ -128,22 +128,32 @@ public sealed class HomeJobsTests : IDisposable
     public void WonEquipmentGoesToTheBagIsEquippedAndTheBagIsExpanded()
     {
         bench.StartToHome();
-        // A returning player with a hero, crystals and a piece of equipment won in an attack, not yet taken.
+        // A returning player with a hero and crystals.
         PlayerData player = HomeJobsHost.ComeBack(bench, p =>
         {
             HomeJobsHost.AddBuilding(p, 10, 1, -20, 20, 400);
             p.Info.RoleRecord.HeroInfoList = new[] { new RecordHeroInfoMacro(1, 400, 0, 40, 40, 1, 0, 24, 1, 0, 0, 0, 400, 1, -1, 1, 1) };
             p.Info.RoleRecord.CurrentActiveHeroName = 1;
             p.Info.RoleRecord.Crystal = 50;
-            p.PendingEquipment = new[] { new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack,
-                new RecordEquipmentInfoMacro(7, (int)AutoGenerate.Type.EquipName.silver_chainmail, new EquipmentPropertyMacro[0])) };
         });
+        HomeJobsHost.CloseNotices(bench);
 
-        // The loot pops up at home; once shown, the player keeps it.
+        // `gm item`: a name the equipment table lacks makes nothing; one it has pops up at once and is kept.
+        bench.Host.Execute("gm item 5");
+        bench.Host.Execute("gm item 3");
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnPutToBag"), 10), "the won equipment was not shown");
+        Assert.Contains("ViewGamble/gambleBtn/equipName label \"ITEM_silver_chainmail\"", GameHost.Show());
         Tap("ViewGamble/btnPutToBag");
+        int id = player.Info.RoleRecord.EquipmentInfoList.Single(e => e.EquipName == (int)AutoGenerate.Type.EquipName.silver_chainmail).EquipId;
+
+        // A second piece, left waiting while the player logs in again, pops up once home is built, and is sold.
+        Func<bool> robeShown = () => GameHost.Show().Contains("equipName label \"ITEM_shabby_robe\"");
+        bench.Host.Execute("gm item 1");
+        Assert.True(bench.RunUntil(robeShown, 10), "the second piece was not shown");
+        bench.LogInAgain(() => { });
+        Assert.True(bench.RunUntil(robeShown, 10), "the waiting piece was not shown");
+        Tap("ViewGamble/btnSell");
         Assert.Empty(player.PendingEquipment);
-        Assert.Contains(player.Info.RoleRecord.EquipmentInfoList, e => e.EquipId == 7 && e.EquipName == (int)AutoGenerate.Type.EquipName.silver_chainmail);
 
         Tap("ViewInterface/btnInventory");
         string screen = GameHost.Show();
@@ -151,11 +161,14 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains("ViewInventoryMain/labelQuantity label \"1/2\"", screen);
 
         // The active hero wears it; the next save (the player switches away) stores that.
+        HeroBase hero = Level.Instance.PlayerRole.CurActiveHero;
+        float hp = hero.CurrentMaxHP;
         Tap("ViewInventoryMain/inventoryMain/grid/ItemInventoryBtn(Clone)/equipButton");
-        Assert.Equal(7, Level.Instance.PlayerRole.CurActiveHero.EquipmentPackage.EquipmentIndex);
+        Assert.Equal(id, hero.EquipmentPackage.EquipmentIndex);
+        Assert.Equal(hp + 80, hero.CurrentMaxHP);
         Assert.Contains("equipTips label \"EQUIPED\"", GameHost.Show());
         Engine.Pause(true);
-        Assert.True(bench.RunUntil(() => player.Info.RoleRecord.HeroInfoList[0].EquipmentIndex == 7, 5), "the equipped hero was not stored");
+        Assert.True(bench.RunUntil(() => player.Info.RoleRecord.HeroInfoList[0].EquipmentIndex == id, 5), "the equipped hero was not stored");
         Engine.Pause(false);
 
         // One more slot, at the table's price.
