@@ -168,8 +168,8 @@ class ViewGamble : ViewBase
     }
 
     /// <summary>
-    /// Opened from a battle's report, closing goes home as the report's Continue does when nothing
-    /// waits; the battle's own interface has no way home once the battle is over.
+    /// Opened from a battle's report, the view closes to home, as the report's Continue goes home
+    /// when nothing waits; the battle's own interface has no way home once the battle is over.
     /// </summary>
     protected override void CloseView(int idx)
     {
