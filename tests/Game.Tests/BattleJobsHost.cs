@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using Message;
@@ -24,9 +23,6 @@ public sealed class BattleJobsHost : IDisposable
         options = new HostOptions { ServerPort = port, DataPath = Path.Combine(folder, "client") };
         Server = new StandInServer(port, Path.Combine(folder, "server"), options.ResourcesPath);
         Server.Start();
-        // The message centres' array outlives Engine.Reset, and the destroyed centres in it are skipped when a
-        // re-login clears the listeners: an earlier test's role would hear this one's console too. The game makes new ones.
-        typeof(MsgCenter).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public StandInServer Server { get; }
@@ -69,6 +65,16 @@ public sealed class BattleJobsHost : IDisposable
     public bool RunUntil(Func<bool> done, double seconds)
     {
         return Host.RunUntil(done, TimeSpan.FromSeconds(seconds));
+    }
+
+    /// <summary>A line for the game's debug console (`gm ...`), heard by the player's role alone: the message centres
+    /// outlive Engine.Reset, and once destroyed they are passed over when a login clears the listeners, so the roles
+    /// of earlier logins would hear it too.</summary>
+    public string Gm(string line)
+    {
+        MsgCenter.DebugCenter.ClearListener();
+        Level.Instance.PlayerRole.InitDebugCheat();
+        return Host.Execute("gm " + line);
     }
 
     /// <summary>A click on an object of the screen, by its path as `show` prints it.</summary>

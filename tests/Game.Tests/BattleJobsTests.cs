@@ -38,7 +38,7 @@ public sealed class BattleJobsTests : IDisposable
         bench.LogInAgain(() => bench.GiveArmy(player, 20));
 
         WinFromTheBattleMenu("ViewStageMenu/stageButtons0", "[AttackViewInterface]");
-        bench.Host.Execute("gm item 1");
+        bench.Gm("item 1");
         bench.RunUntil(() => false, 5);
         // The piece won waits behind the report; sold, the player goes home.
         bench.Click("ViewBattleEndReport/btnContinue");

@@ -139,8 +139,8 @@ public sealed class HomeJobsTests : IDisposable
         HomeJobsHost.CloseNotices(bench);
 
         // `gm item`: a name the equipment table lacks makes nothing; one it has pops up at once and is kept.
-        bench.Host.Execute("gm item 5");
-        bench.Host.Execute("gm item 3");
+        bench.Gm("item 5");
+        bench.Gm("item 3");
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnPutToBag"), 10), "the won equipment was not shown");
         Assert.Contains("ViewGamble/gambleBtn/equipName label \"ITEM_silver_chainmail\"", GameHost.Show());
         Tap("ViewGamble/btnPutToBag");
@@ -148,7 +148,7 @@ public sealed class HomeJobsTests : IDisposable
 
         // A second piece, left waiting while the player logs in again, pops up once home is built, and is sold.
         Func<bool> robeShown = () => GameHost.Show().Contains("equipName label \"ITEM_shabby_robe\"");
-        bench.Host.Execute("gm item 1");
+        bench.Gm("item 1");
         Assert.True(bench.RunUntil(robeShown, 10), "the second piece was not shown");
         bench.LogInAgain(() => { });
         Assert.True(bench.RunUntil(robeShown, 10), "the waiting piece was not shown");
