@@ -85,10 +85,11 @@ public sealed class SessionJobsTests : IDisposable
         Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
         Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
         Assert.Contains(bench.Player.PendingEquipment, p => p.Equip.EquipName == 1);
-        // Won at home, it pops up at once; the player sells it.
+        // Won at home, it pops up at once; the player sells it (and any a role of an earlier login asked for too).
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnSell"), 10), "the piece was not shown");
-        bench.Click("ViewGamble/btnSell");
-        Assert.True(bench.RunUntil(() => bench.Player.PendingEquipment.Length == 0, 5), "the piece was not sold");
+        while (bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnSell"), 3))
+            bench.Click("ViewGamble/btnSell");
+        Assert.Empty(bench.Player.PendingEquipment);
 
         Assert.Equal("wrong msg type!bogus!\n", bench.Do("gm bogus"));
     }
