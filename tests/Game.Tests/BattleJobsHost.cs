@@ -67,6 +67,16 @@ public sealed class BattleJobsHost : IDisposable
         return Host.RunUntil(done, TimeSpan.FromSeconds(seconds));
     }
 
+    /// <summary>A line for the game's debug console (`gm ...`), heard by the player's role alone: the message centres
+    /// outlive Engine.Reset, and once destroyed they are passed over when a login clears the listeners, so the roles
+    /// of earlier logins would hear it too.</summary>
+    public string Gm(string line)
+    {
+        MsgCenter.DebugCenter.ClearListener();
+        Level.Instance.PlayerRole.InitDebugCheat();
+        return Host.Execute("gm " + line);
+    }
+
     /// <summary>A click on an object of the screen, by its path as `show` prints it.</summary>
     public void Click(string path)
     {
