@@ -687,9 +687,8 @@ public sealed partial class GameProtocol
         QuestMacro[] next = tables.NextQuests(questId)
             .Where(n => player.Quests.All(q => q.QuestId != n.QuestId) && !player.ClaimedQuests.Contains(n.QuestId)).ToArray();
         player.Quests = player.Quests.Where(q => q.QuestId != questId).Concat(next).ToArray();
-        player.Info.RoleRecord.Crystal += tables.QuestCrystals(questId);
         replies.Add(new GcQuestUpdatedList { AddedOrUpdatedList = next, RemovedList = new[] { questId } });
-        replies.Add(new GcCrystalUpdated(player.Info.RoleRecord.Crystal));
+        PayCrystals(player, tables.QuestCrystals(questId), replies);
         tables.QuestResources(questId, out int gold, out int mana);
         replies.Add(new GcResourceInfo { ResourceProducingRecords = Store(player.Info, gold, mana) });
         replies.Add(new GcTroopInfo(tables.QuestTroops(questId).SelectMany(t => House(player.Info, t.type, t.count)).Distinct().ToArray()));
