@@ -84,6 +84,16 @@ class AchievementManager
     }
 
     /// <summary>
+    /// The count last checked for that achievement, 0 before any.
+    /// </summary>
+    public int GetCompleteNum(AchievementType id)
+    {
+        int num;
+        _completeNums.TryGetValue((int)id, out num);
+        return num;
+    }
+
+    /// <summary>
     /// Forgets the counts already checked, so the next reports are checked again (a new scene or
     /// a new player).
     /// </summary>

@@ -83,12 +83,12 @@ public sealed class HomeJobsTests : IDisposable
         Assert.True(bench.RunUntil(() => camp.GetSoldierNum((int)AutoGenerate.Type.TroopName.Footman) == 5, 5), "the camp got no footmen");
         Assert.Equal(5, player.Info.TroopProducedRecords.Single().TroopNumList.Single().Value);
 
-        // Achievements: "base level 2" is not reached by the level-1 main building, so it offers no claim.
+        // Achievements: "base level 2" is not reached by the level-1 main building, so it offers no claim, but shows its count.
         Tap("ViewRewards/btnClose");
         Tap("ViewQuest/TabAchievement");
         string screen = GameHost.Show();
         Assert.Contains("ItemAchievementInfo(Clone)[0]/title label \"ACHIEVEMENT_BASE_LEVEL_1\"", screen);
-        Assert.Contains("ItemAchievementInfo(Clone)[0]/progress/description label \"0/2\"", screen);
+        Assert.Contains("ItemAchievementInfo(Clone)[0]/progress/description label \"1/2\"", screen);
         Assert.DoesNotContain("ItemAchievementInfo(Clone)[0]/btnClaim", screen);
         Assert.Empty(player.Info.AchievementRecords);
 
