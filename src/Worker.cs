@@ -10,6 +10,7 @@ class Worker : Soldier
 {
     ControllerWorker _controllerWorker;
     bool _isBusy;
+    BuildingWorkerShack _workerShack;
 
     public Worker(Role role, Vector3 pos, int row, int col, int soldierType, int level = 0)
         : base(role, pos, row, col, soldierType, level, UnitType.Worker)
@@ -57,8 +58,14 @@ class Worker : Soldier
         MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onChangeWorker));
     }
 
+    public BuildingWorkerShack WorkerShack
+    {
+        get { return _workerShack; }
+    }
+
     public void SetWorkerShack(BuildingWorkerShack workerShack)
     {
+        _workerShack = workerShack;
         _controllerWorker.SetWorkerShack(workerShack);
     }
 }

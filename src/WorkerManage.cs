@@ -56,8 +56,15 @@ class WorkerManage
         }
     }
 
+    /// <summary>
+    /// A shack houses one worker: a second one from the same shack (its level applied again) is not taken.
+    /// </summary>
     public void AddWorker(Worker worker)
     {
+        if (_workers.Exists(tmp => tmp.WorkerShack == worker.WorkerShack))
+        {
+            return;
+        }
         _workers.Add(worker);
         MsgCenter.GUICenter.SendMsg(new MsgUI(MsgUIDefine.onChangeWorker));
         if (HasWorkNotProcess)

@@ -88,6 +88,12 @@ public sealed class HomeBaseJobTests
                 "click ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[1]/btnSelect", "click GameUIRoot/MenuBuild/btnOk");
             Assert.True(s.Building(BuildingType.ManaSource).IsUpgrading());
 
+            // A second worker shack (no build time) gives one more worker at once.
+            int workers = WorkerManage.Instance.GetWorkerTotal;
+            s.Do("click ViewInterface/btnAddWorker", "click ViewStoreBuilding/buildingStore/grid/ItemBuildingButton(Clone)[4]/btnSelect",
+                "click GameUIRoot/MenuBuild/btnOk");
+            Assert.Equal(workers + 1, WorkerManage.Instance.GetWorkerTotal);
+
             // Logged in again, the base is built from what the server stand-in kept.
             s.LogInAgain(player => System.Threading.Thread.Sleep(11000));
             role = Level.Instance.PlayerRole;
