@@ -46,22 +46,14 @@ class ViewCreateID : ViewBase
     {
         string email = inputEmail.text == null ? string.Empty : inputEmail.text.Trim();
         string password = inputPassword.text ?? string.Empty;
-        string hint = null;
-        if (!LoginHelper.CheckEmail(email))
+        // CheckEmail and CheckPassword show their own hint.
+        if (!LoginHelper.CheckEmail(email) || !LoginHelper.CheckPassword(password))
         {
-            hint = "PLATFORM_EMAIL_INVALID";
+            return;
         }
-        else if (!LoginHelper.CheckPassword(password))
+        if (!password.Equals(inputPasswordAgain.text))
         {
-            hint = "PLATFORM_PASSWORD_INVALID";
-        }
-        else if (!password.Equals(inputPasswordAgain.text))
-        {
-            hint = "PLATFORM_PASSWORD_NOT_SAME";
-        }
-        if (hint != null)
-        {
-            LeTextAnimatorManager.ThrowScreenEffect("ui/TextEffect/ScreenTextEffect", Localization.instance.Get(hint), LeTextAnimatorManager.Red, false, 0f);
+            LeTextAnimatorManager.ThrowScreenEffect("ui/TextEffect/ScreenTextEffect", Localization.instance.Get("PLATFORM_PASSWORD_NOT_SAME"), LeTextAnimatorManager.Red, false, 0f);
             return;
         }
         _email = email;

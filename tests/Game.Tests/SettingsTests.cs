@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -20,7 +21,14 @@ public sealed class SettingsTests
             Assert.False(((SettingData)RMS.Instance.LoadRecord(new SettingData())).MusicOn);
 
             session.Click("ViewOptionMyPlaytform/ButtonNew");
+            // Each mistake in the form shows one hint: a wrong e-mail, then a short password.
+            Type(session, "ViewCreateID/inputEmail", "first");
+            session.Click("ViewCreateID/btnCreate");
+            Assert.Equal(1, Hints());
             Type(session, "ViewCreateID/inputEmail", "first@example.com");
+            Type(session, "ViewCreateID/inputPassword", "12");
+            session.Click("ViewCreateID/btnCreate");
+            Assert.Equal(1, Hints());
             Type(session, "ViewCreateID/inputPassword", "secret1");
             Type(session, "ViewCreateID/inputPasswordAgain", "secret1");
             session.Click("ViewCreateID/btnCreate");
@@ -43,6 +51,11 @@ public sealed class SettingsTests
                 "the game did not log in as the other account");
             Assert.Equal("second@example.com", LocalDataMap.recordAccount.AccountName);
         }
+    }
+
+    static int Hints()
+    {
+        return GameHost.Show().Split('\n').Count(l => l.Contains("ScreenTextEffect(Clone) label"));
     }
 
     static void Type(HomeSession session, string path, string text)
