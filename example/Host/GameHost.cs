@@ -257,9 +257,19 @@ public sealed class GameHost
                 case "touch":
                     string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
-                    // the pointer goes where the touch is, as with drag (the map editor's placing follows it)
+                    // the pointer goes where the touch is for a frame, as with drag (the map editor's placing
+                    // follows it); then as a finger: down, held for a frame (the scene picks the point under it), up
                     Engine.SetMouse(point);
-                    return UICamera.Touch(point) ? string.Empty : "no touch now\n";
+                    Step();
+                    if (!UICamera.Press(0, point, null))
+                    {
+                        return "no touch now\n";
+                    }
+                    Engine.SetMouseButton(0, true);
+                    Step();
+                    Engine.SetMouseButton(0, false);
+                    UICamera.Release(0, point);
+                    return string.Empty;
                 case "drag":
                     // a press on the world, a move in small steps (the game sees each) and a release
                     float[] p = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)

@@ -80,8 +80,10 @@ public sealed class SessionJobsTests : IDisposable
         bench.Click("EditorViewInterface/btnCreateBuilding");
         bench.Click("EditorViewStore/store/grid/ItemStoreMainBtn(Clone)[4]/btnSel");
         bench.Click("EditorViewStoreBuilding/buildingStore/grid/ItemButton(Clone)[2]");
-        Assert.Equal(string.Empty, bench.Do("touch 800 150"));
         BuildingBase tower = Level.Instance.PlayerRole.BuildingList.Single(b => b.BuildingType == (int)BuildingType.Tower3);
+        Assert.True(((Vector2)Camera.mainCamera.WorldToScreenPoint(tower.RootPostion) - new Vector2(300, 200)).magnitude < 30, "not made at the touch");
+        Assert.Equal(string.Empty, bench.Do("touch 480 230"));
+        Assert.True(((Vector2)Camera.mainCamera.WorldToScreenPoint(tower.RootPostion) - new Vector2(480, 230)).magnitude < 30, "not put down at the touch");
 
         bench.Click("EditorViewInterface/btnSave");
         Assert.Equal(string.Empty, bench.Do("submit EditorViewSaveWindow/filePath"));
