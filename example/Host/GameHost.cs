@@ -386,7 +386,8 @@ public sealed class GameHost
             int open = part.LastIndexOf('[');
             if (open < 0 || !part.EndsWith("]", StringComparison.Ordinal))
             {
-                parent = parent.Find(part);
+                // (not Transform.Find, which makes the child a placeholder lacks: a click on it would be taken for nothing)
+                parent = SameNamed(parent, part).FirstOrDefault();
             }
             else
             {
@@ -458,6 +459,14 @@ public sealed class GameHost
         {
             Transform root = UIManager.Instance.uiRoot.transform;
             AddWidgets(root, widget => GroupOf(widget, root));
+            // The story card of the tutorial (its art, the cards, is blank): a click on it goes on.
+            foreach (CardEvent card in UnityEngine.Object.FindObjectsOfType(typeof(CardEvent)))
+            {
+                if (card.SetCardEventStart)
+                {
+                    Add(GroupOf(card.transform, root), card.transform, " story card: click it to go on");
+                }
+            }
         }
         foreach (LeUIRoot worldUi in UnityEngine.Object.FindObjectsOfType(typeof(LeUIRoot)))
         {

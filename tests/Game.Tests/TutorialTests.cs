@@ -17,6 +17,9 @@ public sealed class TutorialTests
             Assert.Equal(SceneBuilder.EventScene, Application.loadedLevelName);
             Assert.True(session.RunUntil(() => GameEventViewManage.Instance.CardEventObj != null
                 && GameEventViewManage.Instance.CardEventObj.SetCardEventStart), "the story card did not show");
+            // show names the card to click (its art is blank); the card field's name is no object that takes a click.
+            Assert.Contains("GameEventViewManage/DialogAction/Anchor_center/CardEvent(Clone) story card", GameHost.Show());
+            Assert.Equal("no object GameEventViewManage/CardEventObj\n", session.Host.Execute("click GameEventViewManage/CardEventObj"));
             session.Click("GameEventViewManage/DialogAction/Anchor_center/CardEvent(Clone)");
             Assert.True(session.RunUntil(() => GameHost.Show().Contains("EVENT_DIALOG_1")), "the first dialog did not show");
             Assert.Equal(SceneBuilder.HomeScene, Application.loadedLevelName);
