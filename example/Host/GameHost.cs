@@ -257,9 +257,19 @@ public sealed class GameHost
                 case "touch":
                     string[] xy = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                     var point = new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
-                    // the pointer goes where the touch is, as with drag (the map editor's placing follows it)
+                    // the pointer goes where the touch is for a frame, as with drag (the map editor's placing
+                    // follows it); then as a finger: down, held for a frame (the scene picks the point under it), up
                     Engine.SetMouse(point);
-                    return UICamera.Touch(point) ? string.Empty : "no touch now\n";
+                    Step();
+                    if (!UICamera.Press(0, point, null))
+                    {
+                        return "no touch now\n";
+                    }
+                    Engine.SetMouseButton(0, true);
+                    Step();
+                    Engine.SetMouseButton(0, false);
+                    UICamera.Release(0, point);
+                    return string.Empty;
                 case "drag":
                     // a press on the world, a move in small steps (the game sees each) and a release
                     float[] p = rest.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)
@@ -376,7 +386,8 @@ public sealed class GameHost
             int open = part.LastIndexOf('[');
             if (open < 0 || !part.EndsWith("]", StringComparison.Ordinal))
             {
-                parent = parent.Find(part);
+                // (not Transform.Find, which makes the child a placeholder lacks: a click on it would be taken for nothing)
+                parent = SameNamed(parent, part).FirstOrDefault();
             }
             else
             {
@@ -448,6 +459,14 @@ public sealed class GameHost
         {
             Transform root = UIManager.Instance.uiRoot.transform;
             AddWidgets(root, widget => GroupOf(widget, root));
+            // The story card of the tutorial (its art, the cards, is blank): a click on it goes on.
+            foreach (CardEvent card in UnityEngine.Object.FindObjectsOfType(typeof(CardEvent)))
+            {
+                if (card.SetCardEventStart)
+                {
+                    Add(GroupOf(card.transform, root), card.transform, " story card: click it to go on");
+                }
+            }
         }
         foreach (LeUIRoot worldUi in UnityEngine.Object.FindObjectsOfType(typeof(LeUIRoot)))
         {
