@@ -63,14 +63,6 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
-	/// <summary>A tap on the world at a screen point: a press and release on fallThrough.</summary>
-	public static bool Touch(Vector2 pos)
-	{
-		if (!Press(0, pos, null)) return false;
-		Release(0, pos);
-		return true;
-	}
-
 	/// <summary>Touch id goes down at pos on target (fallThrough when null).</summary>
 	public static bool Press(int id, Vector2 pos, GameObject target)
 	{
