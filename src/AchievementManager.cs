@@ -84,12 +84,13 @@ class AchievementManager
     }
 
     /// <summary>
-    /// The count last checked for that achievement, 0 before any.
+    /// The count last checked for that achievement, else the one its record kept from an earlier login, else 0.
     /// </summary>
-    public int GetCompleteNum(AchievementType id)
+    public int GetCompleteNum(AchievementType id, RecordAchievement record)
     {
         int num;
-        _completeNums.TryGetValue((int)id, out num);
+        if (!_completeNums.TryGetValue((int)id, out num) && record != null)
+            num = record.CompleteNum;
         return num;
     }
 

@@ -65,7 +65,7 @@ class PanelAchievementList : PanelGrid
                     groupTotalNum = group.Count,
                     groupUnlockNum = unlocked,
                     totalNum = shown.CompareValue,
-                    completeNum = reached ? Mathf.Max(shown.CompareValue, shownRecord.CompleteNum) : AchievementManager.Instance.GetCompleteNum(shown.Id),
+                    completeNum = reached ? Mathf.Max(shown.CompareValue, shownRecord.CompleteNum) : AchievementManager.Instance.GetCompleteNum(shown.Id, shownRecord),
                     rewordType1 = shown.RewardType1,
                     rewordType2 = shown.RewardType2,
                     reword1 = shown.RewardNum1,

@@ -332,6 +332,9 @@ public sealed partial class GameProtocol
                 break;
             case CgAchievementData m:
                 info.AchievementData = m.AchievementData ?? info.AchievementData;
+                // The counts the achievements checked, kept in their records for the rows of the next login.
+                foreach (KeyValuePair<int, int> num in m.CompleteNumMap ?? new Dictionary<int, int>())
+                    AchievementRecord(info, num.Key).CompleteNum = num.Value;
                 break;
             case CgAchievementChange m:
                 if (Achievement(info, m.Uid, m.ChangeType))
@@ -613,12 +616,7 @@ public sealed partial class GameProtocol
     /// </summary>
     static bool Achievement(GcAllInfo info, int uid, byte changeType)
     {
-        AchievementMacro achievement = info.AchievementRecords.FirstOrDefault(a => a.Uid == uid);
-        if (achievement == null)
-        {
-            achievement = new AchievementMacro { Uid = uid };
-            info.AchievementRecords = info.AchievementRecords.Concat(new[] { achievement }).ToArray();
-        }
+        AchievementMacro achievement = AchievementRecord(info, uid);
         // CgAchievementChange.ChangeType: 1 unlocked, 2 claimed.
         bool firstClaim = changeType == 2 && achievement.Unlocked && !achievement.Claimed;
         if (changeType == 1)
@@ -626,6 +624,17 @@ public sealed partial class GameProtocol
         else if (firstClaim)
             achievement.Claimed = true;
         return firstClaim;
+    }
+
+    static AchievementMacro AchievementRecord(GcAllInfo info, int uid)
+    {
+        AchievementMacro achievement = info.AchievementRecords.FirstOrDefault(a => a.Uid == uid);
+        if (achievement == null)
+        {
+            achievement = new AchievementMacro { Uid = uid };
+            info.AchievementRecords = info.AchievementRecords.Concat(new[] { achievement }).ToArray();
+        }
+        return achievement;
     }
 
     void BuyShield(PlayerData player, int shieldId, List<AbstractNetMessage> replies)

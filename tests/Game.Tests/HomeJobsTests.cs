@@ -44,6 +44,7 @@ public sealed class HomeJobsTests : IDisposable
             HomeJobsHost.AddBuilding(p, (byte)AutoGenerate.Type.BuildingType.Barracks, 1, -16, 14, 250);
             HomeJobsHost.AddBuilding(p, (byte)AutoGenerate.Type.BuildingType.Camp, 1, 16, -18, 250);
             p.Info.AchievementData.CleanObstacles = 4;
+            p.Info.AchievementRecords = new[] { new AchievementMacro { Uid = (int)AutoGenerate.Type.AchievementType.CLEAN_1, CompleteNum = 4 } };
         });
         HomeJobsHost.CloseNotices(bench);
         Role role = Level.Instance.PlayerRole;
@@ -83,14 +84,16 @@ public sealed class HomeJobsTests : IDisposable
         Assert.True(bench.RunUntil(() => camp.GetSoldierNum((int)AutoGenerate.Type.TroopName.Footman) == 5, 5), "the camp got no footmen");
         Assert.Equal(5, player.Info.TroopProducedRecords.Single().TroopNumList.Single().Value);
 
-        // Achievements: "base level 2" is not reached by the level-1 main building, so it offers no claim, but shows its count.
+        // Achievements: "base level 2" is not reached by the level-1 main building, so it offers no claim, but shows its count;
+        // "clear 5 obstacles" shows the count its record kept from the last login.
         Tap("ViewRewards/btnClose");
         Tap("ViewQuest/TabAchievement");
         string screen = GameHost.Show();
         Assert.Contains("ItemAchievementInfo(Clone)[0]/title label \"ACHIEVEMENT_BASE_LEVEL_1\"", screen);
         Assert.Contains("ItemAchievementInfo(Clone)[0]/progress/description label \"1/2\"", screen);
         Assert.DoesNotContain("ItemAchievementInfo(Clone)[0]/btnClaim", screen);
-        Assert.Empty(player.Info.AchievementRecords);
+        Assert.Contains("ItemAchievementInfo(Clone)[1]/progress/description label \"4/5\"", screen);
+        Assert.DoesNotContain(player.Info.AchievementRecords, a => a.Unlocked);
 
         // The fifth obstacle cleared unlocks "clear 5 obstacles" (row 1), which is claimed once for its crystals.
         Tap("ViewQuest/btnClose");
@@ -102,7 +105,7 @@ public sealed class HomeJobsTests : IDisposable
         Tap("ViewInterface/btnQuest");
         Tap("ViewQuest/TabAchievement");
         Tap("ViewQuest/panelAchievementList/grid/ItemAchievementInfo(Clone)[1]/btnClaim");
-        Assert.True(bench.RunUntil(() => player.Info.AchievementRecords.Single().Claimed, 5), "the claim did not reach the server");
+        Assert.True(bench.RunUntil(() => player.Info.AchievementRecords.Any(a => a.Claimed), 5), "the claim did not reach the server");
         Assert.Equal(25, player.Info.RoleRecord.Crystal);
         Assert.DoesNotContain("ItemAchievementInfo(Clone)[1]/btnClaim", GameHost.Show());
     }
