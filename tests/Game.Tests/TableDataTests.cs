@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using AutoGenerate.DataParserHelper;
 using Xunit;
 
@@ -46,5 +49,48 @@ public class TableDataTests
         Assert.Equal(1, tables.WorkerShackSizePropertyData.GetPropertyByKeyName(1).Level);
         Assert.Single(tables.ActivityQuestDefineData.ActivityQuestDefineList);
         Assert.Equal(1000, tables.ActivityQuestTargetDefineData.GetPropertyByKeyName(1001).TargetNum);
+    }
+
+    /// <summary>
+    /// Every gold or mana cost of the rows fits what a base can hold at the main level the row needs
+    /// (through its MainBuildingLv, research center, barracks, shrine or building's first level; a
+    /// main upgrade at the level below): the main building's room plus its allowed storages at their
+    /// best level there, as ResourceManager.GoldCapacity and ManaCapacity add them up.
+    /// </summary>
+    [Fact]
+    public void EveryGoldOrManaCostFitsWhatTheBaseTheRowNeedsCanHold()
+    {
+        string folder = Path.Combine(RepositoryResources(), TableDataBuilder.RowsFolder);
+        Func<string, List<Dictionary<string, string>>> rows = file =>
+        {
+            string[] lines = File.ReadAllLines(Path.Combine(folder, file + ".txt")).Where(l => l.Length > 0 && !l.StartsWith("#")).ToArray();
+            return lines.Skip(1).Select(l => lines[0].Split('\t').Zip(l.Split('\t')).ToDictionary(c => c.First, c => c.Second)).ToList();
+        };
+        Func<string, string, int> mainLv = (file, level) => file == "db_main" ? 1 : int.Parse(rows(file).First(r => r["Level"] == level)["MainBuildingLv"]);
+        Func<string, int, int> room = (res, lv) =>
+        {
+            var main = rows("db_mainbuilding")[lv - 1];
+            int best = rows("db_" + res.ToLower() + "_storage").Where(r => int.Parse(r["MainBuildingLv"]) <= lv).Max(r => int.Parse(r[res + "Capacity"]));
+            return int.Parse(main[res + "Capacity"]) + int.Parse(main[res + "StorageLimit"]) * best;
+        };
+        foreach (string file in Directory.GetFiles(folder, "db_*.txt").Select(Path.GetFileNameWithoutExtension))
+            foreach (var r in rows(file))
+            {
+                var needs = new List<int> { 1 };
+                if (file == "db_mainbuilding") needs.Add(int.Parse(r["Level"]) - 1);
+                if (r.ContainsKey("MainBuildingLv")) needs.Add(int.Parse(r["MainBuildingLv"]));
+                if (r.ContainsKey("LaboratoryLevelRequired")) needs.Add(mainLv("db_research_center", r["LaboratoryLevelRequired"]));
+                if (r.ContainsKey("ShrineLevelRequired")) needs.Add(mainLv("db_shrine", r["ShrineLevelRequired"]));
+                if (r.ContainsKey("BuildingType")) needs.Add(mainLv("db_" + Regex.Replace(r["BuildingType"], "(?<=[a-z])(?=[A-Z])", "_").ToLower(), "1"));
+                if (file.StartsWith("db_troop_") && file != "db_troop_settings")
+                    needs.Add(mainLv("db_barracks", rows("db_troop_settings").First(t => "db_troop_" + t["TroopName"].ToLower() == file)["BarracksLevelRequired"]));
+                foreach (string column in r.Keys.Where(c => c.Contains("Cost") && !c.EndsWith("Type")))
+                {
+                    string res = column.EndsWith("Gold") || column.EndsWith("Mana") ? column.Substring(column.Length - 4)
+                        : r.GetValueOrDefault(column + "Type", r.GetValueOrDefault("CostType", file.StartsWith("db_troop_") ? "Mana" : ""));
+                    if (res == "Gold" || res == "Mana")
+                        Assert.True(int.Parse(r[column]) <= room(res, needs.Max()), file + " " + string.Join(" ", r.Values) + ": " + column);
+                }
+            }
     }
 }
