@@ -739,6 +739,9 @@ public sealed partial class GameProtocol
         {
             tables.StorageCapacity(building.BuildingType, building.Level, out int goldCapacity, out int manaCapacity);
             RecordResourceProducingMacro stored = info.ResourceProducingRecords.FirstOrDefault(r => r.Uid == building.Uid);
+            // A storage built since the client's last flush has no record yet, but the client counts it already.
+            if (stored == null && goldCapacity + manaCapacity > 0)
+                info.ResourceProducingRecords = info.ResourceProducingRecords.Append(stored = new RecordResourceProducingMacro(building.Uid, 0, 0, 0)).ToArray();
             if (stored == null || (gold <= 0 || goldCapacity <= stored.Gold) && (mana <= 0 || manaCapacity <= stored.Energy))
                 continue;
             float addGold = Math.Min(gold, Math.Max(0, goldCapacity - stored.Gold)), addMana = Math.Min(mana, Math.Max(0, manaCapacity - stored.Energy));

@@ -39,8 +39,10 @@ public sealed class HomeJobsTests : IDisposable
         bench.StartToHome();
         PlayerData player = HomeJobsHost.ComeBack(bench, p =>
         {
-            // Room for quest 1's gold, quest 3's barracks built and a camp for its footmen, 4 obstacles cleared before.
-            p.Info.ResourceProducingRecords[0].Gold = 300;
+            // Quest 1's gold fills the main building and a gold storage with no record yet, quest 3's barracks built and
+            // a camp for its footmen, 4 obstacles cleared before.
+            p.Info.ResourceProducingRecords[0].Gold = 850;
+            HomeJobsHost.AddBuilding(p, (byte)AutoGenerate.Type.BuildingType.GoldStorage, 1, 16, 14, 400);
             HomeJobsHost.AddBuilding(p, (byte)AutoGenerate.Type.BuildingType.Barracks, 1, -16, 14, 250);
             HomeJobsHost.AddBuilding(p, (byte)AutoGenerate.Type.BuildingType.Camp, 1, 16, -18, 250);
             p.Info.AchievementData.CleanObstacles = 4;
@@ -75,7 +77,11 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains("ViewRewards/Title label \"QUEST_REWARDS\"", GameHost.Show());
 
         // Quest 1 claimed next pays once and brings back no claimed quest 2; quest 3 (barracks) houses 5 footmen in the camp.
+        // Quest 1's 500 gold: what the main building (1000) cannot hold goes into the new storage.
+        int gold = role.ResourceManager.Gold, storage = player.Info.BuildingRecords.Single(b => b.BuildingType == (byte)AutoGenerate.Type.BuildingType.GoldStorage).Uid;
         ClaimQuestIn("00");
+        Assert.Equal(gold + 500, role.ResourceManager.Gold);
+        Assert.Equal(gold + 500 - 1000, player.Info.ResourceProducingRecords.Single(r => r.Uid == storage).Gold);
         ClaimQuestIn("01");
         Assert.DoesNotContain(player.Quests, q => q.QuestId <= 3);
         Assert.Equal(20, player.Info.RoleRecord.Crystal);
