@@ -323,8 +323,10 @@ public sealed partial class GameProtocol
                 info.CurrentEvent = m.CurrentEvent ?? info.CurrentEvent;
                 break;
             case CgSkipTutorial _:
-                // -1 is the "all events finished" mark EventManage.LoadEventData reads.
+                // -1 is the "all events finished" mark EventManage.LoadEventData reads; 1 tells it this is no first play,
+                // as the client's own save sends both.
                 info.CurrentEvent.FinishEvent = -1;
+                info.CurrentEvent.FristPlayGame = 1;
                 break;
             case CgChangeNickName m:
                 info.NickName = m.NickName;

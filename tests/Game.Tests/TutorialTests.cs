@@ -39,4 +39,18 @@ public sealed class TutorialTests
             Assert.False(EventManage.Instance.GetEventRun);
         }
     }
+
+    [Fact]
+    public void SkippedTutorialDoesNotRunAgainAfterARestart()
+    {
+        using (var session = new HomeSession(tutorial: true))
+        {
+            // `gm TestSkip` leaves the state the client's own save of a finished tutorial leaves.
+            Assert.Equal("TestSkip  success\n", session.Host.Execute("gm TestSkip"));
+            Assert.True(session.RunUntil(() => session.Player.Info.CurrentEvent.FinishEvent == -1), "the skip was not stored");
+            session.Restart();
+            Assert.Equal(SceneBuilder.HomeScene, Application.loadedLevelName);
+            Assert.False(EventManage.Instance.GetEventRun);
+        }
+    }
 }
