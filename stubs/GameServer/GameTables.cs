@@ -12,6 +12,7 @@ using AutoGenerate.Type;
 public sealed class GameTables
 {
     readonly DataManager manager;
+    readonly Random random = new Random();
 
     public GameTables(byte[] tableDataBytes)
     {
@@ -203,7 +204,9 @@ public sealed class GameTables
         var info = new EquipmentInfo
         {
             HeroLife = row.HeroLife, HeroLifePercent = row.HeroLifeP, HeroDps = row.HeroDps, HeroDpsPercent = row.HeroDpsP,
-            TroopLife = row.TroopLife, TroopLifePercent = row.TroopLifeP, TroopDps = row.TroopDps, TroopDpsPercent = row.TroopDpsP
+            TroopLife = row.TroopLife, TroopLifePercent = row.TroopLifeP, TroopDps = row.TroopDps, TroopDpsPercent = row.TroopDpsP,
+            // The luck is rolled once, as fillByName rolls it, and kept with the piece (the client rolls it again otherwise).
+            AddLuck = row.AddLuck.Length == 1 ? row.AddLuck[0] : (float)Math.Round(row.AddLuck[0] - 0.49 + random.NextDouble() * (row.AddLuck[1] - row.AddLuck[0] + 0.98))
         };
         return info.GetPropertyByMarcoArray();
     }

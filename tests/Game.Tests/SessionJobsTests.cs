@@ -112,11 +112,13 @@ public sealed class SessionJobsTests : IDisposable
         Assert.Equal(mana + 100, resources.Mana);
 
         // Cg172 CreateEquipByName: the server keeps the piece as pending and sends it back (Gc171).
-        Assert.Equal("item 1  success\n", bench.Do("gm item 1"));
+        Assert.Equal("item 24  success\n", bench.Do("gm item 24"));
         Assert.True(bench.RunUntil(() => Level.Instance.PlayerRole.InvetoryManager.HasPendingEquipment(), 10), "no pending equipment");
-        Assert.Contains(bench.Player.PendingEquipment, p => p.Equip.EquipName == 1);
+        // An old watch (luck 1 or 2): the server keeps the luck it was made with, which the client shows.
+        float luck = bench.Player.PendingEquipment.First(p => p.Equip.EquipName == 24).Equip.PropertyList.Single(p => p.PropertyId == (int)EquipAttribute.AddLuck).PropertyValue;
         // Won at home, it pops up at once; the player sells it (and any a role of an earlier login asked for too).
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnSell"), 10), "the piece was not shown");
+        Assert.Contains("ItemHeroSkillProperty(Clone)[0]/value label \"[62ae37][aaff30]+" + luck + "[-][-]\"", GameHost.Show());
         while (bench.RunUntil(() => GameHost.Show().Contains("ViewGamble/btnSell"), 3))
             bench.Click("ViewGamble/btnSell");
         Assert.Empty(bench.Player.PendingEquipment);
