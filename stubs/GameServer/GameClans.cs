@@ -167,7 +167,10 @@ public sealed partial class GameProtocol
             case ClanMailMessageType.Leave:
                 done = clan != null;
                 if (done)
+                {
+                    Event(clan, player, operation.OpertionType);
                     Leave(player, clan);
+                }
                 break;
             case ClanMailMessageType.JoinIn:
             case ClanMailMessageType.JoinInBeinvited:
@@ -179,6 +182,7 @@ public sealed partial class GameProtocol
                 if (done)
                 {
                     Join(player, joined);
+                    Event(joined, player, operation.OpertionType);
                     replies.Add(new GcClanOperationResult { OpertionType = operation.OpertionType, Result = 1 });
                     replies.Add(SelfClanInfo(joined));
                     return;
@@ -336,6 +340,14 @@ public sealed partial class GameProtocol
         messages.Add(message);
         if (messages.Count > ClanMessagesKept)
             messages.RemoveAt(0);
+    }
+
+    /// <summary>
+    /// A member's join or leave, as a row of the clan's event tab (ItemClanMsgInfo).
+    /// </summary>
+    static void Event(ClanData clan, PlayerData player, byte type)
+    {
+        Keep(clan.Events, new ClanMessageEventMacro(player.Id, player.Info.NickName, player.Level, player.Title, type, 0, 0, Now, 0, null, new AllianceTroopMacro[0]));
     }
 
     void Join(PlayerData player, ClanData clan)

@@ -285,10 +285,12 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains(player.Id, bears.Members);
         Assert.True(Level.Instance.PlayerRole.ClanManager.HasClan());
 
-        // The player gives the chief two footmen from the chief's request row (sent when the popup closes).
+        // The player's join is the newest event row; it gives the chief two footmen from the chief's request row
+        // (sent when the popup closes).
         Tap("ViewInterface/btnMessages");
         Tap("ViewMsgCenter/btnClanEvent");
-        Tap("ViewMsgCenter/PanelClanEvent/PanelClanMsgTable/TabelMessage/table/0000/btnDonate");
+        Assert.Contains("table/0000/clanMsg label \"ALLIANCE_MSG_PLAYER_JOINED\"", GameHost.Show());
+        Tap("ViewMsgCenter/PanelClanEvent/PanelClanMsgTable/TabelMessage/table/0001/btnDonate");
         Tap("ViewMsgCenter/PanelClanEvent/PanelClanMsgTable/donateTroopList/grid/ItemClanDonateTroopBtn(Clone)/btnDonate");
         Tap("ViewMsgCenter/PanelClanEvent/PanelClanMsgTable/donateTroopList/grid/ItemClanDonateTroopBtn(Clone)/btnDonate");
         Tap("ViewMsgCenter/btnClanChat");
@@ -312,6 +314,7 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Equal(0, player.ClanId);
         Assert.DoesNotContain(player.Id, bears.Members);
         Assert.False(Level.Instance.PlayerRole.ClanManager.HasClan());
-        Assert.DoesNotContain(bears.Events, e => e.SourcePlayerId == player.Id);
+        // Its help request is gone; its join and its leave stay as rows of the clan's event tab.
+        Assert.Equal(new[] { (byte)ClanMailMessageType.JoinIn, (byte)ClanMailMessageType.Leave }, bears.Events.Where(e => e.SourcePlayerId == player.Id).Select(e => e.OpertionType));
     }
 }
