@@ -138,7 +138,7 @@ public sealed partial class GameProtocol
         replies.Add(new GcAllQuestList { QuestList = player.Quests });
         replies.Add(new GcAllActivityQuestList { QuestList = player.ActivityQuests });
         replies.Add(new GcTitleInfo(player.Title, player.Titles));
-        replies.Add(new GcAllBuffList { BuffArray = tables.VipBuffs(player.Vip.Level) });
+        replies.Add(new GcAllBuffList { BuffArray = Buffs(player) });
         player.Vip.RemainingTime = Math.Max(0, player.VipEndTime - Now);
         replies.Add(player.Vip);
         NoticesAtLogin(player, replies);
@@ -200,7 +200,7 @@ public sealed partial class GameProtocol
         // Work whose time ran out while the home base was not running (a battle, an idle quit) is finished here: the
         // client finishes (Cg149) only what it sees run out, and takes a building whose time is over as it comes.
         foreach (RecordBuildingInfoMacro building in info.BuildingRecords.Where(b => b.UpgradeEndTime != 0 && b.UpgradeEndTime <= Now / 1000))
-            FinishUpgrade(building);
+            FinishUpgrade(info.RoleRecord, building);
         info.BuildingMaxUid = Math.Max(info.BuildingMaxUid, info.BuildingRecords.Select(b => b.Uid).DefaultIfEmpty(0).Max());
         info.SundryMaxUid = Math.Max(info.SundryMaxUid, info.SundryRecord.Select(s => s.Uid).DefaultIfEmpty(0).Max());
         return info;
@@ -286,8 +286,9 @@ public sealed partial class GameProtocol
                 Building(info, m.Uid, b => { b.UpgradeStartTime = 0; b.UpgradeEndTime = 0; });
                 break;
             case CgBuildOrUpgradeFinish m:
-                Building(info, m.Uid, FinishUpgrade);
+                Building(info, m.Uid, b => FinishUpgrade(role, b));
                 SpendCrystals(role, m.CrystalCosted);
+                replies.Add(new GcNoticePlayerExp(new PlayerSelfInfoMacro(role.PlayerExp, role.PlayerLevel)));
                 break;
             case CgCrystalCost m:
                 SpendCrystals(role, m.CostCount);
@@ -358,12 +359,7 @@ public sealed partial class GameProtocol
                 // properties; a name the table lacks makes nothing. Whatever the reason (tutorial, stage,
                 // gamble), the piece waits as won in an attack, where the end report, the gamble view and the
                 // home look for it.
-                EquipmentPropertyMacro[] properties = tables.EquipmentProperties(m.EquipName);
-                if (properties == null)
-                    break;
-                var created = new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack, new RecordEquipmentInfoMacro(NextEquipId(player), m.EquipName, properties));
-                player.PendingEquipment = player.PendingEquipment.Concat(new[] { created }).ToArray();
-                replies.Add(new GcUpdateUntreatedEquipmentByType((byte)created.EquipGetType, new[] { created }));
+                WaitingEquipment(player, m.EquipName, replies);
                 break;
             case CgDealWithNewEquipment m:
                 DealWithNewEquipment(player, m.EquipId, (InventoryManager.PendingEquipmentOperation)m.OperationType, replies);
@@ -457,7 +453,7 @@ public sealed partial class GameProtocol
                 Revenge(player, m, replies);
                 break;
             case CgReportBattle m:
-                ReportBattle(player, m);
+                ReportBattle(player, m, replies);
                 replies.Add(new GcReportBattleSuc());
                 break;
             case CgBattleOpInfo m:
@@ -505,6 +501,11 @@ public sealed partial class GameProtocol
             case CgConsoleGameBattle m:
                 // The end of a stage: the troops used leave the camps (the attack scene saves nothing).
                 TakeTroops(info, m.DropedTroopInfoList);
+                KeepHero(role, m.DropedHeroInfo);
+                // A victory's player experience as the client counts it (AttackViewInterface): 2 at 100 %, else 1.
+                if (m.Victory)
+                    AddPlayerExp(role, m.DamagePercentage == 100 ? 2 : 1);
+                replies.Add(new GcNoticePlayerExp(new PlayerSelfInfoMacro(role.PlayerExp, role.PlayerLevel)));
                 break;
             case CgHeartbeat _:
             case CgPlayerQuit _:
@@ -582,11 +583,62 @@ public sealed partial class GameProtocol
             change(building);
     }
 
-    static void FinishUpgrade(RecordBuildingInfoMacro building)
+    void FinishUpgrade(RoleRecordMacro role, RecordBuildingInfoMacro building)
     {
         building.Level++;
         building.UpgradeStartTime = 0;
         building.UpgradeEndTime = 0;
+        AddPlayerExp(role, tables.BuildingExp(building.BuildingType, building.Level));
+    }
+
+    /// <summary>
+    /// Adds player experience as the client's Role.PlayerExp does: each level's row takes its experience and raises
+    /// the level, up to the last row.
+    /// </summary>
+    void AddPlayerExp(RoleRecordMacro role, int exp)
+    {
+        role.PlayerExp += exp;
+        for (int? next; (next = tables.PlayerLevelExp(role.PlayerLevel)) != null && role.PlayerExp >= next; role.PlayerLevel++)
+            role.PlayerExp -= next.Value;
+    }
+
+    /// <summary>
+    /// The hero's figures after a battle as the report carries them (level and experience after its level-ups, life,
+    /// skills) on the stored hero of that name.
+    /// </summary>
+    static void KeepHero(RoleRecordMacro role, DropedHeroInfoMacro report)
+    {
+        RecordHeroInfoMacro hero = report == null ? null : role.HeroInfoList.FirstOrDefault(h => h.HeroName == report.Type);
+        if (hero == null)
+            return;
+        hero.Level = report.Level;
+        hero.CurrentExp = report.Exp;
+        hero.Life = report.Life;
+        hero.SkillCollDownTimer0 = report.SkillCollDownTimer0;
+        hero.SkillCollDownTimer1 = report.SkillCollDownTimer1;
+        hero.SkillCount0 = report.SkillCount0;
+        hero.SkillCount1 = report.SkillCount1;
+        hero.StartCureTime = report.StartCureTime;
+    }
+
+    /// <summary>
+    /// The player's buffs (the VIP level's), the loot bonus less the day's uses.
+    /// </summary>
+    BuffMacro[] Buffs(PlayerData player)
+    {
+        BuffMacro[] buffs = tables.VipBuffs(player.Vip.Level);
+        foreach (BuffEffectorMacro effect in buffs.Where(b => b.BuffType == (int)AutoGenerate.Type.BufType.LootAmountEnhance).SelectMany(b => b.EffectorArray))
+            effect.RemainCount = Math.Max(0, effect.RemainCount - (player.LootBonusDate == Today ? player.LootBonusUses : 0));
+        return buffs;
+    }
+
+    /// <summary>
+    /// What the player's buff of that type adds to a value, as the client's GameBuff counts it (0 without the buff).
+    /// </summary>
+    float BuffBonus(PlayerData player, AutoGenerate.Type.BufType type, float value)
+    {
+        BuffMacro buff = Buffs(player).FirstOrDefault(b => b.BuffType == (int)type);
+        return buff == null ? 0 : new GameBuff(buff).GetTotalEffectValue(value);
     }
 
     static void SpendCrystals(RoleRecordMacro role, int count)
@@ -643,6 +695,20 @@ public sealed partial class GameProtocol
         // The store panel only takes the crystals off; the shield's timers reach the client as a shield update.
         if (bought)
             replies.Add(new GcShiledUpdate { ShieldLeftTime = SecondsLeft(player.ShieldEndTime), ShieldBuyCdLeftTime = SecondsLeft(player.ShieldCdEndTime) });
+    }
+
+    /// <summary>
+    /// A new piece of that name waiting as won in an attack (where the end report, the gamble view and the home look
+    /// for it), sent to the client; a name the table lacks makes nothing.
+    /// </summary>
+    void WaitingEquipment(PlayerData player, int equipName, List<AbstractNetMessage> replies)
+    {
+        EquipmentPropertyMacro[] properties = tables.EquipmentProperties(equipName);
+        if (properties == null)
+            return;
+        var created = new UntreatedEquipMacro((int)InventoryManager.InventorySourceType.Attack, new RecordEquipmentInfoMacro(NextEquipId(player), equipName, properties));
+        player.PendingEquipment = player.PendingEquipment.Concat(new[] { created }).ToArray();
+        replies.Add(new GcUpdateUntreatedEquipmentByType((byte)created.EquipGetType, new[] { created }));
     }
 
     static int NextEquipId(PlayerData player)
@@ -811,9 +877,10 @@ public sealed partial class GameProtocol
     /// <summary>
     /// Keeps the report for the defender's log and applies its outcome: the fame at stake to both sides,
     /// the loot taken from the defender's stored resources and put into the attacker's storages (up to what they
-    /// hold), and the troops deployed taken from the attacker's camps (the attack scene saves nothing).
+    /// hold) with the VIP loot bonus, the troops deployed taken from the attacker's camps (the attack scene saves
+    /// nothing), the hero's figures, and an equipment drop at the chance the attack view shows.
     /// </summary>
-    void ReportBattle(PlayerData attacker, CgReportBattle report)
+    void ReportBattle(PlayerData attacker, CgReportBattle report, List<AbstractNetMessage> replies)
     {
         BattleData battle = store.FindBattle(report.BattleId);
         PlayerData defender = store.Find(report.DefenderUid);
@@ -828,8 +895,29 @@ public sealed partial class GameProtocol
         attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame + fame);
         defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - fame);
         TakeResources(defender.Info, result.LootGold, result.LootEnergy, false);
-        Store(attacker.Info, result.LootGold, result.LootEnergy);
+        // The bonus as the end report shows it (AttackViewInterface, ViewBattleEndReport), one of the day's uses.
+        int bonusGold = Convert.ToInt32(BuffBonus(attacker, AutoGenerate.Type.BufType.LootAmountEnhance, result.LootGold));
+        int bonusMana = Convert.ToInt32(BuffBonus(attacker, AutoGenerate.Type.BufType.LootAmountEnhance, result.LootEnergy));
+        Store(attacker.Info, result.LootGold + bonusGold, result.LootEnergy + bonusMana);
+        if (bonusGold + bonusMana > 0)
+        {
+            attacker.LootBonusUses = (attacker.LootBonusDate == Today ? attacker.LootBonusUses : 0) + 1;
+            attacker.LootBonusDate = Today;
+            replies.Add(new GcBuffUpdatedList(Buffs(attacker), null));
+        }
         TakeTroops(attacker.Info, result.DropedTroopInfoList);
+        // The drop as SceneAttack.GetAttackDropRate counts its chance (the hero going in, the bag's luck and its buff).
+        RoleRecordMacro role = attacker.Info.RoleRecord;
+        int heroLevel = role.HeroInfoList.FirstOrDefault(h => h.HeroName == role.CurrentActiveHeroName)?.Level ?? 1;
+        float luck = role.EquipmentInfoList.Sum(e => new EquipmentInfo(e).AddLuck);
+        luck += BuffBonus(attacker, AutoGenerate.Type.BufType.LuckyEnhance, luck);
+        float chance = result.BVictory ? EquipmentDropRule2nd.Instance.getDropRateInAttack(heroLevel, luck, result.DamagePercentage, MainLevel(attacker.Info), MainLevel(defender.Info)) : 0;
+        if (UnityEngine.Random.Range(0f, 1f) < chance)
+        {
+            EquipmentDropRule2nd.Instance.Init();
+            WaitingEquipment(attacker, EquipmentDropRule2nd.Instance.getNextDrop(heroLevel, luck, null).EquipName, replies);
+        }
+        KeepHero(role, result.DropedHeroInfo);
     }
 
     /// <summary>

@@ -168,6 +168,48 @@ public sealed class GameTables
     }
 
     /// <summary>
+    /// The player experience a building's work gives on reaching that level, from its table as the building's EXP
+    /// reads it (the traps give none).
+    /// </summary>
+    public int BuildingExp(int buildingType, int level)
+    {
+        if (manager == null)
+            return 0;
+        return (BuildingType)buildingType switch
+        {
+            BuildingType.Main => manager.MainBuildingPropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.ResearchCenter => manager.ResearchCenterPropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.AllianceCenter => manager.AllianceCenterPropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.GoldMine => manager.GoldMinePropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.ManaSource => manager.ManaSourcePropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.GoldStorage => manager.GoldStoragePropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.ManaStorage => manager.ManaStoragePropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Barracks => manager.BarracksPropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Camp => manager.CampPropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Shrine => manager.ShrinePropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Wall => manager.WallPropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Tower1 => manager.Tower1PropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Tower2 => manager.Tower2PropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Tower3 => manager.Tower3PropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Tower4 => manager.Tower4PropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Tower5 => manager.Tower5PropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Tower6 => manager.Tower6PropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.Tower7 => manager.Tower7PropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.WorkerShack => manager.WorkerShackPropertyData.GetPropertyByKeyName(level)?.Exp,
+            BuildingType.LuckyHouse => manager.LuckyHousePropertyData.GetPropertyByKeyName(level)?.Exp,
+            _ => null,
+        } ?? 0;
+    }
+
+    /// <summary>
+    /// The experience that takes a player from that level to the next, or null past the last row.
+    /// </summary>
+    public int? PlayerLevelExp(int level)
+    {
+        return manager?.PlayerLevelInfoData.GetPropertyByKeyName(level)?.Exp;
+    }
+
+    /// <summary>
     /// The gold a battle search costs at that main building level (BattleLogManager.GetMatchCost: initial at level 1,
     /// else delta*(L-1)^1.75 - delta*(L-2)^0.5 + initial, rounded to the nearest 10).
     /// </summary>

@@ -28,6 +28,12 @@ public sealed class PlayerData
     /// </summary>
     public GcVipInfo Vip { get; set; } = new GcVipInfo(0, 0, 0, 0, 0);
     public long VipEndTime { get; set; }
+
+    /// <summary>
+    /// The VIP loot bonus's uses on the UTC day LootBonusDate (the buff gives a number a day).
+    /// </summary>
+    public int LootBonusUses { get; set; }
+    public long LootBonusDate { get; set; }
     public long ShieldEndTime { get; set; }
     public long ShieldCdEndTime { get; set; }
     public QuestMacro[] Quests { get; set; } = new QuestMacro[0];

@@ -30,6 +30,13 @@ public sealed class StandInServer : IDisposable
         // The table files are made from the rows as the build does (nothing when they are up to date).
         if (resources != null && Directory.Exists(Path.Combine(resources, TableDataBuilder.RowsFolder)))
             TableDataBuilder.Update(resources);
+        // The game's rules the server draws drops with (EquipmentDropRule2nd, EquipmentInfo) read the client's tables:
+        // a server in a process of its own loads them from the same folder.
+        if (resources != null && CharacterDefineData.Instance.Manager == null)
+        {
+            UnityEngine.Engine.ResourcesPath = resources;
+            CharacterDefineData.Instance.LoadData().MoveNext();
+        }
         store = new PlayerStore(dataFolder);
         protocol = new GameProtocol(store, new GameTables(ReadResource(TableDataBuilder.TableDataName)));
         listener.Prefixes.Add(BaseUrl);
