@@ -21,7 +21,7 @@ public sealed class BattleJobsTests : IDisposable
     [Fact]
     public void AttackOnAnotherPlayersBaseIsReportedWithStarsAndLoot()
     {
-        (PlayerData attacker, PlayerData defender, BattleData battle) = WinAnAttack();
+        (PlayerData attacker, PlayerData defender, BattleData battle) = WinAnAttack(true);
 
         // The server holds the report (Cg201: a victory, 3 stars, loot) and the replay (Cg203); the fame won is stored.
         Assert.True(battle.Report.BVictory);
@@ -31,10 +31,17 @@ public sealed class BattleJobsTests : IDisposable
         Assert.True(attacker.Fame > 0);
         Assert.True(defender.Fame == 0);
         // The attacker's storages hold the loot: gold up to the main building's 1000 (the two searches paid), mana
-        // in the mana storage's room too; his camp lacks the troops deployed.
+        // in the mana storage's room too, with the VIP 2 bonus (a tenth), one of the day's 10 uses; his camp lacks the
+        // troops deployed.
         Assert.Equal(1000, MainBuilding(attacker).Gold);
-        Assert.Equal(1000 + battle.Report.LootEnergy, attacker.Info.ResourceProducingRecords.Sum(r => r.Energy));
+        Assert.Equal(1000 + battle.Report.LootEnergy + Convert.ToInt32(battle.Report.LootEnergy * 0.1f), attacker.Info.ResourceProducingRecords.Sum(r => r.Energy));
+        Assert.Equal(9, GameBuffManager.Instance.GetBuff(AutoGenerate.Type.BufType.LootAmountEnhance).effects[0].remainCount);
         Assert.Equal(20 - battle.Report.DropedTroopInfoList.Sum(t => t.Number), Footmen(attacker));
+        // The hero keeps the experience the report shows, at home too.
+        Assert.Equal(battle.Report.HeroGetExp, attacker.Info.RoleRecord.HeroInfoList[0].CurrentExp);
+        Assert.Equal(battle.Report.HeroGetExp, Level.Instance.PlayerRole.CurActiveHero.CurrentExp);
+        // The piece dropped (the luck makes it 99 % likely) was put in the bag beside the lucky one.
+        Assert.Equal(2, attacker.Info.RoleRecord.EquipmentInfoList.Length);
     }
 
     static RecordResourceProducingMacro MainBuilding(PlayerData player)
@@ -136,15 +143,28 @@ public sealed class BattleJobsTests : IDisposable
     }
 
     /// <summary>
-    /// J6 as a player does it: the battle menu, search, the other base, footmen deployed by taps, the end report;
-    /// then back home.
+    /// J6 as a player does it: the battle menu, search, the other base, footmen (and a hero) deployed by taps, the end
+    /// report, a piece won put in the bag; then back home.
     /// </summary>
-    (PlayerData attacker, PlayerData defender, BattleData battle) WinAnAttack()
+    (PlayerData attacker, PlayerData defender, BattleData battle) WinAnAttack(bool withHero = false)
     {
         bench.StartToHome();
         PlayerData attacker = bench.Player;
         PlayerData defender = bench.AddPlayerLike(attacker, "defender");
-        bench.LogInAgain(() => bench.GiveArmy(attacker, 20));
+        bench.LogInAgain(() =>
+        {
+            bench.GiveArmy(attacker, 20);
+            if (!withHero)
+                return;
+            // A hero with its shrine, VIP 2 for a day and a piece of great luck in the bag.
+            HomeJobsHost.AddBuilding(attacker, 10, 1, -20, 20, 400);
+            attacker.Info.RoleRecord.HeroInfoList = new[] { new RecordHeroInfoMacro(1, 400, 0, 40, 40, 1, 0, 24, 1, 0, 0, 0, 400, 1, -1, 1, 1) };
+            attacker.Info.RoleRecord.CurrentActiveHeroName = 1;
+            attacker.Info.RoleRecord.EquipmentInfoList = new[] { new RecordEquipmentInfoMacro(1, 1, new[] { new EquipmentPropertyMacro((int)AutoGenerate.Type.EquipAttribute.AddLuck, 100000) }) };
+            attacker.Vip = new GcVipInfo(1, 2, 500, 0, 0);
+            attacker.VipEndTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + 86400000;
+            bench.Server.Store.Save();
+        });
 
         WinFromTheBattleMenu("ViewStageMenu/FindButton", "targetName label \"defender\"", () =>
         {
@@ -154,6 +174,12 @@ public sealed class BattleJobsTests : IDisposable
             Assert.True(bench.RunUntil(() => Level.Instance != searched && Level.Instance != null && Application.loadedLevelName == SceneBuilder.AttackScene
                 && GameHost.Show().Contains("targetName label \"defender\""), 30), "no second search");
             Assert.Equal(900, MainBuilding(attacker).Gold);
+            if (withHero)
+            {
+                bench.Click("AttackViewInterface/dropHero");
+                bench.Touch(683, 320);
+                bench.Click("AttackViewInterface/dropTroopList/grid/ItemDropTroopBtn(Clone)[0]/btnInfo");
+            }
         });
         Func<BattleData> battleOf = () => bench.Server.Store.Battles.SingleOrDefault(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id && !b.Cancelled);
         Assert.True(bench.RunUntil(() => battleOf()?.Reported == true && battleOf().OpData != null, 20), "no report reached the server");
@@ -165,6 +191,9 @@ public sealed class BattleJobsTests : IDisposable
         Assert.Contains("ViewBattleEndReport/energy label \"" + battleOf().Report.LootEnergy + "\"", report);
         Assert.Contains("ViewBattleEndReport/fame label \"" + BattleLogManager.AdjustBattleFame(battleOf().FameWin, 3) + "\"", report);
         bench.Click("ViewBattleEndReport/btnContinue");
+        bench.RunUntil(() => Application.loadedLevelName != SceneBuilder.AttackScene || GameHost.Show().Contains("ViewGamble/btnPutToBag"), 10);
+        if (Application.loadedLevelName == SceneBuilder.AttackScene)
+            bench.Click("ViewGamble/btnPutToBag");
         Assert.True(bench.RunUntil(BattleJobsHost.AtHome, 60), "no way back home");
         return (attacker, defender, battleOf());
     }

@@ -89,8 +89,14 @@ public sealed class HomeBaseJobTests
             Assert.True(s.Building(BuildingType.ManaSource).IsUpgrading());
 
             // Logged in again, the base is built from what the server stand-in kept.
+            int exp = role.PlayerExp;
             s.LogInAgain(player => System.Threading.Thread.Sleep(11000));
             role = Level.Instance.PlayerRole;
+            // The experience the bar showed (the mine's level 2) and the mana source's, finished while away, are kept.
+            int earned = CharacterDefineData.Instance.Manager.GoldMinePropertyData.GetPropertyByKeyName(2).Exp;
+            Assert.Equal(earned, exp);
+            earned += CharacterDefineData.Instance.Manager.ManaSourcePropertyData.GetPropertyByKeyName(1).Exp;
+            Assert.Equal(new[] { earned, earned }, new[] { role.PlayerExp, s.StoredPlayer.Info.RoleRecord.PlayerExp });
             Assert.Equal(2, s.Building(BuildingType.GoldMine).BuildingLevel);
             Assert.Equal(450, s.Building(BuildingType.GoldMine).HpMax);
             Assert.Equal(moved, s.Building(BuildingType.Wall).Position);
