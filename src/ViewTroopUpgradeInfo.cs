@@ -61,9 +61,9 @@ class ViewTroopUpgradeInfo : ViewBase
                 return;
             }
 
-            // After this, _needCost holds only the part paid from current mana. Example: cost 500,
-            // mana 300, so missing 200 and _needCost becomes 300.
-            _needCost -= _missCost;
+            // After this, _needCost holds only the part paid from current mana (all of it, at every click).
+            // Example: cost 500, mana 300, so missing 200 and _needCost becomes 300.
+            _needCost = Level.Instance.PlayerRole.ResourceManager.Mana;
 
             int needCostCrystal = ResourceManager.NeedCostCrystal2Energy(_missCost);
 

@@ -416,7 +416,7 @@ public sealed class GameHost
         return list;
     }
 
-    /// <summary>The screen: the active labels, sprites (those that show one) and sliders of every UI root the player
+    /// <summary>The screen: the active labels, sprites (those that show one), sliders and input fields of every UI root the player
     /// sees, by path: under the game's UI each under its view (or the message box it belongs to); the UI in the world
     /// (the build menu) and the loading screen (with a message box on it) each whole, from its scene root; and the
     /// text effects.</summary>
@@ -453,6 +453,10 @@ public sealed class GameHost
             foreach (UISlider slider in root.GetComponentsInChildren<UISlider>(false))
             {
                 Add(groupOf(slider.transform), slider.transform, " slider " + slider.sliderValue.ToString("0.###", CultureInfo.InvariantCulture));
+            }
+            foreach (UIInput input in root.GetComponentsInChildren<UIInput>(false))
+            {
+                Add(groupOf(input.transform), input.transform, " input \"" + input.text + "\"");
             }
         }
         if (UIManager.Instance != null)

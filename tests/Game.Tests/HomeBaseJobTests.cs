@@ -190,20 +190,29 @@ public sealed class HomeBaseJobTests
     {
         using (var s = new HomeBaseSession())
         {
-            // A returning player who has built a barracks (it unlocks the footman); the research center comes with the base.
-            s.LogInAgain(player => HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, 16, -18, 250));
+            // A returning player who has built a barracks (it unlocks the footman), with 300 mana and 100 crystals; the
+            // research center comes with the base.
+            int mainUid = s.StoredPlayer.Info.BuildingRecords.First(b => b.BuildingType == (int)BuildingType.Main).Uid;
+            s.LogInAgain(player =>
+            {
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, 16, -18, 250);
+                player.Info.ResourceProducingRecords.First(r => r.Uid == mainUid).Energy = 300;
+                player.Info.RoleRecord.Crystal = 100;
+            });
             Role role = Level.Instance.PlayerRole;
-            int mana = role.ResourceManager.Mana;
             Assert.Equal(1, role.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level);
 
-            // Tap the research center, open it, the footman, Upgrade (level 2: 1000 mana, 60 s).
+            // Tap the research center, open it, the footman, Upgrade (level 2: 1000 mana, 60 s): the 700 mana missing
+            // are offered for crystals; the box closed, Upgrade again asks the same, and buying spends all the mana.
             var lab = (BuildingResearchCenter)s.Building(BuildingType.ResearchCenter);
             s.Tap(lab);
             s.ToolBar("RESEARCHCENTER_OPEN");
             s.Do("click ViewResearchTroops/troopReserachList/grid/ItemTroopResearchButton(Clone)[0]/btnResearch",
-                "click ViewTroopUpgradeInfo/btnUpgrade");
+                "click ViewTroopUpgradeInfo/btnUpgrade", "click MessageBoxCost(Clone)/btnClose", "click ViewTroopUpgradeInfo/btnUpgrade");
+            Assert.Contains("MessageBoxCost(Clone)/submitMsg label \"" + ResourceManager.NeedCostCrystal2Energy(700) + "\"", GameHost.Show());
+            s.Do("click MessageBoxCost(Clone)/btnSubmit");
             Assert.Equal((int)TroopName.Footman, lab.UpgradingTroopType);
-            Assert.Equal(mana - 1000, role.ResourceManager.Mana);
+            Assert.Equal(0, role.ResourceManager.Mana);
 
             Assert.True(s.RunUntil(() => role.ResearchCenterManager.GetTroopData((int)TroopName.Footman).Level == 2, 80),
                 "the research did not finish");

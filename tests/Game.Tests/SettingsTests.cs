@@ -23,6 +23,7 @@ public sealed class SettingsTests
             session.Click("ViewOptionMyPlaytform/ButtonNew");
             // Each mistake in the form shows one hint: a wrong e-mail, then a short password.
             Type(session, "ViewCreateID/inputEmail", "first");
+            Assert.Contains("ViewCreateID/inputEmail input \"first\"", GameHost.Show());
             session.Click("ViewCreateID/btnCreate");
             Assert.Equal(1, Hints());
             Type(session, "ViewCreateID/inputEmail", "first@example.com");
