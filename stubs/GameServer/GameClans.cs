@@ -1,6 +1,6 @@
 // Stand-in for the game's server (not the real server): clans made of the stored players. A clan keeps
 // its info, members, managers, chat and events; requests are answered with the replies MailBoxManager
-// and ClanManager handle (Gc302, 303, 305, 307, 312, 314, 319, 322, 323, 325, 328, 330). What the other
+// and ClanManager handle (Gc302, 303, 305, 307, 312, 314, 319, 321, 322, 323, 325, 328, 330). What the other
 // members did comes with the player's next heartbeat.
 using System;
 using System.Collections.Generic;
@@ -213,7 +213,8 @@ public sealed partial class GameProtocol
     /// <summary>
     /// Troops given to a clan member who asked for help: taken from the giver's camps, added to the
     /// receiver's alliance troops (told in his next heartbeat, and in his next GcAllInfo) and counted, in
-    /// housing space, on the help request, which they must fit.
+    /// housing space, on the help request, which they must fit, and on the giver's contribution (its member
+    /// rows sent again, Gc321).
     /// </summary>
     void Donate(PlayerData player, ClanData clan, CgDonate donate, List<AbstractNetMessage> replies)
     {
@@ -221,9 +222,10 @@ public sealed partial class GameProtocol
         ClanMessageEventMacro request = clan == null ? null : clan.Events.FirstOrDefault(e =>
             e.SourcePlayerId == donate.TargetPlayerId && e.OpertionType == (byte)ClanMailMessageType.RequistHelp);
         Dictionary<int, int> troops = donate.TroopTypeList ?? new Dictionary<int, int>();
+        int space = troops.Sum(t => tables.HousingSpace(t.Key) * t.Value);
         bool done = target != null && target != player && target.ClanId == player.ClanId && request != null
             && troops.All(t => t.Value > 0 && CampTroops(player, t.Key) >= t.Value)
-            && request.CurCount + troops.Sum(t => tables.HousingSpace(t.Key) * t.Value) <= request.MaxCount;
+            && request.CurCount + space <= request.MaxCount;
         if (done)
         {
             var given = new List<AllianceTroopMacro>();
@@ -234,13 +236,16 @@ public sealed partial class GameProtocol
                 given.Add(new AllianceTroopMacro((byte)troop.Key, troop.Value, research == null ? (byte)1 : research.TroopLevel));
             }
             target.Info.AllianceTroop = target.Info.AllianceTroop.Concat(given).ToArray();
-            request.CurCount += troops.Sum(t => tables.HousingSpace(t.Key) * t.Value);
+            request.CurCount += space;
+            player.ClanContribution += space;
             request.TroopTypeList = (request.TroopTypeList ?? new AllianceTroopMacro[0]).Concat(given).ToArray();
             if (!beDonated.TryGetValue(target.Id, out List<GcBeDonated> told))
                 beDonated[target.Id] = told = new List<GcBeDonated>();
             told.Add(new GcBeDonated(player.Id, player.Info.NickName, given.ToArray(), Now));
         }
         replies.Add(new GcDonateResult { Result = done, TroopTypeList = player.Info.TroopProducedRecords, TroopList = troops });
+        if (done)
+            replies.Add(new GcClanMemberInfoUpdated(Members(clan)));
         if (clan != null)
             replies.Add(DonateState(player, clan));
     }
@@ -354,6 +359,7 @@ public sealed partial class GameProtocol
     {
         player.ClanId = clan.Info.ClanId;
         player.Invites = new InvitedMessageMacro[0];
+        player.ClanContribution = 0;
         if (!clan.Members.Contains(player.Id))
             clan.Members.Add(player.Id);
     }
@@ -382,10 +388,15 @@ public sealed partial class GameProtocol
         return clan.Info;
     }
 
+    /// <summary>
+    /// The member rows: rank and last rank as the player rank list gives them, contribution as kept.
+    /// </summary>
     PlayerInfoMacro[] Members(ClanData clan)
     {
+        PlayerData[] ranked = RankedPlayers();
         return clan.Members.Select(store.Find).Where(p => p != null)
-            .Select(p => new PlayerInfoMacro(p.Id, p.Info.NickName, p.Level, p.Fame, (byte)(clan.Managers.Contains(p.Id) ? 1 : 0), 0, 0, 0, p.Title))
+            .Select(p => new PlayerInfoMacro(p.Id, p.Info.NickName, p.Level, p.Fame, (byte)(clan.Managers.Contains(p.Id) ? 1 : 0),
+                LastRank(playerRanks, p.Id, Rank(ranked, p)), Rank(ranked, p), p.ClanContribution, p.Title))
             .ToArray();
     }
 

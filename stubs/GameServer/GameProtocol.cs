@@ -997,6 +997,7 @@ public sealed partial class GameProtocol
             .Where(b => b.DefenderId == player.Id && b.Reported)
             .OrderByDescending(b => b.Time)
             .Take(LogCount)
+            .Reverse() // the client shows the last one first
             .Select(b =>
             {
                 PlayerData attacker = store.Find(b.AttackerId);
@@ -1018,12 +1019,25 @@ public sealed partial class GameProtocol
 
     GcPlayerRankings PlayerRankings(PlayerData self)
     {
-        PlayerData[] ranked = store.Players.OrderByDescending(p => p.Fame).ThenBy(p => p.Id).ToArray();
-        PlayerRankingsMacro Row(PlayerData p) => new PlayerRankingsMacro(p.Id, Array.IndexOf(ranked, p) + 1, LastRank(playerRanks, p.Id, Array.IndexOf(ranked, p) + 1),
+        PlayerData[] ranked = RankedPlayers();
+        PlayerRankingsMacro Row(PlayerData p) => new PlayerRankingsMacro(p.Id, Rank(ranked, p), LastRank(playerRanks, p.Id, Rank(ranked, p)),
             p.Info.NickName, p.Level, p.Fame, store.FindClan(p.ClanId)?.Info.ClanName ?? string.Empty, store.FindClan(p.ClanId)?.Info.ClanIconType ?? 0, 0, p.Title);
         var rankings = new GcPlayerRankings(ranked.Take(100).Select(Row).ToArray(), Row(self));
         RememberRanks(playerRanks, ranked.Select(p => p.Id));
         return rankings;
+    }
+
+    /// <summary>
+    /// The players in the order of the player rank list (by fame), which also ranks the clan members.
+    /// </summary>
+    PlayerData[] RankedPlayers()
+    {
+        return store.Players.OrderByDescending(p => p.Fame).ThenBy(p => p.Id).ToArray();
+    }
+
+    static int Rank(PlayerData[] ranked, PlayerData player)
+    {
+        return Array.IndexOf(ranked, player) + 1;
     }
 
     #endregion

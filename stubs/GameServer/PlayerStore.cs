@@ -18,6 +18,11 @@ public sealed class PlayerData
     public string Token { get; set; }
     public int SessionId { get; set; }
     public long ClanId { get; set; }
+
+    /// <summary>
+    /// The housing space of the troops the player gave his clan's members since he joined it.
+    /// </summary>
+    public int ClanContribution { get; set; }
     public InvitedMessageMacro[] Invites { get; set; } = new InvitedMessageMacro[0];
     public int Title { get; set; }
     public int[] Titles { get; set; } = new int[0];

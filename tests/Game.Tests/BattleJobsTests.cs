@@ -111,9 +111,10 @@ public sealed class BattleJobsTests : IDisposable
     public void TheBattleLogListsTheRaidAndTheRaidersBaseCanBeVisited()
     {
         OpenTheLogOfARaid();
+        Assert.Contains("ItemMsgBattleLogInfo(Clone)[1]/attackerName label \"older raider\"", GameHost.Show());
 
-        // A tap on the row shows the visit button (the eye); it asks for the raider's base (Cg214 → Gc215).
-        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)");
+        // A tap on the top row shows the visit button (the eye); it asks for the raider's base (Cg214 → Gc215).
+        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)[0]");
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("panelBattleLogList/ButtonEye"), 5), "no visit button");
         bench.Click("ViewMsgCenter/panelBattleLogList/ButtonEye");
         Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.VisitScene
@@ -128,7 +129,7 @@ public sealed class BattleJobsTests : IDisposable
     {
         OpenTheLogOfARaid();
 
-        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)/btnReplay");
+        bench.Click("ViewMsgCenter/panelBattleLogList/grid/ItemMsgBattleLogInfo(Clone)[0]/btnReplay");
         Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.ReplayScene
             && GameHost.Show().Contains("[ReplayViewInterface]"), 30), "the replay did not open");
         // 1X → 2X → 4X
@@ -206,14 +207,19 @@ public sealed class BattleJobsTests : IDisposable
     {
         (PlayerData player, PlayerData other, BattleData battle) = WinAnAttack();
         other.Info.NickName = "raider";
+        PlayerData older = bench.AddPlayerLike(other, "older raider");
         bench.LogInAgain(() =>
         {
             battle.AttackerId = other.Id;
             battle.DefenderId = player.Id;
+            // an older raid, listed under it
+            BattleData before = bench.Server.Store.AddBattle(older.Id, player.Id, battle.Time - 60000);
+            before.Reported = true;
+            before.Report = battle.Report;
             bench.Server.Store.Save();
         });
         bench.Click("ViewInterface/btnMessages");
         Assert.True(bench.RunUntil(() => GameHost.Show().Contains("attackerName label \"raider\""), 10), "the log does not list the raid");
-        Assert.Contains("ItemMsgBattleLogInfo(Clone)/result label \"DEFENSE_FAILED\"", GameHost.Show());
+        Assert.Contains("ItemMsgBattleLogInfo(Clone)[0]/result label \"DEFENSE_FAILED\"", GameHost.Show());
     }
 }

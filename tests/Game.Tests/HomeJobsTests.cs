@@ -312,6 +312,12 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains(bears.Events, e => e.SourcePlayerId == player.Id && e.OpertionType == (int)ClanMailMessageType.RequistHelp);
         Assert.Contains("ALLIANCECENTER_DONATE_NEXT", GameHost.Show());
         Tap("ViewInterface/buildingFuncToolBar/grid/ItemFuncToolBtn(Clone)[2]/btn");
+        // Its member rows: the ranks of the player rank list (same fame, so the first player first), and its
+        // contribution, the footmen's housing space.
+        string members = GameHost.Show();
+        Assert.Contains("ItemClanMemberInfo(Clone)[0]/playerRank label \"2\"", members);
+        Assert.Contains("ItemClanMemberInfo(Clone)[1]/playerRank label \"1\"", members);
+        Assert.Contains("ItemClanMemberInfo(Clone)[1]/LabelContribution label \"ALLIANCE_CONTRIBUTION:2\"", members);
         Tap("ViewClanDetails/panelClanDetails/ButtonLeave");
         Tap("MessageBoxOkCancel(Clone)/btnOk");
         Assert.Equal(0, player.ClanId);
