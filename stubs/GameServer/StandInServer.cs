@@ -12,7 +12,7 @@ using AutoGenerate.DataParserHelper;
 
 public sealed class StandInServer : IDisposable
 {
-    readonly HttpListener listener = new HttpListener();
+    HttpListener listener = new HttpListener();
     readonly string resources;
     readonly PlayerStore store;
     readonly GameProtocol protocol;
@@ -44,7 +44,23 @@ public sealed class StandInServer : IDisposable
 
     public void Start()
     {
-        listener.Start();
+        // .NET's HttpListener on Linux throws ArgumentNullException when a connection comes in during Start (its
+        // endpoint accepts before it is built); it closes itself and its socket holds the port until collected.
+        while (true)
+        {
+            try
+            {
+                listener.Start();
+                break;
+            }
+            catch (ArgumentNullException)
+            {
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                listener = new HttpListener();
+                listener.Prefixes.Add(BaseUrl);
+            }
+        }
         // One request at a time, as the client sends them: the store needs no locking.
         Task.Run(Serve);
     }

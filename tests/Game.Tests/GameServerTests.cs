@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 using Message;
 using Rudp;
 using Xunit;
@@ -78,6 +82,37 @@ public sealed class GameServerTests : IDisposable
     List<AbstractNetMessage> Login(long pgid, string token)
     {
         return Send(0, new CgLoginByToken { Token = token, PgId = pgid.ToString(), Name = "4711", Version = "1.2.1", Platform = 8 });
+    }
+
+    [Fact]
+    public void ProgramSurvivesConnectionsDuringItsStart()
+    {
+        // The program as example/run.sh starts it and polls it: a connection during the first HttpListener.Start
+        // of a process killed it.
+        int port = Loopback.FreePort();
+        using var stop = new CancellationTokenSource();
+        Task[] pollers = Enumerable.Range(0, 4).Select(_ => Task.Run(() =>
+        {
+            while (!stop.IsCancellationRequested)
+                try { using (var socket = new Socket(SocketType.Stream, ProtocolType.Tcp)) socket.Connect(IPAddress.Loopback, port); } catch (SocketException) { }
+        })).ToArray();
+        for (int i = 0; i < 3; i++)
+        {
+            var info = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true };
+            foreach (string arg in new[] { typeof(StandInServer).Assembly.Location, port.ToString(), Path.Combine(data, "program"), Path.Combine(data, "none") })
+                info.ArgumentList.Add(arg);
+            using (Process program = Process.Start(info))
+            {
+                string line;
+                do line = program.StandardOutput.ReadLine(); while (line != null && !line.StartsWith("game server stand-in on"));
+                Assert.NotNull(line);
+                Assert.Equal(HttpStatusCode.OK, http.GetAsync("http://127.0.0.1:" + port + "/res/status").Result.StatusCode);
+                program.Kill();
+                program.WaitForExit();
+            }
+        }
+        stop.Cancel();
+        Task.WaitAll(pollers);
     }
 
     [Fact]
