@@ -341,7 +341,11 @@ public sealed partial class GameProtocol
                 break;
             case CgAchievementChange m:
                 if (Achievement(info, m.Uid, m.ChangeType))
+                {
                     role.Crystal += tables.AchievementCrystals(m.Uid);
+                    AddPlayerExp(role, tables.AchievementReward(m.Uid, AutoGenerate.Type.RewardType.Exp));
+                    replies.Add(new GcNoticePlayerExp(new PlayerSelfInfoMacro(role.PlayerExp, role.PlayerLevel)));
+                }
                 break;
             case CgHeroAddExpCost m:
                 // Bought experience: the client reports the amount (the hero's level comes with its record).
@@ -608,16 +612,16 @@ public sealed partial class GameProtocol
     }
 
     /// <summary>
-    /// The hero's figures after a battle as the report carries them (level and experience after its level-ups, life,
-    /// skills) on the stored hero of that name.
+    /// The hero's figures after a battle as the report carries them (level and experience after its level-ups, plus
+    /// the bonus experience, life, skills) on the stored hero of that name.
     /// </summary>
-    static void KeepHero(RoleRecordMacro role, DropedHeroInfoMacro report)
+    static void KeepHero(RoleRecordMacro role, DropedHeroInfoMacro report, int bonusExp = 0)
     {
         RecordHeroInfoMacro hero = report == null ? null : role.HeroInfoList.FirstOrDefault(h => h.HeroName == report.Type);
         if (hero == null)
             return;
         hero.Level = report.Level;
-        hero.CurrentExp = report.Exp;
+        hero.CurrentExp = report.Exp + bonusExp;
         hero.Life = report.Life;
         hero.SkillCollDownTimer0 = report.SkillCollDownTimer0;
         hero.SkillCollDownTimer1 = report.SkillCollDownTimer1;
@@ -627,13 +631,18 @@ public sealed partial class GameProtocol
     }
 
     /// <summary>
-    /// The player's buffs (the VIP level's), the loot bonus less the day's uses.
+    /// The player's buffs (the VIP level's), the loot and hero experience bonuses less the day's uses.
     /// </summary>
     BuffMacro[] Buffs(PlayerData player)
     {
         BuffMacro[] buffs = tables.VipBuffs(player.Vip.Level);
-        foreach (BuffEffectorMacro effect in buffs.Where(b => b.BuffType == (int)AutoGenerate.Type.BufType.LootAmountEnhance).SelectMany(b => b.EffectorArray))
-            effect.RemainCount = Math.Max(0, effect.RemainCount - (player.LootBonusDate == Today ? player.LootBonusUses : 0));
+        foreach (BuffMacro buff in buffs)
+        {
+            int uses = buff.BuffType == (int)AutoGenerate.Type.BufType.LootAmountEnhance ? player.LootBonusUses
+                : buff.BuffType == (int)AutoGenerate.Type.BufType.HeroPvpExpEnhance ? player.HeroBonusUses : 0;
+            foreach (BuffEffectorMacro effect in buff.EffectorArray)
+                effect.RemainCount = Math.Max(0, effect.RemainCount - (player.LootBonusDate == Today ? uses : 0));
+        }
         return buffs;
     }
 
@@ -665,8 +674,8 @@ public sealed partial class GameProtocol
     }
 
     /// <summary>
-    /// Marks an achievement unlocked or claimed; true for a first claim of an unlocked one, whose crystals the
-    /// server adds (the client reports no crystal gains). A claim of one not unlocked is refused.
+    /// Marks an achievement unlocked or claimed; true for a first claim of an unlocked one, whose crystals and
+    /// experience the server adds (the client reports neither gain). A claim of one not unlocked is refused.
     /// </summary>
     static bool Achievement(GcAllInfo info, int uid, byte changeType)
     {
@@ -892,7 +901,8 @@ public sealed partial class GameProtocol
     /// Keeps the report for the defender's log and applies its outcome: the fame at stake to both sides,
     /// the loot taken from the defender's stored resources and put into the attacker's storages (up to what they
     /// hold) with the VIP loot bonus, the troops deployed taken from the attacker's camps (the attack scene saves
-    /// nothing), the hero's figures, and an equipment drop at the chance the attack view shows.
+    /// nothing), the hero's figures with the VIP experience bonus, and an equipment drop at the chance the attack
+    /// view shows.
     /// </summary>
     void ReportBattle(PlayerData attacker, CgReportBattle report, List<AbstractNetMessage> replies)
     {
@@ -909,14 +919,19 @@ public sealed partial class GameProtocol
         attacker.Info.RoleRecord.PlayerFame = Math.Max(0, attacker.Fame + fame);
         defender.Info.RoleRecord.PlayerFame = Math.Max(0, defender.Fame - fame);
         TakeResources(defender.Info, result.LootGold, result.LootEnergy, false);
-        // The bonus as the end report shows it (AttackViewInterface, ViewBattleEndReport), one of the day's uses.
+        // The bonuses as the end report shows them (AttackViewInterface, ViewBattleEndReport), each paid one of its
+        // day's uses (both counts start again on a new UTC day).
         int bonusGold = Convert.ToInt32(BuffBonus(attacker, AutoGenerate.Type.BufType.LootAmountEnhance, result.LootGold));
         int bonusMana = Convert.ToInt32(BuffBonus(attacker, AutoGenerate.Type.BufType.LootAmountEnhance, result.LootEnergy));
+        int bonusExp = Convert.ToInt32(BuffBonus(attacker, AutoGenerate.Type.BufType.HeroPvpExpEnhance, result.HeroGetExp));
         Store(attacker.Info, result.LootGold + bonusGold, result.LootEnergy + bonusMana);
-        if (bonusGold + bonusMana > 0)
+        if (bonusGold + bonusMana + bonusExp > 0)
         {
-            attacker.LootBonusUses = (attacker.LootBonusDate == Today ? attacker.LootBonusUses : 0) + 1;
+            if (attacker.LootBonusDate != Today)
+                attacker.LootBonusUses = attacker.HeroBonusUses = 0;
             attacker.LootBonusDate = Today;
+            attacker.LootBonusUses += bonusGold + bonusMana > 0 ? 1 : 0;
+            attacker.HeroBonusUses += bonusExp > 0 ? 1 : 0;
             replies.Add(new GcBuffUpdatedList(Buffs(attacker), null));
         }
         TakeTroops(attacker.Info, result.DropedTroopInfoList);
@@ -931,7 +946,7 @@ public sealed partial class GameProtocol
             EquipmentDropRule2nd.Instance.Init();
             WaitingEquipment(attacker, EquipmentDropRule2nd.Instance.getNextDrop(heroLevel, luck, null).EquipName, replies);
         }
-        KeepHero(role, result.DropedHeroInfo);
+        KeepHero(role, result.DropedHeroInfo, bonusExp);
     }
 
     /// <summary>

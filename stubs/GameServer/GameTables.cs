@@ -276,10 +276,18 @@ public sealed class GameTables
     /// </summary>
     public int AchievementCrystals(int achievement)
     {
+        return AchievementReward(achievement, RewardType.Crystal);
+    }
+
+    /// <summary>
+    /// What a claimed achievement gives of that reward type (either of its two rewards).
+    /// </summary>
+    public int AchievementReward(int achievement, RewardType type)
+    {
         AchievementDefine define = manager == null ? null : manager.AchievementDefineData.GetPropertyByKeyName((AchievementType)achievement);
         if (define == null)
             return 0;
-        return (define.RewardType1 == RewardType.Crystal ? define.RewardNum1 : 0) + (define.RewardType2 == RewardType.Crystal ? define.RewardNum2 : 0);
+        return (define.RewardType1 == type ? define.RewardNum1 : 0) + (define.RewardType2 == type ? define.RewardNum2 : 0);
     }
 
     /// <summary>

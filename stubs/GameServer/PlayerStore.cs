@@ -30,9 +30,11 @@ public sealed class PlayerData
     public long VipEndTime { get; set; }
 
     /// <summary>
-    /// The VIP loot bonus's uses on the UTC day LootBonusDate (the buff gives a number a day).
+    /// The VIP loot bonus's and hero experience bonus's uses on the UTC day LootBonusDate (each buff gives a number
+    /// a day).
     /// </summary>
     public int LootBonusUses { get; set; }
+    public int HeroBonusUses { get; set; }
     public long LootBonusDate { get; set; }
     public long ShieldEndTime { get; set; }
     public long ShieldCdEndTime { get; set; }

@@ -37,11 +37,15 @@ public sealed class BattleJobsTests : IDisposable
         Assert.Equal(1000 + battle.Report.LootEnergy + Convert.ToInt32(battle.Report.LootEnergy * 0.1f), attacker.Info.ResourceProducingRecords.Sum(r => r.Energy));
         Assert.Equal(9, GameBuffManager.Instance.GetBuff(AutoGenerate.Type.BufType.LootAmountEnhance).effects[0].remainCount);
         Assert.Equal(20 - battle.Report.DropedTroopInfoList.Sum(t => t.Number), Footmen(attacker));
-        // The hero keeps the experience the report shows, at home too.
-        Assert.Equal(battle.Report.HeroGetExp, attacker.Info.RoleRecord.HeroInfoList[0].CurrentExp);
-        Assert.Equal(battle.Report.HeroGetExp, Level.Instance.PlayerRole.CurActiveHero.CurrentExp);
         // The piece dropped (the luck makes it 99 % likely) was put in the bag beside the lucky one.
         Assert.Equal(2, attacker.Info.RoleRecord.EquipmentInfoList.Length);
+        // The hero keeps the experience the report shows with the VIP 2 bonus (a fifth), one of the day's 10 uses;
+        // at home after a re-login too.
+        int heroExp = battle.Report.HeroGetExp + Convert.ToInt32(battle.Report.HeroGetExp * 0.2f);
+        Assert.Equal(heroExp, attacker.Info.RoleRecord.HeroInfoList[0].CurrentExp);
+        bench.LogInAgain(() => { });
+        Assert.Equal(heroExp, Level.Instance.PlayerRole.CurActiveHero.CurrentExp);
+        Assert.Equal(9, GameBuffManager.Instance.GetBuff(AutoGenerate.Type.BufType.HeroPvpExpEnhance).effects[0].remainCount);
     }
 
     static RecordResourceProducingMacro MainBuilding(PlayerData player)
@@ -176,6 +180,8 @@ public sealed class BattleJobsTests : IDisposable
             Assert.Equal(900, MainBuilding(attacker).Gold);
             if (withHero)
             {
+                // A hero dropped at once is not taken: the scene waits as DeployFootmen does.
+                bench.RunUntil(() => false, 2);
                 bench.Click("AttackViewInterface/dropHero");
                 bench.Touch(683, 320);
                 bench.Click("AttackViewInterface/dropTroopList/grid/ItemDropTroopBtn(Clone)[0]/btnInfo");

@@ -101,7 +101,8 @@ public sealed class HomeJobsTests : IDisposable
         Assert.Contains("ItemAchievementInfo(Clone)[1]/progress/description label \"4/5\"", screen);
         Assert.DoesNotContain(player.Info.AchievementRecords, a => a.Unlocked);
 
-        // The fifth obstacle cleared unlocks "clear 5 obstacles" (row 1), which is claimed once for its crystals.
+        // The fifth obstacle cleared unlocks "clear 5 obstacles" (row 1), which is claimed once for its crystals and
+        // 10 Exp, kept by the server for the next login.
         Tap("ViewQuest/btnClose");
         var scene = (SceneBuilding)Level.Instance.gameScene;
         SundryBase obstacle = role.SundriesManager.SundryList.Where(o => o.SundryType <= (int)AutoGenerate.Type.ObstacleType.Pine)
@@ -114,6 +115,9 @@ public sealed class HomeJobsTests : IDisposable
         Assert.True(bench.RunUntil(() => player.Info.AchievementRecords.Any(a => a.Claimed), 5), "the claim did not reach the server");
         Assert.Equal(25, player.Info.RoleRecord.Crystal);
         Assert.DoesNotContain("ItemAchievementInfo(Clone)[1]/btnClaim", GameHost.Show());
+        int exp = role.PlayerExp;
+        bench.LogInAgain(() => { });
+        Assert.Equal(new[] { exp, exp }, new[] { Level.Instance.PlayerRole.PlayerExp, player.Info.RoleRecord.PlayerExp });
     }
 
     /// <summary>Claims the quest of that group of the quest view whose row offers a claim.</summary>
