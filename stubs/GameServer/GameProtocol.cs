@@ -342,7 +342,7 @@ public sealed partial class GameProtocol
             case CgAchievementChange m:
                 if (Achievement(info, m.Uid, m.ChangeType))
                 {
-                    role.Crystal += tables.AchievementCrystals(m.Uid);
+                    role.Crystal += tables.AchievementReward(m.Uid, AutoGenerate.Type.RewardType.Crystal);
                     AddPlayerExp(role, tables.AchievementReward(m.Uid, AutoGenerate.Type.RewardType.Exp));
                     replies.Add(new GcNoticePlayerExp(new PlayerSelfInfoMacro(role.PlayerExp, role.PlayerLevel)));
                 }

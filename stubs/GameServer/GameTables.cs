@@ -272,14 +272,6 @@ public sealed class GameTables
     }
 
     /// <summary>
-    /// The crystals a claimed achievement gives (either of its two rewards).
-    /// </summary>
-    public int AchievementCrystals(int achievement)
-    {
-        return AchievementReward(achievement, RewardType.Crystal);
-    }
-
-    /// <summary>
     /// What a claimed achievement gives of that reward type (either of its two rewards).
     /// </summary>
     public int AchievementReward(int achievement, RewardType type)
