@@ -456,10 +456,13 @@ abstract class ActorBase : AnimationInterface, ITileOwner
 			}
 		}
 		// ShowName returns early when CreateUI has not run, which leaves _buildingUILableName null
-		// for the FillData below.
+		// and skips the FillData below.
 		ShowName();
 		//buildingname的label中填充该建筑的名字
-		_buildingUILableName.FillData(BuildingName);
+		if (_buildingUILableName != null)
+		{
+			_buildingUILableName.FillData(BuildingName);
+		}
 		MsgCenter.GUICenter.SendMsg(new MsgBuilding(MsgBuildingDefine.Select, this));
 	}
 
