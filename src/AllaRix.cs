@@ -104,7 +104,13 @@ public class LeLocalization : MonoBehaviour
                 _mDictionary.Clear();
                 if (!string.IsNullOrEmpty(value))
                 {
+                    Dictionary<string, string> previous = _mDictionary;
                     this.Load(_mLanguage);
+                    if (_mDictionary == previous)
+                    {
+                        // Nothing was loaded; forget the language so a later access retries.
+                        _mLanguage = null;
+                    }
                 }
             }
         }
