@@ -1515,7 +1515,7 @@ class AttackViewInterface : ViewBase
                 }
             case StateType.ViewTarget:
                 {
-                    btnNextPlayer.gameObject.SetActive(true);
+                    btnNextPlayer.gameObject.SetActive(BattleLogManager.Instance.RevengeBattleId <= 0);
                     labelEndBattle.text = Localization.instance.Get("BATTLE_INTERFACE_END_BATTLE");
                     labelTimeTitle.text = Localization.instance.Get("BATTLE_INTERFACE_START_BATTLE_COUNT_DOWN");
                     break;
