@@ -215,7 +215,7 @@ public class AudioManager : MonoBehaviour {
 		{			
 			// Music and ambience restart when idle or when a different clip is asked for, so the
 			// same looping clip is not restarted.
-			if((_musicSource != null && !_musicSource.isPlaying) || _musicSource.clip != clip){
+			if(_musicSource != null && (!_musicSource.isPlaying || _musicSource.clip != clip)){
 				
 				_musicSource.loop = bLoop;
 				_musicSource.clip = clip;
@@ -224,7 +224,7 @@ public class AudioManager : MonoBehaviour {
 			return true;
 		}else if(sourceType == AudioType.envm)
 		{			
-			if((_envmSource != null && !_envmSource.isPlaying) || _envmSource.clip != clip){
+			if(_envmSource != null && (!_envmSource.isPlaying || _envmSource.clip != clip)){
 				
 				_envmSource.loop = bLoop;
 				_envmSource.clip = clip;
