@@ -509,6 +509,7 @@ internal class BattleLogManager
 		}
 
         CleanLastBattleInfo();
+		_bCostAttack = false;
 
         CgAttackAppointTarget msgbattle = new CgAttackAppointTarget(MapDataCollection.PlayerId, id);
 
@@ -1009,6 +1010,7 @@ internal class BattleLogManager
 		
 		if (!success)
 		{
+			LoadManager.Instance.StopLoadingAnim();
 			DebugLog.LogWarning("view player failed, plz check network!!!");
 		}
 		else
