@@ -44,7 +44,8 @@ internal class BehaviorIdle : BehaviorBase
         {
             _idleTimer -= dt;
             // Rounds to hundredths so the float reaches zero cleanly, e.g. 0.004 rounds to 0.
-            _idleTimer = Mathf.Round(_idleTimer * 100) / 100;
+            if (Mathf.Round(_idleTimer * 100) / 100 <= 0)
+                _idleTimer = 0;
         }
 
         if (_idleTimer <= 0)
