@@ -162,6 +162,7 @@ internal class BehaviorMove : BehaviorBase
         // Stops early once the unit is within attack range of the target, so it never walks onto
         // the building itself.
         if (_buildingTarget != null && _attack != null 
+            && (_subBehavior == null || !_subBehavior.IsRun())
             && _attack.IsInAttackRange(_targetPos, _unit.Position, _attackRange))
         {
             ExecuteEnd();
