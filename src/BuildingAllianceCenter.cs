@@ -276,9 +276,9 @@ class BuildingAllianceCenter : BuildingBase
 		base.Dismantle();
 		if (_itemClanInfo)
 		{
-			// The field is not cleared here, so a later ChangeAlliance with a clan would reuse a
-			// pooled object.
+			// The field is cleared here, so a later ChangeAlliance with a clan creates a new badge.
 			ObjectPoolManager.Instance.RemoveObject("ui/AllianceInfo", _itemClanInfo.gameObject);
+			_itemClanInfo = null;
 		}
 	}
 
