@@ -1756,7 +1756,10 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
 
         foreach (SolroVel.NavPoly poly in _canWalkPolyList)
         {
-            poly.Destroy();
+            if (poly != _buildingTile.GetPoly())
+            {
+                poly.Destroy();
+            }
         }
         _canWalkPolyList.Clear();
 
@@ -2025,7 +2028,10 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
     public void DestroyBuilding()
     {
         TakeDamage(_hp, null);
-        GotoState(BuildingState.Destroyed);
+        if (!IsDestroyed())
+        {
+            GotoState(BuildingState.Destroyed);
+        }
     }
 
     /// <summary>
