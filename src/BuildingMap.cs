@@ -50,9 +50,10 @@ public class BuildingMap : IRecordData
 
     public List<BuildingRecord> LoadByTextAsset(TextAsset textAsset)
     {
-        // Only building records are cleared here, so scenery records from an earlier Load stay in
+        // Both lists are cleared here, so records from an earlier Load do not stay in
         // sundryRecords.
         _buildingRecords.Clear();
+        _sundryRecords.Clear();
 
         if (textAsset == null)
         {
