@@ -67,13 +67,13 @@ class BuildingResearchCenter : BuildingBase {
     }
 		
 	/// <summary>
-	/// This refills the shared buffer. For a troop at max level it returns the time left from the
-	/// previous query.
+	/// This leaves the shared buffer alone. For a troop at max level it returns 0.
 	/// </summary>
 	public int ResearchTime(int troopType)
 	{
-		this.GetNextLevelData(troopType,_nextLevelData);
-		return _nextLevelData.ResearchTime;
+		TroopData nextLevelData = new TroopData();
+		this.GetNextLevelData(troopType,nextLevelData);
+		return nextLevelData.ResearchTime;
 	}
 		
 	private void DelOnUpgradeTroop()
@@ -100,7 +100,8 @@ class BuildingResearchCenter : BuildingBase {
     {
         // The troop must be below its max level, and the lab level must be at least the next
         // level's LabLevelRequried.
-        if (GetNextLevelData(troopType, _nextLevelData) && _nextLevelData.LabLevelRequried <= this.BuildingLevel)
+        TroopData nextLevelData = new TroopData();
+        if (GetNextLevelData(troopType, nextLevelData) && nextLevelData.LabLevelRequried <= this.BuildingLevel)
         {
             return true;
         }
