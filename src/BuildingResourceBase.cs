@@ -83,6 +83,11 @@ abstract class BuildingResourceBase : BuildingBase {
         if (bShow)
         {
             ShowCollect();
+            if (_btnCollect == null)
+            {
+                _bShowCollect = false;
+                return;
+            }
             bool bAvailabe = !bCollectAll;
             // A red frame is used when not everything can be collected.
             _btnCollect.SetFrameSprite(bAvailabe ? "ResourceCollectStatusRed" : "ResourceCollectStatus");
