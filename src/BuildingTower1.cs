@@ -116,7 +116,7 @@ class BuildingTower1 : BuildingDefenseBase
             _topHintManager.Add(_frozenProgressBar.gameObject, TopHintType.FrozenBar, 3);
             _topHintManager.Sort();
         }
-        _topHintManager.Show(TopHintType.BuildingLevel);
+        _topHintManager.Show(TopHintType.FrozenBar);
         _topHintManager.RePosition();
       
         // The scale is set to one after attaching and positioning the bar.
@@ -420,7 +420,8 @@ class BuildingTower1 : BuildingDefenseBase
                 // Frozon progress 
                 ShowFrozenBar();
                 // Filled immediately so the bar does not appear empty until the next SubUpdate.
-                _frozenProgressBar.FillData(TimerManager.SecondFormatToString((long)_towerUnit.GetPauseTime, 2));
+                if (_frozenProgressBar)
+                    _frozenProgressBar.FillData(TimerManager.SecondFormatToString((long)_towerUnit.GetPauseTime, 2));
 
 
             }
