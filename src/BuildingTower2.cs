@@ -183,15 +183,15 @@ class BuildingTower2 : BuildingTower1
     {
         get
         {
-            // Uses BuildingLevel directly, so level 0 reads the row keyed 0.
-            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevel).Dps;
+            // Uses the non-zero level so a level-0 building reads row 1.
+            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Dps;
         }
     }
     public override float Range
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevel).Range;
+            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Range;
         }
     }
     /// <summary>
@@ -215,7 +215,7 @@ class BuildingTower2 : BuildingTower1
         {
             // The current level's damage type. GetDamageType(level) is inherited and reads the
             // Tower1 table, not this one.
-            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevel).DamageType;
+            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).DamageType;
         }
     }
     //===========================================================================================
@@ -223,7 +223,7 @@ class BuildingTower2 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevel).TargetType;
+            return CharacterDefineData.Instance.Manager.Tower2PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).TargetType;
         }
     }
     //===========================================================================================
