@@ -81,7 +81,7 @@ class BuildingTowerUnit : Soldier
         _recoilTime = time * Time.timeScale;
         _recoilDeltaTime = 0;
         _isRecoil = true;
-        _recoilBakScale = animatedSprite.scale;
+        _recoilBakScale = _towerBuilding.attachedAnimatedSprite.scale;
         // The shot kicks the attachment by enlarging both axes by the recoil amount. Update then
         // shrinks it back.
         _towerBuilding.attachedAnimatedSprite.scale = new Vector3(_towerBuilding.attachedAnimatedSprite.scale.x + _recoilScale, _towerBuilding.attachedAnimatedSprite.scale.y + _recoilScale);
@@ -135,7 +135,7 @@ class BuildingTowerUnit : Soldier
                 // This blends from the attachment's current y scale towards the backed-up x scale
                 // in proportion to the elapsed share of the recoil time. Because it re-reads the
                 // current scale every frame, the return eases out rather than being linear.
-                float value = _towerBuilding.attachedAnimatedSprite.scale.y * (_recoilTime - _recoilDeltaTime) / _recoilTime + _recoilBakScale.x * _recoilDeltaTime / _recoilTime;
+                float value = _towerBuilding.attachedAnimatedSprite.scale.y * (_recoilTime - _recoilDeltaTime) / _recoilTime + Mathf.Abs(_recoilBakScale.x) * _recoilDeltaTime / _recoilTime;
                 // The sign of x has to follow the facing set by SetFlip, or the recoil would undo
                 // the mirroring.
                 if (Orientation <= 180)
@@ -150,7 +150,7 @@ class BuildingTowerUnit : Soldier
             }
             else
             {
-                animatedSprite.scale = _recoilBakScale;
+                _towerBuilding.attachedAnimatedSprite.scale = new Vector3(Orientation <= 180 ? Mathf.Abs(_recoilBakScale.x) : -Mathf.Abs(_recoilBakScale.x), _recoilBakScale.y, _recoilBakScale.z);
                 _isRecoil = false;
             }
         }
@@ -813,6 +813,7 @@ class TowerAttackHelper
     {
         //find most populous soldier
         maxClumpNum = -1;
+        maxClumpSoldier = null;
         // This is the splash radius, squared on the next line.
         float psybombRadiusSqr = tower.Radius;
         psybombRadiusSqr *= psybombRadiusSqr;
