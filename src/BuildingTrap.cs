@@ -242,11 +242,15 @@ internal class BuildingTrap : BuildingDefenseBase
 	}
 
 	/// <summary>
-	/// Only the upper bound is clamped; level 0 is passed through as a key, unlike GetRange.
+	/// Clamps level into 1..LevelMax, so 0 reads level 1, like GetRange.
 	/// </summary>
 	public override float GetDps(int level)
 	{
 		int clampedLevel = level;
+		if (clampedLevel == 0)
+		{
+			clampedLevel = 1;
+		}
 		if (clampedLevel > LevelMax)
 		{
 			clampedLevel = LevelMax;
@@ -258,7 +262,7 @@ internal class BuildingTrap : BuildingDefenseBase
 	{
 		get
 		{
-			return CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(BuildingLevel).Range;
+			return CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Range;
 		}
 	}
 
@@ -282,13 +286,17 @@ internal class BuildingTrap : BuildingDefenseBase
 	{
 		get
 		{
-			return CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(BuildingLevel).DamageType;
+			return CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).DamageType;
 		}
 	}
 
 	public override AutoGenerate.Type.DamageType GetDamageType(int level)
 	{
 		int clampedLevel = level;
+		if (clampedLevel == 0)
+		{
+			clampedLevel = 1;
+		}
 		if (clampedLevel > LevelMax)
 		{
 			clampedLevel = LevelMax;
@@ -300,7 +308,7 @@ internal class BuildingTrap : BuildingDefenseBase
 	{
 		get
 		{
-			return CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(BuildingLevel).TargetType;
+			return CharacterDefineData.Instance.Manager.TrapPropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).TargetType;
 		}
 	}
 
