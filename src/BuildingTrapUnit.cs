@@ -158,9 +158,9 @@ internal class BuildingTrapUnit : Soldier
 				if (dropedHero.GetIsActive())
 				{
 					Vector3 heroOffset = dropedHero.Position - position;
-					// The test takes squared distance against _Radius cubed: with radius 2, units
-					// up to a distance of about 2.83 count.
-					if (heroOffset.sqrMagnitude <= _Radius * _Radius * _Radius)
+					// The test takes squared distance against _Radius squared: with radius 2, units
+					// up to a distance of 2 count.
+					if (heroOffset.sqrMagnitude <= _Radius * _Radius)
 					{
 						enemies.Add(dropedHero);
 					}
@@ -176,7 +176,7 @@ internal class BuildingTrapUnit : Soldier
 					if (soldier.GetIsActive())
 					{
 						Vector3 soldierOffset = soldier.Position - position;
-						if (soldierOffset.sqrMagnitude <= _Radius * _Radius * _Radius)
+						if (soldierOffset.sqrMagnitude <= _Radius * _Radius)
 						{
 							enemies.Add(soldier);
 						}
