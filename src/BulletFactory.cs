@@ -14,7 +14,7 @@ class BulletFactory
         const int theWidthAndHeight = 1;
         switch ((BulletName)bulletName)
 		{
-			// Empty leaves the bullet null, and the Init call after the switch is made on it.
+			// Empty leaves the bullet null, and the Init call after the switch is skipped for it.
 			case BulletName.Empty:
 				break;
 			case BulletName.SniperBullet:
@@ -68,7 +68,8 @@ class BulletFactory
 				DebugLog.Log(bulletName);
 				throw new ArgumentOutOfRangeException("bulletName");
 		}
-        bullet.Init(bulletName);
+        if (bullet != null)
+            bullet.Init(bulletName);
 		return bullet;
 	}
 }
