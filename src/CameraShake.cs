@@ -45,9 +45,10 @@ public class CameraShake : MonoBehaviour
 
     public void Shake()
     {
+        if (!_isShaking)
+            originPosition = transform.position;
         _isShaking = true;
 
-        originPosition = transform.position;
         shake_intensity = Intensity;
         shake_decay = Decay;
     }
