@@ -56,9 +56,14 @@ public class CommonQuest : Quest
 			    _questTriggers[i].TitleId = "-1";
 			}
 		}
-		// The title comes from the first trigger, so a define without targets throws here on the
-		// null array.
-		_title = _questTriggers[0].Title;
+		// The title comes from the first trigger, so a define without targets gets an empty
+		// trigger list and keeps its current title.
+		if(_questTriggers == null) {
+		    _questTriggers = new QuestTrigger[0];
+		}
+		if(_questTriggers.Length > 0) {
+		    _title = _questTriggers[0].Title;
+		}
 		_description = LeLocalization.Dynamic.Get(_questDefine.DescriptionId);
 		RegisterMsg();
     }
