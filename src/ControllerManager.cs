@@ -107,14 +107,15 @@ internal class ControllerManager
 
         // The oldest requests are served first, and at most _processCount of them per call. The
         // rest wait for later frames.
+        // The served entries are taken off the queue before any of them runs. A controller that queues
+        // itself again during DoNextBehavior lands at the end and is not removed by this call.
+        List<BehavirorRequestInfo> served = _requestInfos.GetRange(0, _processCount);
+        _requestInfos.RemoveRange(0, _processCount);
         for (int i = 0; i < _processCount; i++)
         {
-            ControllerBase behavior = _requestInfos[i].controller;
+            ControllerBase behavior = served[i].controller;
             behavior.DoNextBehavior();
         }
-        // The served entries are removed only after all of them have run. A controller that queues
-        // itself again during DoNextBehavior lands at the end and is not removed by this call.
-        _requestInfos.RemoveRange(0, _processCount);
 
         int navCount = Level.Instance.gameScene.GetNavMesh().GetPolyListCount();
 
