@@ -74,7 +74,7 @@ class ControllerSoldier : ControllerBase
     {
         if (_runBehavior!=null&&_runBehavior.IsRun())
         {
-            return (_state == StateType.Attack ||_state ==StateType.RangeAttack) && !_buildingTarget.IsDestroyed() && _buildingTarget == building;
+            return (_state == StateType.Attack ||_state ==StateType.RangeAttack) && _buildingTarget != null && !_buildingTarget.IsDestroyed() && _buildingTarget == building;
         }
         return false;
     }
@@ -319,11 +319,17 @@ class ControllerSoldier : ControllerBase
         {
             // After a teleport, the soldier attacks the building it kept if it has one. Otherwise
             // it picks a new target.
-            if (_buildingTarget != null)
+            if (_buildingTarget != null && _soldier.BulletName == 0)
             {
                 var behavior = GetBehavior(typeof(BehaviorAttack)) as BehaviorAttack;
                 behavior.SetBuildingTarget(_buildingTarget, _soldier.Range, _soldier.attackPerSecond, _soldier.damagePerAttack, true);
                 GotoState(StateType.Attack);
+            }
+            else if (_buildingTarget != null)
+            {
+                var behavior = GetBehavior(typeof(BehaviorRangeAttack)) as BehaviorRangeAttack;
+                behavior.SetBuildingTarget(_buildingTarget, _soldier.Range, _soldier.attackPerSecond, _soldier.damagePerAttack, true);
+                GotoState(StateType.RangeAttack);
             }
             else
             {
