@@ -1082,7 +1082,7 @@ internal class EventManage
                     if (loop)
                     {
                         EventRingArray[i].GetAction(ActionIndexArray[i]).SetRunFinish = true;
-                        EventRingArray[i].GetAction(ActionIndexArray[i]).ReinstateActionMenu(EventRingArray[i].GetAction(ActionIndexArray[i]).StartNextActionID);
+                        EventRingArray[i].GetAction(ActionIndexArray[i]).ReinstateActionMenu(EventRingArray[i].GetAction(EventRingArray[i].GetAction(ActionIndexArray[i]).StartNextActionID).GetActionType);
                         ActionLastIndexArray[i] = ActionIndexArray[i];
                         ActionIndexArray[i] = EventRingArray[i].GetAction(ActionIndexArray[i]).StartNextActionID;
                         ActionSaveIndexArray[i] = EventRingArray[i].GetAction(ActionIndexArray[i]).SaveActionID;
