@@ -24,9 +24,10 @@ internal class FillZipTool
                     zipOutputStream.SetLevel(9);
                     // 写入文件流
                     zipOutputStream.Write(bytes, 0, bytes.Length);
-                    // ms is read while the zip stream is still open, so the central directory has
-                    // not been written yet; the returned bytes hold only the local entry.
+                    // The zip stream is finished before ms is read, so the central directory is
+                    // written and the returned bytes hold the complete archive.
                     zipOutputStream.CloseEntry();
+                    zipOutputStream.Finish();
 
                     UnityEngine.Debug.LogWarning("bytes zip " + ms.Length);
                     byte[] bzipped = ms.ToArray();
@@ -61,10 +62,9 @@ internal class FillZipTool
                         // With a name given, non-matching entries are skipped.
                         if (entryName != string.Empty && zipEntry.Name != entryName)
                             continue;
-                        // An entry with compressed size 0 ends the search and falls through to
-                        // returning the input bytes.
+                        // An entry with compressed size 0 is skipped and the search goes on.
                         if (zipEntry.CompressedSize == 0)
-                            break;
+                            continue;
 
                         using (MemoryStream os = new MemoryStream())
                         {
