@@ -66,9 +66,10 @@ class FxGroup : MonoBehaviour
         int n = _objList.Count;
 
         int lineMax = maxPreLine;
-        // The width is worked out from the total count n, not the per-row cap, so many objects
-        // push the row start far to the left.
-        float lineWidth = (n + space) * w - space;
+        // The width is worked out from the items in one full row (lineMax + 1, see below),
+        // or from n when there are fewer.
+        int perRow = Mathf.Min(n, lineMax + 1);
+        float lineWidth = perRow * (w + space) - space;
 
         Vector3 pos = new Vector3(-lineWidth * 0.5f, 0, 0);
         int line = 0;
