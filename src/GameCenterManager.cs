@@ -27,7 +27,7 @@ public class GameCenterManager
     GameCenterManagerMono _o;
     GameCenterPlatform _gameCenter = new GameCenterPlatform();
     bool _bAuthentication = false;
-    static bool _bAchievementUpdated = false;
+    static bool _bAchievementUpdated = true;
     GameCenterRequestEvent _curReqEvent = null;
     Dictionary<string, ILeaderboard> _leaderboard = new Dictionary<string, ILeaderboard>();
     Dictionary<string, bool> _achievement = new Dictionary<string, bool>();
@@ -248,7 +248,12 @@ public class GameCenterManager
 		if(processType == GameCenterRequestEvent.ProcessType.loadScore)
 		{
 			// requestId must be a key added in the constructor, or the dictionary lookup throws.
-			LeaderboardGetScoreCallBack(success,requestId);
+			bool bPending = false;
+			foreach (GameCenterRequestEvent e in this._requestEvents)
+				if (e.processType == GameCenterRequestEvent.ProcessType.loadScore && e.requestId == requestId)
+					bPending = true;
+			if (!bPending)
+				LeaderboardGetScoreCallBack(success,requestId);
 		}
 		
 		if (this._curReqEvent != null) {
@@ -304,7 +309,10 @@ public class GameCenterManager
     void UpdateAchievements() {
         // Descriptions are reloaded only once a previous description load has completed.
         if (_bAchievementUpdated)
+        {
+            _bAchievementUpdated = false;
             this._gameCenter.LoadAchievementDescriptions(this.LoadAchievementDescCallback);
+        }
     }
 
 	public void Login()
