@@ -285,6 +285,7 @@ public partial class GameEventViewManage : MonoBehaviour
         }
         else
         {
+            int shownBox = -1;
             for (int i = 0; i < DialogTextBoxs.Length; i++)
             {
                 // Box numbers count from 1 (1 left, 2 right). Any other value hides every box and
@@ -310,7 +311,7 @@ public partial class GameEventViewManage : MonoBehaviour
                     DialogTextNames[i].transform.localPosition = new Vector3(DialogTextNames[i].transform.localPosition.x, DialogTextNames[i].transform.localPosition.y, -50);
                     DialogTextLabels[i].transform.localPosition = new Vector3(DialogTextLabels[i].transform.localPosition.x, DialogTextLabels[i].transform.localPosition.y, -50);
                     processedText = DialogTextLabels[i].processedText;
-                    return DialogTextLabels[i].processedNotDisplay;
+                    shownBox = i;
                 }
                 else
                 {
@@ -318,6 +319,11 @@ public partial class GameEventViewManage : MonoBehaviour
                     NGUITools.SetActive(DialogTextLabels[i].gameObject, false);
                     NGUITools.SetActive(DialogTextNames[i].gameObject, false);
                 }
+            }
+
+            if (shownBox >= 0)
+            {
+                return DialogTextLabels[shownBox].processedNotDisplay;
             }
 
             processedText = "";
