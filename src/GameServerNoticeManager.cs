@@ -68,15 +68,16 @@ class GameServerNoticeManager
 			}
 			else
 			{
-				// This branch also runs when Level.Instance or gameScene is null, and reading
-				// GameMode here then throws.
-				Debug.LogWarning("recieved GC_SIMPLE_NOTIFICATION not in building mode:" + amsg + ", in mode:" + Level.Instance.gameScene.GameMode);	
+				// This branch also runs when Level.Instance or gameScene is null, so GameMode is
+				// read only when both exist.
+				Debug.LogWarning("recieved GC_SIMPLE_NOTIFICATION not in building mode:" + amsg + ", in mode:" + (Level.Instance != null && Level.Instance.gameScene != null ? Level.Instance.gameScene.GameMode.ToString() : "none"));	
 
 				var noti = amsg as GcSimpleNotification;
 				_notifications.Enqueue(noti);
 
 				// check if in home scene
-				Level.Instance.StartCheckNoticeAndShow(true);
+				if (Level.Instance != null)
+					Level.Instance.StartCheckNoticeAndShow(true);
 				
 			}
         }
