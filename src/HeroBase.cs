@@ -767,7 +767,7 @@ internal abstract class HeroBase : Unit
 			if (GetSkillAvailableCount(i) < GetBufferedSkillMaxvAilableCount(i))
 			{
 				num += GetSkillRechargeTime(i) * (GetBufferedSkillMaxvAilableCount(i) - 1 - GetSkillAvailableCount(i));
-				num += TimerManager.GetSecondFromTodayDateTime() - GetSkillCollDownStartTimer(i);
+				num += GetSkillCollDownLeftTimes(i);
 			}
 		}
 		return num;
@@ -1028,7 +1028,9 @@ internal abstract class HeroBase : Unit
 		{
 			skillCollDownStartTimer[typeIndex] = TimerManager.GetSecondFromTodayDateTime();
 		}
+		long skillCollDownStart = skillCollDownStartTimer[typeIndex];
 		SetSkillAvalableCount(typeIndex, skillAvailableCount - 1);
+		skillCollDownStartTimer[typeIndex] = skillCollDownStart;
 		skillExecuteCount[typeIndex]++;
 		MsgCenter.GUICenter.SendMsg(new MsgUnit(MsgUnitDefine.onExecuteSkill));
 		DisableAimObj();
