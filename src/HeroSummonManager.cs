@@ -111,9 +111,10 @@ class HeroSummonManager
         // type, Find returns the earlier instance, so the following setup applies to that one.
         hero = GetHeroByType(heroName);
 
-        // Levels up once without the flag, then zeroes experience so the restored hero starts the
-        // new level with none.
-        hero.LevelUp(false);
+        // Levels up without the flag until the requested level is reached, then zeroes experience
+        // so the restored hero starts the new level with none.
+        while (hero.HeroLevel < level && hero.HeroLevel < hero.MaxLevel)
+            hero.LevelUp(false);
         hero.CurrentExp = 0;// to pass checking
 
 
