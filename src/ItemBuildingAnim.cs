@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using UnityEngine;
@@ -14,6 +15,8 @@ internal class ItemBuildingAnim : ItemBase
     private tk2dAnimatedSprite _attachedAnimatedSprite;
     private string _buildingResourceName = string.Empty;
     private GameObject _attachment;
+    private static Shader _menuShader;
+    private static readonly Dictionary<Material, Material> _menuMaterials = new Dictionary<Material, Material>();
 
     /// <summary>
     /// The pooled sprite is replaced only when the type changes. A call with the same type and a
@@ -134,25 +137,40 @@ internal class ItemBuildingAnim : ItemBase
 
 
     /// <summary>
-    /// Every frame, the material of each sprite is replaced by a new menu-shader Material. The new
-    /// one copies whatever _MainTex the sprite holds at that moment.
+    /// Every frame, a sprite whose material does not use the menu shader gets a menu-shader Material.
+    /// It copies the _MainTex of the sprite's material and is reused for that source material.
     /// </summary>
     private void Update()
     {
         if (_animatedSprite != null)
         {
-            var shader = Shader.Find("Custom/PremulVertexColorInMenu");
-            var material = new Material(shader);
-            material.SetTexture("_MainTex", _animatedSprite.renderer.material.GetTexture("_MainTex"));
-            _animatedSprite.renderer.material = material;
+            ApplyMenuMaterial(_animatedSprite);
         }
         if (_attachedAnimatedSprite != null)
         {
-            var shader = Shader.Find("Custom/PremulVertexColorInMenu");
-            var material = new Material(shader);
-            material.SetTexture("_MainTex", _attachedAnimatedSprite.renderer.material.GetTexture("_MainTex"));
-            _attachedAnimatedSprite.renderer.material = material;
+            ApplyMenuMaterial(_attachedAnimatedSprite);
         }
+    }
+
+    private static void ApplyMenuMaterial(tk2dAnimatedSprite sprite)
+    {
+        if (_menuShader == null)
+        {
+            _menuShader = Shader.Find("Custom/PremulVertexColorInMenu");
+        }
+        Material current = sprite.renderer.sharedMaterial;
+        if (current.shader == _menuShader)
+        {
+            return;
+        }
+        Material menuMaterial;
+        if (!_menuMaterials.TryGetValue(current, out menuMaterial) || menuMaterial == null)
+        {
+            menuMaterial = new Material(_menuShader);
+            menuMaterial.SetTexture("_MainTex", current.GetTexture("_MainTex"));
+            _menuMaterials[current] = menuMaterial;
+        }
+        sprite.renderer.sharedMaterial = menuMaterial;
     }
 
     /// <summary>
