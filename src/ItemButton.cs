@@ -54,6 +54,8 @@ public class ItemButton : ItemBase
     private bool _isPressed;
     //长安状态
     private bool _isHold;
+    //松开时处于长按状态
+    private bool _releasedFromHold;
     //按下时间
     private float _lastPressTime;
     private float _holdStartTime;
@@ -325,6 +327,7 @@ public class ItemButton : ItemBase
         if (!supportHold)
         {
             _isHold = false;
+            _releasedFromHold = false;
         }
     }
 
@@ -348,9 +351,10 @@ public class ItemButton : ItemBase
         _isPressed = false;
         // A release at the end of a hold only clears the hold; the repeats already fired stand in
         // for the click.
-        if (_isHold)
+        if (_isHold || _releasedFromHold)
         {
             _isHold = false;
+            _releasedFromHold = false;
             return;
         }
 
@@ -378,11 +382,13 @@ public class ItemButton : ItemBase
         {
             _isPressed = true;
             _isHold = false;
+            _releasedFromHold = false;
             _lastPressTime = Time.time;
         }
         else
         {
             _isPressed = false;
+            _releasedFromHold = _isHold;
             _isHold = false;
         }
     }
