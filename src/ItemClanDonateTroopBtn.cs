@@ -38,9 +38,9 @@ internal class ItemClanDonateTroopBtn : ItemBase
 
         donatedNumber.text = _donatedNum + string.Empty;
 
-        // Free space and the remaining count come from the state set in FillData. Only the "left"
-        // label uses the argument.
-        RefreshCanDonate(_data.freeSpace);
+        // The remaining count comes from the state set in FillData. The "left" label and the
+        // free space use the argument.
+        RefreshCanDonate(data.freeSpace);
     }
 
     public void RefreshCanDonate(int free)
