@@ -18,9 +18,8 @@ class ItemClanTopInfo : ItemBase
     public void FillData(ItemClanTopInfoData data)
     {
         clanRank.text = data.rank + "";
-        // This overwrites the rank text set on the line above, so only the tendency string stays
-        // on the label.
-        clanRank.text = "tendencyIcon_" + data.rankTendency;
+        // The tendency string goes on its own label, beside the rank text set on the line above.
+        clanRankTendency.text = "tendencyIcon_" + data.rankTendency;
         clanIcon.spriteName = ClanManager.GetClanIconNameByType(data.info.ClanIconType);
         clanName.text = data.info.ClanName;
         // Member count is always shown against 50.
