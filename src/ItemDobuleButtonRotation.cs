@@ -120,6 +120,7 @@ public class ItemDobuleButtonRotation : ItemBase
 
         BackwardTargetActive(false);
         ForwardTargetActive(true);
+        mForward = true;
 
         forwardTweenTarget.localRotation = Quaternion.identity;
         mRot = forwardTweenTarget.localRotation;
