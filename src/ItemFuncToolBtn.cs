@@ -52,6 +52,7 @@ class ItemFuncToolBtn : ItemBase
             if (data.bEnable)
             {
                 btn.SetBtnCallback(data.type, callBack);
+                btn.SetClickEnable(true);
             }
             else
             {
