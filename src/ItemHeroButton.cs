@@ -81,6 +81,7 @@ class ItemHeroButton : ItemBase
             // the origin.
             if (!string.IsNullOrEmpty(_data.costIcon))
             {
+                btnBuy.gameObject.SetActive(true);
                 cost.text = _data.cost + string.Empty;
                 costIcon.spriteName = _data.costIcon;
                 LabelRequire.transform.localPosition = new Vector3(0, 58, -1);
