@@ -53,6 +53,7 @@ class ItemInventoryGambleBtn : ItemBase
     {
         equipInfo.SetBtnCallback(0, OnEquipInfoClick);
         detailBtn.SetBtnCallback(0, OnEquipDetailClick);
+        equipButton.SetBtnCallback(0, OnEquipBtnClick);
         // The spin icons are the sprites laid out in itemGrid, in their order there; a grid with
         // none gets one, which shows the bag and then the won item.
         if (itemIcons == null || itemIcons.Length == 0)
