@@ -174,8 +174,8 @@ class ItemPosAnchorAdjuster : ItemAdjusterBase
             else
             {
                 pos.y = yOffset + b.extents.y - b.center.y;
-                // Now add padding minus half the difference of the heights from this cell and max cell to make functionality as EvenRow aligment
-                pos.y += ((b.max.y - b.min.y) - (maxRowBound.max.y - maxRowBound.min.y)) * 0.5f - padding.y;
+                // Now add padding plus half the difference of the heights from max cell and this cell to make functionality as EvenRow aligment
+                pos.y -= ((b.max.y - b.min.y) - (maxRowBound.max.y - maxRowBound.min.y)) * 0.5f - padding.y;
             }
             // Each column step is the column width plus padding on both sides.
             xOffset += (maxColBound.max.x - maxColBound.min.x + padding.x * 2f);
