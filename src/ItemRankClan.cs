@@ -33,6 +33,7 @@ class ItemRankClan : ItemBase
 		// instead.
 		if (_data.Ranking<=3)
 		{
+			NGUITools.SetActive(SpriteRankBg.gameObject, true);
 			SpriteRankBg.spriteName = "Rank" + _data.Ranking;
 		}
 		else
@@ -100,6 +101,7 @@ class ItemRankPlayer : ItemBase
         Background.color = _data.PlayerId == MapDataCollection.PlayerId ? MyRankColor : Color.white;
 		if (_data.Ranking<=3)
 		{
+			NGUITools.SetActive(SpriteRankBg.gameObject, true);
 			SpriteRankBg.spriteName = "Rank" + _data.Ranking;
 		}
 		else
