@@ -84,7 +84,7 @@ public class ItemSliceSprite : MonoBehaviour
         _outer.Set(inner.x, inner.y, inner.width, inner.height);
         // The inner rect is the outer one shrunk by the borders. With a 64 px width and 8 px left
         // and right borders, x runs 8..56 px, i.e. UV 0.125..0.875.
-        _inner.Set(inner.x + borderTL.x, inner.y - borderTL.y, inner.width - borderTL.x - borderBR.x, inner.height - borderTL.y - borderBR.y);
+        _inner.Set(inner.x + borderTL.x, inner.y + borderTL.y, inner.width - borderTL.x - borderBR.x, inner.height - borderTL.y - borderBR.y);
 
         Mesh mesh = new Mesh();
         GetComponent<MeshFilter>().mesh = mesh;
@@ -235,7 +235,7 @@ public class ItemSliceSprite : MonoBehaviour
             UIWidget.Pivot tPivot = pivot;
             if (tPivot == UIWidget.Pivot.Right || tPivot == UIWidget.Pivot.TopRight || tPivot == UIWidget.Pivot.BottomRight)
             {
-                tVertexUV[0].x = Mathf.Min(0, 1 - (xRightDensity.x + xLeftDensity.x));
+                tVertexUV[0].x = Mathf.Min(0, 1 * mScale.x - (xRightDensity.x + xLeftDensity.x));
                 tVertexUV[1].x = tVertexUV[0].x + xLeftDensity.x;
                 tVertexUV[2].x = tVertexUV[0].x + Mathf.Max(xLeftDensity.x, 1 * mScale.x - xRightDensity.x);
                 tVertexUV[3].x = tVertexUV[0].x + Mathf.Max(xLeftDensity.x + xRightDensity.x, 1 * mScale.x);
