@@ -37,6 +37,14 @@ public class LeEffectAnimation : MonoBehaviour {
 	private float colorCount;
 	
 	private Vector3 rotationNow;
+	
+	private Material _nullMaterial;
+	
+	private float _startRadiusRate;
+	private float _startStartRadius;
+	private float _startAngleSpeed;
+	private float _startRaiseSpeed;
+	private float _startWidth;
 
 	
 	private float _delay=0f;
@@ -53,6 +61,11 @@ public class LeEffectAnimation : MonoBehaviour {
 		{
 			_bEffectInit = true;
 			effect = this.gameObject.GetComponent("LeEffect") as LeEffect;
+			_startRadiusRate = radiusRate;
+			_startStartRadius = startRadius;
+			_startAngleSpeed = angleSpeed;
+			_startRaiseSpeed = raiseSpeed;
+			_startWidth = width;
 			play();
 		}
 	}
@@ -141,8 +154,14 @@ public class LeEffectAnimation : MonoBehaviour {
 				// loop or stopped; isLoop repeats with no limit, otherwise loopTimes counts the
 				// repeats left.
 				if(deltaTime > effect.liftTime){
-					gameObject.renderer.sharedMaterial = new Material(Shader.Find("Custom/null"));
+					if(_nullMaterial == null) _nullMaterial = new Material(Shader.Find("Custom/null"));
+					gameObject.renderer.sharedMaterial = _nullMaterial;
 					if(isLoop || loopTimes > 0){
+						radiusRate = _startRadiusRate;
+						startRadius = _startStartRadius;
+						angleSpeed = _startAngleSpeed;
+						raiseSpeed = _startRaiseSpeed;
+						width = _startWidth;
 						
 						//reset
 						deltaTime = 0f;				
