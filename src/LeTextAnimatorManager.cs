@@ -99,8 +99,9 @@ class LeTextAnimatorManager
             return null;
         }
 
-        _animators.Sort(new AnimatorPositionYComparer());
-        return _animators[_animators.Count - 1];
+        List<LeTextAnimator> sorted = new List<LeTextAnimator>(_animators);
+        sorted.Sort(new AnimatorPositionYComparer());
+        return sorted[sorted.Count - 1];
     }
 
     public static void RemoveAnimator(LeTextAnimator animator)
