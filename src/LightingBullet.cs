@@ -65,6 +65,8 @@ class LightingBullet : Bullet
         _bulletEnd = Resources.Load(UnitResourcePath + UnitResourceName + "_end") as GameObject;
         _bulletStart = Object.Instantiate(_bulletStart) as GameObject;
         _bulletEnd = Object.Instantiate(_bulletEnd) as GameObject;
+        _bulletStart.transform.parent = bullet.transform;
+        _bulletEnd.transform.parent = bullet.transform;
         _bulletStart.transform.position = _startPos;
         _bulletEnd.transform.position = _endPos;
         if (!isVisiable)
