@@ -65,7 +65,7 @@ internal class LocalDataMap:IRecordData
             lastBattleLogData.dropedTroopLvList.Add(lvValue);
         }
 
-        // With no hero in the report, the previous hero fields are left unchanged.
+        // With no hero in the report, the hero type is set to 0.
         if (report.dropedHeroInfo != null)
         {
             lastBattleLogData.DropedHeroType = (byte)report.dropedHeroInfo.type;
@@ -76,6 +76,10 @@ internal class LocalDataMap:IRecordData
             lastBattleLogData.SkillCollDownTimer1 = report.dropedHeroInfo.SkillCollDownTimer1;
             lastBattleLogData.SkillCount0 = report.dropedHeroInfo.SkillCount0;
             lastBattleLogData.SkillCount1 = report.dropedHeroInfo.SkillCount1;
+        }
+        else
+        {
+            lastBattleLogData.DropedHeroType = 0;
         }
 
         lastBattleLogData.DamageExtent = report.damageExtent;
