@@ -421,9 +421,9 @@ public class LoginHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// The token is a platform prefix followed by seconds from the timer manager, for example
-    /// "FAKEIOS" + 3600 gives "FAKEIOS3600". Two devices that create a token in the same second get
-    /// the same value.
+    /// The token is a platform prefix followed by seconds from the timer manager and a random
+    /// unique suffix, for example "FAKEIOS" + 3600 + suffix. Two devices that create a token in the
+    /// same second still get different values.
     /// </summary>
     private static string CreateFakeToken()
     {
@@ -440,7 +440,7 @@ public class LoginHelper : MonoBehaviour
                 break;
         }
         Debug.Log("create fake token");
-        return result + TimerManager.GetSecondFromTodayDateTime();
+        return result + TimerManager.GetSecondFromTodayDateTime() + Guid.NewGuid().ToString("N");
     }
     #endregion
 
