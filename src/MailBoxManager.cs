@@ -597,12 +597,14 @@ public class MailBoxManager : MonoBehaviour
                             1, MessageBoxManager.MessageBoxType.OkCancel);
 
                         MsgCenter.GUICenter.SendMsg(new MsgUIOperationResult(MsgUIDefine.onNetOperationResult, gc.CgMessageId, gc.Erroecode));
-
-                        // Releases the pending request whose expected reply id equals the failed
+                    }
+                    if (gc.Erroecode != 0)
+                    {
+                        // Releases the pending request whose request id equals the failed
                         // request id.
                         foreach (var miscmsg in ReturnMsgIdRequistMsgIdPareList)
                         {
-                            if (miscmsg.ReturnId == gc.CgMessageId)
+                            if (miscmsg.RequistId == gc.CgMessageId)
                             {
                                 isRequistBussy[miscmsg.RequistId - MessageOff] = false;
                                 ReturnMsgIdRequistMsgIdPareList.Remove(miscmsg);
