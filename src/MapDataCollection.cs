@@ -386,7 +386,7 @@ public class MapDataCollection
         }
 
         CgAllInfo msg = new CgAllInfo(PlayerId,
-            (RoleRecordMacro)roleRecord.GetMacro(),
+            roleRecordMacro,
             buildingsMacro, resourcesMacro, troopProducingsMacro, troopProducedsMacro,
             sundriesMacro);
 
