@@ -251,9 +251,12 @@ class MenuBuild : ItemBase
 
     void OnClose(int idx)
     {
-        // Requires a selection made through SetBuilding, because _selActor is dereferenced without
-        // a null check.
-        _selActor.Dismantle();
+        // Falls back to the building set by the arrow methods when no actor was selected.
+        ActorBase actor = _selActor ?? _selBuilding;
+        if (actor != null)
+        {
+            actor.Dismantle();
+        }
         _selActor = null;
         _selBuilding = null;
         DeActive();
