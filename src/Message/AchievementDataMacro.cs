@@ -72,11 +72,25 @@ namespace Message
         public override bool Equals(object obj) {
             AchievementDataMacro tmp = obj as AchievementDataMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = MpBattleWin == tmp.MpBattleWin && CleanObstacles == tmp.CleanObstacles
+                && LootTotalGold == tmp.LootTotalGold && LootTotalEnergy == tmp.LootTotalEnergy
+                && BringDownBase == tmp.BringDownBase && MpDefendSucess == tmp.MpDefendSucess
+                && DonateCount == tmp.DonateCount && WinFame == tmp.WinFame;
             return isEquals;
         }
         public override int GetHashCode() {
-            return new HashCodeBuilder().HashCode;
+            unchecked {
+                int h = 17;
+                h = h * 31 + MpBattleWin;
+                h = h * 31 + CleanObstacles;
+                h = h * 31 + LootTotalGold;
+                h = h * 31 + LootTotalEnergy;
+                h = h * 31 + BringDownBase;
+                h = h * 31 + MpDefendSucess;
+                h = h * 31 + DonateCount;
+                h = h * 31 + WinFame;
+                return h;
+            }
         }
         /// <summary>
         /// Prints every field in wire order, as "AchievementDataMacro [MpBattleWin = 3,
