@@ -43,7 +43,7 @@ namespace Message
         public override bool Equals(object obj) {
             AchievementMacro tmp = obj as AchievementMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = Uid==tmp.Uid && Unlocked==tmp.Unlocked && Claimed==tmp.Claimed && CompleteNum==tmp.CompleteNum;
             return isEquals;
         }
         public override int GetHashCode() {
