@@ -52,7 +52,8 @@ namespace Message
         public override bool Equals(object obj) {
             ActivityBonusMacro tmp = obj as ActivityBonusMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = Id == tmp.Id && Title == tmp.Title && Description == tmp.Description && OverTime == tmp.OverTime
+                && (Bonus == null ? tmp.Bonus == null : tmp.Bonus != null && Bonus.Crystal == tmp.Bonus.Crystal && Bonus.Title == tmp.Bonus.Title);
             return isEquals;
         }
         public override int GetHashCode() {
@@ -111,7 +112,7 @@ namespace Message
         public override bool Equals(object obj) {
             BonusLocal tmp = obj as BonusLocal;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = Crystal == tmp.Crystal && Title == tmp.Title;
             return isEquals;
         }
         public override int GetHashCode() {
