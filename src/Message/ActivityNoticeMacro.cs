@@ -88,8 +88,27 @@ namespace Message
         public override bool Equals(object obj) {
             ActivityNoticeMacro tmp = obj as ActivityNoticeMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals
+                && Id == tmp.Id
+                && OrderWeight == tmp.OrderWeight
+                && ActivityStartTime == tmp.ActivityStartTime
+                && ActivityOverTime == tmp.ActivityOverTime
+                && Status == tmp.Status
+                && string.Equals(ShortTitle, tmp.ShortTitle)
+                && string.Equals(LongTitle, tmp.LongTitle)
+                && JumpButtonType == tmp.JumpButtonType
+                && Hot == tmp.Hot
+                && ContentEquals(Content, tmp.Content)
+                && Read == tmp.Read;
             return isEquals;
+        }
+        private static bool ContentEquals(byte[] a, byte[] b) {
+            if (a == b) return true;
+            if (a == null || b == null || a.Length != b.Length) return false;
+            for (int i = 0; i < a.Length; ++i) {
+                if (a[i] != b[i]) return false;
+            }
+            return true;
         }
         public override int GetHashCode() {
             return new HashCodeBuilder().HashCode;
