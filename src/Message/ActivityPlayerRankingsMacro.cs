@@ -64,7 +64,16 @@ namespace Message
         public override bool Equals(object obj) {
             ActivityPlayerRankingsMacro tmp = obj as ActivityPlayerRankingsMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals
+                && PlayerId == tmp.PlayerId
+                && Ranking == tmp.Ranking
+                && LastRanking == tmp.LastRanking
+                && string.Equals(Name, tmp.Name)
+                && Level == tmp.Level
+                && string.Equals(Value, tmp.Value)
+                && string.Equals(AllianceName, tmp.AllianceName)
+                && IconType == tmp.IconType
+                && CurrentTitle == tmp.CurrentTitle;
             return isEquals;
         }
         public override int GetHashCode() {
