@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Linq;
 using Rudp;
 
 namespace Message
@@ -64,7 +65,13 @@ namespace Message
         public override bool Equals(object obj) {
             ActivityQuestMacro tmp = obj as ActivityQuestMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals
+                && InstId == tmp.InstId
+                && QuestId == tmp.QuestId
+                && CanClaim == tmp.CanClaim
+                && (Data == tmp.Data || (Data != null && tmp.Data != null && Data.SequenceEqual(tmp.Data)))
+                && StartTime == tmp.StartTime
+                && OverTime == tmp.OverTime;
             return isEquals;
         }
         public override int GetHashCode() {
