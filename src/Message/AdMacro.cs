@@ -39,7 +39,7 @@ namespace Message
         public override bool Equals(object obj) {
             AdMacro tmp = obj as AdMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals && AdType == tmp.AdType && string.Equals(Title, tmp.Title) && string.Equals(Content, tmp.Content);
             return isEquals;
         }
         public override int GetHashCode() {
