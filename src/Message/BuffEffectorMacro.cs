@@ -129,6 +129,11 @@ namespace Message
 	        bool isEquals = true;
 	              
 	        isEquals &= new EqualsBuilder().IsEquals;
+	        isEquals &= Reason == tmp.Reason;
+	        isEquals &= RateValue.Equals(tmp.RateValue);
+	        isEquals &= FixedValue.Equals(tmp.FixedValue);
+	        isEquals &= HasCountLimit == tmp.HasCountLimit;
+	        isEquals &= RemainCount == tmp.RemainCount;
 	              
 	        return isEquals;
 	    }
