@@ -91,7 +91,11 @@ namespace Message
 			}
 			
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& PlayerId == target.PlayerId
+				&& Uid == target.Uid
+				&& ChangeType == target.ChangeType
+				&& object.Equals(RecordHeroInfo, target.RecordHeroInfo);
 			return ret;
 		}
 
