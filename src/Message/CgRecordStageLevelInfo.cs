@@ -92,7 +92,11 @@ namespace Message
 			}
 			
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& PlayerId == target.PlayerId
+				&& Uid == target.Uid
+				&& ChangeType == target.ChangeType
+				&& object.Equals(RecordStageLevelInfo, target.RecordStageLevelInfo);
 			return ret;
 		}
 
