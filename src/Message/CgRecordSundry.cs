@@ -83,7 +83,10 @@ namespace Message
 			}
 			
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& PlayerId == target.PlayerId
+				&& ChangeType == target.ChangeType
+				&& object.Equals(RecordSundry, target.RecordSundry);
 			return ret;
 		}
 
