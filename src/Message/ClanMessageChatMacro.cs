@@ -133,6 +133,12 @@ namespace Message
 	        }
 
 	        bool isEquals = true;
+	        isEquals &= SourcePlayerId == tmp.SourcePlayerId;
+	        isEquals &= string.Equals(SourcePlayerName, tmp.SourcePlayerName);
+	        isEquals &= SourcePlayerLevel == tmp.SourcePlayerLevel;
+	        isEquals &= SourcePlayerTitle == tmp.SourcePlayerTitle;
+	        isEquals &= string.Equals(ChatText, tmp.ChatText);
+	        isEquals &= MsgTimeInServer == tmp.MsgTimeInServer;
 	              
 	        isEquals &= new EqualsBuilder().IsEquals;
 	              
