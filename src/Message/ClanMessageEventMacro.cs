@@ -208,10 +208,41 @@ namespace Message
 	        bool isEquals = true;
 	              
 	        isEquals &= new EqualsBuilder().IsEquals;
+	        isEquals &= SourcePlayerId == tmp.SourcePlayerId;
+	        isEquals &= SourcePlayerName == tmp.SourcePlayerName;
+	        isEquals &= SourcePlayerLevel == tmp.SourcePlayerLevel;
+	        isEquals &= SourcePlayerTitle == tmp.SourcePlayerTitle;
+	        isEquals &= OpertionType == tmp.OpertionType;
+	        isEquals &= CurCount == tmp.CurCount;
+	        isEquals &= MaxCount == tmp.MaxCount;
+	        isEquals &= MsgTimeInServer == tmp.MsgTimeInServer;
+	        isEquals &= TargetPlayerId == tmp.TargetPlayerId;
+	        isEquals &= TargetPlayerName == tmp.TargetPlayerName;
+	        isEquals &= TroopListEquals(TroopTypeList, tmp.TroopTypeList);
 	              
 	        return isEquals;
 	    }
 	    
+	    private static bool TroopListEquals(AllianceTroopMacro[] a, AllianceTroopMacro[] b)
+	    {
+	        if (a == b)
+	        {
+	            return true;
+	        }
+	        if (a == null || b == null || a.Length != b.Length)
+	        {
+	            return false;
+	        }
+	        for (int i = 0; i < a.Length; ++i)
+	        {
+	            if (!object.Equals(a[i], b[i]))
+	            {
+	                return false;
+	            }
+	        }
+	        return true;
+	    }
+
 	    /// <summary>
 	    /// override hashCode
 	    /// </summary>
