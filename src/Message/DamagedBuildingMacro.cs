@@ -68,7 +68,7 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder builder = new EqualsBuilder ();
-			bool result = builder.IsEquals;
+			bool result = builder.IsEquals && Uid == value.Uid && CurHp == value.CurHp;
 			return result;
 		}
 
