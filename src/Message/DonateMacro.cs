@@ -108,7 +108,14 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder builder = new EqualsBuilder ();
-			bool result = builder.IsEquals;
+			bool result = builder.IsEquals
+				&& TargetPlayerId == value.TargetPlayerId
+				&& String.Equals (TargetPlayerName, value.TargetPlayerName)
+				&& TargetPlayerLevel == value.TargetPlayerLevel
+				&& TargetPlayerTitle == value.TargetPlayerTitle
+				&& TargetDonateTime == value.TargetDonateTime
+				&& CurrentDonateCount == value.CurrentDonateCount
+				&& MaxDonateCount == value.MaxDonateCount;
 			return result;
 		}
 
