@@ -124,7 +124,11 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder builder = new EqualsBuilder ();
-			bool result = builder.IsEquals;
+			bool result = builder.IsEquals
+				&& Type == value.Type && Level == value.Level && Exp == value.Exp && Life == value.Life
+				&& SkillCollDownTimer0 == value.SkillCollDownTimer0 && SkillCollDownTimer1 == value.SkillCollDownTimer1
+				&& SkillCount0 == value.SkillCount0 && SkillCount1 == value.SkillCount1
+				&& StartCureTime == value.StartCureTime;
 			return result;
 		}
 
