@@ -47,7 +47,7 @@ namespace Message {
 				return false;
 			}
       bool isEquals = new EqualsBuilder()
-        .IsEquals;
+        .IsEquals && System.Object.Equals(this.Hero, other.Hero);
       
       return isEquals;
     }
