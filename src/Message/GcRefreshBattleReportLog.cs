@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Text;
 
 namespace Message {
@@ -64,7 +65,8 @@ int BattleReportLogListLength = MessageUtil.ReadInt32(buffer);
 				return false;
 			}
       bool isEquals = new EqualsBuilder()
-        .IsEquals;
+        .IsEquals
+        && StructuralComparisons.StructuralEqualityComparer.Equals(this.BattleReportLogList, other.BattleReportLogList);
       
       return isEquals;
     }
