@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 
 namespace Message {
@@ -65,7 +66,8 @@ int ResourceProducingRecordsLength = MessageUtil.ReadInt32(buffer);
 				return false;
 			}
       bool isEquals = new EqualsBuilder()
-        .IsEquals;
+        .IsEquals && (ResourceProducingRecords == null ? other.ResourceProducingRecords == null
+          : other.ResourceProducingRecords != null && ResourceProducingRecords.SequenceEqual(other.ResourceProducingRecords));
       
       return isEquals;
     }
