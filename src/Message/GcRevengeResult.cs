@@ -46,7 +46,7 @@ namespace Message {
 				return false;
 			}
       bool isEquals = new EqualsBuilder()
-        .IsEquals;
+        .IsEquals && this.Result == other.Result;
       
       return isEquals;
     }
