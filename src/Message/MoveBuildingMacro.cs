@@ -76,7 +76,7 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder builder = new EqualsBuilder ();
-			bool result = builder.IsEquals;
+			bool result = builder.IsEquals && Uid == value.Uid && Position_x.Equals (value.Position_x) && Position_z.Equals (value.Position_z);
 			return result;
 		}
 
