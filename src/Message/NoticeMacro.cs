@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace Message
 {
@@ -114,7 +115,13 @@ namespace Message
 				return false;
 			}
 			EqualsBuilder builder = new EqualsBuilder ();
-			bool result = builder.IsEquals;
+			bool result = builder.IsEquals
+				&& Id == value.Id
+				&& OrderWeight == value.OrderWeight
+				&& ShortTitle == value.ShortTitle
+				&& LongTitle == value.LongTitle
+				&& (Content == value.Content || (Content != null && value.Content != null && Content.SequenceEqual (value.Content)))
+				&& Read == value.Read;
 			return result;
 		}
 
