@@ -192,9 +192,8 @@ namespace Message
 		{
 			CgRecordSundry cg_record = (CgRecordSundry)MessageFactory.NewMessage(125);
 			Record.RecordSundry record_sundry = record as Record.RecordSundry;
-			// This reads ChangeType from the new message before it is set from the record, so the
-			// record's own change type does not decide this return.
-			if (cg_record.ChangeType == 2)
+			// The record's own change type decides this return; a change type of 2 is not sent.
+			if ((byte)record_sundry.changedType == 2)
 			{
 				return null;
 			}
