@@ -136,12 +136,66 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return Uid == rhs.Uid
+				&& ArrayEquals(ProducingQueue, rhs.ProducingQueue)
+				&& ArrayEquals(ProducingNum, rhs.ProducingNum)
+				&& IsProducing == rhs.IsProducing
+				&& LeftTime == rhs.LeftTime
+				&& LastCheckedTime == rhs.LastCheckedTime
+				&& ProducingSoldierType == rhs.ProducingSoldierType;
 		}
 
         public override int GetHashCode()
 		{
-			return new HashCodeBuilder().HashCode;
+			unchecked
+			{
+				int hash = 17;
+				hash = hash * 31 + Uid;
+				hash = hash * 31 + ArrayHash(ProducingQueue);
+				hash = hash * 31 + ArrayHash(ProducingNum);
+				hash = hash * 31 + IsProducing.GetHashCode();
+				hash = hash * 31 + LeftTime;
+				hash = hash * 31 + LastCheckedTime.GetHashCode();
+				hash = hash * 31 + ProducingSoldierType;
+				return hash;
+			}
+		}
+
+		private static bool ArrayEquals(RecordIntValueMacro[] a, RecordIntValueMacro[] b)
+		{
+			if (a == null || b == null)
+			{
+				return a == b;
+			}
+			if (a.Length != b.Length)
+			{
+				return false;
+			}
+			for (int i = 0; i < a.Length; i++)
+			{
+				if (!object.Equals(a[i], b[i]))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private static int ArrayHash(RecordIntValueMacro[] a)
+		{
+			if (a == null)
+			{
+				return 0;
+			}
+			unchecked
+			{
+				int hash = 17;
+				foreach (RecordIntValueMacro e in a)
+				{
+					hash = hash * 31 + (e == null ? 0 : e.GetHashCode());
+				}
+				return hash;
+			}
 		}
 
         public override string ToString()
