@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 using Rudp;
@@ -97,12 +98,29 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return UpgradingTroopType == rhs.UpgradingTroopType
+				&& LeftTime == rhs.LeftTime
+				&& LastCheckedTime == rhs.LastCheckedTime
+				&& (TroopInfoList == rhs.TroopInfoList
+					|| (TroopInfoList != null && rhs.TroopInfoList != null && TroopInfoList.SequenceEqual(rhs.TroopInfoList)));
 		}
 
         public override int GetHashCode()
 		{
-			return new HashCodeBuilder().HashCode;
+			unchecked
+			{
+				int hash = UpgradingTroopType;
+				hash = hash * 31 + LeftTime;
+				hash = hash * 31 + LastCheckedTime.GetHashCode();
+				if (TroopInfoList != null)
+				{
+					foreach (RecordTroopInfoMacro TroopInfoListElem in TroopInfoList)
+					{
+						hash = hash * 31 + (TroopInfoListElem == null ? 0 : TroopInfoListElem.GetHashCode());
+					}
+				}
+				return hash;
+			}
 		}
 
         public override string ToString()
