@@ -60,7 +60,9 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return new EqualsBuilder().IsEquals
+				&& EquipGetType == rhs.EquipGetType
+				&& object.Equals(Equip, rhs.Equip);
 		}
 
         public override int GetHashCode()
