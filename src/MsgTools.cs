@@ -88,10 +88,11 @@ public class MsgTools : MonoBehaviour
             if (_delParseResponse != null) {
                 result = _delParseResponse(msg);   
             }
-            if (_delOnResponse != null) {
-                _delOnResponse(result);
-            }
+            DelOnMsgResponse del = _delOnResponse;
             StopWaite();
+            if (del != null) {
+                del(result);
+            }
         }
     }
 
@@ -102,7 +103,7 @@ public class MsgTools : MonoBehaviour
 		}
 		_bWaitResponse = true;
 		
-		StartCoroutine(WaitResponse());
+		StartCoroutine("WaitResponse");
     }
     
     public void StopWaite() {
@@ -134,24 +135,25 @@ public class MsgTools : MonoBehaviour
 
 		// Skipped if StopWaite already completed the wait via a typed reply.
 		if (_bWaitResponse) {
-			if(!NetMessageCenter.Instance.IsOK())
-			{
-				DebugLog.LogWarning("Wait response error!!!");
-				if(_delOnResponse != null)
-				{  
-					// Result -1 signals a lost connection; 0 signals all messages received without
-					// a typed match.
-					_delOnResponse(-1);
-				} 
-			}
-			else if (_delOnResponse != null) {
-				_delOnResponse(0);
-			}
-			
+			DelOnMsgResponse del = _delOnResponse;
 			_delOnResponse = null;
 			_bWaitResponse = false;
 			_delParseResponse = null;
 			_waitType = -1;
+			if(!NetMessageCenter.Instance.IsOK())
+			{
+				DebugLog.LogWarning("Wait response error!!!");
+				if(del != null)
+				{  
+					// Result -1 signals a lost connection; 0 signals all messages received without
+					// a typed match.
+					del(-1);
+				} 
+			}
+			else if (del != null) {
+				del(0);
+			}
+			
 			LoadManager.Instance.StopLoadingAnim();
 		}
     }
