@@ -352,7 +352,18 @@ public class NetMessageCenter : MonoBehaviour
 		// The previous flush found no free sender, so a free buffer is searched for again first.
 		// Failing that, the connection is shut down.
 		if (allSenderIsBusy) {
+			int busyBufIndex = currentBufIndex;
+			RudpBuffer pendingBuf = bufs[busyBufIndex];
+			int pendingWriterIndex = pendingBuf.WriterIndex;
+			int pendingCount = GetIngameMessageCount();
 			bool newSenderFound = moveCurrentBufIndex();
+			if (newSenderFound) {
+				bufs[busyBufIndex] = bufs[currentBufIndex];
+				bufs[currentBufIndex] = pendingBuf;
+				pendingBuf.WriterIndex = pendingWriterIndex;
+				pendingBuf.ReaderIndex = MESSAGE_HEAD_LENGTH;
+				SetIngameMessageCount(pendingCount);
+			}
 			if (!newSenderFound) {
 				if (enableImportantLog)
 					Debug.LogError("requist http failed for too much times");
@@ -457,6 +468,10 @@ public class NetMessageCenter : MonoBehaviour
         if (found)
         {
             currentBufIndex = preCurrentBufIndex;
+			SetIngameMessageCount(0);
+        }
+        else
+        {
 			SetIngameMessageCount(0);
         }
 		
