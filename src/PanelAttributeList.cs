@@ -11,6 +11,8 @@ using AutoGenerate.Type;
 [AddComponentMenu("UI/Panels/PanelAttributeList")]
 class PanelAttributeList : PanelGrid
 {
+    private BuildingBase _shownBuilding;
+
     protected override void Init()
     {
         base.Init();
@@ -37,11 +39,12 @@ class PanelAttributeList : PanelGrid
 
         // Only clan troop refreshes matter; any other message on the UIClan channel, or one that
         // is not a UIClanMsg, is ignored.
-        if (data != null && data.msgType == MsgUIClanDefine.ClanTroopsRefreshed)
+        if (data != null && data.msgType == MsgUIClanDefine.ClanTroopsRefreshed
+            && _shownBuilding != null && (BuildingType)_shownBuilding.BuildingType == BuildingType.AllianceCenter)
         {
-            // This always redraws the player's alliance center, whatever building the panel last
-            // showed, so the panel is assumed to be showing that building while enabled.
-            RefreshItemsByData(Level.Instance.PlayerRole.AllianceCenter);
+            // This redraws only when the panel last showed an alliance center, so other
+            // buildings' rows are left as they are.
+            RefreshItemsByData(_shownBuilding);
         }
     }
 
@@ -51,6 +54,7 @@ class PanelAttributeList : PanelGrid
     /// </summary>
     public void RefreshItemsByData(BuildingBase building)
     {
+        _shownBuilding = building;
         List<ItemDataBase> datas = new List<ItemDataBase>();
         ItemProcessBarData hpdata = new ItemProcessBarData();
         hpdata.spriteName = "Hp";
