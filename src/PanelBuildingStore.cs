@@ -71,9 +71,9 @@ class PanelBuildingStore : PanelGrid
                 // BuildingCost.
                 baseData.cost = WorkerManage.Instance.GetNextWorkerShackCost();
             }
-            // Affordability is checked against the define's BuildingCost even for WorkerShack,
-            // whose displayed cost may differ.
-            baseData.bCanCost = Level.Instance.PlayerRole.ResourceManager.CanBuy(building.CostType, building.BuildingCost);
+            // Affordability is checked against the displayed cost, which for WorkerShack may
+            // differ from the define's BuildingCost.
+            baseData.bCanCost = Level.Instance.PlayerRole.ResourceManager.CanBuy(building.CostType, baseData.cost);
             baseData.costIcon = ResourceManager.GetCostTypeIcon(building.CostType);
             
             baseData.costTime = building.BuildingTime;
