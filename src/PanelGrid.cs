@@ -559,7 +559,7 @@ class PanelGrid : PanelBase
                 case Side.Left:
                 case Side.Center:
                 case Side.Right:
-                    posY = -fullH * 0.5f + cellHeight * 0.5f;
+                    posY = fullH * 0.5f - cellHeight * 0.5f;
                     break;
                 case Side.Bottom:
                 case Side.BottomLeft:
