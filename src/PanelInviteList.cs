@@ -20,6 +20,7 @@ class PanelInviteList : PanelGrid
         if (mailList.Count == 0)
         {
             LabelNoInvite.gameObject.SetActive(true);
+            RefreshItemsByData(new List<ItemDataBase>(), false);
             return;
         }
 
