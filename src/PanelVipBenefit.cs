@@ -20,15 +20,15 @@ class PanelVipBenefit : PanelGrid
 	public void RefreshItemsByData()
 	{
 		VipManager vipManager = VipManager.Instance;
-		List<AutoGenerate.Data.VipAffectContent> vipBenefits = VipManager.Instance.GetAllVipAffectContent();
 		List<ItemDataBase> tmp = new List<ItemDataBase>();
 
-		// The null check comes after VipManager.Instance has already been used for the benefit
+		// The null check comes before VipManager.Instance is used for the benefit
 		// list.
 		if (vipManager == null)
 		{
 			return;
 		}
+		List<AutoGenerate.Data.VipAffectContent> vipBenefits = vipManager.GetAllVipAffectContent();
 
 		tmp.Add(new ItemVipBenefitData() { Title = Localization.instance.Get("VIP_POINT_SPD_TITLE")
 		});
