@@ -123,6 +123,7 @@ public class PlatformBingXue : PlatformBase
             }
             _qihuId = qihuUserId;
             _loginPGID = pgid;
+            _hasLogin = true;
             SetAccessToken(accessToken);
         }
         else
