@@ -222,7 +222,9 @@ public class PlatformOppo : PlatformBase
             Debug.Log("NCPBuyResultSuccessed success:" + param);
         }
 
-        BuyItemResultCallback(true);
+        if (BuyItemResultCallback != null) {
+            BuyItemResultCallback(true);
+        }
         TryToBuyItemCallback = null;
         BuyItemResultCallback = null;
         RefreshBalance();
