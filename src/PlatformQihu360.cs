@@ -113,6 +113,7 @@ public class PlatformQihu360 : PlatformBase
 
             _qihuId = qihuUserId;
             _loginPGID = pgid;
+            _hasLogin = true;
             SetAccessToken(accessToken);
         } else {
             OnLoginFailed();
