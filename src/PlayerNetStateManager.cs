@@ -214,6 +214,12 @@ public class PlayerNetStateManager
 		// the purchase flow is not cut off.
 		if (state == PlayerNetState.Alive && TimerManager.GetPassedTimeByMillisecondSafe(LastGameOperationiTime) > 120000 && !Store.IsWaitingBuyResultFromApple)
 		{
+			if (_ForbidNextLongTimeNoOperationCheck)
+			{
+				_ForbidNextLongTimeNoOperationCheck = false;
+				LastGameOperationiTime = TimerManager.GetMillisecondFromNow();
+				return;
+			}
 			state = PlayerNetState.Inactive;
 			CgPlayerQuit cg_quit = new CgPlayerQuit(MapDataCollection.PlayerId);
 			MapChangesetCollection.Instance().RefeshAndSendToServer(cg_quit);
