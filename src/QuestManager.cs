@@ -193,6 +193,8 @@ public partial class QuestManager
 					thisQuest.Init();
 					if (thisQuest.IsValid())
 					{
+						thisQuest.missionComplete = msg.AddedOrUpdatedList[i].CanClaim;
+						thisQuest.ResetByData(msg.AddedOrUpdatedList[i].Data);
 						_commonQuests.Add(thisQuest);
 					}
 				}
@@ -253,6 +255,8 @@ public partial class QuestManager
 					thisQuest.Init();
 					if (thisQuest.IsValid())
 					{
+						thisQuest.missionComplete = msg.AddedOrUpdatedList[i].CanClaim;
+						thisQuest.ResetByData(msg.AddedOrUpdatedList[i].Data);
 						_activityQuests.Add(thisQuest);
 					}
 				}
