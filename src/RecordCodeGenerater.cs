@@ -153,7 +153,7 @@ class RecordCodeGenerater
             {
                 string trimed = parelist[i].key.TrimEnd(">".ToCharArray()).TrimStart("List<".ToCharArray());
                 string key = "Record" + trimed;
-                ret += space + "totalLen += " + parelist[i].name + ".Count * " + key + ".getStaticDatLen();\r\n";
+                ret += space + "totalLen += " + parelist[i].name + ".Count * (sizeof(int) + " + key + ".getStaticDatLen());\r\n";
             }
         }
         ret += space +  "RecordHelper.WriteInt(stream, totalLen);\r\n\r\n";
@@ -177,7 +177,7 @@ class RecordCodeGenerater
             {
                 string trimed = parelist[i].key.TrimEnd("List>".ToCharArray()).TrimStart("List<".ToCharArray());
                 string key1 = "Record" + trimed;
-                ret += space + "int size = sizeof(int); // count of info\r\n";
+                ret += space + "{ int size = sizeof(int); // count of info\r\n";
   
                 ret += space + "for (int i = 0; i < " + k.name + ".Count; i++)\r\n";
                 ret += space + "{\r\n";
@@ -191,7 +191,7 @@ class RecordCodeGenerater
                 ret += space + "{\r\n";
                 ret += space + "    " + key1 + " rcd = new " + key1 + "(" + trimed + "List[i]); \r\n";
                 ret += space + "    rcd.Write(stream);\r\n";
-                ret += space + "}\r\n";
+                ret += space + "} }\r\n";
                 ret += space + "\r\n";
             }
             else
@@ -262,13 +262,13 @@ class RecordCodeGenerater
                 string trimed = parelist[i].key.TrimEnd(">".ToCharArray()).TrimStart("List<".ToCharArray());
                 string key1 = "Record" + trimed;
                 ret += "    " + space + space + trimed + "List.Clear();\r\n";
-                ret += "    " + space + space + "int count = RecordHelper.ReadInt(stream);\r\n";
+                ret += "    " + space + space + "{ int count = RecordHelper.ReadInt(stream);\r\n";
                 ret += space + space + "    for (int i = 0; i < count; i++)\r\n";
                 ret += space + space + "    {\r\n";
                 ret += space + space + space + key1 + " rcd = new " + key1 + "(); \r\n";
                 ret += space + space + space + "rcd.Read(stream);\r\n";
                 ret += space + space + space + trimed + "List.Add(rcd.toInfo());\r\n";
-                ret += space + space + "    }\r\n";
+                ret += space + space + "    } }\r\n";
             }
             else
             {
