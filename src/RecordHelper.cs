@@ -210,9 +210,8 @@ public class RecordHelper
             return null;
         }
         var list = new string[size];
-        // Strings are filled from the last index down while WriteStringArray writes from first to
-        // last, so the order comes back reversed.
-        for (int i = size - 1; i >= 0; i--)
+        // Strings are filled from first to last, matching the order WriteStringArray writes them.
+        for (int i = 0; i < size; i++)
         {
             list[i] = ReadString(stream);
         }
