@@ -266,7 +266,7 @@ internal class Role
             PlayerLevelInfo info =
                 CharacterDefineData.Instance.Manager.PlayerLevelInfoData.GetPropertyByKeyName(_playerLevel);
 
-            return info.Exp;
+            return info != null ? info.Exp : 0;
         }
     }
 
@@ -432,7 +432,7 @@ internal class Role
     }
 
     /// <summary>
-    /// Only the main list and the camp manager are updated here. The wall and trap lists and the
+    /// The main list, the camp manager and the wall and trap lists are updated here. The
     /// center references keep the building until Clean runs.
     /// </summary>
     public void RemoveBuilding(BuildingBase building)
@@ -447,6 +447,16 @@ internal class Role
         {
             BuildingCamp camp = building as BuildingCamp;
             CampManager.Remove(camp);
+        }
+
+        if (building.BuildingType == BuildingTypeWall)
+        {
+            _wallList.Remove(building as BuildingWall);
+        }
+
+        if (building.BuildingType == BuildingTypeBoomTrap || building.BuildingType == BuildingTypeGoldTrap)
+        {
+            _trapList.Remove(building);
         }
     }
 
