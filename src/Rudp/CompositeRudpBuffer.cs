@@ -73,7 +73,8 @@ namespace Rudp
 	        // slice the head of the buffers
 	        RudpBuffer first = components[componentId].Duplicate();
 	        // The first piece starts at the offset of index inside its component; later pieces
-	        // start at each component's own ReaderIndex.
+	        // start at offset 0 of their component. Each piece may run to its component's Capacity.
+	        first.WriterIndex = first.Capacity;
 	        first.ReaderIndex = index - indices[componentId];
 	        RudpBuffer buf = first;
 	        
@@ -95,6 +96,8 @@ namespace Rudp
 	            
 	            // Fetch the next component
 	            buf = components[componentId].Duplicate();
+	            buf.WriterIndex = buf.Capacity;
+	            buf.ReaderIndex = 0;
 	        } while(bytesToSlice > 0);
 	
 	        // slice the tail of the buffers
