@@ -485,9 +485,8 @@ namespace Rudp
         /// </summary>
         public RudpBuffer Slice(int index)
         {
-            // The index argument is offset from ReaderIndex while the length subtracts it relative
-            // to ReaderIndex again, so the two only agree when ReaderIndex is 0.
-            return Slice(ReaderIndex + index, ReadableBytes - (index - ReaderIndex));
+            // The index argument is offset from ReaderIndex and the slice runs to WriterIndex.
+            return Slice(ReaderIndex + index, ReadableBytes - index);
         }
 
         protected void CheckReadableBytes(int minimumReadableBytes)
