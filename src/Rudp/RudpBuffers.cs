@@ -116,10 +116,9 @@ namespace Rudp
                         }
                         if (b.Readable)
                         {
-                            // Byte order is taken from the first buffer only if it is readable; an
-                            // unreadable first buffer leaves the default big-endian value in
-                            // place.
-                            if (i == 0)
+                            // Byte order is taken from the first readable buffer; unreadable
+                            // buffers before it are skipped.
+                            if (components.Count == 0)
                             {
                                 littleEndian = b.LittleEndian;
                             }
