@@ -1065,7 +1065,7 @@ class SceneAttack : SceneBase
         br.Fame_atk_win = BattleLogManager.Instance.Fame_atk_win;
         br.Fame_atk_lose = BattleLogManager.Instance.Fame_atk_lose;
         br.Fame_def_win = BattleLogManager.Instance.Fame_def_win;
-        br.Fame_def_lost = BattleLogManager.Instance.Fame_atk_lose;
+        br.Fame_def_lost = BattleLogManager.Instance.Fame_def_lose;
         
 
         br.gold = Convert.ToInt32(Level.Instance.DefendRole.ResourceManager.LootedGold);
