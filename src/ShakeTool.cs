@@ -53,10 +53,10 @@ class ShakeTool : MonoBehaviour {
 		}
 		else
 		{
-			// A reused component restarts its timer and rest point here; a new one does this in
-			// Start.
+			// A reused component restarts its timer here, and its rest point unless a shake is still
+			// running; a new one does this in Start.
 			st.tempTime=Time.time;
-			st.StartPos=obj.transform.localPosition;
+			if(!st.enabled) st.StartPos=obj.transform.localPosition;
 			st.enabled=true;
 		}
 		st._speed=speed;
