@@ -16,6 +16,7 @@ class SkillBlizzard : SkillBase
     Vector3 myPos;
     Vector3 destPoint;
     int currentWave = 0;
+    int bonusWave = 0;
     HeroBase sourceHero;
     List<BuildingBase> buildingList = new List<BuildingBase>();
     public SkillBlizzard(HeroBase source,Vector3 destScreenPoint):base(source)
@@ -83,8 +84,8 @@ class SkillBlizzard : SkillBase
     {
         aliveTime += dt;
         // Read every frame, but equipment bonuses are added only on frames where a wave fires. On
-        // the other frames the end check compares against the base wave count.
-        int waveNum = Wave;       
+        // the other frames the end check reuses the bonus found on the last firing frame.
+        int waveNum = Wave + bonusWave;       
         if (aliveTime > attackTimeDiffer)
         {
             currentWave++;
@@ -96,6 +97,7 @@ class SkillBlizzard : SkillBase
             Level.Instance.DefendRole.GetAllBuilding(buildingList);
 
             float singleDamage = DamagePerWave;
+            waveNum = Wave;
             foreach (EquipmentInfo info in sourceHero.EquipmentPackage.GetInfoList())
             {
                 if (info.SkillPlusList != null)
@@ -113,6 +115,7 @@ class SkillBlizzard : SkillBase
                     }
                 }
             }
+            bonusWave = waveNum - Wave;
 
             foreach (var building in buildingList)
             {
