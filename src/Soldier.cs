@@ -277,7 +277,7 @@ abstract class Soldier : Unit
         int hpMax = HpMax;
         if (_hp + addHp > hpMax)
         {
-            addHp = hpMax - _hp;
+            addHp = Math.Max(0f, hpMax - _hp);
         }
         _hp += Convert.ToInt32(addHp);
         return addHp;
@@ -287,8 +287,8 @@ abstract class Soldier : Unit
     {
         // A zero HP buff leaves the earlier equipment HP buff in place; damage is recalculated in
         // any case.
-        this.haveEquipmentHpBuff = HpBuff == 0 ? false : true;
-        if (haveEquipmentHpBuff == true)
+        this.haveEquipmentHpBuff = HpBuff == 0 ? haveEquipmentHpBuff : true;
+        if (HpBuff != 0)
         {
             this.equipmentHpBuf = HpBuff;
             SetMaxHpBuff(equipmentHpBuf + skillEquipmentBuf);
