@@ -133,7 +133,6 @@ namespace SolroVel.Agent
                 _pathPtFlagsTmp.Add(0);
                 _pathPtFlagsTmp.Add(0);
 
-                _currentTargetIdx = 1;
                 return true;
             }
 
