@@ -918,17 +918,17 @@ namespace SolroVel
                 // a quad made of four vertices.
                 int form = 0;
                 int end = 0;
-                for (int j = 0; j < col; j++)
+                for (int j = 0; j <= col; j++)
                 {
 
-                    if (buff[i][j] > 0)
+                    if (j < col && buff[i][j] > 0)
                     {
                         end = j;
                         continue;
                     }
 
 
-                    if (form == end)
+                    if (form == j)
                     {
                         form = end = j + 1;
                         continue;
@@ -981,9 +981,9 @@ namespace SolroVel
                 {
                     for (int j = proBeginCol; j < proFinishCol; j++)
                     {
-                        // Indexed column-major (j*col+i), unlike GetCellsMasks, which is row-major
+                        // Indexed column-major (j*row+i), unlike GetCellsMasks, which is row-major
                         // (i*col+j).
-                        colorBuffer[j * col + i] = new Color(1, 1, 1, 1);
+                        colorBuffer[j * row + i] = new Color(1, 1, 1, 1);
                     }
                 }
             }
