@@ -887,9 +887,9 @@ namespace SolroVel
                 lowX = x;
             }
 
-            if (!success && !polys.Contains(this))
+            if (!success)
             {
-                polys.Add(this);
+                if (!polys.Contains(this)) polys.Add(this);
             }
             else
             {
@@ -920,9 +920,9 @@ namespace SolroVel
                 lowZ = z;
             }
 
-            if (!success && !polys.Contains(this))
+            if (!success)
             {
-                polys.Add(this);
+                if (!polys.Contains(this)) polys.Add(this);
             }
             else
             {
