@@ -155,8 +155,9 @@ namespace SolroVel
 			int nQuantity;
 			Vector3 diff = st1 - c;
 			Vector3 segDirection = ed1 - st1;
-			// Direction is flattened before normalizing, but diff keeps its y, so differing
-			// heights between st1 and c affect the discriminant.
+			// Direction and diff are both flattened, so differing heights between st1 and c
+			// do not affect the discriminant.
+			diff.y = 0;
 			segDirection.y = 0;
 			segDirection.Normalize ();
 			float fDiscr, fA0 = diff.sqrMagnitude - radius * radius;
@@ -185,24 +186,23 @@ namespace SolroVel
 			points = null;
 			if (b) {
 				if (nQuantity == 1) {
-					// afT is compared with plus or minus the segment length although t is measured
-					// from st1, so the accepted range spans the segment length on both sides of
-					// st1.
-					if (Mathf.Abs (afT [ 0 ]) > fFExtent) {
+					// t is measured from st1, so the accepted range runs from 0 to the segment
+					// length.
+					if (afT [ 0 ] < 0 || afT [ 0 ] > fFExtent) {
 						nQuantity = 0;
 					}
 				} else {
-					if (afT [ 1 ] < -fFExtent || afT [ 0 ] > fFExtent) {
+					if (afT [ 1 ] < 0 || afT [ 0 ] > fFExtent) {
 						nQuantity = 0;
 					} else if (afT [ 1 ] <= fFExtent) {
-						if (afT [ 0 ] < -fFExtent) {
+						if (afT [ 0 ] < 0) {
 							nQuantity = 1;
 							afT [ 0 ] = afT [ 1 ];
 						} else {
-							nQuantity = afT [0] >= -fFExtent ? 2 : 0;
+							nQuantity = afT [0] >= 0 ? 2 : 0;
 						}
 					} else {
-						if (afT [ 0 ] < -fFExtent) {
+						if (afT [ 0 ] < 0) {
 							nQuantity = 0;
 						} else {
 							nQuantity = 1;
