@@ -100,17 +100,17 @@ class SundriesManager
 
             bool findPos = true;
             int indexP = 0;// index suffix
-            // Index 15 ends each row of the check, so only 15 cells per row are tested while
+            // Index _blankSize ends each row of the check, so all 16 cells per row are tested while
             // indexP runs through 16 rows.
-            for (int i = 0; i < _blankSize; i++)
+            for (int i = 0; i <= _blankSize; i++)
             {
-                if (i == 15)
+                if (i == _blankSize)
                 {
                     indexP++;
                     if (indexP == _blankSize)
                         break;
 
-                    i = 0;
+                    i = -1;
                     continue;
                 }
                 int index2 = (r + indexP) * col + c + i;
