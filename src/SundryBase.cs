@@ -338,7 +338,7 @@ class SundryBase :
         {
             return Position;
         } 
-        NavPoly aa = _canWalkPolyList[temp[Random.Range(0, temp.Length)]];
+        NavPoly aa = _canWalkPolyList[temp[Random.Range(0, Mathf.Min(temp.Length, _canWalkPolyList.Count - temp[0]))]];
         int rr = Random.Range(0, aa.Row);
         int cc = aa.Col - 1;
         NavCell cell = aa.FindCellByIdx(rr, cc);
