@@ -180,7 +180,7 @@ class Tile
 
 	private void ResetArrow(int r, int c, Vector3 center)
 	{
-		if (!_hasArrow || EventState.Instance.GetIsNotShowArrow)
+		if (!_hasArrow || _arrow == null || EventState.Instance.GetIsNotShowArrow)
 			return;
 
 		_arrow.transform.parent = _root.transform;
@@ -323,7 +323,7 @@ class Tile
 			if (_plat != null && showGrass)
 				_plat.SetActive(true);
 
-			if (showArrow && _hasArrow && !EventState.Instance.GetIsNotShowArrow)
+			if (showArrow && _hasArrow && _arrow != null && !EventState.Instance.GetIsNotShowArrow)
 			{
 				ResetArrow(r, c, center);
 				_arrow.SetActive(true);
@@ -336,7 +336,7 @@ class Tile
 
 	public void OnSelect()
 	{
-		if (_hasArrow && showArrow && !EventState.Instance.GetIsNotShowArrow)
+		if (_hasArrow && _arrow != null && showArrow && !EventState.Instance.GetIsNotShowArrow)
 		{
 			ResetArrow(row, col, _navPoly.Center);
 			_arrow.SetActive(true);
@@ -377,7 +377,7 @@ class Tile
             _grid.SetActive(false);
 		}
 
-		if (_hasArrow)
+		if (_hasArrow && _arrow != null)
 			_arrow.SetActive(false);
 
 		
