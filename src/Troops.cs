@@ -182,6 +182,7 @@ class Troops
         {
             if (_troopInfos[i].number == 0)
             {
+                _dropedSoldierNums.Add(0);
                 continue;
             }
             TroopSoldiers troop = new TroopSoldiers();
