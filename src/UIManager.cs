@@ -57,12 +57,11 @@ internal class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys this object whenever any instance is already cached, including when the cached
-    /// instance is this one.
+    /// Destroys this object whenever a different instance is already cached.
     /// </summary>
     public void OnStart()
     {
-        if (_instance != null)
+        if (_instance != null && _instance != this)
         {
             Destroy(gameObject);
         }
