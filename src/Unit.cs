@@ -1844,7 +1844,7 @@ class Unit : AnimationInterface
             if (maxPathLength > 0f)
             {
                 float sqrDis = (pt - tarpos).sqrMagnitude;
-                if (sqrDis > maxPathLength)
+                if (sqrDis > maxPathLength * maxPathLength)
                 {
                     continue;
                 }
@@ -1900,7 +1900,7 @@ class Unit : AnimationInterface
             if (maxPathLength > 0f)
             {
                 float sqrDis = (pt - tarpos).sqrMagnitude;
-                if (sqrDis > maxPathLength)
+                if (sqrDis > maxPathLength * maxPathLength)
                 {
                     continue;
                 }
