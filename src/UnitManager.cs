@@ -176,7 +176,7 @@ internal class UnitManager
         int totalFrame = (int)(totalTime / fixedDt);
         // Example: 60 s at a fixedDeltaTime of 0.02 gives 3000 frames, so 100 steps run between
         // yields.
-        int perRunCount = totalFrame / 30;
+        int perRunCount = Mathf.Max(1, totalFrame / 30);
 		
 		int i = perRunCount;
 		LoadManager.Instance.PlayLoadingAnim();
@@ -184,7 +184,7 @@ internal class UnitManager
         SetManulUpdate(true);
 		// Runs perRunCount fixed steps per coroutine frame, so the catch-up is spread over about
 		// 30 frames and the loading animation keeps moving. If fewer than 30 frames fit,
-		// perRunCount is 0 and the loop does nothing.
+		// perRunCount is 1, so one step runs per coroutine frame.
 		while(totalTime > 0)
 		{
 			while(i-- > 0)
