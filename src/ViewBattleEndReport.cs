@@ -260,7 +260,7 @@ class ViewBattleEndReport : ViewBase
 	    }
 
 	    // With zero stars no star coroutine runs, so StarAnimationFinish is set to 0 to satisfy
-	    // the starNum >= StarAnimationFinish check at once.
+	    // the star check in CheckAllAnimationFinish at once.
 	    if (_battleReport.starNum > 0)
 	    {
             StarAnimationFinish = -1;
@@ -295,6 +295,7 @@ class ViewBattleEndReport : ViewBase
 		}
 
 	    TextAnimationFinish = false;
+	    BonusAnimationFinish = false;
 	    // Continue stays disabled until CheckAllAnimationFinish sees every animation done.
 	    btnContinue.SetClickEnable(false);
 
@@ -398,10 +399,9 @@ class ViewBattleEndReport : ViewBase
     private void CheckAllAnimationFinish()
     {
         // Stars are done once StarAnimationFinish reaches starNum - 1 (e.g. 3 stars: indices 0, 1,
-        // 2); while it is lower the comparison already holds, so the bonus and text flags do most
-        // of the gating.
+        // 2); while it is lower Continue stays disabled.
         btnContinue.SetClickEnable(TextAnimationFinish && 
-            _battleReport.starNum >= StarAnimationFinish && 
+            StarAnimationFinish >= _battleReport.starNum - 1 && 
             BonusAnimationFinish);
     }
 
