@@ -96,8 +96,8 @@ class ViewHeroManage : ViewBase
     /// </summary>
     private void AddHpMsgBoxRefreshFunc(MessageBoxCost msgbox)
     {
-        // The box refresh and the confirm both act on the current active hero, not on _selHero.
-        HeroBase hero = Level.Instance.PlayerRole.CurActiveHero;
+        // The box refresh and the confirm both act on _selHero, the hero shown in this view.
+        HeroBase hero = _selHero;
 
         if (hero != null && hero.CanSpeedUpCured())
         {
@@ -114,7 +114,7 @@ class ViewHeroManage : ViewBase
 
     private void OnAddHeroHpConfirm(int idx)
     {
-        HeroBase hero = Level.Instance.PlayerRole.CurActiveHero;
+        HeroBase hero = _selHero;
 
         // The remaining time is read again at confirm time so the charge matches the moment of
         // payment, not the moment the box opened.
