@@ -956,13 +956,16 @@ class ViewInterface : ViewBase
 		eventButton.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnFame);
 
 
-		eventButton = btnNotice.GetComponent<EventButton>();
-		if (null == eventButton)
+		if (null != btnNotice)
 		{
-			eventButton = btnNotice.gameObject.AddComponent<EventButton>();
-		}
+			eventButton = btnNotice.GetComponent<EventButton>();
+			if (null == eventButton)
+			{
+				eventButton = btnNotice.gameObject.AddComponent<EventButton>();
+			}
 
-		eventButton.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnNotice);
+			eventButton.RegiestTipEvent(AutoGenerate.Type.TipButtonType.BtnNotice);
+		}
 
 
 		// This plus button sits under the crystal label's parent; FindChild must find it, or
