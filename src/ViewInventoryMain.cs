@@ -52,7 +52,10 @@ class ViewInventoryMain : ViewBase
         {
             //仅用作国战回退，层级关系异常，需要点击两次才回退
             var viewGamble = UIManager.Instance.GetViewByType(typeof(ViewGamble)) as ViewGamble;
-            viewGamble.RefreshView();
+            if (viewGamble != null)
+            {
+                viewGamble.RefreshView();
+            }
             CloseView(0);
         }
         else if(UIManager.Instance.NeedReturn())
