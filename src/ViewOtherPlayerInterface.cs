@@ -71,11 +71,13 @@ class ViewOtherPlayerInterface : ViewBase
         if (Level.Instance.DefendRole.CurActiveHeroInfo() != null)
         {
             HeroInfo hero = Level.Instance.DefendRole.CurActiveHeroInfo();
+            HeroIcon.transform.parent.gameObject.SetActive(true);
             HeroIcon.spriteName = ((AutoGenerate.Type.HeroName) hero.HeroName) + "Icon";
             HeroLv.text = Localization.instance.Get("HERO_LEVEL") + hero.Level;
             if (Level.Instance.DefendRole.InvetoryManager.GetEquipmentInfo(hero.EquipmentIndex) != null)
             {
                 EquipmentInfo equip = Level.Instance.DefendRole.InvetoryManager.GetEquipmentInfo(hero.EquipmentIndex);
+                EquipmentIcon.transform.parent.gameObject.SetActive(true);
                 AutoGenerate.Type.EquipName name = (AutoGenerate.Type.EquipName) equip.EquipName; 
                 EquipmentIcon.spriteName = EquipmentInfo.GetIconNameFromNameType(equip.EquipName);
                 itemInventoryInfo.FillData(equip);
