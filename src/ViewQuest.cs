@@ -128,11 +128,11 @@ class ViewQuest : ViewBase
             // root. A Claimed message that arrives here opens no reward view.
             if (TimeQuestDetailRoot.gameObject.activeSelf && _currTimeQuest != null)
             {
-                _currTimeQuest = QuestManager.Instance.GetActivityQuest(_currTimeQuest.questId);
+                _currTimeQuest = QuestManager.Instance.GetActivityQuest(_currTimeQuest.runId);
                 if (_currTimeQuest != null)
                 {
                     // Passing true keeps the current scroll position of the trigger list.
-                    ShowTimeQuestDetail(_currTimeQuest.questId, true);
+                    ShowTimeQuestDetail(_currTimeQuest.runId, true);
                     return;
                 }
             }
@@ -684,7 +684,8 @@ class ViewQuest : ViewBase
 	public ItemButton SetEventLockButton(bool enable, TipButtonType tipButtonType,  int questID)
 	{
 		// With enable true, every goto, claim and group title button is clickable. With enable
-		// false, all are disabled except the goto button of the quest matching questID, and that
+		// false, all are disabled except the goto button (and, for the receive type, the claim
+		// button) of the quest matching questID, and that
 		// exception does not apply to the close type. Returns that quest's goto or claim button,
 		// or null when no row matches or the type is not one of the three handled here.
 		ItemButton item = null;
@@ -705,7 +706,7 @@ class ViewQuest : ViewBase
 				{
 					///只开启任务链的领取按钮
 					questItem.BtnGoto.SetClickEnable(!enable);
-                    questItem.BtnClam.SetClickEnable(enable);
+                    questItem.BtnClam.SetClickEnable(tipButtonType == TipButtonType.BtnQuestReceive);
 					if(tipButtonType == TipButtonType.BtnQuestMenuBaseGoTo)
 					{
 						item = questItem.BtnGoto;
