@@ -32,7 +32,11 @@ class ViewQuestDetail : ViewBase
         // The UITable is found or added once and then cached.
         if (_table == null)
         {
-            _table = DetailDesc.transform.parent.gameObject.GetComponent<UITable>() ?? DetailDesc.transform.parent.gameObject.AddComponent<UITable>();
+            _table = DetailDesc.transform.parent.gameObject.GetComponent<UITable>();
+            if (_table == null)
+            {
+                _table = DetailDesc.transform.parent.gameObject.AddComponent<UITable>();
+            }
         }
         // Repositions on every open so a new description height is laid out again.
         _table.repositionNow = true;
