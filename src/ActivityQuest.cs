@@ -66,11 +66,14 @@ public class ActivityQuest : Quest
 			    _questTriggers[i].TitleId = "-1";//活动任务title由数据给
 			}
 		}
+		else {
+		    _questTriggers = new QuestTrigger[0];
+		}
 		
 		_title = LeLocalization.Dynamic.Get(_questDefine.TitleId);
 		_description = LeLocalization.Dynamic.Get(_questDefine.DescriptionId);		
         // Runs only after every trigger exists, since RegisterMsg walks _questTriggers. A quest
-        // with no targets keeps a null array and fails here.
+        // with no targets has an empty array here.
         RegisterMsg();
     }
     
