@@ -492,19 +492,20 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            // Uses BuildingLevel rather than BuildingLevelNoneZero, so at level 0 it reads the row
-            // keyed 0.
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).Dps;
+            // Uses BuildingLevelNoneZero, so at level 0 it reads the row keyed 1.
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Dps;
         }
     }
     /// <summary>
-    /// Clamps only from above. For example, with LevelMax 10, level 12 reads row 10, but level 0 is
-    /// passed through unchanged. Subclasses do not override this, so it always reads the Tower1
+    /// Clamps into 1..LevelMax. For example, with LevelMax 10, level 12 reads row 10 and level 0
+    /// reads row 1. Subclasses do not override this, so it always reads the Tower1
     /// table.
     /// </summary>
     public override float GetDps(int level)
     {
         var newLevel = level;
+        if (newLevel == 0)
+            newLevel = 1;
         if (newLevel > LevelMax)
         {
             newLevel = LevelMax;
@@ -515,7 +516,7 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).Range;
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Range;
         }
     }
     public override float GetRange(int level)
@@ -534,16 +535,18 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).DamageType;
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).DamageType;
         }
     }
     /// <summary>
-    /// Same upper-only clamp as GetDps. It is not overridden in subclasses, so it always reads the
+    /// Same clamp as GetDps. It is not overridden in subclasses, so it always reads the
     /// Tower1 table.
     /// </summary>
     public override DamageType GetDamageType(int level)
     {
         var newLevel = level;
+        if (newLevel == 0)
+            newLevel = 1;
         if (newLevel > LevelMax)
         {
             newLevel = LevelMax;
@@ -555,7 +558,7 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).TargetType;
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).TargetType;
         }
     }
     //===========================================================================================
