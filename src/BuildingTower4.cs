@@ -179,9 +179,9 @@ class BuildingTower4 : BuildingTower1
     {
         get
         {
-            // Uses BuildingLevel directly. GetDps(level) is not overridden and reads the Tower1
+            // Uses BuildingLevelNoneZero. GetDps(level) is not overridden and reads the Tower1
             // table.
-            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevel).Dps;
+            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Dps;
         }
     }
     //===========================================================================================
@@ -189,7 +189,7 @@ class BuildingTower4 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevel).Range;
+            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Range;
         }
     }
     //===========================================================================================
@@ -211,14 +211,14 @@ class BuildingTower4 : BuildingTower1
         {
             // The current level's damage type. GetDamageType(level) is inherited and reads the
             // Tower1 table, not this one.
-            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevel).DamageType;
+            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).DamageType;
         }
     }
     public override TargetType TargetType
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevel).TargetType;
+            return CharacterDefineData.Instance.Manager.Tower4PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).TargetType;
         }
     }
     //===========================================================================================
