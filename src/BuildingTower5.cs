@@ -175,9 +175,9 @@ class BuildingTower5 : BuildingTower1
     {
         get
         {
-            // Uses BuildingLevel directly. GetDps(level) is not overridden and reads the Tower1
+            // Uses BuildingLevelNoneZero. GetDps(level) is not overridden and reads the Tower1
             // table.
-            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevel).Dps;
+            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Dps;
         }
     }
     //===========================================================================================
@@ -185,7 +185,7 @@ class BuildingTower5 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevel).Range;
+            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Range;
         }
     }
     //===========================================================================================
@@ -208,7 +208,7 @@ class BuildingTower5 : BuildingTower1
         {
             // The current level's damage type. GetDamageType(level) is inherited and reads the
             // Tower1 table, not this one.
-            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevel).DamageType;
+            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).DamageType;
         }
     }
     //===========================================================================================
@@ -216,7 +216,7 @@ class BuildingTower5 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevel).TargetType;
+            return CharacterDefineData.Instance.Manager.Tower5PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).TargetType;
         }
     }
     //===========================================================================================
