@@ -159,9 +159,8 @@ internal class BuildingTower6 : BuildingTower1
     {
         get
         {
-            // Uses BuildingLevel, not BuildingLevelNoneZero, so at level 0 this looks up key 0.
-            // That differs from HP, size and EXP.
-            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevel).Dps;
+            // Uses BuildingLevelNoneZero, so at level 0 this looks up key 1, like HP, size and EXP.
+            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).Dps;
         }
     }
 
@@ -169,7 +168,7 @@ internal class BuildingTower6 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevel).Range;
+            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).Range;
         }
     }
 
@@ -192,7 +191,7 @@ internal class BuildingTower6 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevel).DamageType;
+            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).DamageType;
         }
     }
 
@@ -200,7 +199,7 @@ internal class BuildingTower6 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevel).TargetType;
+            return CharacterDefineData.Instance.Manager.Tower6PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).TargetType;
         }
     }
 
