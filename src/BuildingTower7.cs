@@ -155,8 +155,8 @@ internal class BuildingTower7 : BuildingTower1
     {
         get
         {
-            // Combat values use the raw BuildingLevel, so level 0 queries key 0 directly.
-            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevel).Dps;
+            // Combat values use BuildingLevelNoneZero, so level 0 queries key 1.
+            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).Dps;
         }
     }
 
@@ -164,7 +164,7 @@ internal class BuildingTower7 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevel).Range;
+            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).Range;
         }
     }
 
@@ -187,7 +187,7 @@ internal class BuildingTower7 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevel).DamageType;
+            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).DamageType;
         }
     }
 
@@ -195,7 +195,7 @@ internal class BuildingTower7 : BuildingTower1
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevel).TargetType;
+            return CharacterDefineData.Instance.Manager.Tower7PropertyData.GetPropertyByKeyName(this.BuildingLevelNoneZero).TargetType;
         }
     }
 
