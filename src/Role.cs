@@ -562,7 +562,8 @@ internal class Role
     public Bullet CreateBullet(Vector3 startPos, Vector3 endPos, int type)
     {
         var bullet = BulletFactory.CreateBullet(this, startPos, endPos, type);
-        _bulletList.Add(bullet);
+        if (bullet != null)
+            _bulletList.Add(bullet);
         return bullet;
     }
 
