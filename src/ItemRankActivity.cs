@@ -36,6 +36,7 @@ class ItemRankActivity : ItemBase
         // Ranks 1 to 3 use the sprites "Rank1" to "Rank3". Any other rank hides the badge.
         if (_data.Ranking <= 3)
         {
+            NGUITools.SetActive(SpriteRankBg.gameObject, true);
             SpriteRankBg.spriteName = "Rank" + _data.Ranking;
         }
         else
