@@ -186,6 +186,32 @@ public sealed class HomeBaseJobTests
     }
 
     [Fact]
+    public void HoldingTheTrainButtonTrainsNoExtraFootmanOnRelease()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            s.LogInAgain(player =>
+            {
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, -16, 14, 250);
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Camp, 1, 16, -18, 250);
+            });
+            var barracks = (BuildingBarracks)s.Building(BuildingType.Barracks);
+            s.Tap(barracks);
+            s.ToolBar("BARRACKS_OPEN");
+
+            // The finger stays on the footman until the hold has trained two, then lifts: the lift trains none.
+            GameObject button = UIManager.Instance.GetViewByType(typeof(ViewTrainingTroops))
+                .GetComponentsInChildren<ItemTroopProduceButton>()[0].btnTraining.gameObject;
+            var at = new Vector2(480, 320);
+            Assert.True(UICamera.Press(0, at, button));
+            Assert.True(s.RunUntil(() => barracks.GetProducingNumArray().Sum() == 2, 10), "holding did not train");
+            UICamera.Release(0, at);
+            s.Frames(10);
+            Assert.Equal(new[] { 2 }, barracks.GetProducingNumArray());
+        }
+    }
+
+    [Fact]
     public void ResearchFootmenToLevelTwo()
     {
         using (var s = new HomeBaseSession())
