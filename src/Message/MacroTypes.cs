@@ -540,7 +540,9 @@ namespace Message {
 			}
 
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& QuestId == rhs.QuestId && CanClaim == rhs.CanClaim
+				&& System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(Data, rhs.Data);
 
 			return ret;
 		}
@@ -824,7 +826,9 @@ namespace Message {
 			}
 
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& EquipId == rhs.EquipId && EquipName == rhs.EquipName
+				&& System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(PropertyList, rhs.PropertyList);
 
 			return ret;
 		}
@@ -1041,7 +1045,13 @@ namespace Message {
 			}
 
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Uid == rhs.Uid && Life == rhs.Life && HeroTitle == rhs.HeroTitle && Dps == rhs.Dps
+				&& DamagePerAttack == rhs.DamagePerAttack && AttackPerSecond == rhs.AttackPerSecond && CurrentExp == rhs.CurrentExp
+				&& Speed == rhs.Speed && Level == rhs.Level && StartCureTime == rhs.StartCureTime
+				&& SkillCollDownTimer0 == rhs.SkillCollDownTimer0 && SkillCollDownTimer1 == rhs.SkillCollDownTimer1
+				&& HpWithoutBuff == rhs.HpWithoutBuff && HeroName == rhs.HeroName && EquipmentIndex == rhs.EquipmentIndex
+				&& SkillCount0 == rhs.SkillCount0 && SkillCount1 == rhs.SkillCount1;
 
 			return ret;
 		}
@@ -1160,7 +1170,8 @@ namespace Message {
 			}
 
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Value == rhs.Value;
 
 			return ret;
 		}
@@ -1262,7 +1273,8 @@ namespace Message {
 			}
 
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Uid == rhs.Uid && LastCheckedTime == rhs.LastCheckedTime && Gold == rhs.Gold && Energy == rhs.Energy;
 
 			return ret;
 		}
@@ -1398,7 +1410,9 @@ namespace Message {
 			}
 
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals
+				&& Uid == rhs.Uid && StarNumber == rhs.StarNumber && IsFinish == rhs.IsFinish && Gold == rhs.Gold
+				&& Mana == rhs.Mana && IsPlay == rhs.IsPlay && IsGetEquip == rhs.IsGetEquip;
 
 			return ret;
 		}
