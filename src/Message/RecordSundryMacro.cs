@@ -90,7 +90,9 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return new EqualsBuilder().IsEquals
+				&& Uid == rhs.Uid && SundryType == rhs.SundryType && Position_x == rhs.Position_x && Position_z == rhs.Position_z
+				&& RemoveNowTime == rhs.RemoveNowTime && RemoveStartTime == rhs.RemoveStartTime && RemoveEndTime == rhs.RemoveEndTime;
 		}
 
         public override int GetHashCode()
