@@ -39,7 +39,7 @@ namespace Message
         public override bool Equals(object obj) {
             AllianceTroopMacro tmp = obj as AllianceTroopMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals && Type == tmp.Type && Num == tmp.Num && Level == tmp.Level;
             return isEquals;
         }
         public override int GetHashCode() {
