@@ -67,7 +67,8 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return new EqualsBuilder().IsEquals
+				&& Uid == rhs.Uid && TroopType == rhs.TroopType && TroopLevel == rhs.TroopLevel;
 		}
 
         public override int GetHashCode()
