@@ -173,6 +173,16 @@ namespace Message
 	        bool isEquals = true;
 	              
 	        isEquals &= new EqualsBuilder().IsEquals;
+	        isEquals &= BattleId == tmp.BattleId;
+	        isEquals &= AttackerId == tmp.AttackerId;
+	        isEquals &= AttackerName == tmp.AttackerName;
+	        isEquals &= AttackerLevel == tmp.AttackerLevel;
+	        isEquals &= AttackerTitle == tmp.AttackerTitle;
+	        isEquals &= AttackTime == tmp.AttackTime;
+	        isEquals &= object.Equals(Report, tmp.Report);
+	        isEquals &= IsRead == tmp.IsRead;
+	        isEquals &= HasOpData == tmp.HasOpData;
+	        isEquals &= object.Equals(HeroEquipment, tmp.HeroEquipment);
 	              
 	        return isEquals;
 	    }
