@@ -117,6 +117,26 @@ public sealed class HomeBaseJobTests
     }
 
     [Fact]
+    public void APlayerPastTheLastLevelSeesAFullExperienceBar()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            // The last row (level 20) passed: the stand-in stores level 21 as the game counts it.
+            s.LogInAgain(player =>
+            {
+                player.Info.RoleRecord.PlayerLevel = 21;
+                player.Info.RoleRecord.PlayerExp = 100;
+                player.Info.RoleRecord.PlayerFame = 7;
+            });
+            s.Frames(3);
+            // The top bar is filled in whole: the bar full, the fame after it shown.
+            var hud = (ViewInterface)UIManager.Instance.GetViewByType(typeof(ViewInterface));
+            Assert.Equal(1f, hud.playerExpProgress.sliderValue);
+            Assert.Equal("7", hud.playerFame.text);
+        }
+    }
+
+    [Fact]
     public void CollectGoldFromTheMine()
     {
         using (var s = new HomeBaseSession())
