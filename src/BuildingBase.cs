@@ -2953,7 +2953,7 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
         {
             return Position;
         }
-        NavPoly blockPoly = _canWalkPolyList[temp[Random.Range(0,temp.Length)]];
+        NavPoly blockPoly = _canWalkPolyList[temp[Random.Range(0,Mathf.Min(temp.Length, _canWalkPolyList.Count - temp[0]))]];
         int row = Random.Range(0, blockPoly.Row);
         int col = blockPoly.Col - 1;
 
