@@ -48,6 +48,34 @@ public sealed class BattleJobsTests : IDisposable
         Assert.Equal(9, GameBuffManager.Instance.GetBuff(AutoGenerate.Type.BufType.HeroPvpExpEnhance).effects[0].remainCount);
     }
 
+    [Fact]
+    public void AnAttackLeftMidwayIsReportedWithoutTheHeroOfTheAttackBefore()
+    {
+        (PlayerData attacker, PlayerData defender, BattleData first) = WinAnAttack(true);
+        Assert.NotNull(first.Report.DropedHeroInfo);
+
+        // A second attack, footmen alone, left mid-battle: the pause saves the battle, then the game logs in again.
+        bench.LogInAgain(() => bench.GiveArmy(attacker, 20));
+        bench.Click("ViewInterface/btnAttack");
+        Assert.True(bench.RunUntil(() => GameHost.Show().Contains("[ViewStageMenu]"), 5), "no battle menu");
+        bench.Click("ViewStageMenu/FindButton");
+        Assert.True(bench.RunUntil(() => Application.loadedLevelName == SceneBuilder.AttackScene && Level.Instance != null
+            && GameHost.Show().Contains("targetName label \"defender\""), 30), "the second attack did not open");
+        bench.RunUntil(() => false, 2);
+        bench.Click("AttackViewInterface/dropTroopList/grid/ItemDropTroopBtn(Clone)[0]/btnInfo");
+        bench.Touch(683, 320);
+        bench.RunUntil(() => false, 0.5);
+        Assert.Equal(string.Empty, bench.Host.Execute("pause"));
+        Assert.Equal(string.Empty, bench.Host.Execute("resume"));
+        bench.LogInAgain(() => { });
+
+        // At home the second battle is reported from the save, with no hero dropped.
+        BattleData second = bench.Server.Store.Battles.Last(b => b.AttackerId == attacker.Id && b.DefenderId == defender.Id);
+        Assert.NotSame(first, second);
+        Assert.True(bench.RunUntil(() => second.Reported, 10), "the second battle was not reported");
+        Assert.Null(second.Report.DropedHeroInfo);
+    }
+
     static RecordResourceProducingMacro MainBuilding(PlayerData player)
     {
         return player.Info.ResourceProducingRecords.Single(r => r.Uid == 1);
