@@ -241,7 +241,7 @@ public sealed partial class GameProtocol
                 info.SundryRecord = Change(info.SundryRecord, m.ChangeType, m.RecordSundry, s => s.Uid);
                 break;
             case CgRecordHeroInfo m:
-                // A hero is known by its name (the encoder copies it into Uid, the full save does not).
+                // A hero is known by its name.
                 role.HeroInfoList = Change(role.HeroInfoList, m.ChangeType, m.RecordHeroInfo, h => h.HeroName);
                 break;
             case CgRecordEquipmentInfo m:
