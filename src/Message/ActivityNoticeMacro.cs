@@ -98,17 +98,9 @@ namespace Message
                 && string.Equals(LongTitle, tmp.LongTitle)
                 && JumpButtonType == tmp.JumpButtonType
                 && Hot == tmp.Hot
-                && ContentEquals(Content, tmp.Content)
+                && EqualsBuilder.ArrayEquals(Content, tmp.Content)
                 && Read == tmp.Read;
             return isEquals;
-        }
-        private static bool ContentEquals(byte[] a, byte[] b) {
-            if (a == b) return true;
-            if (a == null || b == null || a.Length != b.Length) return false;
-            for (int i = 0; i < a.Length; ++i) {
-                if (a[i] != b[i]) return false;
-            }
-            return true;
         }
         public override int GetHashCode() {
             return new HashCodeBuilder().HashCode;

@@ -97,42 +97,14 @@ namespace Message
 			}
 			
 			bool ret = new EqualsBuilder()
-				.IsEquals && this.PlayerId == target.PlayerId && SundryEquals(this.SundryRecord, target.SundryRecord);
+				.IsEquals && this.PlayerId == target.PlayerId && EqualsBuilder.ArrayEquals(this.SundryRecord, target.SundryRecord);
 			return ret;
-		}
-
-		private static bool SundryEquals(RecordSundryMacro[] a, RecordSundryMacro[] b)
-		{
-			if(a == null || b == null)
-			{
-				return a == b;
-			}
-			if(a.Length != b.Length)
-			{
-				return false;
-			}
-			for(int _index=0;_index<a.Length;_index++)
-			{
-				if(!object.Equals(a[_index], b[_index]))
-				{
-					return false;
-				}
-			}
-			return true;
 		}
 
 		public override int GetHashCode()
 		{
-			int hash = new HashCodeBuilder()
-				.HashCode * 31 + PlayerId.GetHashCode();
-			if(SundryRecord != null)
-			{
-				foreach(RecordSundryMacro _item in SundryRecord)
-				{
-					hash = hash * 31 + (_item == null ? 0 : _item.GetHashCode());
-				}
-			}
-			return hash;
+			return (new HashCodeBuilder()
+				.HashCode * 31 + PlayerId.GetHashCode()) * 31 + HashCodeBuilder.ArrayHash(SundryRecord);
 		}
 
 		public override string ToString()

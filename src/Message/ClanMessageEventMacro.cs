@@ -218,31 +218,11 @@ namespace Message
 	        isEquals &= MsgTimeInServer == tmp.MsgTimeInServer;
 	        isEquals &= TargetPlayerId == tmp.TargetPlayerId;
 	        isEquals &= TargetPlayerName == tmp.TargetPlayerName;
-	        isEquals &= TroopListEquals(TroopTypeList, tmp.TroopTypeList);
+	        isEquals &= EqualsBuilder.ArrayEquals(TroopTypeList, tmp.TroopTypeList);
 	              
 	        return isEquals;
 	    }
 	    
-	    private static bool TroopListEquals(AllianceTroopMacro[] a, AllianceTroopMacro[] b)
-	    {
-	        if (a == b)
-	        {
-	            return true;
-	        }
-	        if (a == null || b == null || a.Length != b.Length)
-	        {
-	            return false;
-	        }
-	        for (int i = 0; i < a.Length; ++i)
-	        {
-	            if (!object.Equals(a[i], b[i]))
-	            {
-	                return false;
-	            }
-	        }
-	        return true;
-	    }
-
 	    /// <summary>
 	    /// override hashCode
 	    /// </summary>

@@ -88,26 +88,10 @@ int RemovedListLength = MessageUtil.ReadInt32(buffer);
 			}
       bool isEquals = new EqualsBuilder()
         .IsEquals
-        && ArrayEquals(this.AddedOrUpdatedList, other.AddedOrUpdatedList)
-        && ArrayEquals(this.RemovedList, other.RemovedList);
+        && EqualsBuilder.ArrayEquals(this.AddedOrUpdatedList, other.AddedOrUpdatedList)
+        && EqualsBuilder.ArrayEquals(this.RemovedList, other.RemovedList);
       
       return isEquals;
-    }
-
-    private static bool ArrayEquals<T>(T[] a, T[] b)
-    {
-      if (a == null || b == null) {
-        return a == null && b == null;
-      }
-      if (a.Length != b.Length) {
-        return false;
-      }
-      for (int i = 0; i < a.Length; ++i) {
-        if (!System.Object.Equals(a[i], b[i])) {
-          return false;
-        }
-      }
-      return true;
     }
 
     public override int GetHashCode()

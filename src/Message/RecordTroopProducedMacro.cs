@@ -118,50 +118,16 @@ namespace Message
 			
 			return new EqualsBuilder().IsEquals
 				&& Uid == rhs.Uid
-				&& ArrayEquals(TroopTypeList, rhs.TroopTypeList)
-				&& ArrayEquals(TroopNumList, rhs.TroopNumList);
-		}
-
-		private static bool ArrayEquals(RecordIntValueMacro[] a, RecordIntValueMacro[] b)
-		{
-			if (a == null || b == null)
-			{
-				return a == b;
-			}
-			if (a.Length != b.Length)
-			{
-				return false;
-			}
-			for (int i = 0; i < a.Length; i++)
-			{
-				if (!object.Equals(a[i], b[i]))
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-
-		private static int ArrayHash(RecordIntValueMacro[] a)
-		{
-			if (a == null)
-			{
-				return 0;
-			}
-			int h = 17;
-			foreach (RecordIntValueMacro e in a)
-			{
-				h = unchecked(h * 31 + (e == null ? 0 : e.GetHashCode()));
-			}
-			return h;
+				&& EqualsBuilder.ArrayEquals(TroopTypeList, rhs.TroopTypeList)
+				&& EqualsBuilder.ArrayEquals(TroopNumList, rhs.TroopNumList);
 		}
 
         public override int GetHashCode()
 		{
 			return unchecked(new HashCodeBuilder().HashCode * 31 * 31 * 31
 				+ Uid * 31 * 31
-				+ ArrayHash(TroopTypeList) * 31
-				+ ArrayHash(TroopNumList));
+				+ HashCodeBuilder.ArrayHash(TroopTypeList) * 31
+				+ HashCodeBuilder.ArrayHash(TroopNumList));
 		}
 
         public override string ToString()

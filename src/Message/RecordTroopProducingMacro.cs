@@ -137,8 +137,8 @@ namespace Message
             }
 			
 			return Uid == rhs.Uid
-				&& ArrayEquals(ProducingQueue, rhs.ProducingQueue)
-				&& ArrayEquals(ProducingNum, rhs.ProducingNum)
+				&& EqualsBuilder.ArrayEquals(ProducingQueue, rhs.ProducingQueue)
+				&& EqualsBuilder.ArrayEquals(ProducingNum, rhs.ProducingNum)
 				&& IsProducing == rhs.IsProducing
 				&& LeftTime == rhs.LeftTime
 				&& LastCheckedTime == rhs.LastCheckedTime
@@ -151,49 +151,12 @@ namespace Message
 			{
 				int hash = 17;
 				hash = hash * 31 + Uid;
-				hash = hash * 31 + ArrayHash(ProducingQueue);
-				hash = hash * 31 + ArrayHash(ProducingNum);
+				hash = hash * 31 + HashCodeBuilder.ArrayHash(ProducingQueue);
+				hash = hash * 31 + HashCodeBuilder.ArrayHash(ProducingNum);
 				hash = hash * 31 + IsProducing.GetHashCode();
 				hash = hash * 31 + LeftTime;
 				hash = hash * 31 + LastCheckedTime.GetHashCode();
 				hash = hash * 31 + ProducingSoldierType;
-				return hash;
-			}
-		}
-
-		private static bool ArrayEquals(RecordIntValueMacro[] a, RecordIntValueMacro[] b)
-		{
-			if (a == null || b == null)
-			{
-				return a == b;
-			}
-			if (a.Length != b.Length)
-			{
-				return false;
-			}
-			for (int i = 0; i < a.Length; i++)
-			{
-				if (!object.Equals(a[i], b[i]))
-				{
-					return false;
-				}
-			}
-			return true;
-		}
-
-		private static int ArrayHash(RecordIntValueMacro[] a)
-		{
-			if (a == null)
-			{
-				return 0;
-			}
-			unchecked
-			{
-				int hash = 17;
-				foreach (RecordIntValueMacro e in a)
-				{
-					hash = hash * 31 + (e == null ? 0 : e.GetHashCode());
-				}
 				return hash;
 			}
 		}
