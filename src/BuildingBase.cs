@@ -1756,7 +1756,10 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
 
         foreach (SolroVel.NavPoly poly in _canWalkPolyList)
         {
-            poly.Destroy();
+            if (poly != _buildingTile.GetPoly())
+            {
+                poly.Destroy();
+            }
         }
         _canWalkPolyList.Clear();
 
@@ -2025,7 +2028,10 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
     public void DestroyBuilding()
     {
         TakeDamage(_hp, null);
-        GotoState(BuildingState.Destroyed);
+        if (!IsDestroyed())
+        {
+            GotoState(BuildingState.Destroyed);
+        }
     }
 
     /// <summary>
@@ -2947,7 +2953,7 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
         {
             return Position;
         }
-        NavPoly blockPoly = _canWalkPolyList[temp[Random.Range(0,temp.Length)]];
+        NavPoly blockPoly = _canWalkPolyList[temp[Random.Range(0,Mathf.Min(temp.Length, _canWalkPolyList.Count - temp[0]))]];
         int row = Random.Range(0, blockPoly.Row);
         int col = blockPoly.Col - 1;
 

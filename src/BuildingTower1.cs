@@ -116,7 +116,7 @@ class BuildingTower1 : BuildingDefenseBase
             _topHintManager.Add(_frozenProgressBar.gameObject, TopHintType.FrozenBar, 3);
             _topHintManager.Sort();
         }
-        _topHintManager.Show(TopHintType.BuildingLevel);
+        _topHintManager.Show(TopHintType.FrozenBar);
         _topHintManager.RePosition();
       
         // The scale is set to one after attaching and positioning the bar.
@@ -420,7 +420,8 @@ class BuildingTower1 : BuildingDefenseBase
                 // Frozon progress 
                 ShowFrozenBar();
                 // Filled immediately so the bar does not appear empty until the next SubUpdate.
-                _frozenProgressBar.FillData(TimerManager.SecondFormatToString((long)_towerUnit.GetPauseTime, 2));
+                if (_frozenProgressBar)
+                    _frozenProgressBar.FillData(TimerManager.SecondFormatToString((long)_towerUnit.GetPauseTime, 2));
 
 
             }
@@ -491,19 +492,20 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            // Uses BuildingLevel rather than BuildingLevelNoneZero, so at level 0 it reads the row
-            // keyed 0.
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).Dps;
+            // Uses BuildingLevelNoneZero, so at level 0 it reads the row keyed 1.
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Dps;
         }
     }
     /// <summary>
-    /// Clamps only from above. For example, with LevelMax 10, level 12 reads row 10, but level 0 is
-    /// passed through unchanged. Subclasses do not override this, so it always reads the Tower1
+    /// Clamps into 1..LevelMax. For example, with LevelMax 10, level 12 reads row 10 and level 0
+    /// reads row 1. Subclasses do not override this, so it always reads the Tower1
     /// table.
     /// </summary>
     public override float GetDps(int level)
     {
         var newLevel = level;
+        if (newLevel == 0)
+            newLevel = 1;
         if (newLevel > LevelMax)
         {
             newLevel = LevelMax;
@@ -514,7 +516,7 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).Range;
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).Range;
         }
     }
     public override float GetRange(int level)
@@ -533,16 +535,18 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).DamageType;
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).DamageType;
         }
     }
     /// <summary>
-    /// Same upper-only clamp as GetDps. It is not overridden in subclasses, so it always reads the
+    /// Same clamp as GetDps. It is not overridden in subclasses, so it always reads the
     /// Tower1 table.
     /// </summary>
     public override DamageType GetDamageType(int level)
     {
         var newLevel = level;
+        if (newLevel == 0)
+            newLevel = 1;
         if (newLevel > LevelMax)
         {
             newLevel = LevelMax;
@@ -554,7 +558,7 @@ class BuildingTower1 : BuildingDefenseBase
     {
         get
         {
-            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevel).TargetType;
+            return CharacterDefineData.Instance.Manager.Tower1PropertyData.GetPropertyByKeyName(BuildingLevelNoneZero).TargetType;
         }
     }
     //===========================================================================================

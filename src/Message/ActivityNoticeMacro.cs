@@ -88,7 +88,18 @@ namespace Message
         public override bool Equals(object obj) {
             ActivityNoticeMacro tmp = obj as ActivityNoticeMacro;
             if (tmp==null) return false;
-            bool isEquals = new EqualsBuilder().IsEquals;
+            bool isEquals = new EqualsBuilder().IsEquals
+                && Id == tmp.Id
+                && OrderWeight == tmp.OrderWeight
+                && ActivityStartTime == tmp.ActivityStartTime
+                && ActivityOverTime == tmp.ActivityOverTime
+                && Status == tmp.Status
+                && string.Equals(ShortTitle, tmp.ShortTitle)
+                && string.Equals(LongTitle, tmp.LongTitle)
+                && JumpButtonType == tmp.JumpButtonType
+                && Hot == tmp.Hot
+                && EqualsBuilder.ArrayEquals(Content, tmp.Content)
+                && Read == tmp.Read;
             return isEquals;
         }
         public override int GetHashCode() {

@@ -97,14 +97,14 @@ namespace Message
 			}
 			
 			bool ret = new EqualsBuilder()
-				.IsEquals;
+				.IsEquals && this.PlayerId == target.PlayerId && EqualsBuilder.ArrayEquals(this.SundryRecord, target.SundryRecord);
 			return ret;
 		}
 
 		public override int GetHashCode()
 		{
-			return new HashCodeBuilder()
-				.HashCode;
+			return (new HashCodeBuilder()
+				.HashCode * 31 + PlayerId.GetHashCode()) * 31 + HashCodeBuilder.ArrayHash(SundryRecord);
 		}
 
 		public override string ToString()

@@ -208,6 +208,17 @@ namespace Message
 	        bool isEquals = true;
 	              
 	        isEquals &= new EqualsBuilder().IsEquals;
+	        isEquals &= SourcePlayerId == tmp.SourcePlayerId;
+	        isEquals &= SourcePlayerName == tmp.SourcePlayerName;
+	        isEquals &= SourcePlayerLevel == tmp.SourcePlayerLevel;
+	        isEquals &= SourcePlayerTitle == tmp.SourcePlayerTitle;
+	        isEquals &= OpertionType == tmp.OpertionType;
+	        isEquals &= CurCount == tmp.CurCount;
+	        isEquals &= MaxCount == tmp.MaxCount;
+	        isEquals &= MsgTimeInServer == tmp.MsgTimeInServer;
+	        isEquals &= TargetPlayerId == tmp.TargetPlayerId;
+	        isEquals &= TargetPlayerName == tmp.TargetPlayerName;
+	        isEquals &= EqualsBuilder.ArrayEquals(TroopTypeList, tmp.TroopTypeList);
 	              
 	        return isEquals;
 	    }

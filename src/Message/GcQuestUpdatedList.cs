@@ -87,7 +87,9 @@ int RemovedListLength = MessageUtil.ReadInt32(buffer);
 				return false;
 			}
       bool isEquals = new EqualsBuilder()
-        .IsEquals;
+        .IsEquals
+        && EqualsBuilder.ArrayEquals(this.AddedOrUpdatedList, other.AddedOrUpdatedList)
+        && EqualsBuilder.ArrayEquals(this.RemovedList, other.RemovedList);
       
       return isEquals;
     }

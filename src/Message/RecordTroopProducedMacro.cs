@@ -116,12 +116,18 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return new EqualsBuilder().IsEquals
+				&& Uid == rhs.Uid
+				&& EqualsBuilder.ArrayEquals(TroopTypeList, rhs.TroopTypeList)
+				&& EqualsBuilder.ArrayEquals(TroopNumList, rhs.TroopNumList);
 		}
 
         public override int GetHashCode()
 		{
-			return new HashCodeBuilder().HashCode;
+			return unchecked(new HashCodeBuilder().HashCode * 31 * 31 * 31
+				+ Uid * 31 * 31
+				+ HashCodeBuilder.ArrayHash(TroopTypeList) * 31
+				+ HashCodeBuilder.ArrayHash(TroopNumList));
 		}
 
         public override string ToString()

@@ -136,12 +136,29 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return Uid == rhs.Uid
+				&& EqualsBuilder.ArrayEquals(ProducingQueue, rhs.ProducingQueue)
+				&& EqualsBuilder.ArrayEquals(ProducingNum, rhs.ProducingNum)
+				&& IsProducing == rhs.IsProducing
+				&& LeftTime == rhs.LeftTime
+				&& LastCheckedTime == rhs.LastCheckedTime
+				&& ProducingSoldierType == rhs.ProducingSoldierType;
 		}
 
         public override int GetHashCode()
 		{
-			return new HashCodeBuilder().HashCode;
+			unchecked
+			{
+				int hash = 17;
+				hash = hash * 31 + Uid;
+				hash = hash * 31 + HashCodeBuilder.ArrayHash(ProducingQueue);
+				hash = hash * 31 + HashCodeBuilder.ArrayHash(ProducingNum);
+				hash = hash * 31 + IsProducing.GetHashCode();
+				hash = hash * 31 + LeftTime;
+				hash = hash * 31 + LastCheckedTime.GetHashCode();
+				hash = hash * 31 + ProducingSoldierType;
+				return hash;
+			}
 		}
 
         public override string ToString()

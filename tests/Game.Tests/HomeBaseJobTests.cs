@@ -117,6 +117,26 @@ public sealed class HomeBaseJobTests
     }
 
     [Fact]
+    public void APlayerPastTheLastLevelSeesAFullExperienceBar()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            // The last row (level 20) passed: the stand-in stores level 21 as the game counts it.
+            s.LogInAgain(player =>
+            {
+                player.Info.RoleRecord.PlayerLevel = 21;
+                player.Info.RoleRecord.PlayerExp = 100;
+                player.Info.RoleRecord.PlayerFame = 7;
+            });
+            s.Frames(3);
+            // The top bar is filled in whole: the bar full, the fame after it shown.
+            var hud = (ViewInterface)UIManager.Instance.GetViewByType(typeof(ViewInterface));
+            Assert.Equal(1f, hud.playerExpProgress.sliderValue);
+            Assert.Equal("7", hud.playerFame.text);
+        }
+    }
+
+    [Fact]
     public void CollectGoldFromTheMine()
     {
         using (var s = new HomeBaseSession())
@@ -182,6 +202,32 @@ public sealed class HomeBaseJobTests
             Level.Instance.PlayerRole.CampManager.SoldierType(types, numbers);
             Assert.Equal(new[] { 2 }, numbers);
             Assert.Equal(2, s.StoredPlayer.Info.TroopProducedRecords.SelectMany(r => r.TroopNumList).Sum(n => n.Value));
+        }
+    }
+
+    [Fact]
+    public void HoldingTheTrainButtonTrainsNoExtraFootmanOnRelease()
+    {
+        using (var s = new HomeBaseSession())
+        {
+            s.LogInAgain(player =>
+            {
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Barracks, 1, -16, 14, 250);
+                HomeJobsHost.AddBuilding(player, (byte)BuildingType.Camp, 1, 16, -18, 250);
+            });
+            var barracks = (BuildingBarracks)s.Building(BuildingType.Barracks);
+            s.Tap(barracks);
+            s.ToolBar("BARRACKS_OPEN");
+
+            // The finger stays on the footman until the hold has trained two, then lifts: the lift trains none.
+            GameObject button = UIManager.Instance.GetViewByType(typeof(ViewTrainingTroops))
+                .GetComponentsInChildren<ItemTroopProduceButton>()[0].btnTraining.gameObject;
+            var at = new Vector2(480, 320);
+            Assert.True(UICamera.Press(0, at, button));
+            Assert.True(s.RunUntil(() => barracks.GetProducingNumArray().Sum() == 2, 10), "holding did not train");
+            UICamera.Release(0, at);
+            s.Frames(10);
+            Assert.Equal(new[] { 2 }, barracks.GetProducingNumArray());
         }
     }
 
