@@ -41,7 +41,7 @@ public class LeLocalization : MonoBehaviour
         {
             if (_instance == null)
             {
-                GameObject go = new GameObject("__AllaRix");
+                GameObject go = new GameObject("__LeLocalization");
                 // Size 1 matches Count, so index i also serves as the LocalizationType.
                 _instance = new LeLocalization[1];
                 for (int i = 0; i < _instance.Length; i++)
