@@ -143,7 +143,7 @@ internal class BehaviorAttack : BehaviorBase
 
 	public bool IsInAttackRange(Vector3 targetPos, Vector3 mpos, float range)
 	{
-		return TalraLio.NearEnoughWith2D(targetPos, mpos, range);
+		return NavGeometry.NearEnoughWith2D(targetPos, mpos, range);
 	}
 
 	public bool IsInAttackRange(float range)
@@ -161,7 +161,7 @@ internal class BehaviorAttack : BehaviorBase
 			}
 			num = range;
 		}
-		return TalraLio.NearEnoughWith2D(pos, TargetPosition(), num);
+		return NavGeometry.NearEnoughWith2D(pos, TargetPosition(), num);
 	}
 
 	protected bool CanAttack(bool bHasSelTargetPos = false)

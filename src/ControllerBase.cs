@@ -203,8 +203,8 @@ class ControllerBase
         // Movement is flattened to the x-z plane; an attacker directly on top of the unit gives no
         // direction, so there is no knockback.
         _beatDir.y = 0;
-        if (Mathf.Abs(_beatDir.x) < TalraLio.floatEpsilon 
-            && Mathf.Abs(_beatDir.z) < TalraLio.floatEpsilon)
+        if (Mathf.Abs(_beatDir.x) < NavGeometry.floatEpsilon 
+            && Mathf.Abs(_beatDir.z) < NavGeometry.floatEpsilon)
         {
             _isBeatBack = false;
             return;

@@ -535,7 +535,7 @@ internal class ControllerHero : ControllerBase
                     // it being a subtype.
                     var ctarget = (_runBehavior as BehaviorAttack).GetBuildingTarget();
                     if (ctarget != null &&
-                        !(TalraLio.NearEnoughWith2D(ctarget.Position, _hero.Position,
+                        !(NavGeometry.NearEnoughWith2D(ctarget.Position, _hero.Position,
                             _hero.AttackRange*1.2f + ctarget.BlockSize*0.5f)))
                     {
                         _runBehavior.ExecuteEnd();

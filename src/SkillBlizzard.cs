@@ -42,7 +42,7 @@ class SkillBlizzard : SkillBase
             // example, corners at x=2 and x=6 give a radius of 2, so the reach is 2 +
             // AttackRadius.
             float buildingRadius = Mathf.Abs(building.GetBuildPoly().BottomLeft.x - building.GetBuildPoly().BottomRight.x) / 2;
-            if (TalraLio.NearEnoughWith2D(myPos, building.Position, buildingRadius + AttackRadius))
+            if (NavGeometry.NearEnoughWith2D(myPos, building.Position, buildingRadius + AttackRadius))
             {
                 building.PlayShaderEffect(BuildingBase.ShaderEffect.Blizzard);
             }
@@ -121,7 +121,7 @@ class SkillBlizzard : SkillBase
             {
                 Vector3 bPos = building.Position;
                 float buildingRadius = Mathf.Abs(building.GetBuildPoly().BottomLeft.x - building.GetBuildPoly().BottomRight.x) / 2;
-                if (TalraLio.NearEnoughWith2D(myPos, building.Position, buildingRadius + AttackRadius))
+                if (NavGeometry.NearEnoughWith2D(myPos, building.Position, buildingRadius + AttackRadius))
                 {
                     building.TakeDamage(singleDamage, sourceHero);
                 }

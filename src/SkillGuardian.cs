@@ -123,7 +123,7 @@ class SkillGuardian : SkillBase
         foreach (var soldier in list)
         {
             Vector3 spos = soldier.Position;
-            if (TalraLio.NearEnoughWith2D(sourceHero.screenPos, spos, totalRange))
+            if (NavGeometry.NearEnoughWith2D(sourceHero.screenPos, spos, totalRange))
             {
                 // A 0.1 s refresh lasts past one frame, so protection ends soon after a soldier
                 // leaves range or the aura ends.

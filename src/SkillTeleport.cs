@@ -145,7 +145,7 @@ class SkillTeleport : SkillBase
         float aa = Vector3.SqrMagnitude(a - destPoint);
         float bb = Vector3.SqrMagnitude(b - destPoint);
         // Distances within floatEpsilon count as equal so the comparer stays consistent for Sort.
-        if (Math.Abs(aa - bb) < SolroVel.TalraLio.floatEpsilon)
+        if (Math.Abs(aa - bb) < SolroVel.NavGeometry.floatEpsilon)
         {
             return 0;
         }

@@ -1339,7 +1339,7 @@ namespace SolroVel
             }
         }
         /// <summary>
-        /// Collects every distinct x and z edge coordinate, equal within TalraLio.floatEpsilon, and
+        /// Collects every distinct x and z edge coordinate, equal within NavGeometry.floatEpsilon, and
         /// splits each poly along those lines. Polys that overlap then share exact boundaries,
         /// which lets the containment pass in MegedPolys drop duplicates.
         /// </summary>
@@ -1366,7 +1366,7 @@ namespace SolroVel
 
             for (int i = 1; i < xList.Count; i++)
             {
-                if (Math.Abs(xList[i] - xList[i - 1]) < TalraLio.floatEpsilon)
+                if (Math.Abs(xList[i] - xList[i - 1]) < NavGeometry.floatEpsilon)
                 {
                     xList.RemoveAt(i);
                     i--;
@@ -1375,7 +1375,7 @@ namespace SolroVel
 
             for (int i = 1; i < yList.Count; i++)
             {
-                if (Math.Abs(yList[i] - yList[i - 1]) < TalraLio.floatEpsilon)
+                if (Math.Abs(yList[i] - yList[i - 1]) < NavGeometry.floatEpsilon)
                 {
                     yList.RemoveAt(i);
                     i--;

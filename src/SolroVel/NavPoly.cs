@@ -173,8 +173,8 @@ namespace SolroVel
         /// </summary>
         public bool LinkedOnEdge(Vector3 p1, Vector3 p2, int flag)
         {
-            bool isVertical = Mathf.Abs(p1.x - p2.x) < TalraLio.floatEpsilon;
-            bool isHorizontal = Mathf.Abs(p1.z - p2.z) < TalraLio.floatEpsilon;
+            bool isVertical = Mathf.Abs(p1.x - p2.x) < NavGeometry.floatEpsilon;
+            bool isHorizontal = Mathf.Abs(p1.z - p2.z) < NavGeometry.floatEpsilon;
 
             var linker = _firstLinker;
             while (linker != null)
@@ -187,18 +187,18 @@ namespace SolroVel
                     continue;
                 }
 
-                bool otherIsVertial = Mathf.Abs(linker.edgePt1.x - linker.edgePt2.x) < TalraLio.floatEpsilon;
-                bool otherIsHorizontal = Mathf.Abs(linker.edgePt1.z - linker.edgePt2.z) < TalraLio.floatEpsilon;
+                bool otherIsVertial = Mathf.Abs(linker.edgePt1.x - linker.edgePt2.x) < NavGeometry.floatEpsilon;
+                bool otherIsHorizontal = Mathf.Abs(linker.edgePt1.z - linker.edgePt2.z) < NavGeometry.floatEpsilon;
                 if (isHorizontal && otherIsHorizontal)
                 {
-                    if (Mathf.Abs(p1.z - linker.edgePt2.z) < TalraLio.floatEpsilon)
+                    if (Mathf.Abs(p1.z - linker.edgePt2.z) < NavGeometry.floatEpsilon)
                     {
                         return true;
                     }
                 }
                 else if (isVertical && otherIsVertial)
                 {
-                    if (Mathf.Abs(p1.x - linker.edgePt2.x) < TalraLio.floatEpsilon)
+                    if (Mathf.Abs(p1.x - linker.edgePt2.x) < NavGeometry.floatEpsilon)
                     {
                         return true;
                     }
@@ -252,16 +252,16 @@ namespace SolroVel
             float xlenth = br.x - tl.x;
             float zlenth = tl.z - br.z;
             // 非cellsize可以整数的部分自动去掉
-            if (System.Math.Abs(xlenth % cellSize) > TalraLio.floatEpsilon)
+            if (System.Math.Abs(xlenth % cellSize) > NavGeometry.floatEpsilon)
             {
                 xlenth = (int)(xlenth / cellSize) * cellSize;
             }
-            if (System.Math.Abs(zlenth % cellSize) > TalraLio.floatEpsilon)
+            if (System.Math.Abs(zlenth % cellSize) > NavGeometry.floatEpsilon)
             {
                 zlenth = (int)(zlenth / cellSize) * cellSize;
             }
 
-            if (System.Math.Abs(xlenth) < TalraLio.floatEpsilon || System.Math.Abs(zlenth) < TalraLio.floatEpsilon)
+            if (System.Math.Abs(xlenth) < NavGeometry.floatEpsilon || System.Math.Abs(zlenth) < NavGeometry.floatEpsilon)
             {
                 return null;
             }
@@ -307,11 +307,11 @@ namespace SolroVel
             if (poly1._rowNum == poly2._rowNum)
             {
                 // 左右相邻
-                if (System.Math.Abs(poly1._tlPoint.z - poly2._tlPoint.z) < TalraLio.floatEpsilon && System.Math.Abs(poly1._brPoint.x - poly2._tlPoint.x) < TalraLio.floatEpsilon)
+                if (System.Math.Abs(poly1._tlPoint.z - poly2._tlPoint.z) < NavGeometry.floatEpsilon && System.Math.Abs(poly1._brPoint.x - poly2._tlPoint.x) < NavGeometry.floatEpsilon)
                 {
                     return CreatePolyByRange(poly1._tlPoint, poly2._brPoint, poly1._cellSize, poly1.Flag);
                 }
-                else if (System.Math.Abs(poly2._tlPoint.z - poly1._tlPoint.z) < TalraLio.floatEpsilon && System.Math.Abs(poly2._brPoint.x - poly1._tlPoint.x) < TalraLio.floatEpsilon)
+                else if (System.Math.Abs(poly2._tlPoint.z - poly1._tlPoint.z) < NavGeometry.floatEpsilon && System.Math.Abs(poly2._brPoint.x - poly1._tlPoint.x) < NavGeometry.floatEpsilon)
                 {
                     return CreatePolyByRange(poly2._tlPoint, poly1._brPoint, poly1._cellSize, poly1.Flag);
                 }
@@ -320,11 +320,11 @@ namespace SolroVel
             if (poly1._colNum == poly2._colNum)
             {
                 // 上下相邻
-                if (System.Math.Abs(poly1._tlPoint.x - poly2._tlPoint.x) < TalraLio.floatEpsilon && System.Math.Abs(poly1._brPoint.z - poly2._tlPoint.z) < TalraLio.floatEpsilon)
+                if (System.Math.Abs(poly1._tlPoint.x - poly2._tlPoint.x) < NavGeometry.floatEpsilon && System.Math.Abs(poly1._brPoint.z - poly2._tlPoint.z) < NavGeometry.floatEpsilon)
                 {
                     return CreatePolyByRange(poly1._tlPoint, poly2._brPoint, poly1._cellSize, poly1.Flag);
                 }
-                else if (System.Math.Abs(poly2._tlPoint.x - poly1._tlPoint.x) < TalraLio.floatEpsilon && System.Math.Abs(poly2._brPoint.z - poly1._tlPoint.z) < TalraLio.floatEpsilon)
+                else if (System.Math.Abs(poly2._tlPoint.x - poly1._tlPoint.x) < NavGeometry.floatEpsilon && System.Math.Abs(poly2._brPoint.z - poly1._tlPoint.z) < NavGeometry.floatEpsilon)
                 {
                     return CreatePolyByRange(poly2._tlPoint, poly1._brPoint, poly1._cellSize, poly1.Flag);
                 }
@@ -409,7 +409,7 @@ namespace SolroVel
         public void UpdatePos(Vector3 pos)
         {
             var diff = pos - _cPoint;
-            if (System.Math.Abs(diff.x) < TalraLio.floatEpsilon && System.Math.Abs(diff.z) < TalraLio.floatEpsilon)
+            if (System.Math.Abs(diff.x) < NavGeometry.floatEpsilon && System.Math.Abs(diff.z) < NavGeometry.floatEpsilon)
             {
                 return;
             }
@@ -502,10 +502,10 @@ namespace SolroVel
                 return false;
             }
 
-            return TalraLio.Line.IsTwoLineIntersect(st, ed, _tlPoint, _blPoint)
-            || TalraLio.Line.IsTwoLineIntersect(st, ed, _tlPoint, _trPoint)
-            || TalraLio.Line.IsTwoLineIntersect(st, ed, _brPoint, _trPoint)
-            || TalraLio.Line.IsTwoLineIntersect(st, ed, _brPoint, _blPoint);
+            return NavGeometry.Line.IsTwoLineIntersect(st, ed, _tlPoint, _blPoint)
+            || NavGeometry.Line.IsTwoLineIntersect(st, ed, _tlPoint, _trPoint)
+            || NavGeometry.Line.IsTwoLineIntersect(st, ed, _brPoint, _trPoint)
+            || NavGeometry.Line.IsTwoLineIntersect(st, ed, _brPoint, _blPoint);
         }
 
         /// <summary>
@@ -522,16 +522,16 @@ namespace SolroVel
             }
 
             float sqrDis = -1f;
-            if (TalraLio.Line.IsTwoLineIntersect(st, ed, _tlPoint, _blPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(st, ed, _tlPoint, _blPoint))
             {
-                intersectPt = TalraLio.Line.GetLineIntersectionPt(st, ed, _tlPoint, _blPoint);
+                intersectPt = NavGeometry.Line.GetLineIntersectionPt(st, ed, _tlPoint, _blPoint);
 
                 sqrDis = (intersectPt - st).sqrMagnitude;
 
             }
-            if (TalraLio.Line.IsTwoLineIntersect(st, ed, _tlPoint, _trPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(st, ed, _tlPoint, _trPoint))
             {
-                var pt = TalraLio.Line.GetLineIntersectionPt(st, ed, _tlPoint, _trPoint);
+                var pt = NavGeometry.Line.GetLineIntersectionPt(st, ed, _tlPoint, _trPoint);
                 float sqr2 = (pt - st).sqrMagnitude;
                 if (sqrDis < 0f || sqrDis > sqr2)
                 {
@@ -539,9 +539,9 @@ namespace SolroVel
                     sqrDis = sqr2;
                 }
             }
-            if (TalraLio.Line.IsTwoLineIntersect(st, ed, _brPoint, _trPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(st, ed, _brPoint, _trPoint))
             {
-                var pt = TalraLio.Line.GetLineIntersectionPt(st, ed, _brPoint, _trPoint);
+                var pt = NavGeometry.Line.GetLineIntersectionPt(st, ed, _brPoint, _trPoint);
                 float sqr2 = (pt - st).sqrMagnitude;
                 if (sqrDis < 0f || sqrDis > sqr2)
                 {
@@ -549,9 +549,9 @@ namespace SolroVel
                     sqrDis = sqr2;
                 }
             }
-            if (TalraLio.Line.IsTwoLineIntersect(st, ed, _brPoint, _blPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(st, ed, _brPoint, _blPoint))
             {
-                var pt = TalraLio.Line.GetLineIntersectionPt(st, ed, _brPoint, _blPoint);
+                var pt = NavGeometry.Line.GetLineIntersectionPt(st, ed, _brPoint, _blPoint);
                 float sqr2 = (pt - st).sqrMagnitude;
                 if (sqrDis < 0f || sqrDis > sqr2)
                 {
@@ -626,20 +626,20 @@ namespace SolroVel
                 return true;
             }
             Vector3[] outPts;
-            if (TalraLio.IntrSegment2Circle2(_tlPoint, _trPoint, center, radius, out outPts))
+            if (NavGeometry.IntrSegment2Circle2(_tlPoint, _trPoint, center, radius, out outPts))
             {
                 return true;
             }
 
-            if (TalraLio.IntrSegment2Circle2(_tlPoint, _blPoint, center, radius, out outPts))
+            if (NavGeometry.IntrSegment2Circle2(_tlPoint, _blPoint, center, radius, out outPts))
             {
                 return true;
             }
-            if (TalraLio.IntrSegment2Circle2(_blPoint, _brPoint, center, radius, out outPts))
+            if (NavGeometry.IntrSegment2Circle2(_blPoint, _brPoint, center, radius, out outPts))
             {
                 return true;
             }
-            if (TalraLio.IntrSegment2Circle2(_trPoint, _brPoint, center, radius, out outPts))
+            if (NavGeometry.IntrSegment2Circle2(_trPoint, _brPoint, center, radius, out outPts))
             {
                 return true;
             }
@@ -726,14 +726,14 @@ namespace SolroVel
             FieldFlagInfo flagInfo2 = p2._flagInfo;
 
             NavPoly poly1 = this;
-            if (System.Math.Abs(poly1._tlPoint.x - p2._brPoint.x) < TalraLio.floatEpsilon || System.Math.Abs(poly1._brPoint.x - p2._tlPoint.x) < TalraLio.floatEpsilon)
+            if (System.Math.Abs(poly1._tlPoint.x - p2._brPoint.x) < NavGeometry.floatEpsilon || System.Math.Abs(poly1._brPoint.x - p2._tlPoint.x) < NavGeometry.floatEpsilon)
             {
                 // 不能开区间，z小于即不挨在一起 
                 if (poly1._tlPoint.z >= p2._brPoint.z && p2._tlPoint.z >= poly1._brPoint.z)
                 {
                     var tt = Vector3.zero;
                     var bb = Vector3.zero;
-                    if (System.Math.Abs(poly1._tlPoint.x - p2._brPoint.x) < TalraLio.floatEpsilon)
+                    if (System.Math.Abs(poly1._tlPoint.x - p2._brPoint.x) < NavGeometry.floatEpsilon)
                     {
                         tt.x = bb.x = poly1._tlPoint.x;
                     }
@@ -762,7 +762,7 @@ namespace SolroVel
                 }
             }
 
-            if (System.Math.Abs(poly1._tlPoint.z - p2._brPoint.z) < TalraLio.floatEpsilon || System.Math.Abs(poly1._brPoint.z - p2._tlPoint.z) < TalraLio.floatEpsilon)
+            if (System.Math.Abs(poly1._tlPoint.z - p2._brPoint.z) < NavGeometry.floatEpsilon || System.Math.Abs(poly1._brPoint.z - p2._tlPoint.z) < NavGeometry.floatEpsilon)
             {
                 // 不能开区间，x小于即不挨在一起
                 if (poly1._tlPoint.x > p2._brPoint.x || p2._tlPoint.x > poly1._brPoint.x)
@@ -772,7 +772,7 @@ namespace SolroVel
 
                 var tt = Vector3.zero;
                 var bb = Vector3.zero;
-                if (System.Math.Abs(poly1._tlPoint.z - p2._brPoint.z) < TalraLio.floatEpsilon)
+                if (System.Math.Abs(poly1._tlPoint.z - p2._brPoint.z) < NavGeometry.floatEpsilon)
                 {
                     tt.z = bb.z = poly1._tlPoint.z;
                 }
@@ -814,8 +814,8 @@ namespace SolroVel
             }
             else
             {
-                if (System.Math.Abs(p1._tlPoint.x - p2._brPoint.x) < TalraLio.floatEpsilon) return NeighbourType.Left;
-                else if (System.Math.Abs(p1._brPoint.x - p2._tlPoint.x) < TalraLio.floatEpsilon) return NeighbourType.Right;
+                if (System.Math.Abs(p1._tlPoint.x - p2._brPoint.x) < NavGeometry.floatEpsilon) return NeighbourType.Left;
+                else if (System.Math.Abs(p1._brPoint.x - p2._tlPoint.x) < NavGeometry.floatEpsilon) return NeighbourType.Right;
             }
 
             if (p1._tlPoint.x >= p2._brPoint.x || p2._tlPoint.x >= p1._brPoint.x)
@@ -823,8 +823,8 @@ namespace SolroVel
             }
             else
             {
-                if (System.Math.Abs(p1._tlPoint.z - p2._brPoint.z) < TalraLio.floatEpsilon) return NeighbourType.Top;
-                else if (System.Math.Abs(p1._brPoint.z - p2._tlPoint.z) < TalraLio.floatEpsilon) return NeighbourType.Bottom;
+                if (System.Math.Abs(p1._tlPoint.z - p2._brPoint.z) < NavGeometry.floatEpsilon) return NeighbourType.Top;
+                else if (System.Math.Abs(p1._brPoint.z - p2._tlPoint.z) < NavGeometry.floatEpsilon) return NeighbourType.Bottom;
             }
             return NeighbourType.Empty;
 
@@ -839,7 +839,7 @@ namespace SolroVel
         public void GetEdgeIntersectXUnsafe(NavPoly p2, List<float> outList)
         {
             NavPoly p1 = this;
-            if (System.Math.Abs(p1._tlPoint.z - p2._brPoint.z) < TalraLio.floatEpsilon || System.Math.Abs(p1._brPoint.z - p2._tlPoint.z) < TalraLio.floatEpsilon)
+            if (System.Math.Abs(p1._tlPoint.z - p2._brPoint.z) < NavGeometry.floatEpsilon || System.Math.Abs(p1._brPoint.z - p2._tlPoint.z) < NavGeometry.floatEpsilon)
             {
                 if (!(p1._tlPoint.x >= p2._brPoint.x || p2._tlPoint.x >= p1._brPoint.x))
                 {
@@ -855,7 +855,7 @@ namespace SolroVel
         public void GetEdgeIntersectZUnsafe(NavPoly p2, List<float> outList)
         {
             NavPoly p1 = this;
-            if (System.Math.Abs(p1._tlPoint.x - p2._brPoint.x) < TalraLio.floatEpsilon || System.Math.Abs(p1._brPoint.x - p2._tlPoint.x) < TalraLio.floatEpsilon)
+            if (System.Math.Abs(p1._tlPoint.x - p2._brPoint.x) < NavGeometry.floatEpsilon || System.Math.Abs(p1._brPoint.x - p2._tlPoint.x) < NavGeometry.floatEpsilon)
             {
                 if (!(p1._tlPoint.z <= p2._brPoint.z || p2._tlPoint.z <= p1._brPoint.z))
                 {
@@ -1038,13 +1038,13 @@ namespace SolroVel
             var topLeftPos = pos - _blPoint;
             float rowF = topLeftPos.z / _cellSize;
             int row = Mathf.FloorToInt(rowF);
-            if (row > 0 && Mathf.Abs(topLeftPos.z - row * _cellSize) < TalraLio.floatEpsilon)
+            if (row > 0 && Mathf.Abs(topLeftPos.z - row * _cellSize) < NavGeometry.floatEpsilon)
             {
                 row -= 1;
             }
             rowF = topLeftPos.x / _cellSize;
             int col = Mathf.FloorToInt(rowF);
-            if (col > 0 && Mathf.Abs(topLeftPos.x - col * _cellSize) < TalraLio.floatEpsilon)
+            if (col > 0 && Mathf.Abs(topLeftPos.x - col * _cellSize) < NavGeometry.floatEpsilon)
             {
                 col -= 1;
             }
@@ -1062,13 +1062,13 @@ namespace SolroVel
             var topLeftPos = pos - _blPoint;
             float rowF = topLeftPos.z / _cellSize;
             int row = Mathf.FloorToInt(rowF);
-            if (row > 0 && Mathf.Abs(topLeftPos.z - row * _cellSize) < TalraLio.floatEpsilon)
+            if (row > 0 && Mathf.Abs(topLeftPos.z - row * _cellSize) < NavGeometry.floatEpsilon)
             {
                 row -= 1;
             }
             rowF = topLeftPos.x / _cellSize;
             int col = Mathf.FloorToInt(rowF);
-            if (col > 0 && Mathf.Abs(topLeftPos.x - col * _cellSize) < TalraLio.floatEpsilon)
+            if (col > 0 && Mathf.Abs(topLeftPos.x - col * _cellSize) < NavGeometry.floatEpsilon)
             {
                 col -= 1;
             }
@@ -1102,12 +1102,12 @@ namespace SolroVel
         {
             if (IsInPoly(pos))
             {
-                float disT = TalraLio.Line.GetSqrDistOnLine(_tlPoint, _trPoint, pos);
+                float disT = NavGeometry.Line.GetSqrDistOnLine(_tlPoint, _trPoint, pos);
                 float minT = disT;
                 var pt1 = _tlPoint;
                 var pt2 = _trPoint;
 
-                float disL = TalraLio.Line.GetSqrDistOnLine(_tlPoint, _blPoint, pos);
+                float disL = NavGeometry.Line.GetSqrDistOnLine(_tlPoint, _blPoint, pos);
                 if (minT > disL)
                 {
                     minT = disL;
@@ -1115,7 +1115,7 @@ namespace SolroVel
                     pt2 = _blPoint;
                 }
 
-                float disR = TalraLio.Line.GetSqrDistOnLine(_brPoint, _blPoint, pos);
+                float disR = NavGeometry.Line.GetSqrDistOnLine(_brPoint, _blPoint, pos);
                 if (minT > disR)
                 {
                     minT = disR;
@@ -1124,33 +1124,33 @@ namespace SolroVel
                 }
 
                 // minT is not updated here because this is the last comparison.
-                float disB = TalraLio.Line.GetSqrDistOnLine(_brPoint, _trPoint, pos);
+                float disB = NavGeometry.Line.GetSqrDistOnLine(_brPoint, _trPoint, pos);
                 if (minT > disB)
                 {
                     pt1 = _brPoint;
                     pt2 = _trPoint;
                 }
 
-                return TalraLio.Line.GetClosestPtOnLine(pt1, pt2, pos);
+                return NavGeometry.Line.GetClosestPtOnLine(pt1, pt2, pos);
             }
 
             var cPt = Center;
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _trPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _trPoint))
             {
-                return TalraLio.Line.GetClosestPtOnLine(_tlPoint, _trPoint, pos);
+                return NavGeometry.Line.GetClosestPtOnLine(_tlPoint, _trPoint, pos);
             }
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _blPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _blPoint))
             {
-                return TalraLio.Line.GetClosestPtOnLine(_tlPoint, _blPoint, pos);
+                return NavGeometry.Line.GetClosestPtOnLine(_tlPoint, _blPoint, pos);
             }
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _blPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _blPoint))
             {
-                return TalraLio.Line.GetClosestPtOnLine(_brPoint, _blPoint, pos);
+                return NavGeometry.Line.GetClosestPtOnLine(_brPoint, _blPoint, pos);
             }
 
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _trPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _trPoint))
             {
-                return TalraLio.Line.GetClosestPtOnLine(_brPoint, _trPoint, pos);
+                return NavGeometry.Line.GetClosestPtOnLine(_brPoint, _trPoint, pos);
             }
 
 
@@ -1182,26 +1182,26 @@ namespace SolroVel
             }
 
             var cPt = Center;
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _trPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _trPoint))
             {
                 p1 = _tlPoint;
                 p2 = _trPoint;
                 return true;
             }
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _blPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _tlPoint, _blPoint))
             {
                 p1 = _tlPoint;
                 p2 = _blPoint;
                 return true;
             }
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _blPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _blPoint))
             {
                 p1 = _brPoint;
                 p2 = _blPoint;
                 return true;
             }
 
-            if (TalraLio.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _trPoint))
+            if (NavGeometry.Line.IsTwoLineIntersect(cPt, pos, _brPoint, _trPoint))
             {
                 p1 = _brPoint;
                 p2 = _trPoint;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using static SolroVel.TalraLio;
+using static SolroVel.NavGeometry;
 
 namespace SolroVel.Constructor
 {

@@ -3,7 +3,7 @@ using SolroVel;
 
 namespace SolroVel
 {
-	class TalraLio
+	class NavGeometry
 	{
 		#region Vector(screen position) Helper
 		/// <summary>
@@ -35,8 +35,8 @@ namespace SolroVel
 			/// Shared scratch lines reused by the Vector3 overloads to avoid allocation; the
 			/// overloads are not reentrant or thread-safe while these are in use.
 			/// </summary>
-			private static readonly TalraLio.Line tempCheckingLine1 = new TalraLio.Line (Vector3.zero, Vector3.right);
-			private static readonly TalraLio.Line tempCheckingLine2 = new TalraLio.Line (Vector3.zero, Vector3.left);
+			private static readonly NavGeometry.Line tempCheckingLine1 = new NavGeometry.Line (Vector3.zero, Vector3.right);
+			private static readonly NavGeometry.Line tempCheckingLine2 = new NavGeometry.Line (Vector3.zero, Vector3.left);
 			public static bool IsTwoLineIntersect (Vector3 st1, Vector3 ed1, Vector3 st2, Vector3 ed2) {
 				tempCheckingLine1.p1 = st1;
 				tempCheckingLine1.p2 = ed1;
@@ -45,7 +45,7 @@ namespace SolroVel
 				return IsTwoLineIntersect (tempCheckingLine1, tempCheckingLine2);
 			}
 
-			public static bool IsTwoLineIntersect (TalraLio.Line line1, TalraLio.Line line2)
+			public static bool IsTwoLineIntersect (NavGeometry.Line line1, NavGeometry.Line line2)
 			{
 				// Bounding-box rejection on x and z first, so the cross-product test below only
 				// runs for boxes that overlap.
@@ -74,10 +74,10 @@ namespace SolroVel
 				tempCheckingLine2.p2 = ed2;
 				return GetLineIntersectionPt (tempCheckingLine1, tempCheckingLine2);
 			}
-			public static Vector3 GetLineIntersectionPt (TalraLio.Line line1, TalraLio.Line line2) {
+			public static Vector3 GetLineIntersectionPt (NavGeometry.Line line1, NavGeometry.Line line2) {
 				Vector3 ret = Vector3.zero;
-				float TriAreaP1 = TalraLio.TriArea2DXZ (line1.p1, line2.p1, line2.p2);
-				float TriAreaP2 = TalraLio.TriArea2DXZ (line1.p2, line2.p1, line2.p2);
+				float TriAreaP1 = NavGeometry.TriArea2DXZ (line1.p1, line2.p1, line2.p2);
+				float TriAreaP2 = NavGeometry.TriArea2DXZ (line1.p2, line2.p1, line2.p2);
 
 				// Equal areas mean the lines are parallel, and the division below would be by
 				// zero; Vector3.zero is returned then, which cannot be told apart from a real hit
