@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using AutoGenerate.Type;
-using SolroVel;
+using Navigation;
 using MelnoRel.Replays;
 using UnityEngine;
 

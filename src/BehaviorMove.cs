@@ -1,5 +1,5 @@
 using UnityEngine;
-using SolroVel.Agent;
+using Navigation.Agent;
 using System;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using AutoGenerate;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 
 class BuffRefraction : BuffBase

@@ -1,5 +1,5 @@
 using AutoGenerate.Data;
-using SolroVel;
+using Navigation;
 using System;
 
 using UnityEngine;

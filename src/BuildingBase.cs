@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 
-using SolroVel;
+using Navigation;
 using MelnoRel;
 using MelnoRel.Replays;
 
@@ -81,7 +81,7 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
     private bool _isShaderEffect;
     protected Vector3 _lastPos = Vector3.zero;
 
-    protected readonly List<SolroVel.NavPoly> _canWalkPolyList;
+    protected readonly List<Navigation.NavPoly> _canWalkPolyList;
 
     private float _idleDelay;
 
@@ -203,7 +203,7 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
         _lastLootEffect = LootEffect.gold;
 
         shaderEffectList = new List<ShaderEffect>();
-        _canWalkPolyList = new List<SolroVel.NavPoly>();
+        _canWalkPolyList = new List<Navigation.NavPoly>();
         _linkedInfos = new List<BuildingWall.LinkedInfo>();
 
         _isSelected = false;
@@ -1754,7 +1754,7 @@ internal abstract partial class BuildingBase : ActorBase, IActorMove
     {
         // reset CanwalkPoly
 
-        foreach (SolroVel.NavPoly poly in _canWalkPolyList)
+        foreach (Navigation.NavPoly poly in _canWalkPolyList)
         {
             if (poly != _buildingTile.GetPoly())
             {

@@ -29,7 +29,7 @@ class BuildingCamp : BuildingBase
     private readonly List<int> _soldierNum = new List<int>();
 
     // 部队行动范围
-    private readonly List<SolroVel.NavPoly> _polyList = new List<SolroVel.NavPoly>();
+    private readonly List<Navigation.NavPoly> _polyList = new List<Navigation.NavPoly>();
 
     /// 士兵创建间隔
     private float _deltaProduceTime;

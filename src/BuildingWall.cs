@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using SolroVel;
-using SolroVel.Agent;
+using Navigation;
+using Navigation.Agent;
 using UnityEngine;
 using AutoGenerate.Data;
 
@@ -1042,7 +1042,7 @@ class BuildingWall : BuildingBase
         UpdateWallNeighbour(true);
         Vector3 newPos = curPoly.Center;
         bool bCreated = false;
-        SolroVel.NavMesh nav = Level.Instance.gameScene.GetNavMesh();
+        Navigation.NavMesh nav = Level.Instance.gameScene.GetNavMesh();
         // The step along x is CellSize * Col and the step along z is CellSize * Row, because the
         // pair is passed swapped below. With CellSize 1, Row 1 and Col 2, the next piece is 2
         // units away on x or 1 unit away on z.

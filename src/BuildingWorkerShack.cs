@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using SolroVel;
+using Navigation;
 /// <summary>
 /// Worker hut building: its stats come from the worker shack property tables keyed by level, and
 /// each level-up adds one worker.

@@ -1,4 +1,4 @@
-using SolroVel;
+using Navigation;
 using System;
 using UnityEngine;
 using AutoGenerate;

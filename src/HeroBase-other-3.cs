@@ -363,7 +363,7 @@ class HeroNinjia : HeroBase
     protected Vector3 CaculateBuildingTargetAttackPosition(BuildingBase target, Vector3 myPos)
     {
         Vector3 position;
-        SolroVel.NavPoly polygon = target.GetBlockPoly();
+        Navigation.NavPoly polygon = target.GetBlockPoly();
 
         Vector3 intersectP1;
         Vector3 intersectP2;
@@ -425,7 +425,7 @@ class HeroNinjia : HeroBase
 
         float attackRange = AttackRange;//搞宏观优化值，会导致角色攻击不正确
 
-        SolroVel.NavMesh navmesh = Level.Instance.gameScene.GetNavMesh();
+        Navigation.NavMesh navmesh = Level.Instance.gameScene.GetNavMesh();
         int nodeFlag = Level.Instance.gameScene.GetFlagByName("ground") | Level.Instance.gameScene.GetFlagByName("building");
         // The point is flattened to the ground and moved to a valid ground or building node within
         // attack range; the result is not checked against obstacles.

@@ -868,11 +868,11 @@ internal abstract class HeroBase : Unit
 		{
 			if (tempSkillInfo.inputType == SkillInfo.WantedInputType.destPoint || tempSkillInfo.inputType == SkillInfo.WantedInputType.destGroundPoint || tempSkillInfo.inputType == SkillInfo.WantedInputType.destPointWithCallBack)
 			{
-				flag = SolroVel.NavGeometry.NearEnoughWith2D(screenPos, skillDestPoint, tempSkillInfo.range);
+				flag = Navigation.NavGeometry.NearEnoughWith2D(screenPos, skillDestPoint, tempSkillInfo.range);
 			}
 			else if (tempSkillInfo.inputType == SkillInfo.WantedInputType.destBuilding || tempSkillInfo.inputType == SkillInfo.WantedInputType.DestDefenseBuilding)
 			{
-				flag = SolroVel.NavGeometry.NearEnoughWith2D(screenPos, skillDestBuilding.Position, tempSkillInfo.range);
+				flag = Navigation.NavGeometry.NearEnoughWith2D(screenPos, skillDestBuilding.Position, tempSkillInfo.range);
 			}
 			else
 			{
@@ -904,11 +904,11 @@ internal abstract class HeroBase : Unit
 		}
 		if (tempSkillInfo.inputType == SkillInfo.WantedInputType.destPoint || tempSkillInfo.inputType == SkillInfo.WantedInputType.destGroundPoint || tempSkillInfo.inputType == SkillInfo.WantedInputType.destPointWithCallBack)
 		{
-			flag = SolroVel.NavGeometry.NearEnoughWith2D(Position, skillDestPoint, tempSkillInfo.range + mistake);
+			flag = Navigation.NavGeometry.NearEnoughWith2D(Position, skillDestPoint, tempSkillInfo.range + mistake);
 		}
 		else if (tempSkillInfo.inputType == SkillInfo.WantedInputType.destBuilding || tempSkillInfo.inputType == SkillInfo.WantedInputType.DestDefenseBuilding)
 		{
-			flag = SolroVel.NavGeometry.NearEnoughWith2D(Position, skillDestBuilding.Position, tempSkillInfo.range + mistake);
+			flag = Navigation.NavGeometry.NearEnoughWith2D(Position, skillDestBuilding.Position, tempSkillInfo.range + mistake);
 		}
 		else
 		{
@@ -968,14 +968,14 @@ internal abstract class HeroBase : Unit
 			if (tempSkillInfo.inputType == SkillInfo.WantedInputType.destPoint || tempSkillInfo.inputType == SkillInfo.WantedInputType.destGroundPoint || tempSkillInfo.inputType == SkillInfo.WantedInputType.destPointWithCallBack)
 			{
 				attackPos = skillDestPoint;
-				flag = SolroVel.NavGeometry.NearEnoughWith2D(screenPos, skillDestPoint, tempSkillInfo.range);
+				flag = Navigation.NavGeometry.NearEnoughWith2D(screenPos, skillDestPoint, tempSkillInfo.range);
 			}
 			else if (tempSkillInfo.inputType == SkillInfo.WantedInputType.destBuilding || tempSkillInfo.inputType == SkillInfo.WantedInputType.DestDefenseBuilding)
 			{
 				// For buildings, the approach point is the nearest point on the building's block
 				// polygon, while the range test uses the building's centre position.
 				attackPos = skillDestBuilding.GetBlockPoly().GetNearestPoint(skillDestBuilding.Position);
-				flag = SolroVel.NavGeometry.NearEnoughWith2D(screenPos, skillDestBuilding.Position, tempSkillInfo.range);
+				flag = Navigation.NavGeometry.NearEnoughWith2D(screenPos, skillDestBuilding.Position, tempSkillInfo.range);
 			}
 			else
 			{
@@ -1420,7 +1420,7 @@ internal abstract class HeroBase : Unit
 
 	public bool reached(UnityEngine.Vector3 pre, UnityEngine.Vector3 dest, UnityEngine.Vector3 movedPos)
 	{
-		return SolroVel.NavGeometry.CheckReached(pre, dest, movedPos);
+		return Navigation.NavGeometry.CheckReached(pre, dest, movedPos);
 	}
 
 	public UnityEngine.Vector3 OrientationToVector()
@@ -1548,7 +1548,7 @@ internal abstract class HeroBase : Unit
 		Level.Instance.rangeViewer.Hide();
 	}
 
-	protected SolroVel.Agent.NavAgent getNavGent()
+	protected Navigation.Agent.NavAgent getNavGent()
 	{
 		return _navAgent;
 	}

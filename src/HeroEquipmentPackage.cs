@@ -226,7 +226,7 @@ class HeroEquipmentPackage
                     Vector3 soldierPos = soldier.Position;
                     // A dead hero removes the buff from every soldier, and a living hero removes
                     // it from any soldier outside range.
-                    if (sourceHero.IsDead() == false && SolroVel.NavGeometry.NearEnoughWith2D(sourceHero.Position, soldierPos, equip.HaloRange))
+                    if (sourceHero.IsDead() == false && Navigation.NavGeometry.NearEnoughWith2D(sourceHero.Position, soldierPos, equip.HaloRange))
                     {
                         soldier.AddBuffByEquipment(equip.TroopLifePercent, equip.TroopDpsPercent);
                     }

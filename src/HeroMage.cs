@@ -294,7 +294,7 @@ class HeroMage : HeroBase
                 // Half the width of the bottom edge is used as the building radius. For example,
                 // corners at x=2 and x=8 give 3, which is then added to AttackRadius.
                 float bulidRidus = (Mathf.Abs(building.GetBuildPoly().BottomLeft.x - building.GetBuildPoly().BottomRight.x)) / 2;
-                if(SolroVel.NavGeometry.NearEnoughWith2D(pos, building.Position, bulidRidus + CharacterDefineData.Instance.Manager.MageSkillBlizzardPropertyData.GetPropertyByKeyName(HeroLevel).AttackRadius))
+                if(Navigation.NavGeometry.NearEnoughWith2D(pos, building.Position, bulidRidus + CharacterDefineData.Instance.Manager.MageSkillBlizzardPropertyData.GetPropertyByKeyName(HeroLevel).AttackRadius))
                 {
                     building.PlayShaderEffect(BuildingBase.ShaderEffect.Blizzard);
                 }

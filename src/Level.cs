@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 
-using SolroVel.Agent;
+using Navigation.Agent;
 using Message;
 
 
@@ -345,7 +345,7 @@ class Level : MonoBehaviour
             _protectRangeTileMap.ClearTiles();
         }
 
-        SolroVel.Agent.NavAgent.Clean();
+        Navigation.Agent.NavAgent.Clean();
         controllerManager.ClearProcessRequest();
         Unit.ClearAttackTargetCatches(true);
 

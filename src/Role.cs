@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using SolroVel.Agent;
+using Navigation.Agent;
 using Message;
 using Record;
 using Action = System.Action;
@@ -711,7 +711,7 @@ internal class Role
     }
 
 
-    public void GetAllBuildingBlockPoly(List<SolroVel.NavPoly> polyList)
+    public void GetAllBuildingBlockPoly(List<Navigation.NavPoly> polyList)
     {
         polyList.Clear();
         for (int i = 0; i < _buildingList.Count; i++)

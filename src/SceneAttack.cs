@@ -16,7 +16,7 @@ class SceneAttack : SceneBase
     BuildingBase _selBuilding;
     MelnoRel.Replays.Replay _replay;
     bool _bStart;
-    SolroVel.NavPoly _dropCheckPoly;
+    Navigation.NavPoly _dropCheckPoly;
     float _curAttackDropRate = 0.0f;
     bool _bGameOver;
 
@@ -119,7 +119,7 @@ class SceneAttack : SceneBase
     public override void Init()
     {
         base.Init();
-        _dropCheckPoly = new SolroVel.NavPoly();
+        _dropCheckPoly = new Navigation.NavPoly();
         // The drop-check polygon spans the nav mesh plus a margin of 4 cell scales in rows and
         // columns, so taps just outside the map can still be snapped inside.
         _dropCheckPoly.InitWithStartPos(_navMesh.Center, (int)(_navMesh.Row + 4f*_navMesh.CellScale), (int)(_navMesh.Col + 4f*_navMesh.CellScale), _navMesh.CellSize);
@@ -780,7 +780,7 @@ class SceneAttack : SceneBase
             }
 
             // 没有在导航网格，找最近的包含点
-            SolroVel.NavCell nearestCell = _navMesh.GetNearestViewCellByPos(pos);
+            Navigation.NavCell nearestCell = _navMesh.GetNearestViewCellByPos(pos);
             if (nearestCell == null)
             {
                 return false;

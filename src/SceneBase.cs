@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using SolroVel;
+using Navigation;
 using MelnoRel.Replays;
 
 class SceneBase : MonoBehaviour

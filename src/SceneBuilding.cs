@@ -1,6 +1,6 @@
 using System.Collections;
 using Record;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 using Message;
 

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using AutoGenerate.Type;
-using SolroVel;
+using Navigation;
 
 /// <summary>
 /// 编辑场景

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
-using SolroVel;
+using Navigation;
 using MelnoRel;
 
 /// <summary>

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SolroVel;
+using Navigation;
 
 /// <summary>
 /// 读取场景数据，并创建场景对象

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using AutoGenerate.Data;
-using SolroVel;
+using Navigation;
 using MelnoRel;
 using MelnoRel.Replays;
 using Record;

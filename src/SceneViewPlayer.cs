@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Record;
 using MelnoRel;
-using SolroVel;
+using Navigation;
 using AutoGenerate.Type;
 
 /// <summary>

@@ -1,4 +1,4 @@
-using SolroVel;
+using Navigation;
 using UnityEngine;
 using AutoGenerate;
 using AutoGenerate.Type;

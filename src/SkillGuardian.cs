@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 using AutoGenerate;
 using AutoGenerate.Data;

@@ -1,5 +1,5 @@
 using AutoGenerate;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 
 /// <summary>

@@ -14,7 +14,7 @@ class SkillTeleport : SkillBase
     private Vector3 destPoint = Vector3.zero;
     private BuildingBase destBuilding = null;
     private float cellSize = 0;
-    private List<SolroVel.NavPoly> polys;
+    private List<Navigation.NavPoly> polys;
 
     private List<Unit> unitList = new List<Unit>();
     public SkillTeleport(HeroBase source, Vector3 dest)
@@ -36,7 +36,7 @@ class SkillTeleport : SkillBase
             {
                 continue;
             }
-            SolroVel.NavPoly destPoly = destBuild.GetBlockPoly();
+            Navigation.NavPoly destPoly = destBuild.GetBlockPoly();
             if (destPoly.IsInPoly(destPoint))
             {
                 destBuilding = destBuild;
@@ -71,15 +71,15 @@ class SkillTeleport : SkillBase
         // Set here but never read; the open-area placement runs whatever the linked polygons are.
         bool teleportInOpenArea =true;
 
-        SolroVel.NavPoly poly = null;
+        Navigation.NavPoly poly = null;
         if (polys != null)
         {
-            foreach (SolroVel.NavPoly p in polys)
+            foreach (Navigation.NavPoly p in polys)
             {
                 if (p.IsInPoly(dest))
                 {
                     poly = p;
-                    for (SolroVel.Detour.DtLinker linker = p.FirstLinker; linker != null; linker = linker.Next)
+                    for (Navigation.Detour.DtLinker linker = p.FirstLinker; linker != null; linker = linker.Next)
                     {
                         if (linker.linkPoly.IsFlag(Level.Instance.gameScene.GetFlagByName("ground")))
                         {
@@ -103,7 +103,7 @@ class SkillTeleport : SkillBase
     /// Fills the polygon's bounding box with a cellSize grid and gives units the valid points
     /// nearest to dest first.
     /// </summary>
-    private void doTeleportInClosedArea(Vector3 dest, SolroVel.NavPoly poly)
+    private void doTeleportInClosedArea(Vector3 dest, Navigation.NavPoly poly)
     {
         List<Unit> list = getAllUnit();
 
@@ -145,7 +145,7 @@ class SkillTeleport : SkillBase
         float aa = Vector3.SqrMagnitude(a - destPoint);
         float bb = Vector3.SqrMagnitude(b - destPoint);
         // Distances within floatEpsilon count as equal so the comparer stays consistent for Sort.
-        if (Math.Abs(aa - bb) < SolroVel.NavGeometry.floatEpsilon)
+        if (Math.Abs(aa - bb) < Navigation.NavGeometry.floatEpsilon)
         {
             return 0;
         }
@@ -292,9 +292,9 @@ class SkillTeleport : SkillBase
     /// <summary>
     /// Relies on polys being filled by doTeleport first.
     /// </summary>
-    private SolroVel.NavPoly getPolyByPos(Vector3 pos)
+    private Navigation.NavPoly getPolyByPos(Vector3 pos)
     {
-        foreach (SolroVel.NavPoly poly in polys)
+        foreach (Navigation.NavPoly poly in polys)
         {
             if (poly.IsInPoly(pos)) { return poly; }
         }
@@ -305,7 +305,7 @@ class SkillTeleport : SkillBase
     /// </summary>
     private bool isPointGroundFlag(Vector3 pos)
     {
-        SolroVel.NavPoly poly = getPolyByPos(pos);
+        Navigation.NavPoly poly = getPolyByPos(pos);
         if (poly == null) { return false; }
 
         if (poly.IsFlag(Level.Instance.gameScene.GetFlagByName("ground")) || poly.IsFlag(Level.Instance.gameScene.GetFlagByName("building")))

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using AutoGenerate;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 
-using NavMesh = SolroVel.NavMesh;
+using NavMesh = Navigation.NavMesh;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SolroVel;
+using Navigation;
 using Record;
 using UnityEngine;
 using Message;

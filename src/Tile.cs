@@ -7,7 +7,7 @@ class Tile
 	public readonly TileType tileType;
 	protected readonly TileMap _tileMap;
 	protected readonly ITileOwner _tileOwner;
-	protected readonly SolroVel.NavPoly _navPoly;
+	protected readonly Navigation.NavPoly _navPoly;
 	private bool _bSel;
 	protected GameObject _root;
 	protected GameObject _plat;
@@ -52,7 +52,7 @@ class Tile
             _tileMap.AddTile(this);
         }
 
-        _navPoly = SolroVel.NavPoly.CreateNavPoly();
+        _navPoly = Navigation.NavPoly.CreateNavPoly();
         float cellSize = Level.Instance.gameScene.sceneMap.cellSize;
 
         _navPoly.InitWithStartPos(pos, row, col, cellSize);
@@ -269,7 +269,7 @@ class Tile
         _root = null;
     }
 
-    public SolroVel.NavPoly GetPoly()
+    public Navigation.NavPoly GetPoly()
     {
         return _navPoly;
     }

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 
 /// <summary>

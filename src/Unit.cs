@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SolroVel.Agent;
+using Navigation.Agent;
 using AutoGenerate.Type;
 using MelnoRel.Replays;
-using SolroVel;
+using Navigation;
 
 class Unit : AnimationInterface
 {
@@ -1825,7 +1825,7 @@ class Unit : AnimationInterface
             return null;
         }
 
-        SolroVel.NavMesh nav = Level.Instance.gameScene.GetNavMesh();
+        Navigation.NavMesh nav = Level.Instance.gameScene.GetNavMesh();
         // The search radius grows by half the building's block size. Range 10 with block size 4
         // searches 12 around the centre.
         float aroundRange = range + targetBuilding.BlockSize * 0.5f;
@@ -1885,7 +1885,7 @@ class Unit : AnimationInterface
             return null;
         }
 
-        SolroVel.NavMesh nav = Level.Instance.gameScene.GetNavMesh();
+        Navigation.NavMesh nav = Level.Instance.gameScene.GetNavMesh();
         float aroundRange = range;
         nav.GetValidPolyInRange(targetPos, aroundRange, navFlag, _rangeAttackPolyList);
         for (int i = 0; i < _rangeAttackPolyList.Count; ++i)

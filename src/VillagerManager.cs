@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SolroVel;
+using Navigation;
 using UnityEngine;
 
 public sealed class SceneBuilder

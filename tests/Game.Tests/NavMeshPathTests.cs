@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using SolroVel;
-using SolroVel.Detour;
+using Navigation;
+using Navigation.Detour;
 using UnityEngine;
 using Xunit;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace SolroVel {
+namespace Navigation {
     class NavGlobalConfigs {
         public static NavMesh usedNavmesh;
     

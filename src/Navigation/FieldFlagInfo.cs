@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace SolroVel
+namespace Navigation
 {
     [System.Serializable]
     internal class FieldFlagInfo

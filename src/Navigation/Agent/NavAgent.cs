@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SolroVel.Detour;
+using Navigation.Detour;
 
-namespace SolroVel.Agent
+namespace Navigation.Agent
 {
     /*
         普通查找路径(FindPath)返回值表示找到path信息

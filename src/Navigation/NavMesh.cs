@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using SolroVel;
+using Navigation;
 using UnityEngine;
-using SolroVel.Detour;
+using Navigation.Detour;
 
-namespace SolroVel
+namespace Navigation
 {
     class NavMesh
     {    

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace SolroVel.Detour
+namespace Navigation.Detour
 {
     /// <summary>
     /// Fixed set of nodes, with hash buckets chained by index. Clear only empties the bucket heads,

@@ -1,7 +1,7 @@
 using UnityEngine;
-using SolroVel;
+using Navigation;
 
-namespace SolroVel
+namespace Navigation
 {
 	class NavGeometry
 	{

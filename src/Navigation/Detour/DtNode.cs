@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace SolroVel.Detour
+namespace Navigation.Detour
 {
     /// <summary>
     /// Per-poly search state. pos is the edge-crossing point reached, cost is the path cost so far,

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace SolroVel.Constructor
+namespace Navigation.Constructor
 {
     abstract class ConstructorBase
     {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace SolroVel
+namespace Navigation
 {
 	public class NavCell
 	{

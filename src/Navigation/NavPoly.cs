@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SolroVel.Detour;
+using Navigation.Detour;
 
-namespace SolroVel
+namespace Navigation
 {
     /// <summary>
     /// Axis-aligned rectangle on the XZ plane made of Row x Col square cells of CellSize; top means

@@ -1,8 +1,8 @@
 using UnityEngine;
-using SolroVel.Constructor;
+using Navigation.Constructor;
 using System.Collections.Generic;
 
-namespace SolroVel.Detour
+namespace Navigation.Detour
 {
     /// <summary>
     /// A* over polys. A node's position is the crossing point chosen by evaluator, not a poly

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace SolroVel {
+namespace Navigation {
     class NavEdge {
         public Vector3 v1;
         public Vector3 v2;

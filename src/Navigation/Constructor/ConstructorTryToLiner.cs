@@ -1,7 +1,7 @@
 using UnityEngine;
-using static SolroVel.NavGeometry;
+using static Navigation.NavGeometry;
 
-namespace SolroVel.Constructor
+namespace Navigation.Constructor
 {
     /// <summary>
     /// 短路径链接优化器

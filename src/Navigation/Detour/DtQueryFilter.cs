@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace SolroVel.Detour
+namespace Navigation.Detour
 {
     internal class DtQueryFilter
     {

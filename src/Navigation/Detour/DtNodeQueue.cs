@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace SolroVel.Detour
+namespace Navigation.Detour
 {
     /// <summary>
     /// Open list of the search: a binary min-heap on DtNode.total, so Pop always returns the node

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-namespace SolroVel.Detour
+namespace Navigation.Detour
 {
     /// <summary>
     /// Node in a singly linked list of one poly's neighbours. Each holds the neighbour poly, a cost
