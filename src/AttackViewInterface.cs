@@ -815,9 +815,9 @@ class AttackViewInterface : ViewBase
     }
     private StateType _state = StateType.WaitStart;
     private long _endTime = 0;
-    private MelnoRel.Replays.Replay _replay;
+    private Replays.Replay _replay;
 
-    public void SetReplay(MelnoRel.Replays.Replay replay)
+    public void SetReplay(Replays.Replay replay)
     {
         _replay = replay;
     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using AutoGenerate.Type;
 using Navigation;
-using MelnoRel.Replays;
+using Replays;
 using UnityEngine;
 
 internal class BehaviorAttack : BehaviorBase
@@ -436,8 +436,8 @@ internal class BehaviorAttack : BehaviorBase
 					float num = Mathf.Min(1f, (end.x - start.x) * 0.5f);
 					float num2 = Mathf.Min(1f, (start.z - end.z) * 0.5f);
 					Vector3 vector = (start + end) * 0.5f;
-					ret.x = MelnoRel.Replays.Random.Range(vector.x - num, vector.x + num);
-					ret.z = MelnoRel.Replays.Random.Range(vector.z - num2, vector.z + num2);
+					ret.x = Replays.Random.Range(vector.x - num, vector.x + num);
+					ret.z = Replays.Random.Range(vector.z - num2, vector.z + num2);
 				}
 			}
 		}
@@ -462,8 +462,8 @@ internal class BehaviorAttack : BehaviorBase
 			float num = Mathf.Min(1f, (bottomRight.x - topLeft.x) * 0.5f);
 			float num2 = Mathf.Min(1f, (topLeft.z - bottomRight.z) * 0.5f);
 			Vector3 vector = (topLeft + bottomRight) * 0.5f;
-			zero.x = MelnoRel.Replays.Random.Range(vector.x - num, vector.x + num);
-			zero.z = MelnoRel.Replays.Random.Range(vector.z - num2, vector.z + num2);
+			zero.x = Replays.Random.Range(vector.x - num, vector.x + num);
+			zero.z = Replays.Random.Range(vector.z - num2, vector.z + num2);
 			return zero;
 		}
 		if ((!unit.CanFly() && !(target is BuildingWall) && unit.linkedWall != null) || (unit.targetPoly != null && !unit.targetPoly.IsDestroyed()))
@@ -491,8 +491,8 @@ internal class BehaviorAttack : BehaviorBase
 					float num2 = Mathf.Min(1f, (end.x - start.x) * 0.5f);
 					float num3 = Mathf.Min(1f, (start.z - end.z) * 0.5f);
 					Vector3 vector2 = (start + end) * 0.5f;
-					ret.x = MelnoRel.Replays.Random.Range(vector2.x - num2, vector2.x + num2);
-					ret.z = MelnoRel.Replays.Random.Range(vector2.z - num3, vector2.z + num3);
+					ret.x = Replays.Random.Range(vector2.x - num2, vector2.x + num2);
+					ret.z = Replays.Random.Range(vector2.z - num3, vector2.z + num3);
 				}
 			}
 		}
@@ -515,8 +515,8 @@ internal class BehaviorAttack : BehaviorBase
 			float num = Mathf.Min(1f, (bottomRight.x - topLeft.x) * 0.5f);
 			float num2 = Mathf.Min(1f, (topLeft.z - bottomRight.z) * 0.5f);
 			Vector3 vector = (topLeft + bottomRight) * 0.5f;
-			zero.x = MelnoRel.Replays.Random.Range(vector.x - num, vector.x + num);
-			zero.z = MelnoRel.Replays.Random.Range(vector.z - num2, vector.z + num2);
+			zero.x = Replays.Random.Range(vector.x - num, vector.x + num);
+			zero.z = Replays.Random.Range(vector.z - num2, vector.z + num2);
 			return zero;
 		}
 		// A ranged unit that is already in range stays where it is.
@@ -537,8 +537,8 @@ internal class BehaviorAttack : BehaviorBase
 					float num3 = Mathf.Min(1f, (end.x - start.x) * 0.5f);
 					float num4 = Mathf.Min(1f, (start.z - end.z) * 0.5f);
 					Vector3 vector3 = (start + end) * 0.5f;
-					zero.x = MelnoRel.Replays.Random.Range(vector3.x - num3, vector3.x + num3);
-					zero.z = MelnoRel.Replays.Random.Range(vector3.z - num4, vector3.z + num4);
+					zero.x = Replays.Random.Range(vector3.x - num3, vector3.x + num3);
+					zero.z = Replays.Random.Range(vector3.z - num4, vector3.z + num4);
 				}
 				return zero;
 			}
@@ -599,7 +599,7 @@ internal class BehaviorAttack : BehaviorBase
 			// The point is shifted by up to ±half a block along the edge. It is then clamped to a
 			// circle of that radius around the block's centre. Example: with block size 2, the
 			// offset is within ±1 and the point stays within 1 of the centre.
-			zero += vector2 * MelnoRel.Replays.Random.Range(0f - num5, num5);
+			zero += vector2 * Replays.Random.Range(0f - num5, num5);
 			if ((zero - blockPoly.Center).sqrMagnitude > num5 * num5)
 			{
 				zero = blockPoly.Center + (zero - blockPoly.Center).normalized * num5;

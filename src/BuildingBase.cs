@@ -4,8 +4,7 @@ using AutoGenerate.Data;
 using AutoGenerate.Type;
 
 using Navigation;
-using MelnoRel;
-using MelnoRel.Replays;
+using Replays;
 
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using MelnoRel.Replays;
+using Replays;
 using UnityEngine;
 
 /// <summary>

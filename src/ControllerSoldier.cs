@@ -348,7 +348,7 @@ class ControllerSoldier : ControllerBase
                 {
                     // The idle length is drawn from the replay-aware random source, so recorded
                     // battles repeat the same timing.
-                    behaviorIdle.SetTimer(MelnoRel.Replays.Random.Range(3f, 10f));
+                    behaviorIdle.SetTimer(Replays.Random.Range(3f, 10f));
                 }
                 _runBehavior = behaviorIdle;
                 break;

@@ -129,7 +129,7 @@ class ControllerTrap : ControllerBase
                 }
                 if (!Level.Instance.IsReplay() && Level.Instance.gameScene.replay != null)
                 {
-                    Level.Instance.gameScene.replay.AddOp(new MelnoRel.Replays.ReplayOp(MelnoRel.Replays.OpType.TrapExplode, _unit.Position, Level.Instance.levelTime, _unit.id));
+                    Level.Instance.gameScene.replay.AddOp(new Replays.ReplayOp(Replays.OpType.TrapExplode, _unit.Position, Level.Instance.levelTime, _unit.id));
                 }
                 GotoState(CommandTrapType.Explode);
                 break;

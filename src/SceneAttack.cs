@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AutoGenerate.Type;
-using MelnoRel.Replays;
+using Replays;
 using UnityEngine;
 
 class SceneAttack : SceneBase
@@ -14,7 +14,7 @@ class SceneAttack : SceneBase
     bool _bDrag;
     bool _bHold;
     BuildingBase _selBuilding;
-    MelnoRel.Replays.Replay _replay;
+    Replays.Replay _replay;
     bool _bStart;
     Navigation.NavPoly _dropCheckPoly;
     float _curAttackDropRate = 0.0f;
@@ -246,10 +246,10 @@ class SceneAttack : SceneBase
                 Level.Instance.DefendRole.BuildingMain.BuildingLevel);
         }
 
-        _replay = new MelnoRel.Replays.Replay(Level.Instance.AttackRole, Level.Instance.DefendRole);
+        _replay = new Replays.Replay(Level.Instance.AttackRole, Level.Instance.DefendRole);
         // The replay random stream is reset when the replay starts, so the recorded ops replay the
         // same way.
-        MelnoRel.Replays.Random.Reset(false, 0);
+        Replays.Random.Reset(false, 0);
 
         if (!_bPvp)
         {

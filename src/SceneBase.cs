@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Navigation;
-using MelnoRel.Replays;
+using Replays;
 
 class SceneBase : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using AutoGenerate.Type;
 using AutoGenerate.Data;
 using Navigation;
-using MelnoRel;
 
 /// <summary>
 /// 协议卡片玩法场景

@@ -3,8 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using AutoGenerate.Data;
 using Navigation;
-using MelnoRel;
-using MelnoRel.Replays;
+using Replays;
 using Record;
 using Message;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Record;
-using MelnoRel;
 using Navigation;
 using AutoGenerate.Type;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
-using MelnoRel;
 using Message;
 using UnityEngine;
 

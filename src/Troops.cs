@@ -4,8 +4,8 @@ using System.Collections;
 using AutoGenerate.Data;
 using AutoGenerate.Type;
 using UnityEngine;
-using MelnoRel.Replays;
-using Random = MelnoRel.Replays.Random;
+using Replays;
+using Random = Replays.Random;
 
 /// <summary>
 /// A role's battle forces: stock per soldier type, the optional hero and its skills, allied

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Navigation.Agent;
 using AutoGenerate.Type;
-using MelnoRel.Replays;
+using Replays;
 using Navigation;
 
 class Unit : AnimationInterface
@@ -518,7 +518,7 @@ class Unit : AnimationInterface
     public Vector3 GetRandomOffset()
     {
         Vector4 offset = animatedSprite.GetPositionCorner();
-        return _animatedSpriteTransformCatch.up * offset.z * MelnoRel.Replays.Random.value;
+        return _animatedSpriteTransformCatch.up * offset.z * Replays.Random.value;
     }
     public virtual Vector3 GetTrigerrPos()
     {
@@ -883,7 +883,7 @@ class Unit : AnimationInterface
         {
             // Idle, Attack and Construct have two clip variants, 01 and 02, picked 50/50. The pick
             // uses the replay random source rather than UnityEngine.Random.
-            if (MelnoRel.Replays.Random.Range(0.0f, 100.0f) < 50.0f)
+            if (Replays.Random.Range(0.0f, 100.0f) < 50.0f)
                 AnimationManager.Instance.Play(this, _animatedStateString[(int)_animationState] + "01" + _orientationString[(int)Orientation()], speedScale);
             else
                 AnimationManager.Instance.Play(this, _animatedStateString[(int)_animationState] + "02" + _orientationString[(int)Orientation()], speedScale);

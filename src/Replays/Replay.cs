@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace MelnoRel.Replays
+namespace Replays
 {
   /// <summary>
   /// Plays a recorded battle back by re-issuing each queued action once the playback clock reaches

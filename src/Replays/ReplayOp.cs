@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace MelnoRel.Replays
+namespace Replays
 {
     /// <summary>
     /// One recorded replay action, stamped with its time and a world position.

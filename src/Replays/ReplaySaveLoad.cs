@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-namespace MelnoRel.Replays
+namespace Replays
 {
   /// <summary>
   /// Turns a replay into the versioned binary layout and back. The layout is a version short, begin

@@ -1,4 +1,4 @@
-namespace MelnoRel.Replays
+namespace Replays
 {
     /// <summary>
     /// Values are implicit, starting at Empty = 0 and rising by one, so the number for each action

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace MelnoRel.Replays
+namespace Replays
 {
   /// <summary>
   /// A seeded generator for battle randomness, so a replay reseeded with the recorded value
