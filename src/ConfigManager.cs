@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using WelmeRa;
+using Storage;
 using UnityEngine;
 
 /// <summary>

@@ -5,7 +5,7 @@ using System.Security.Cryptography;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using WelmeRa;
+using Storage;
 using ICSharpCode.SharpZipLib.Zip;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using static WelmeRa.PlayerPrefabEx;
+using static Storage.PlayerPrefabEx;
 using UnityEngine;
 
 /// <summary>

@@ -2,7 +2,7 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 
-namespace WelmeRa
+namespace Storage
 {
     /// <summary>
     /// Both files live under persistentDataPath. Each LeDataFile is created on first access and

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
-namespace WelmeRa
+namespace Storage
 {
     /// <summary>
     /// A key-value file of strings, a replacement for PlayerPrefs kept at a path of its own. The
