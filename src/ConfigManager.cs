@@ -366,11 +366,11 @@ public class ConfigManager : MonoBehaviour
                 if (go == null)
                 {
                     go = new GameObject("__ConfigManager");
-                    instance = go.AddComponent<ConfigManager>() as ConfigManager;
+                    instance = go.AddComponent<ConfigManager>();
                 }
                 else
                 {
-                    instance = go.GetComponent<ConfigManager>() as ConfigManager;
+                    instance = go.GetComponent<ConfigManager>();
                 }
             }
             return instance;

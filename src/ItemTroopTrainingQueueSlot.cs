@@ -57,7 +57,7 @@ class ItemTroopTrainingQueueSlot : ItemBase
 		EventButton button = btnRemove.GetComponent<EventButton>();
 
 		if (button == null)
-			button = (btnRemove.gameObject.AddComponent<EventButton>() as EventButton);
+			button = btnRemove.gameObject.AddComponent<EventButton>();
 
 		button.RegiestTipEvent(TipButtonType.BtnRemoveTroops);
 		btnRemove.SetClickEnable(!EventState.Instance.GetNotRemoveTroops);

@@ -72,7 +72,7 @@ public class NetMessageCenter : MonoBehaviour
             if (instance == null){
 				
 				s_object = new GameObject("_NetMessageCenter");
-                instance = s_object.AddComponent<NetMessageCenter>() as NetMessageCenter;
+                instance = s_object.AddComponent<NetMessageCenter>();
                 instance.init();
             }
             return instance;
