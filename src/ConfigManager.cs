@@ -227,19 +227,19 @@ public class ConfigManager : MonoBehaviour
     public void CheckTimeScene()
     {
         int hour = System.DateTime.Now.Hour;
-        if (hour >= (int)8 && hour < (int)16)
+        if (hour >= 8 && hour < 16)
         {
             _nowScene = TimeScene.Day;
         }
-        else if (hour >= (int)16 && hour < (int)20)
+        else if (hour >= 16 && hour < 20)
         {
             _nowScene = TimeScene.Nightfall;
         }
-        else if (hour >= (int)20 && hour < (int)22)
+        else if (hour >= 20 && hour < 22)
         {
             _nowScene = TimeScene.Night;
         }
-        else if (hour >= (int)4 && hour < (int)8)
+        else if (hour >= 4 && hour < 8)
         {
             _nowScene = TimeScene.Dawn;
         }
