@@ -618,7 +618,7 @@ public class MailBoxManager : MonoBehaviour
             default:
                 // Any reply type not handled here is forwarded to the network message center
                 // unchanged.
-                MsgCenter.NetworkCenter.SendMsg(new MsgNetwork((short)6, msg));
+                MsgCenter.NetworkCenter.SendMsg(new MsgNetwork((short)MsgInternalDefine.Network, msg));
                 break;
         }
 
