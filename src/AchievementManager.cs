@@ -112,7 +112,7 @@ class AchievementManager
         if (localData == null)
             return;
         RecordAchievementData data = localData.achievementData;
-        CgAchievementData msg = (CgAchievementData)MessageFactory.NewMessage(151);
+        CgAchievementData msg = (CgAchievementData)MessageFactory.NewMessage(MessageType.CG_ACHIEVEMENT_DATA);
         msg.PlayerId = MapDataCollection.PlayerId;
         msg.AchievementData = new AchievementDataMacro(data.MpBattleWin, data.CleanObstacles, data.LootTotalGold,
             data.LootTotalEnergy, data.BringDownBase, data.MpDefendSucess, data.DonateCount, data.WinFame);

@@ -1042,7 +1042,7 @@ class AttackViewInterface : ViewBase
             // modified record. The record's Uid is set to the hero name.
             if (EventManage.Instance.GetEventRun && HeroLevelUp)
             {
-                var message = (Message.CgRecordHeroInfo)Message.MessageFactory.NewMessage(108);
+                var message = (Message.CgRecordHeroInfo)Message.MessageFactory.NewMessage(Message.MessageType.CG_RECORD_HERO_INFO);
                 RecordHeroInfo heroRecord = Level.Instance.PlayerRole.Troops.dropedHero.Info.toRecord();
                 heroRecord.changedType = MsgDataChangedType.modify;
                 message.PlayerId = MapDataCollection.PlayerId;
@@ -1132,7 +1132,7 @@ class AttackViewInterface : ViewBase
         {
             // Resource production is synced before the PvE battle result is sent.
             MapChangesetCollection.Instance().SyncResourceProducing2Server();
-            Message.CgConsoleGameBattle gameBattle = Message.MessageFactory.NewMessage(222) as Message.CgConsoleGameBattle;
+            Message.CgConsoleGameBattle gameBattle = Message.MessageFactory.NewMessage(Message.MessageType.CG_CONSOLE_GAME_BATTLE) as Message.CgConsoleGameBattle;
             gameBattle.PlayerId = MapDataCollection.PlayerId;
             gameBattle.Victory = _battleReport.bVictory;
             gameBattle.DamagePercentage = _battleReport.damageExtent;

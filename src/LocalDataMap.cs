@@ -156,7 +156,7 @@ internal class LocalDataMap:IRecordData
             oldAchv.Claimed = 0;
             oldAchv.CompleteNum = completeNum;
 
-            CgAchievementChange msg = (CgAchievementChange)MessageFactory.NewMessage(152);
+            CgAchievementChange msg = (CgAchievementChange)MessageFactory.NewMessage(MessageType.CG_ACHIEVEMENT_CHANGE);
             msg.PlayerId = MapDataCollection.PlayerId;
             msg.Uid = id;
             msg.ChangeType = 1;//unlock

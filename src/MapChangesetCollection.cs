@@ -161,7 +161,7 @@ public class MapChangesetCollection
 		    
 		    if (_moveBuildingMacros.Count > 0)
 		    {
-		        var msg = (CgMoveBuilding) MessageFactory.NewMessage(111);
+		        var msg = (CgMoveBuilding) MessageFactory.NewMessage(MessageType.CG_MOVE_BUILDING);
                 msg.PlayerId = MapDataCollection.PlayerId;
 		        msg.MoveBuilding = _moveBuildingMacros.ToArray();
                 NetMessageCenter.Instance.AddMessage(msg);

@@ -115,7 +115,7 @@ class PanelAchievementList : PanelGrid
             GiveReward(define.RewardType2, define.RewardNum2);
         }
 
-        var msg = (CgAchievementChange)MessageFactory.NewMessage(152);
+        var msg = (CgAchievementChange)MessageFactory.NewMessage(MessageType.CG_ACHIEVEMENT_CHANGE);
         msg.PlayerId = MapDataCollection.PlayerId;
         msg.Uid = achievementType;
         msg.ChangeType = ChangeTypeClaim;

@@ -179,14 +179,14 @@ class ViewNotice : ViewBase
         base.CloseView(idx);
         if (NoticeDataManager.Instance.NotificationReadedRecordIds!= null && NoticeDataManager.Instance.NotificationReadedRecordIds.Count > 0)
         {
-            CgMarkNoticeRead message = (CgMarkNoticeRead)MessageFactory.NewMessage(703);
+            CgMarkNoticeRead message = (CgMarkNoticeRead)MessageFactory.NewMessage(MessageType.CG_MARK_NOTICE_READ);
             message.ReadArray = NoticeDataManager.Instance.NotificationReadedRecordIds.ToArray();
             message.PlayerId = MapDataCollection.PlayerId;
             NetMessageCenter.Instance.SendMessageImmediately(message);
         }
         if (NoticeDataManager.Instance.ActivityReadedRecordIds != null && NoticeDataManager.Instance.ActivityReadedRecordIds.Count > 0)
         {
-            CgMarkActivityNoticeRead message = (CgMarkActivityNoticeRead)MessageFactory.NewMessage(803);
+            CgMarkActivityNoticeRead message = (CgMarkActivityNoticeRead)MessageFactory.NewMessage(MessageType.CG_MARK_ACTIVITY_NOTICE_READ);
             message.ReadArray = NoticeDataManager.Instance.ActivityReadedRecordIds.ToArray();
             message.PlayerId = MapDataCollection.PlayerId;
             NetMessageCenter.Instance.SendMessageImmediately(message);

@@ -68,7 +68,7 @@ namespace Message
 		/// </summary>
 		public AbstractNetMessage OnSendChangedMessage_RecordHeroInfo(RecordBase record)
 		{
-			CgRecordHeroInfo cg_record = (CgRecordHeroInfo)MessageFactory.NewMessage(108);
+			CgRecordHeroInfo cg_record = (CgRecordHeroInfo)MessageFactory.NewMessage(MessageType.CG_RECORD_HERO_INFO);
 			Record.RecordHeroInfo record2 = record as Record.RecordHeroInfo;
 			cg_record.PlayerId = MapDataCollection.PlayerId;
 			cg_record.ChangeType = (byte)record2.changedType;
@@ -80,7 +80,7 @@ namespace Message
 
 		public AbstractNetMessage OnSendChangedMessage_RecordResourceProducing(RecordBase record)
 		{
-			CgRecordResourceProducing cg_record = (CgRecordResourceProducing)MessageFactory.NewMessage(112);
+			CgRecordResourceProducing cg_record = (CgRecordResourceProducing)MessageFactory.NewMessage(MessageType.CG_RECORD_RESOURCE_PRODUCING);
 			Record.RecordResourceProducing record2 = record as Record.RecordResourceProducing;
 			cg_record.PlayerId = MapDataCollection.PlayerId;
 			cg_record.ChangeType = (byte)record2.changedType;
@@ -91,7 +91,7 @@ namespace Message
 
 		public AbstractNetMessage OnSendChangedMessage_RecordStageLevelInfo(RecordBase record)
 		{
-			CgRecordStageLevelInfo cg_record = (CgRecordStageLevelInfo)MessageFactory.NewMessage(110);
+			CgRecordStageLevelInfo cg_record = (CgRecordStageLevelInfo)MessageFactory.NewMessage(MessageType.CG_RECORD_STAGE_LEVEL_INFO);
 			Record.RecordStageLevelInfo record2 = record as Record.RecordStageLevelInfo;
 			cg_record.PlayerId = MapDataCollection.PlayerId;
 			cg_record.ChangeType = (byte)record2.changedType;
@@ -182,7 +182,7 @@ namespace Message
 			{
 				rcd = RecordManager.Instance().CurrentMapData.roleRecord;
 			}
-			CgChangeActiveHero cg_LvChg = (CgChangeActiveHero)MessageFactory.NewMessage(115);
+			CgChangeActiveHero cg_LvChg = (CgChangeActiveHero)MessageFactory.NewMessage(MessageType.CG_CHANGE_ACTIVE_HERO);
 			cg_LvChg.PlayerId = MapDataCollection.PlayerId;
 			cg_LvChg.CurrentActiveHeroName = rcd.CurrentActiveHeroName;
 			return cg_LvChg;
@@ -190,7 +190,7 @@ namespace Message
 
 		public AbstractNetMessage OnSendChangedMessage_RecordSundry(RecordBase record)
 		{
-			CgRecordSundry cg_record = (CgRecordSundry)MessageFactory.NewMessage(125);
+			CgRecordSundry cg_record = (CgRecordSundry)MessageFactory.NewMessage(MessageType.CG_RECORD_SUNDRY);
 			Record.RecordSundry record_sundry = record as Record.RecordSundry;
 			// The record's own change type decides this return; a change type of 2 is not sent.
 			if ((byte)record_sundry.changedType == 2)
