@@ -233,7 +233,7 @@ public class ClanManager
         if (netMessage == null) return;
         switch (netMessage.Type)
         {
-            case 162:
+            case Message.MessageType.GC_ROLE_INFO_UPDATED:
                 Message.GcRoleInfoUpdated updatedMsg = netMessage as Message.GcRoleInfoUpdated;
                 if (updatedMsg.AllianceId == 0 && Level.Instance.PlayerRole.ClanManager.HasClan())
                 {

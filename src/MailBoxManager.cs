@@ -301,7 +301,7 @@ public class MailBoxManager : MonoBehaviour
         switch (type)
         {
             //收到群组聊天信息返回
-            case 303:
+            case MessageType.GC_CLAN_MESSAGE:
                 {
                     GcClanMessage msgFromServer = msg as GcClanMessage;
                     if (msgFromServer.ChatMessage != null)
@@ -329,7 +329,7 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //来自服务器发送列表的操作消息
-            case 302:
+            case MessageType.GC_CLAN_OPERATION_RESULT:
                 {
                     Debug.Log(msg);
                     GcClanOperationResult operation  = msg as GcClanOperationResult;
@@ -382,7 +382,7 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //组队信息
-            case 322:
+            case MessageType.GC_SELF_CLAN_INFO:
                 {
                     bool oldState = Level.Instance.PlayerRole.ClanManager.HasClan();
                     GcSelfClanInfo gc = msg as GcSelfClanInfo;
@@ -438,7 +438,7 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //刷新组队内成员信息
-            case 321:
+            case MessageType.GC_CLAN_MEMBER_INFO_UPDATED:
                 {
                     GcClanMemberInfoUpdated gcmember = msg as GcClanMemberInfoUpdated;
                     foreach (PlayerInfoMacro info in gcmember.PlayerList)
@@ -450,7 +450,7 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //捐兵信息
-            case 305:
+            case MessageType.GC_DONATE_STATE:
                 {
                     // A null donate list ends handling here, before the shared success report at
                     // the end.
@@ -462,7 +462,7 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //配兵结果
-            case 307:
+            case MessageType.GC_DONATE_RESULT:
                 {
                     GcDonateResult gcd = msg as GcDonateResult;
                     if (gcd.Result)
@@ -497,7 +497,7 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //组队邀请列表
-            case 323:
+            case MessageType.GC_INVITED_MESSAGE_LIST:
                 {
                     GcInvitedMessageList gc = msg as GcInvitedMessageList;
                     if (gc.MessageList == null)
@@ -527,13 +527,13 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //查询军团列表返回消息
-            case 312:
+            case MessageType.GC_CLAN_LIST:
                 {
                     clanSearchBuffer.RefreshResult((GcClanList)msg);
                 }
                 break;
             //捐兵的回应消息，客户端弹提示
-            case 319:
+            case MessageType.GC_BE_DONATED:
                 {
                     GcBeDonated gc = msg as GcBeDonated;
                     if (gc.TroopTypeList == null)
@@ -564,7 +564,7 @@ public class MailBoxManager : MonoBehaviour
                 break;
 
             //组队受到错误码
-            case 121:
+            case MessageType.GC_SIMPLE_MESSAGE:
                 {
                     GcSimpleMessage gc = (GcSimpleMessage)msg;
                     // 310 is the create request: any reply of this kind ends the pending create

@@ -281,7 +281,7 @@ public class NetMessageCenter : MonoBehaviour
         }
         // Type 123 starts a quiet state in which later messages are dropped. Type 101 ends it, and
         // that message itself is still written.
-        if (InGameMsgObj.Type == 101)
+        if (InGameMsgObj.Type == MessageType.CG_LOGIN_BY_TOKEN)
             IsInquiteState = false;
 
         if (IsInquiteState)
@@ -290,7 +290,7 @@ public class NetMessageCenter : MonoBehaviour
             return;
         }
 
-        if (InGameMsgObj.Type == 123)
+        if (InGameMsgObj.Type == MessageType.CG_PLAYER_QUIT)
             IsInquiteState = true;
 
         RudpBuffer sendingBuf = bufs[currentBufIndex];

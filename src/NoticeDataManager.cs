@@ -190,55 +190,55 @@ public class NoticeDataManager
         }
         switch (netMessage.Type)
         {
-            case 701:
+            case MessageType.GC_ALL_NOTICE_LIST:
                 _notificationRecords.Clear();
                 UpdateNotifications(((GcAllNoticeList)netMessage).NoticeArray, null);
                 break;
-            case 702:
+            case MessageType.GC_NOTICE_UPDATED_LIST:
                 var notices = (GcNoticeUpdatedList)netMessage;
                 UpdateNotifications(notices.AddedOrUpdatedArray, notices.RemovedArray);
                 NewNotice(NewNotification);
                 break;
-            case 801:
+            case MessageType.GC_ALL_ACTIVITY_NOTICE_LIST:
                 _activityRecords.Clear();
                 UpdateActivities(((GcAllActivityNoticeList)netMessage).NoticeArray, null);
                 break;
-            case 802:
+            case MessageType.GC_ACTIVITY_NOTICE_UPDATED_LIST:
                 var activities = (GcActivityNoticeUpdatedList)netMessage;
                 UpdateActivities(activities.AddedOrUpdatedArray, activities.RemovedArray);
                 NewNotice(NewActivity);
                 break;
-            case 851:
+            case MessageType.GC_CONTINUOUS_LOGIN:
                 var login = (GcContinuousLogin)netMessage;
                 ContinuousLoginRecord = new ContinuousLoginRecord(login.CurrentDay, login.Claimed, login.BonusList);
                 break;
-            case 853:
+            case MessageType.GC_CLAIM_CONTINUOUS_LOGIN_RESULT:
                 if (((GcClaimContinuousLoginResult)netMessage).Succ && ContinuousLoginRecord != null)
                 {
                     ContinuousLoginRecord.Claimed = true;
                 }
                 break;
-            case 854:
+            case MessageType.GC_ALL_ACTIVITY_BONUS_LIST:
                 _activityBonusRecords.Clear();
                 UpdateBonuses(((GcAllActivityBonusList)netMessage).BonusArray, null);
                 break;
-            case 855:
+            case MessageType.GC_ACTIVITY_BONUS_UPDATED_LIST:
                 var bonuses = (GcActivityBonusUpdatedList)netMessage;
                 UpdateBonuses(bonuses.AddedOrUpdatedArray, bonuses.RemovedArray);
                 NewNotice(NewReward);
                 break;
-            case 857:
+            case MessageType.GC_CLAIM_ACTIVITY_BONUS_RESULT:
                 var claim = (GcClaimActivityBonusResult)netMessage;
                 if (claim.Succ)
                 {
                     _activityBonusRecords.RemoveAll(record => record.Id == claim.Id);
                 }
                 break;
-            case 901:
+            case MessageType.GC_ALL_AD_LIST:
                 _adRecords.Clear();
                 UpdateAds(((GcAllAdList)netMessage).AdArray, null);
                 break;
-            case 902:
+            case MessageType.GC_AD_UPDATED_LIST:
                 var ads = (GcAdUpdatedList)netMessage;
                 UpdateAds(ads.AddedOrUpdatedArray, ads.RemovedArray);
                 break;
