@@ -148,7 +148,7 @@ class BuildingResearchCenter : BuildingBase {
 			
 			if (Level.Instance.gameScene.GameMode == SceneBase.GameModeType.Normal && _role == Level.Instance.PlayerRole)
 			{
-				Level.Instance.PlayerRole.ResourceManager.AddGold(_nextLevelData.ResearchCost);
+				Level.Instance.PlayerRole.ResourceManager.AddMana(_nextLevelData.ResearchCost);
 				
 				AbstractNetMessage msg = MapChangesetCollection.Instance().encoder.CreateAndFillCancelResearchMessage();
 				NetMessageCenter.Instance.AddMessage(msg);
