@@ -471,13 +471,17 @@ class SundryBase :
     }
 
     /// <summary>
-    /// Refunds gold, and any cost type other than gold is refunded as mana, including crystal.
+    /// Refunds the removal cost in the currency it was paid in.
     /// </summary>
     public void RemoveCancel()
     {
         if (_costType == CostType.Gold)
         {
             _role.ResourceManager.AddGold(RemoveCost);
+        }
+        else if (_costType == CostType.Crystal)
+        {
+            _role.ResourceManager.AddCrystal((int)RemoveCost);
         }
         else
         {
