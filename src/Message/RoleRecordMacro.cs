@@ -185,12 +185,41 @@ namespace Message
                 return false;
             }
 			
-			return new EqualsBuilder().IsEquals;
+			return Uid == rhs.Uid
+				&& Crystal == rhs.Crystal
+				&& PlayerFame == rhs.PlayerFame
+				&& PlayerExp == rhs.PlayerExp
+				&& PlayerLevel == rhs.PlayerLevel
+				&& GoldAdditionProduction == rhs.GoldAdditionProduction
+				&& EnergyAdditionProduction == rhs.EnergyAdditionProduction
+				&& CurrentActiveHeroName == rhs.CurrentActiveHeroName
+				&& MaxEquipmentCount == rhs.MaxEquipmentCount
+				&& EqualsBuilder.ArrayEquals(HeroInfoList, rhs.HeroInfoList)
+				&& EqualsBuilder.ArrayEquals(EquipmentInfoList, rhs.EquipmentInfoList)
+				&& EqualsBuilder.ArrayEquals(StageLevelInfoList, rhs.StageLevelInfoList)
+				&& object.Equals(UntreatedEquipment, rhs.UntreatedEquipment);
 		}
 
         public override int GetHashCode()
 		{
-			return new HashCodeBuilder().HashCode;
+			unchecked
+			{
+				int hash = 17;
+				hash = hash * 31 + Uid;
+				hash = hash * 31 + Crystal;
+				hash = hash * 31 + PlayerFame;
+				hash = hash * 31 + PlayerExp;
+				hash = hash * 31 + PlayerLevel;
+				hash = hash * 31 + GoldAdditionProduction.GetHashCode();
+				hash = hash * 31 + EnergyAdditionProduction.GetHashCode();
+				hash = hash * 31 + CurrentActiveHeroName;
+				hash = hash * 31 + MaxEquipmentCount;
+				hash = hash * 31 + HashCodeBuilder.ArrayHash(HeroInfoList);
+				hash = hash * 31 + HashCodeBuilder.ArrayHash(EquipmentInfoList);
+				hash = hash * 31 + HashCodeBuilder.ArrayHash(StageLevelInfoList);
+				hash = hash * 31 + (UntreatedEquipment == null ? 0 : UntreatedEquipment.GetHashCode());
+				return hash;
+			}
 		}
 
         public override string ToString()
