@@ -46,9 +46,9 @@ public class Toolkit
 				return dateTime.AddMilliseconds(ms);
 		}
 
-		public static int GetMsFromTodayDateTime(){
+		public static long GetMsFromTodayDateTime(){
 			 DateTime dateTime = new DateTime(1900, 1, 1);
-				 return DateTime.Today.Millisecond - dateTime.Millisecond;
+				 return (long)(DateTime.Today - dateTime).TotalMilliseconds;
 		}
 
 	/// <summary>
