@@ -200,6 +200,12 @@ class ViewBase : MonoBehaviour
 
     public virtual void Active(bool bSwitchView = true)
     {
+        // Init ends hidden, so it runs before the view is shown; the Awake that showing may trigger then finds it done.
+        if(!_inited)
+        {
+            Init();
+        }
+
         _isActive = true;
 
         RegisterLister();
@@ -212,11 +218,6 @@ class ViewBase : MonoBehaviour
         else
         {
             gameObject.SetActive(true);
-        }
-
-        if(!_inited)
-        {
-            Init();
         }
 
         if (bSwitchView)
