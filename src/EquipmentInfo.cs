@@ -296,8 +296,8 @@ class EquipmentInfo
 	}
 
 	/// <summary>
-	/// Writes only nonzero fields, so a stat at zero is left out of the record and reloading leaves
-	/// whatever fillByName set for it.
+	/// Writes the luck, which fillByName may roll afresh, and the other fields only when nonzero, so
+	/// such a stat at zero is left out of the record and reloading leaves whatever fillByName set for it.
 	/// </summary>
 	public EquipmentPropertyMacro[] GetPropertyByMarcoArray()
 	{
@@ -347,10 +347,7 @@ class EquipmentInfo
 			propertyList.Add(new EquipmentPropertyMacro((int)EquipAttribute.HaloRange, HaloRange));
 		}
 
-		if (Math.Abs(AddLuck) > float.Epsilon)
-		{
-			propertyList.Add(new EquipmentPropertyMacro((int)EquipAttribute.AddLuck, AddLuck));
-		}
+		propertyList.Add(new EquipmentPropertyMacro((int)EquipAttribute.AddLuck, AddLuck));
 
 		if (Math.Abs(Damage) > float.Epsilon)
 		{
